@@ -1,0 +1,14 @@
+using UnityEngine;
+using DravaToJiFen;
+
+public class ActivityTable {
+    public int id;
+    public string name;
+    public string condition;
+    public int RewardItemsID;
+    public int RewardNumber;
+    public int type;
+
+
+  
+}

@@ -1,0 +1,233 @@
+using GameEntity;
+using LitJson;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
+using UnityEngine;
+using UnityEngine.UI;
+
+internal class GameUtils
+{
+    public static bool StrCheck(string str)
+    {
+        //error_key_words
+
+        bool flag = true;
+
+        string[] words = AssetManager.Instance.LoadText("ppword").Split('\n');
+
+        foreach (var s in words)
+        {
+            string key = ConvertStr(s.Trim());
+            if (!string.IsNullOrEmpty(key))
+            {
+                if (str.Contains(key) || str == key)
+                {
+                    Debug.Log(key + "  " + str);
+                    flag = false;
+                    break;
+                }
+            }
+        }
+
+        return flag;
+    }
+    public static string ConvertStr(string str)
+    {
+        string targetStr = string.Empty;
+
+        char[] chars = str.ToCharArray();
+
+        for (int i = 0; i < chars.Length; i++)
+        {
+            //65279为空格
+            if (chars[i] != 65279 && chars[i] != '\r')
+            {
+                targetStr += chars[i];
+            }
+        }
+
+        return targetStr;
+    }
+    public static void StrReplace(ref string msg, string value)
+    {
+        int index = msg.IndexOf("%s");
+        msg = msg.Remove(index, 2);
+        msg = msg.Insert(index, value);
+    }
+
+    /// <summary>
+    /// 秒数转换为 分:秒 格式的字符串
+    /// </summary>
+    /// <param name="time"></param>
+    /// <returns></returns>
+    public static string IntToTiemrStr(int time)
+    {
+        string timerStr = string.Empty;
+
+        int second = time % 60;
+        int minute = time / 60;
+
+        timerStr = (minute < 10 ? "0" + minute : "" + minute) +
+            ":" + (second < 10 ? "0" + second : "" + second);
+
+        return timerStr;
+    }
+
+    public static string IntToTiemrStrLang(int time)
+    {
+        string timerStr = string.Empty;
+
+        int second = time % 60;
+        int minute = time / 60;
+
+        int hour = minute % 60;
+        int minute2 = minute / 60;
+
+        timerStr = (minute2 < 10 ? "0" + minute2 : "" + minute2) +
+            ":" + (hour < 10 ? "0" + hour : "" + hour) +
+            ":" + (second < 10 ? "0" + second : "" + second);
+
+        return timerStr;
+    }
+    public static string DateTimeToString(string date)
+    {
+        DateTime deadlineTime = DateTime.Parse(date);
+        string deadlineString = deadlineTime.ToString("yyyy-MM-dd HH:mm:ss");
+        DateTime deadline = DateTime.Parse(deadlineString);
+        DateTime CurrDate = DateTime.Now;
+        TimeSpan ts3 = deadline - CurrDate;
+
+        if (ts3.TotalMilliseconds < 0)
+        {
+            return "已过期";
+        }
+        else
+        {
+            return SecondToTimeStr((int)ts3.TotalSeconds);
+        }
+
+    }
+    public static string SecondToTimeStr(int time)
+    {
+        string timerStr = string.Empty;
+
+        //秒
+        int second = time % 60;
+        //分钟
+        int minute = time / 60;
+
+        //小时
+        int hour = minute % 60;
+        int minute2 = minute / 60;
+
+        //天
+        int day = minute2 % 24;
+        int hour2 = minute2 / 24;
+
+        if (hour2 != 0)
+        {
+            timerStr = hour2 + "天" + day + "时";
+        }
+        else if (minute2 != 0)
+        {
+            timerStr = day + "时" + hour + "分";
+        }
+        else
+        {
+            timerStr = hour + "分" + second + "秒";
+        }
+
+        return timerStr;
+    }
+
+    public static Queue<T> ListToQueue<T>(List<T> list)
+    {
+        Queue<T> queue = new Queue<T>();
+
+        for (int i = 0; i < list.Count; i++)
+        {
+            queue.Enqueue(list[i]);
+        }
+
+        return queue;
+    }
+    public static bool CheckIsTrigger(Collider2D[] colliders)
+    {
+        bool isTrigger = true;
+        for (int i = 0; i < colliders.Length; i++)
+        {
+            if (!colliders[i].isTrigger)
+            {
+                isTrigger = false;
+            }
+        }
+        return isTrigger;
+    }
+
+    public static void CaptureScreenShot(MonoBehaviour behaviour, Action<byte[]> onSuccess = null)
+    {
+        behaviour.StartCoroutine(CaptureCoroutine(onSuccess));
+    }
+
+    private static IEnumerator CaptureCoroutine(Action<byte[]> onSuccess = null)
+    {
+        yield return new WaitForEndOfFrame();
+
+        Rect rect = new Rect(0,0, Screen.width, Screen.height);
+        Texture2D texture = CaptureCamera(Camera.main.transform.Find("Camera").GetComponent<Camera>(), rect);
+
+        texture = ScaleTexture(texture, 75, 50); 
+        texture.Apply();
+
+        string info = System.Convert.ToBase64String(texture.EncodeToPNG());
+
+        if (onSuccess != null)
+        {
+            onSuccess(texture.EncodeToPNG());
+        }
+
+        File.WriteAllText(Application.streamingAssetsPath + "/Capture.txt", info);
+        File.WriteAllBytes(Application.streamingAssetsPath + "/Capture.png", texture.EncodeToPNG());
+    }
+
+    private static Texture2D ScaleTexture(Texture2D source, int targetWidth, int targetHeight)
+    {
+        Texture2D texture = new Texture2D(targetWidth, targetHeight, source.format, false);
+
+        for (int i = 0; i < texture.height; ++i)
+        {
+            for (int j = 0; j < texture.width; ++j)
+            {
+                Color newColor = source.GetPixelBilinear((float)j / (float)texture.width, (float)i / (float)texture.height);
+                texture.SetPixel(j, i, newColor);
+            }
+        }
+
+        texture.Apply();
+        return texture;
+    }
+
+    private static Texture2D CaptureCamera(Camera camera, Rect rect)
+    {
+        RenderTexture rt = new RenderTexture((int)rect.width, (int)rect.height, 0);
+
+        camera.targetTexture = rt;
+        camera.Render();
+
+        RenderTexture.active = rt;
+
+        Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+        screenShot.ReadPixels(rect, 0, 0);
+        screenShot.Apply();
+
+        camera.targetTexture = null;
+        RenderTexture.active = null;
+        GameObject.Destroy(rt);
+
+        return screenShot;
+    }
+}

@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Ring of mqCount hazard balls circling a centre; they spin only in play mode and kill the player
+/// on contact.
+/// </summary>
+public class MaoQiuItem : SceneItemBase
+{
+    public GameObject Center;
+    public Transform root;
+    private GameObject ball;
+
+    private bool isNextToCore;
+
+    List<GameObject> gameObjects = new List<GameObject>();
+    List<Vector3> originPos = new List<Vector3>();
+
+    public int direction = -1;
+    public float speed = 10;
+    public int mqCount = 3;
+
+    protected override void Init()
+    {
+        base.Init();
+        ball = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
+    }
+
+    public override void HoldOff()
+    {
+        base.HoldOff();
+        Center.SetActive(false);
+    }
+
+    public override void HoldOn()
+    {
+        base.HoldOn();
+        Center.SetActive(true);
+    }
+
+    protected override void UpdateParameter(List<MetaValue> values)
+    {
+        base.UpdateParameter(values);
+        // Old balls are destroyed before the count changes, since ClearMQ loops over the old
+        // mqCount.
+        ClearMQ();
+
+        MetaValue meta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
+        if (meta != null)
+        {
+            direction = int.Parse(meta.value);
+        }
+        MetaValue meta1 = values.Find((v1) => { return v1.tag == "toggle_speed"; });
+        if (meta1 != null)
+        {
+            // The speed value is multiplied by ten: 2 gives 20 degrees per second.
+            speed = float.Parse(meta1.value) * 10f;
+        }
+        MetaValue meta2 = values.Find((v1) => { return v1.tag == "toggle_count"; });
+        if (meta2 != null)
+        {
+            mqCount = int.Parse(meta2.value);
+        }
+        CreateMq();
+    }
+
+    private void Update()
+    {
+        if (!isHold)
+        {
+            for (int i = 0; i < gameObjects.Count; i++)
+            {
+                // The root turns once per ball each frame, so 3 balls spin it three times as fast.
+                root.Rotate((float)-direction * Vector3.back, speed * Time.deltaTime);
+                gameObjects[i].transform.Rotate((float)direction * Vector3.back * speed * Time.deltaTime, Space.Self);
+
+                // Each ball is pulled in to radius 0.5 and then eased back to its start spot; the
+                // isNextToCore flag is shared by all balls.
+                if (Vector3.Distance(gameObjects[i].transform.localPosition, Vector3.zero) > 0.6f && !isNextToCore)
+                {
+                    gameObjects[i].transform.localPosition = Vector3.Lerp(gameObjects[i].transform.localPosition, (gameObjects[i].transform.localPosition - Vector3.zero).normalized * 0.5f, Time.deltaTime * 1.2f);
+                }
+                else
+                {
+                    isNextToCore = true;
+                }
+
+                if (isNextToCore && Vector3.Distance(gameObjects[i].transform.localPosition, originPos[i]) > 0.1f)
+                {
+                    gameObjects[i].transform.localPosition = Vector3.Lerp(gameObjects[i].transform.localPosition, originPos[i], Time.deltaTime * 1.2f);
+                }
+                else
+                {
+                    isNextToCore = false;
+                }
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// 清除昨日孤鸿影
+    /// </summary>
+    public void ClearMQ()
+    {
+        if (gameObjects.Count <= 0)
+            return;
+
+        for (int i = 0; i < mqCount; i++)
+        {
+            Destroy(gameObjects[i]);
+        }
+        originPos.Clear();
+        gameObjects.Clear();
+    }
+
+
+    public void CreateMq()
+    {
+        ball = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
+        for (int i = 0; i < mqCount; i++)
+        {
+            var mq = Instantiate(ball);
+            mq.transform.SetParent(root);
+            mq.transform.localPosition = Vector3.left * 2f;
+            mq.transform.localRotation = Quaternion.identity;
+            // Balls are spread evenly by integer division: 3 balls sit 120 degrees apart and 7
+            // balls sit 51 degrees apart, leaving a gap.
+            mq.transform.RotateAround(transform.localPosition, Vector3.back, (360 / mqCount) * (i + 1));
+            mq.GetComponent<SceneItemCollider>().SetCollisonEnterEvent((g) =>
+            {
+                if (g.CompareTag("Player"))
+                {
+                    g.GetComponent<CharacterBase>().PlayerDead();
+                }
+            });
+            originPos.Add(mq.transform.localPosition);
+            gameObjects.Add(mq);
+        }
+    }
+
+    public override bool OnDragCreate()
+    {
+        base.OnDragCreate();
+        CreateMq();
+        return true;
+    }
+}

@@ -1,0 +1,350 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Wheel of planks hanging on cords that circle a central point; riders that land on a plank are
+/// parented to it and carried.
+/// </summary>
+public class WhirligigProp : ReceiverItemBase
+{
+	GameObject centralPoint;
+	List<GameObject> gameObjectsProp = new List<GameObject>();
+	List<Transform> plankTransform = new List<Transform>();
+	List<LineRenderer>lineRenderer=new List<LineRenderer>();
+
+    Transform imageIcon;
+    public Transform root;
+
+	[SerializeField] Transform centralPointTransform;
+	SceneItemCollider[] whirligigCollider;
+	Collider2D[] whirligigBoxCollider2D;
+
+	float whirligigPropSpeed=30;
+	int plankCount=1;
+	/// <summary>
+	/// Stored from "choice_direction" but not read by the rotation in Update.
+	/// </summary>
+	int whirligigPropDirection=-1;
+	int cordSize=2;
+    int triggerNumber;
+
+	bool isRotate = false;
+
+	Dictionary<GameObject, int> dictionary = new Dictionary<GameObject, int>();
+	Vector3 plankSize=Vector3.one;
+
+	void Update () {
+		if (!isHold&&!isTrigger)
+		{
+			for (int i = 0; i < plankCount; i++)
+			{
+				// Orbiting around the centre and then spinning back by the same angle keeps each
+				// plank level while it circles.
+				plankTransform[i].parent.RotateAround(centralPointTransform.position, Vector3.back, whirligigPropSpeed * Time.deltaTime);
+				plankTransform[i].parent.Rotate(Vector3.forward,whirligigPropSpeed*Time.deltaTime);
+				lineRenderer[i].SetPosition(0, centralPointTransform.position);
+				lineRenderer[i].SetPosition(1, plankTransform[i].position);
+			}
+		}
+	}
+	protected override void Init ()
+	{
+		base.Init ();
+
+	}
+
+	/// <summary>
+	/// Wires one plank's colliders: landing on it from above makes it solid and parents the rider;
+	/// approaching from below moves the rider to layer 13 so it passes through.
+	/// </summary>
+	public void SpinningMethod(SceneItemCollider itemCollider,SceneItemCollider triggerCollider2D, SceneItemCollider triggerCollider)
+	{
+        triggerCollider2D.SetTriggerEnterEvent(a =>
+        {
+            if ((a.GetComponent<Rigidbody2D>() != null))
+            {
+                // Only bodies on layers 8, 11 and 12 are handled.
+                if (a.layer==11| a.layer == 12 | a.layer == 8)
+                {
+                    if(a.GetComponent<Rigidbody2D>().velocity.y <= 0.05f)
+                    {
+                        if (a.transform.position.y > triggerCollider2D.transform.position.y + 0.1f)
+                        {
+                            // triggerNumber is shared by every plank of the wheel, not kept per
+                            // plank.
+                            triggerNumber = 0;
+                            itemCollider.IsTigger = false;
+                            triggerCollider2D.IsTigger = true;
+                            triggerCollider.IsTigger = true;
+                            a.transform.SetParent(itemCollider.transform.parent);
+                            return;
+                        }
+                     }
+                    if (a.transform.position.y < itemCollider.transform.position.y)
+                    {
+                        // Add throws if the body is already recorded, for example when the stay
+                        // event fires again on the next frame.
+                        dictionary.Add(a.gameObject, a.layer);
+                        a.layer = 13;
+                    }
+                }
+            }
+        });
+        itemCollider.SetCollisonStayEvent(a =>
+       {
+            if ((a.GetComponent<Rigidbody2D>() != null))
+            {
+                if (a.layer == 11 | a.layer == 12 | a.layer == 8)
+                {
+                    Vector2 velocity = a.GetComponent<Rigidbody2D>().velocity;
+                    if (triggerNumber == 0)
+                    {
+                        if (a.transform.position.y > itemCollider.transform.position.y + 0.1f)
+                        {
+                            itemCollider.IsTigger = false;
+                            triggerCollider2D.IsTigger = true;
+                            triggerCollider.IsTigger = true;
+                            a.transform.SetParent(itemCollider.transform.parent);
+                            return;
+                        }
+                    }
+                    if (a.transform.position.y < itemCollider.transform.position.y)
+                    {
+                        dictionary.Add(a.gameObject, a.layer);
+                        a.layer = 13;
+                    }
+
+                   
+                }
+              
+            }
+        });
+        itemCollider.SetCollisonExitEvent(b => {
+           if ((b.GetComponent<Rigidbody2D>() != null))
+            {
+                b.transform.SetParent(null);
+            }
+       });
+        triggerCollider2D.SetTriggerExitEvent(b => {
+           if ((b.GetComponent<Rigidbody2D>() != null))
+            {
+                b.transform.SetParent(null);
+                if (dictionary.ContainsKey(b))
+                {
+                    b.layer = dictionary[b];
+                    dictionary.Remove(b);
+                }
+                // A child count of 1 means only the plank is left under its holder, so the plank
+                // goes back to being passable.
+                if (itemCollider.transform.parent.childCount==1)
+                {
+                    itemCollider.IsTigger = true;
+                    triggerNumber = 0;
+                }
+              
+            }
+           
+        });
+        triggerCollider.SetTriggerEnterEvent(c => {
+            if ((c.GetComponent<Rigidbody2D>() != null))
+            {
+				Vector2 a = c.GetComponentInChildren<Rigidbody2D>().velocity;
+
+                // Drops a falling rider off the plank when it reaches this trigger, if one is
+                // still carried.
+                if (itemCollider.transform.parent.childCount!=1&&a.y < 0.05f)
+                {
+                    triggerNumber = 1;
+                    c.transform.SetParent(null);
+                    itemCollider.IsTigger = true;
+                }
+            }
+        });
+
+    }
+
+    protected override void UpdateParameter(List<MetaValue> values)
+    {
+		// 偏移补正
+		transform.position = new Vector3 (transform.position.x, transform.position.y, -1);
+		
+		base.UpdateParameter(values);
+
+		var z=values.Find(v1=>v1.tag=="select_number");
+		if(z!=null)
+		{
+			// Plank count must be set before rebuilding; the planks are always rebuilt, even
+			// without a count.
+			ClearProp();
+			plankCount = int.Parse(z.value);
+			CreateProp();
+		}
+		else
+		{
+			ClearProp();
+			CreateProp();
+		}
+
+		var zz=values.Find(v1=>v1.tag=="select_speed");
+
+		if(zz!=null)
+		{
+			whirligigPropSpeed =int.Parse(zz.value);
+		}
+
+		var zzz=values.Find(v1=>v1.tag=="choice_direction");
+		if(zzz!=null)
+		{
+			whirligigPropDirection =int.Parse(zzz.value);
+		}
+
+		var zzzz=values.Find(v1=>v1.tag=="choice_size");
+		if(zzzz!=null)
+		{
+			// PlankSize only stores the scale, which takes effect on the next rebuild;
+			// "choice_long" below rebuilds again and so applies it only when it is present.
+			PlankSize(int.Parse(zzzz.value));
+		}
+
+		var zzzzz=values.Find(v1=>v1.tag=="choice_long");
+		if(zzzzz!=null)
+		{
+			CordSize(int.Parse(zzzzz.value));
+		}
+		
+	}
+
+	public void CreateProp()
+	{
+
+		// create plank
+		centralPoint = AssetManager.Instance.LoadGameObject ("CentralPoint", "CentralPoint");
+        for (int i = 0; i < plankCount; i++)
+        {
+			GameObject centralPoints=Instantiate (centralPoint);
+			centralPoints.transform.SetParent (root);
+			// Each holder starts a cord length above the centre and is then turned into its slot.
+			centralPoints.transform.localPosition = Vector3.up * cordSize;
+            LuaUIItem luaUIItem = centralPoints.transform.GetComponent<LuaUIItem>();
+            Transform plank = luaUIItem.GetItem("1").transform;
+            plank.localScale = plankSize;
+			plankTransform.Add (plank);
+			lineRenderer.Add (plank.GetComponent<LineRenderer>());
+
+			// Integer division: with 3 planks each step is 120 degrees, with 7 it is 51, so the
+			// slots do not close the full circle.
+			centralPoints.transform.RotateAround(transform.localPosition, Vector3.back, 360 / plankCount * (i + 1));
+
+            // 碰撞器
+            SpinningMethod (plank.GetComponent<SceneItemCollider>(), plank.GetChild(1).GetComponent<SceneItemCollider>(), plank.GetChild(2).GetComponent<SceneItemCollider>());
+
+			lineRenderer[i].SetPosition(0, centralPointTransform.position);
+			lineRenderer[i].SetPosition(1, plankTransform[i].position);
+
+			// 调整角度
+			if(plankCount==3){
+				// Quaternion.z is a quaternion component, not an angle in degrees.
+				plank.parent.rotation=Quaternion.Euler(0,0,centralPoints.transform.rotation.z/2);
+			}
+			if(plankCount==4){
+				plank.parent.rotation=Quaternion.Euler(0,0,-centralPoints.transform.rotation.z);
+			}
+
+			gameObjectsProp.Add(centralPoints);
+		}
+		
+	}
+
+	public override bool OnDragCreate ()
+	{
+		base.OnDragCreate ();
+		// 创建
+		CreateProp ();
+		return true;
+	}
+
+	public void CordSize(int num)
+	{
+		cordSize = num;
+		ClearProp ();
+		CreateProp ();
+	}
+
+
+	public void PlankSize(int num)
+	{
+		for(int i=0;i<plankCount;i++){
+			if(num==0){
+				plankSize=Vector3.one;
+			}
+			if(num==1){
+				plankSize=new Vector3(2,1,1);
+			}
+		}
+	}
+
+
+	public override void OnCreate ()
+	{
+		base.OnCreate ();
+    }
+
+	public override void OnCreateEndAll ()
+	{
+		base.OnCreateEndAll ();
+		for(int i=0;i<gameObjectsProp.Count;i++){
+			lineRenderer[i].SetPosition(0, centralPointTransform.position);
+			lineRenderer[i].SetPosition(1, plankTransform[i].position);
+		}
+	}
+
+	/// <summary>
+	/// 销毁
+	/// </summary>
+	public void ClearProp()
+	{
+		// Destroy runs at the end of the frame, so the old objects still exist in this frame.
+		for(int i=0;i<gameObjectsProp.Count;i++){
+			Destroy (gameObjectsProp [i]);
+		}
+		gameObjectsProp.Clear ();
+		lineRenderer.Clear ();
+		plankTransform.Clear ();
+	}
+
+	public override void SetPos (Vector2 pos)
+	{
+		base.SetPos (pos);
+		for(int i=0;i<gameObjectsProp.Count;i++){
+			lineRenderer[i].SetPosition(0, centralPointTransform.position);
+			lineRenderer[i].SetPosition(1, plankTransform[i].position);
+		}
+	}
+	public override void HoldOn ()
+	{
+		base.HoldOn ();
+
+		isHold = true;
+		for (int i = 0; i < gameObjectsProp.Count; i++)
+		{
+			// Resets each cord point while the prop is held.
+			gameObjectsProp[i].transform.Find("Point").localPosition = Vector3.zero;
+			lineRenderer[i].SetPosition(0, centralPointTransform.position);
+			lineRenderer[i].SetPosition(1, plankTransform[i].position);
+		}
+	}
+
+	public void PlankPos(Vector2 pos)
+	{
+		mScenePos = pos;
+		OnReset();
+	}
+
+	public override void HoldOff ()
+	{
+		base.HoldOff ();
+		isHold = false;
+	}
+	
+}

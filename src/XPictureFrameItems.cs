@@ -1,0 +1,6 @@
+using UnityEngine;
+using DravaToJiFen;
+
+public class XPictureFrameItems{
+    public int id;
+}

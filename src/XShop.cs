@@ -1,0 +1,13 @@
+using UnityEngine;
+using DravaToJiFen;
+
+public class XShop {
+    public int id;
+    public string goodsName;
+    public int goodsType;
+    public string goodsDescribe;
+    public int goodsPrice;
+    public int goodsNum;
+    public string goodsImg;
+    
+}

@@ -1,0 +1,3 @@
+public class XShopItemID{
+    public int id;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using DravaToJiFen;
+
+public class XSkinTable {
+    public int id;
+    public int type;
+    public string path;
+    public string name;
+    public string describe;
+  
+}
