@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 /// <summary>
 /// Row of the achievement data table, with a type, a requirement and a goods reward.

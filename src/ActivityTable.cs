@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 public class ActivityTable {
     public int id;

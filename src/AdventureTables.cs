@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 public class AdventureTables{
     public int id;

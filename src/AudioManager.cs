@@ -1,6 +1,4 @@
 using UnityEngine;
-using GG.Framework;
-using GG.Common;
 using XLua;
 using System.Collections.Generic;
 using System;

@@ -1,4 +1,3 @@
-using HLibrary;
 using UnityEngine;
 
 public class FishBomb : MonoBehaviour

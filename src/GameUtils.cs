@@ -1,4 +1,3 @@
-using GameEntity;
 using LitJson;
 using System;
 using System.Collections;

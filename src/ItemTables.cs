@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 /// <summary>
 /// Item data table row. It has the same fields as ShopTables.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 /// <summary>
 /// Shop data table row. It has the same fields as ItemTables.

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Scene.DevelopmentTools;
-using static SceneItem;
-using static UnitConfig;
 
 /// <summary>
 ///       这是一个贴图开关路的 物体简陋通道

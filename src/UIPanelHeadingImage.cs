@@ -1,4 +1,3 @@
-using PEUtil;
 using UnityEngine;
 using UnityEngine.UI;
 

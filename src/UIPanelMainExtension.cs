@@ -1,9 +1,6 @@
-using SolsaVik;
-using SolsaVik.X;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.XUI;
 
 /// <summary>
 /// Main menu panel: shows the player's name and avatar, opens the profile and settings, and unlocks

@@ -1,4 +1,3 @@
-using SolsaVik;
 using System;
 
 using UnityEngine;

@@ -1,4 +1,3 @@
-using SolsaVik;
 
 using UnityEngine;
 using UnityEngine.UI;

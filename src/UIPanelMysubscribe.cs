@@ -1,10 +1,8 @@
-using SolsaVik;
 using System;
 using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.XUI;
 
 /// <summary>
 /// Feed of followed players: the left list holds followed users, the right list their level posts

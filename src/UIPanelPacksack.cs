@@ -1,5 +1,3 @@
-using Berry.Net;
-using Berry.Net.Message;
 using LitJson;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,8 +1,5 @@
-using SolsaVik;
-using LuaBerry;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.XUI;
 
 /// <summary>
 /// Panel for ranked levels; it only forwards its lifecycle calls to the base panel.

@@ -1,10 +1,8 @@
-using SolsaVik;
 using System;
 using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.XUI;
 
 /// <summary>
 /// Leaderboard panel; each toggle index is sent as the ranking type.

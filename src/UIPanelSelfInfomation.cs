@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityExtension;
-using FlatBuffers;
 using UnityEngine.Events;
 ///<summary>
 ///关注发送服务器

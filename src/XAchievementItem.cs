@@ -1,4 +1,3 @@
-using File;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DravaToJiFen;
 
 /// <summary>
 /// Feedback entry. In the mailbox panel, userId 1 with bugId 1 is listed as an official reply.

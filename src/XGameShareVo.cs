@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 /// <summary>
 /// Share content. istrue defaults to -1 until data is filled in.

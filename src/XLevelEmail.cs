@@ -1,4 +1,3 @@
-using DravaToJiFen;
 
 /// <summary>
 /// One mailbox message as read by the mailbox panel. isReceive is compared with 1 when collecting

@@ -1,4 +1,3 @@
-using RedDot;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using File;
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 public class XShop {
     public int id;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DravaToJiFen;
 
 public class XSkinTable {
     public int id;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DravaToJiFen;
 
 /// <summary>
 /// Panel with three tabs: mailbox (0), feedback (1) and redeem code (2). Every tab switch hides all

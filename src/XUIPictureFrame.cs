@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Loader;
 
 /// <summary>
 /// One row in the avatar frame list; clicking it previews the frame in XUIPictureFrame and arms

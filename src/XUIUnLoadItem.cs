@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using DravaToJiFen;
 
 /// <summary>
 /// One row in the list of the player's own unpublished levels, with edit, upload and remove

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEater;
 using UnityEngine;
 using UnityEngine.UI;
 
