@@ -358,8 +358,8 @@ public class CanvasLogin : HWindowBase
                     UITipsWindow.Instance.CloseDialogLoading();
                     UITipsWindow.Instance.Shut();
                     MessageData m = new MessageData(b);
-                    m.Packet2Bean(UserInfoManager.userinfo);
-                    ChartManager.Instance.PutAndSaveSetingValue("usercode", UserInfoManager.userinfo.id + "");
+                    m.Pakcet2Object(XUserInfoManager.XUserInfo);
+                    ChartManager.Instance.PutAndSaveSetingValue("usercode", XUserInfoManager.XUserInfo.id + "");
                     GameCenter.Instance.LoadSceneAsync("Main");
                 },
                 (e) => {
@@ -417,8 +417,8 @@ public class CanvasLogin : HWindowBase
             (b) => {
                 UITipsWindow.Instance.ShowDialog("注册成功！", true);
                 MessageData m = new MessageData(b);
-                m.Packet2Bean(UserInfoManager.userinfo);
-                ChartManager.Instance.PutAndSaveSetingValue("usercode", UserInfoManager.userinfo.id + "");
+                m.Pakcet2Object(XUserInfoManager.XUserInfo);
+                ChartManager.Instance.PutAndSaveSetingValue("usercode", XUserInfoManager.XUserInfo.id + "");
                 GameCenter.Instance.LoadSceneAsync("Main");
             },
         (e) => {

@@ -24,11 +24,10 @@ public class SpriteButton : MonoBehaviour
     public void SetNextPos(Position2 pos)
     {
         nextStartPos = pos;
-        // Key is x and y joined with no separator, so (1,23) and (12,3) share a key and only the
-        // first button registers.
-        if (!UIEditController.Instance.editMesh.allSpriteButtons.ContainsKey("" + pos.x + pos.y))
+        // Key is x and y joined with a comma, so (1,23) and (12,3) stay apart.
+        if (!UIEditController.Instance.editMesh.allSpriteButtons.ContainsKey("" + pos.x + "," + pos.y))
         {
-            UIEditController.Instance.editMesh.allSpriteButtons.Add("" + pos.x + pos.y, this);
+            UIEditController.Instance.editMesh.allSpriteButtons.Add("" + pos.x + "," + pos.y, this);
         }
     }
     private void OnMouseDown()

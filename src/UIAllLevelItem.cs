@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UIAllLevelItem : MonoBehaviour
 {
-    private UserLevel level;
+    private XUserLevelVo level;
     public Button btn_start;
     public Text txt_levelName;
     public Text txt_levelUser;
@@ -15,18 +15,18 @@ public class UIAllLevelItem : MonoBehaviour
         btn_start.onClick.AddListener(OnStartClick);
     }
 
-    public void SetLevel(UserLevel level)
+    public void SetLevel(XUserLevelVo level)
     {
         this.level = level;
         txt_levelName.text = level.levelName;
-        txt_levelUser.text = level.levelUser;
+        txt_levelUser.text = level.userName;
     }
     private void OnStartClick()
     {
         // The loading dialog stays up until the load or an error replaces it.
         UITipsWindow.Instance.ShowDialog("正在加载关卡。。。", () => { }, string.Empty);
 
-        BerryNetObj.Instance.HttpGetBytes(level.levelURL, (bytes) =>
+        BerryNetObj.Instance.HttpGetBytes(level.levelUrl, (bytes) =>
         {
             // Status is set and the packet unpacked into the edit scene info before the scene
             // loads.

@@ -22,8 +22,8 @@ public class UICommentItem : MonoBehaviour
     public void SetComment(string head, string name, string comment)
     {
 
-        // head is parsed as an index into UserInfoManager.avatars.
-        imagehead.sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(head)], string.Concat("Texture/2019/UI/", UserInfoManager.avatars[int.Parse(head)]));
+        // head is parsed as an index into XUserInfoManager.avatars.
+        imagehead.sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(head)], string.Concat("Texture/2019/UI/", XUserInfoManager.avatars[int.Parse(head)]));
 
         textName.text = name;
         textComment.text = comment;

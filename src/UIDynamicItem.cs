@@ -23,8 +23,8 @@ public class UIDynamicItem : MonoBehaviour
 		// The name is left blank; the text shows the user's num value.
 		verbalContentText.text = gameUser.num.ToString();					
 		// heard is an index into the avatar list and throws if it is not a number or out of range.
-		uiImage.sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(gameUser.heard)],
-				"Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(gameUser.heard)]);
+		uiImage.sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(gameUser.heard)],
+				"Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(gameUser.heard)]);
 	}
 
 }

@@ -62,16 +62,16 @@ public class UIPabelPersonalHomepage : UIPanelExtension
 	{
 		base.OnPanelRefersh();
 		//id
-		idText.text = UserInfoManager.userinfo.id.ToString();
+		idText.text = XUserInfoManager.XUserInfo.id.ToString();
 		//名称
-		nameText.text = UserInfoManager.userinfo.username;
+		nameText.text = XUserInfoManager.XUserInfo.username;
 		//头像
-		string headUrl = UserInfoManager.avatars[LuaUtils.StringToInt(UserInfoManager.userinfo.heard)];
+		string headUrl = XUserInfoManager.avatars[LuaUtils.StringToInt(XUserInfoManager.XUserInfo.head)];
 		headImage.sprite = AssetManager.Instance.LoadSprite(headUrl, "Texture/2019/UI/" + headUrl);
 		//关卡设计数量
-		numberLevelsDesigned.text = UserInfoManager.userinfo.uploadNum.ToString();
+		numberLevelsDesigned.text = XUserInfoManager.XUserInfo.uploadNum.ToString();
 		//通过关卡数量
-		numberClearancePoints.text = UserInfoManager.userinfo.userNum.ToString();
+		numberClearancePoints.text = XUserInfoManager.XUserInfo.levelPassed.ToString();
 	}
 
 	/// <summary>

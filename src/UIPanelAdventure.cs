@@ -115,7 +115,7 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 			}, () => {
 				// Body is the user id followed by the level id, in that order.
 				MessageData temp = new MessageData();
-				temp.AddInt(UserInfoManager.userinfo.id);
+				temp.AddInt(XUserInfoManager.XUserInfo.id);
 				temp.AddInt(currentLevelData.LevelID);
 				return temp;
 			});
@@ -159,20 +159,20 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 	{
 		//判断进度
 		BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("syn_user_info"), (b) => {
-			MessageBundle.CreateMessageBundle(b).Pakcet2Object(UserInfoManager.userinfo);
+			MessageData.CreateMessage(b).Pakcet2Object(XUserInfoManager.XUserInfo);
 			if (currentChapter != -1) {
 				Debug.LogError("刷新" + currentChapter);
 				// After a loss the prepare panel reopens on the same level; after a win the map is
 				// shown instead.
 				preparePane.SetActive(!GameCenter.Instance.lastIsVectory);
-				listView.MoveTo(UserInfoManager.userinfo.officialNum);
+				listView.MoveTo(XUserInfoManager.XUserInfo.officialNum);
 				ShowAdventureList(currentChapter);
 				mapback.SetActive(GameCenter.Instance.lastIsVectory);
 			}
 		}, (e) => {
 			
 		}, () => {
-			return UserInfoManager.userinfo.id;
+			return XUserInfoManager.XUserInfo.id;
 		});
 
 		
@@ -215,16 +215,16 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 			item.SetLevelName(items[i].LevelName);
 			item.SetLevelTexture(AssetManager.Instance.LoadSprite("ui_adventure_chapter" + chapter / 1000, "Texture/2019/UI/ui_adventure_chapter" +
 				(chapter / 1000)));
-			Debug.Log(UserInfoManager.userinfo.officialNum);
+			Debug.Log(XUserInfoManager.XUserInfo.officialNum);
 			// A level is locked when its position in the full level table is past the player's
 			// progress, e.g. progress 3 unlocks table positions 0 to 3.
-			item.SetStatus(UserInfoManager.userinfo.officialNum < ChartManager.Instance.GetLevelData().IndexOf(items[i]));
+			item.SetStatus(XUserInfoManager.XUserInfo.officialNum < ChartManager.Instance.GetLevelData().IndexOf(items[i]));
 			SetUIAdventureItemClick(item.GetComponent<Button>(), items[i]);
 		}
 		int num = chapter/1000;
 		// For chapter 1 progress maps straight to a page; otherwise it is divided by 6 times the
 		// chapter number, e.g. progress 30 in chapter 2 gives page 2.
-		listView.MoveTo(num == 1?GetPageIndex(UserInfoManager.userinfo.officialNum):GetPageIndex(UserInfoManager.userinfo.officialNum/ (6*num)));
+		listView.MoveTo(num == 1?GetPageIndex(XUserInfoManager.XUserInfo.officialNum):GetPageIndex(XUserInfoManager.XUserInfo.officialNum/ (6*num)));
 
 	}
 
@@ -300,7 +300,7 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 
 			}, () => {
 				MessageData temp = new MessageData();
-				temp.AddInt(UserInfoManager.userinfo.id);
+				temp.AddInt(XUserInfoManager.XUserInfo.id);
 				temp.AddInt(levelData.LevelID);
 				return temp;
 			});

@@ -61,7 +61,7 @@ public class UIPanelChallenge : UIPanelExtension
             // the server decides the charge.
             UITipsWindow.Instance.ShowDialog("是否花费100金币刷新关卡？\n(全部打通6关可自动刷新)",() => 
             {
-                if (UserInfoManager.userinfo.gold >= 100)
+                if (XUserInfoManager.XUserInfo.money_one >= 100)
                 {
                     RefershChallengeLevels(1);
                 }
@@ -137,7 +137,7 @@ public class UIPanelChallenge : UIPanelExtension
         paneLevelDescription.SetActive(false);
         // Cached challenge list is reused until six or more levels are passed, then a free refresh
         // (type 0) replaces it.
-        ChallengeData challengeData = UserInfoManager.LoadChallengeData();
+        ChallengeData challengeData = XUserInfoManager.LoadChallengeData();
         if (challengeData == null)
         {
             Debug.Log(1);
@@ -297,7 +297,7 @@ public class UIPanelChallenge : UIPanelExtension
             else
             {
                 this.challengeLevels = challengeLevels;
-                UserInfoManager.SaveChallengeData(new ChallengeData(this.challengeLevels));
+                XUserInfoManager.SaveChallengeData(new ChallengeData(this.challengeLevels));
                 UITipsWindow.Instance.Shut();
             }
             LoadUILevels();
@@ -310,7 +310,7 @@ public class UIPanelChallenge : UIPanelExtension
             // Request body order is user id, refresh type (0 free, 1 paid), filter index, search
             // text.
             MessageData data = new MessageData();
-            data.AddInt(UserInfoManager.userinfo.id);
+            data.AddInt(XUserInfoManager.XUserInfo.id);
             data.AddInt(type);
             data.AddInt(refineIndex);
             data.AddString(inputField.text);
@@ -406,7 +406,7 @@ public class UIPanelChallenge : UIPanelExtension
             }, () => 
             {
                 MessageData data = new MessageData();
-                data.AddInt(UserInfoManager.userinfo.id);
+                data.AddInt(XUserInfoManager.XUserInfo.id);
                 data.AddInt(userLevelVo.levelId);
                 return data;
             });
@@ -435,7 +435,7 @@ public class UIPanelChallenge : UIPanelExtension
         } , () => 
         {
             MessageData data = new MessageData();
-            data.AddInt(UserInfoManager.userinfo.id);
+            data.AddInt(XUserInfoManager.XUserInfo.id);
             data.AddInt(currentUserLevel.levelId);
             return data;
         });

@@ -19,8 +19,8 @@ public class UIPanelChangeInfo : UIPanelExtension {
     {
         base.OnPanelDisplay();
         // The stored head is a numeric string; a value that is not an integer throws here.
-        toggleGroup.SetToggleIndex(Int32.Parse(UserInfoManager.userinfo.heard));
-        inputField.text = UserInfoManager.userinfo.username;
+        toggleGroup.SetToggleIndex(Int32.Parse(XUserInfoManager.XUserInfo.head.Split(',')[0]));
+        inputField.text = XUserInfoManager.XUserInfo.username;
         transform.GetChild(0).localScale = Vector3.one;
     }
     public override void OnPanelShut()
@@ -51,8 +51,8 @@ public class UIPanelChangeInfo : UIPanelExtension {
                 UITipsWindow.Instance.ShowDialog("修改成功！", true);
                 // Local user info is only updated after the server returns state 0, using the
                 // values still in the form.
-                UserInfoManager.userinfo.heard = toggleGroup.GetSelectIndex() + String.Empty;
-                UserInfoManager.userinfo.username = inputField.text + String.Empty;
+                XUserInfoManager.XUserInfo.head = toggleGroup.GetSelectIndex() + String.Empty;
+                XUserInfoManager.XUserInfo.username = inputField.text + String.Empty;
                 Debug.Log(HWindowManager.Instance.GetActiveSingleWindow());
                 HWindowManager.Instance.RefirshActiveWindow();
             }
@@ -66,7 +66,7 @@ public class UIPanelChangeInfo : UIPanelExtension {
         }, () => 
         {
             MessageData data = new MessageData();
-            data.AddInt(UserInfoManager.userinfo.id);
+            data.AddInt(XUserInfoManager.XUserInfo.id);
             data.AddString(inputField.text);
             // Avatar index is sent as a string, matching how the head is stored locally.
             data.AddString(toggleGroup.GetSelectIndex() + String.Empty);

@@ -76,7 +76,7 @@ public class UIPanelCommnet : UIPanelExtension {
                 }, () =>
                 {
                     MessageData data = new MessageData();
-                    data.AddInt(UserInfoManager.userinfo.id);
+                    data.AddInt(XUserInfoManager.XUserInfo.id);
                     data.AddInt(uploadItemData.userLevel.levelId);
                     return data;
                 });

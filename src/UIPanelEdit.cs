@@ -12,6 +12,9 @@ public class UIPanelEdit : UIPanelExtension
 
 	public UIListView unLoadList;
 	public UIToggleRoot toggleGroup;
+	public static UIPanelEdit Instance;
+	public GameObject shareRoot;
+	public Text shareText;
 
     int selectIndex = 0;
 	/// <summary>
@@ -34,7 +37,7 @@ public class UIPanelEdit : UIPanelExtension
                     GameObject item = unLoadList.AddItem(-1, false, -1);
                     if (item != null)
                     {
-                        item.GetComponent<UIUnLoadItem>().SetInfo(levelList[i]);
+                        item.GetComponent<XUIUnloadItem>().SetInfo(levelList[i]);
                     }
                 }
                 // Scrolls to the end after filling; with an empty or null list nothing is added
@@ -54,7 +57,7 @@ public class UIPanelEdit : UIPanelExtension
                 MessageData.CreateMessage(b).Pakcet2Object(levels);
                 for(int i=0;i<levels.Count;i++)
                 {
-                    unLoadList.AddItem<UIUpLoadItem>(-1, false).setInfo(levels[i]);
+                    unLoadList.AddItem<XUILoadItem>(-1, false).setInfo(levels[i], unLoadList, i + 1);
                 }
             },
             (string e) =>
@@ -79,6 +82,7 @@ public class UIPanelEdit : UIPanelExtension
 	public override void OnPanelCreate ()
 	{
 		base.OnPanelCreate ();
+		Instance = this;
 		Centers [0].SetActive (false);
 		Centers [1].SetActive (false);
 		Centers [1].SetActive (true);
@@ -116,6 +120,14 @@ public class UIPanelEdit : UIPanelExtension
 		ChartManager.selectEditMap = string.Empty;
 		GameCenter.Instance.GameStatus = GameStatus.Edit;
 		GameCenter.Instance.LoadSceneAsync ("EditScene");
+	}
+	/// <summary>
+	/// Opens the share popup with the share text and the level's name.
+	/// </summary>
+	public void UIPanelShare (string text, string levelName)
+	{
+		shareText.text = text + levelName;
+		shareRoot.SetActive (true);
 	}
 	public void RemoveUnLoadItem (GameObject item)
 	{

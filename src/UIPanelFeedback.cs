@@ -26,9 +26,9 @@ public class UIPanelFeedback : UIPanelExtension
                 item.SetActive(true);
                 // The avatar index is parsed from the stored head value, so a non-numeric or
                 // out-of-range value throws here.
-                item.transform.Find("ImageOther").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(UserInfoManager.userinfo.heard)]);
+                item.transform.Find("ImageOther").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(XUserInfoManager.XUserInfo.head.Split(',')[0])]);
                 item.transform.Find("CommentBody/Text").GetComponent<Text>().text = inputField.text;
-                item.transform.Find("CommentBody/TextName").GetComponent<Text>().text = UserInfoManager.userinfo.username;
+                item.transform.Find("CommentBody/TextName").GetComponent<Text>().text = XUserInfoManager.XUserInfo.username;
                 item.transform.Find("CommentBody/TextTime").GetComponent<Text>().text = DateTime.Now.ToString();
                 // Type 2 lays the row out as the player's own message, right-aligned with the
                 // avatar last.
@@ -46,7 +46,7 @@ public class UIPanelFeedback : UIPanelExtension
               , () =>
               {
                   MessageData me = new MessageData();
-                  me.AddInt(UserInfoManager.userinfo.id);
+                  me.AddInt(XUserInfoManager.XUserInfo.id);
                   me.AddString(inputField.text);
 
                   // The field is cleared only after its text has been packed, so the message sent
@@ -85,14 +85,14 @@ public class UIPanelFeedback : UIPanelExtension
                 item.SetActive(true);
                 // A userId of 1 marks an official reply; every other row uses the current player's
                 // avatar and name.
-                item.transform.Find("ImageOther").GetComponent<Image>().sprite = texts[i].userId != 1 ? Resources.Load<Sprite>("Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(UserInfoManager.userinfo.heard)]) : Resources.Load<Sprite>("Texture/2019/UI/ui-ico-touxiangguanfang");
+                item.transform.Find("ImageOther").GetComponent<Image>().sprite = texts[i].userId != 1 ? Resources.Load<Sprite>("Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(XUserInfoManager.XUserInfo.head.Split(',')[0])]) : Resources.Load<Sprite>("Texture/2019/UI/ui-ico-touxiangguanfang");
                 // An empty official text means support has not answered yet, so the player's own
                 // text is shown.
                 item.transform.Find("CommentBody/Text").GetComponent<Text>().text = texts[i].officalText == string.Empty ? texts[i].playerText : texts[i].officalText;
                 // userId doubles as the layout type, so only official rows (1) get the left-hand
                 // layout.
                 this.InitItem(item, texts[i].userId);
-                item.transform.Find("CommentBody/TextName").GetComponent<Text>().text = texts[i].userId != 1 ? UserInfoManager.userinfo.username : "官方";
+                item.transform.Find("CommentBody/TextName").GetComponent<Text>().text = texts[i].userId != 1 ? XUserInfoManager.XUserInfo.username : "官方";
 
              
                 item.transform.Find("CommentBody/TextTime").GetComponent<Text>().text = texts[i].updateTime;
@@ -116,7 +116,7 @@ public class UIPanelFeedback : UIPanelExtension
               }
                , () =>
                {
-                   return UserInfoManager.userinfo.id;
+                   return XUserInfoManager.XUserInfo.id;
                });
     }
 	public override void OnPanelShut ()

@@ -98,7 +98,7 @@ public class UIPanelFinishComment : UIPanelExtension
         }, (string e) => { UITipsWindow.Instance.ShowDialog(e, () => { BasePanel.Shut(); }); }, () =>
         {
             MessageData md = new MessageData();
-            md.AddInt(UserInfoManager.userinfo.id);
+            md.AddInt(XUserInfoManager.XUserInfo.id);
             md.AddInt(GameCenter.Instance.userLevelVo.levelId);
             return md;
         }
@@ -120,7 +120,7 @@ public class UIPanelFinishComment : UIPanelExtension
             // The comment is shown before the server replies, so it stays listed even if the post
             // fails.
             UICommentItem item = listView.AddItem<UICommentItem>(1, false);
-            item.SetComment(UserInfoManager.userinfo.heard, UserInfoManager.userinfo.username, inputField.text);
+            item.SetComment(XUserInfoManager.XUserInfo.head.Split(',')[0], XUserInfoManager.XUserInfo.username, inputField.text);
             StartCoroutine(HTimer.FrameNext(() =>
             {
                 listView.AlignVertical(item.GetComponent<RectTransform>().sizeDelta.y);
@@ -139,7 +139,7 @@ public class UIPanelFinishComment : UIPanelExtension
             }, (string e) => { UITipsWindow.Instance.Shut(); }, () =>
             {
                 MessageData md = new MessageData();
-                md.AddInt(UserInfoManager.userinfo.id);
+                md.AddInt(XUserInfoManager.XUserInfo.id);
                 md.AddInt(GameCenter.Instance.userLevelVo.levelId);
                 // The values 2 and 0 are sent ahead of the text in the order the server expects.
                 md.AddInt(2);

@@ -21,8 +21,8 @@ public class UIPanelLevelComment : UIPanelExtension
             BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("dynamics_reply"), (byte[] b) => {
                  LuaUIItem item = listView.AddItem<LuaUIItem>(-1, false);
                 item.gameObject.SetActive(true);
-                item.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(UserInfoManager.userinfo.heard)], "Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(UserInfoManager.userinfo.heard)]);
-                item.GetItem("name").GetComponent<Text>().text = UserInfoManager.userinfo.username;
+                item.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(XUserInfoManager.XUserInfo.head.Split(',')[0])], "Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(XUserInfoManager.XUserInfo.head.Split(',')[0])]);
+                item.GetItem("name").GetComponent<Text>().text = XUserInfoManager.XUserInfo.username;
                 item.GetItem("time").GetComponent<Text>().text = DateTime.Now.ToShortDateString();
                 item.GetItem("content").GetComponent<Text>().text = inputField.text;
                 inputField.text = string.Empty;
@@ -31,7 +31,7 @@ public class UIPanelLevelComment : UIPanelExtension
             }, () => {
                 MessageData data = new MessageData();
                 data.AddInt(id);
-                data.AddInt(UserInfoManager.userinfo.id);
+                data.AddInt(XUserInfoManager.XUserInfo.id);
                 data.AddString(inputField.text);
                 return data;
             }
@@ -58,7 +58,7 @@ public class UIPanelLevelComment : UIPanelExtension
                 item.gameObject.SetActive(true);
                 // Each avatar index is parsed from the server's text, so a bad value stops filling
                 // the list at that row.
-                item.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(vos[i].avatar)], "Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(vos[i].avatar)]);
+                item.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(vos[i].avatar)], "Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(vos[i].avatar)]);
                 item.GetItem("name").GetComponent<Text>().text = vos[i].name;
                 item.GetItem("time").GetComponent<Text>().text = vos[i].createTime;
                 item.GetItem("content").GetComponent<Text>().text = vos[i].commentText;

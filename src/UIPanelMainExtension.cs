@@ -55,16 +55,16 @@ public class UIPanelMainExtension : UIPanelExtension
     public override void OnPanelRefersh()
     {
 
-        var playerName = UserInfoManager.userinfo.username;
+        var playerName = XUserInfoManager.XUserInfo.username;
         // The stored avatar field is a string index into avatars; a value that does not parse or
         // is out of range fails here.
-        var playerAvatar = UserInfoManager.avatars[LuaUtils.StringToInt(UserInfoManager.userinfo.heard)];
+        var playerAvatar = XUserInfoManager.avatars[LuaUtils.StringToInt(XUserInfoManager.XUserInfo.head)];
         textName.text = playerName;
         avatar.sprite = AssetManager.Instance.LoadSprite(playerAvatar, $"Texture/2019/UI/{playerAvatar}");
 
-        var officialNum = UserInfoManager.userinfo.officialNum;
+        var officialNum = XUserInfoManager.XUserInfo.officialNum;
 
-        Debug.Log("名字：" + UserInfoManager.userinfo.username);
+        Debug.Log("名字：" + XUserInfoManager.XUserInfo.username);
         Debug.Log(officialNum);
 
         // Unlocking is one-way: nothing here locks the button again if officialNum drops below 2.

@@ -44,7 +44,7 @@ public class UIPanelMainSetBindAccount : UIPanel
 
                     // The reply is unpacked into the shared userinfo object, so the rest of the
                     // game sees the bound account at once.
-                    MessageData.CreateMessage(bytes).Pakcet2Object(UserInfoManager.userinfo);
+                    MessageData.CreateMessage(bytes).Pakcet2Object(XUserInfoManager.XUserInfo);
 
                     windowParent.OpenPanel("Panel_wsxy");
 
@@ -61,7 +61,7 @@ public class UIPanelMainSetBindAccount : UIPanel
                     // Field order is id, username, password; it must match what the bind endpoint
                     // reads.
                     MessageData msg = new MessageData();
-                    msg.AddInt(UserInfoManager.userinfo.id);
+                    msg.AddInt(XUserInfoManager.XUserInfo.id);
                     msg.AddString(input_username.text);
                     msg.AddString(input_password.text);
                     return msg;

@@ -90,7 +90,7 @@ public class UIPanelMysubscribe : UIPanelExtension
                     delegate ()
                     {
                         MessageData msg = new MessageData();
-                        msg.AddInt(UserInfoManager.userinfo.id);
+                        msg.AddInt(XUserInfoManager.XUserInfo.id);
                         msg.AddString(inputfield.text);
                         return msg;
                     }
@@ -126,7 +126,7 @@ public class UIPanelMysubscribe : UIPanelExtension
                     item.gameObject.SetActive(true);
 
                     item.GetItem("avatar").GetComponent<Image>().sprite =
-                        AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(users[i].heard)], $"Texture/2019/UI/{UserInfoManager.avatars[int.Parse(users[i].heard)]}");
+                        AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(users[i].heard)], $"Texture/2019/UI/{XUserInfoManager.avatars[int.Parse(users[i].heard)]}");
 
                     item.GetItem("name").GetComponent<Text>().text = users[i].name;
 
@@ -141,10 +141,10 @@ public class UIPanelMysubscribe : UIPanelExtension
             {
 
             },
-            () => (object)UserInfoManager.userinfo.id);
+            () => (object)XUserInfoManager.XUserInfo.id);
 
         // The first load shows posts from everyone followed (isAll 1) for the current user.
-        LoadingInfomationData(UserInfoManager.userinfo.id, 1, 0);
+        LoadingInfomationData(XUserInfoManager.XUserInfo.id, 1, 0);
 
 
     }
@@ -176,7 +176,7 @@ public class UIPanelMysubscribe : UIPanelExtension
                     var luaItem = currenItem.GetComponent<LuaUIItem>();
 
                     luaItem.GetItem("avatar").GetComponent<Image>().sprite =
-                        AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(levelDynamicses[i].headid)], $"Texture/2019/UI/{UserInfoManager.avatars[int.Parse(levelDynamicses[i].headid)]}");
+                        AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(levelDynamicses[i].headid)], $"Texture/2019/UI/{XUserInfoManager.avatars[int.Parse(levelDynamicses[i].headid)]}");
 
                     luaItem.GetItem("username").GetComponent<Text>().text = levelDynamicses[i].name;
                     luaItem.GetItem("levelname").GetComponent<Text>().text = levelDynamicses[i].levelName;
@@ -275,7 +275,7 @@ public class UIPanelMysubscribe : UIPanelExtension
                     // The request is built from the label before it changes: "收藏" sends 0 (add),
                     // otherwise 1 (remove).
                     msg.AddInt(btn.GetComponentInChildren<Text>().text == "收藏" ? 0 : 1);
-                    msg.AddInt(UserInfoManager.userinfo.id);
+                    msg.AddInt(XUserInfoManager.XUserInfo.id);
                     msg.AddInt(levelId);
                     return msg;
                 }
@@ -305,7 +305,7 @@ public class UIPanelMysubscribe : UIPanelExtension
                     MessageData msg = new MessageData();
                     // "关注" sends 0 (follow), otherwise 1 (unfollow).
                     msg.AddInt(btnSubScript.GetComponentInChildren<Text>().text == "关注" ? 0 : 1);
-                    msg.AddInt(UserInfoManager.userinfo.id);
+                    msg.AddInt(XUserInfoManager.XUserInfo.id);
                     msg.AddInt(subscribeId);
                     return msg;
                 }
@@ -380,7 +380,7 @@ public class UIPanelMysubscribe : UIPanelExtension
             delegate ()
             {
                 MessageData msg = new MessageData();
-                msg.AddInt(UserInfoManager.userinfo.id);
+                msg.AddInt(XUserInfoManager.XUserInfo.id);
                 msg.AddInt(levelID);
                 return msg;
             });

@@ -176,7 +176,7 @@ public class UIPanelPacksack : UIPanelExtension
          () =>
          {
              //断言：请求Item参数
-             return UserInfoManager.userinfo.id;
+             return XUserInfoManager.XUserInfo.id;
          });
     }
 }

@@ -60,7 +60,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                         // Sends 0 when the label reads "关注" and 1 for any other label, including
                         // "取消关注".
                         md.AddInt((btnSubScript.GetComponentInChildren<Text>().text == "关注" ? 0 : 1));
-                        md.AddInt(UserInfoManager.userinfo.id);  //host
+                        md.AddInt(XUserInfoManager.XUserInfo.id);  //host
                         // The guest id comes from the displayed ID text. It stays a parse of the
                         // previous profile's id until user_home answers, and throws if the text is
                         // not a number.
@@ -88,7 +88,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                  listView.ClearItems();
                  // Favourites always load for the signed-in user, not for the profile owner in
                  // userId.
-                 GetUserCollectLevel(UserInfoManager.userinfo.id);
+                 GetUserCollectLevel(XUserInfoManager.XUserInfo.id);
              }
         );
     }
@@ -118,9 +118,9 @@ public class UIPanelSelfInfomation : UIPanelExtension
                      textDesign.text = "" + userHomeInfo.designNum;
                      textPass.text = "" + userHomeInfo.levelpassNum;
 
-                     // headid is a string index into UserInfoManager.avatars. A non-numeric or
+                     // headid is a string index into XUserInfoManager.avatars. A non-numeric or
                      // out-of-range value throws and stops the rest of this callback.
-                     image.sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(userHomeInfo.headid)],"Texture/2019/UI/"+ UserInfoManager.avatars[int.Parse(userHomeInfo.headid)]);
+                     image.sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(userHomeInfo.headid)],"Texture/2019/UI/"+ XUserInfoManager.avatars[int.Parse(userHomeInfo.headid)]);
                  
                      // isDynamics 0 shows "取消关注"; any other value shows "关注".
                      btnSubScript.GetComponentInChildren<Text>().text = (userHomeInfo.isDynamics==0)?"取消关注":"关注";
@@ -133,7 +133,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
               () =>
               {
                   MessageData md = new MessageData();
-                  md.AddInt( UserInfoManager.userinfo.id); //protal  
+                  md.AddInt( XUserInfoManager.XUserInfo.id); //protal  
                   md.AddInt(userId);       //user
                    return md;
               }
@@ -160,7 +160,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                 GameObject Item = listView.AddItem();
                 Item.SetActive(true);
                 LuaUIItem lItem = Item.GetComponent<LuaUIItem>();
-                lItem.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)], "Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)]); ;
+                lItem.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)], "Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)]); ;
                 lItem.GetItem("username").GetComponent<Text>().text = levelDynamicsVos[i].name;
                 lItem.GetItem("levelname").GetComponent<Text>().text = levelDynamicsVos[i].levelName;
                 lItem.GetItem("rewardpool").GetComponent<Text>().text = levelDynamicsVos[i].jackpot + "";
@@ -199,7 +199,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                 GameObject Item = listView.AddItem();
                 Item.SetActive(true);
                 LuaUIItem lItem = Item.GetComponent<LuaUIItem>();
-                lItem.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(UserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)], "Texture/2019/UI/" + UserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)]); ;
+                lItem.GetItem("avatar").GetComponent<Image>().sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)], "Texture/2019/UI/" + XUserInfoManager.avatars[int.Parse(levelDynamicsVos[i].headid)]); ;
                 lItem.GetItem("username").GetComponent<Text>().text = levelDynamicsVos[i].name;
                 lItem.GetItem("levelname").GetComponent<Text>().text = levelDynamicsVos[i].levelName;
                 lItem.GetItem("rewardpool").GetComponent<Text>().text = levelDynamicsVos[i].jackpot + "";
@@ -303,7 +303,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                 // Server-side fee check for this player and level. The fee shown on the item is
                 // not sent.
                 MessageData msgData = new MessageData();
-                msgData.AddInt(UserInfoManager.userinfo.id);
+                msgData.AddInt(XUserInfoManager.XUserInfo.id);
                 msgData.AddInt(levelID);
                 return msgData;
             }

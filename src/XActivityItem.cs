@@ -161,7 +161,7 @@ public class XActivityItem : MonoBehaviour
                 buttonLeave.onClick.AddListener(() =>
                 {
                     HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelActivity>().BasePanel.Shut();
-                    HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelEdit>().BasePanel.Display();
+                    HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<UIPanelEdit>().BasePanel.Display();
                 });
 
                 // condition is the target count as text, and int.Parse throws if it is not

@@ -22,7 +22,7 @@ public class XFriendItem : MonoBehaviour
     /// </summary>
     public Image imagePlayer;
 
-    XPlayerVo xPlayerVo;
+    PlayerVo xPlayerVo;
     private void Start()
     {
         buttonHead.onClick.AddListener(ButtonUserHeadListener);
@@ -30,7 +30,7 @@ public class XFriendItem : MonoBehaviour
     /// <summary>
     /// Stores the player so a later click on the head can request that player's page.
     /// </summary>
-    public void SetInfo(XPlayerVo xPlayerVo)
+    public void SetInfo(PlayerVo xPlayerVo)
     {
         this.xPlayerVo = xPlayerVo;
         // head is "avatarIndex,outfit"; with no comma, an empty outfit name is loaded.

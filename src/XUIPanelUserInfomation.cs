@@ -62,7 +62,7 @@ public class XUIPanelUserInfomation : UIPanelExtension
         button_Edit.onClick.AddListener(() =>
         {
 
-            HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelChangeInfo>().BasePanel.Display();
+            HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<UIPanelChangeInfo>().BasePanel.Display();
         });
         button_Attention.onClick.AddListener(AttentionListener);
         uIToggleRoot.SetToggleSelect((index) =>

@@ -18,7 +18,10 @@ namespace UnityEngine
         internal byte[] data = new byte[0];
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
+        public TextureFormat format = TextureFormat.RGBA32;
+        public Color GetPixelBilinear(float u, float v) { return Color.clear; }
+        public void SetPixel(int x, int y, Color c) { }
         public bool LoadImage(byte[] bytes) { data = bytes ?? new byte[0]; return data.Length > 0; }
         public byte[] EncodeToPNG() { return data.Length > 0 ? data : new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }; }
         public byte[] EncodeToJPG() { return EncodeToPNG(); }

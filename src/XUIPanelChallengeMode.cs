@@ -5,9 +5,12 @@ using UnityEngine.UI;
 /// <summary>
 /// Recommended player-made levels, fetched page by page.
 /// </summary>
-public class newXUIPanelChallengeMode : UIPanelExtension
+public class XUIPanelChallengeMode : UIPanelExtension
 {
+    public static XUIPanelChallengeMode Instance;
     public UIListView uIListView_Recommend;
+    public UIToggleRoot uIToggleRootTitleBar;
+    public UIToggleRoot uIToggleRootScreen;
 
     List<XUserLevelVo> list = new List<XUserLevelVo>();
 
@@ -24,6 +27,7 @@ public class newXUIPanelChallengeMode : UIPanelExtension
     public override void OnPanelCreate()
     {
         base.OnPanelCreate();
+        Instance = this;
 
 
     }
@@ -32,6 +36,17 @@ public class newXUIPanelChallengeMode : UIPanelExtension
     {
         base.OnPanelDisplay();
        
+    }
+
+    /// <summary>
+    /// Hides the open summaries of the level rows before one opens.
+    /// </summary>
+    public void Init()
+    {
+        foreach (XUILoadItem item in GetComponentsInChildren<XUILoadItem>())
+        {
+            item.goExtend.SetActive(false);
+        }
     }
 
     private void RequestRecommendLevelData()

@@ -99,7 +99,7 @@ public class XUIUnloadItem : MonoBehaviour {
         UITipsWindow.Instance.ShowDialog("是否删除 " + sceneMaplist.mapName + " 这个关卡？", () => {
             Debug.LogError("11");
             ChartManager.Instance.ChangeMapListUpLoad(sceneMaplist.mapID);  //修改地图数据
-            HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelEdit>().RemoveUnLoadItem(this.gameObject);
+            HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<UIPanelEdit>().RemoveUnLoadItem(this.gameObject);
 
             string event_id = "event_Delete_Level";
             JAnalytics.CountEvent countEvent = new JAnalytics.CountEvent(event_id);
@@ -160,10 +160,10 @@ public class XUIUnloadItem : MonoBehaviour {
 
                         // After a successful upload the share panel opens, the map is updated in
                         // the stored list, and this row is removed from the edit list.
-                        XUIPanelEdit.Instance.UIPanelShare(ChartManager.Instance.GetTextInfoByID("300403").content, uploadData.levelName);
+                        UIPanelEdit.Instance.UIPanelShare(ChartManager.Instance.GetTextInfoByID("300403").content, uploadData.levelName);
                         UITipsWindow.Instance.Shut();
                         ChartManager.Instance.ChangeMapListUpLoad(uploadData.LUUID);
-                        HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelEdit>().RemoveUnLoadItem(this.gameObject);
+                        HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<UIPanelEdit>().RemoveUnLoadItem(this.gameObject);
                         buttonUpLoad.gameObject.SetActive(false);
                     }
                 }, (error) => {

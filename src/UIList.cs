@@ -1,0 +1,10 @@
+/// <summary>
+/// The on-screen controls.
+/// </summary>
+public enum UIList
+{
+    Left,
+    Right,
+    Jump,
+    Skill
+}

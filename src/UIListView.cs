@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A list whose rows are clones of a template (listItem), added to the content of its scroll view.
+/// </summary>
+public class UIListView : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject template;
+    public ScrollRect scrollRect;
+    private Transform content;
+    private readonly List<GameObject> items = new List<GameObject>();
+
+    /// <summary>
+    /// The row template; by default the descendant named "listItem".
+    /// </summary>
+    public GameObject listItem
+    {
+        get { Init(); return template; }
+        set { Init(); template = value; }
+    }
+
+    private void Awake()
+    {
+        Init();
+    }
+
+    public void Init()
+    {
+        if (content != null)
+        {
+            return;
+        }
+        if (template == null)
+        {
+            Transform found = FindDeep(transform, "listItem");
+            template = found == null ? null : found.gameObject;
+        }
+        if (scrollRect == null)
+        {
+            scrollRect = GetComponentInChildren<ScrollRect>(true) ?? GetComponent<ScrollRect>();
+        }
+        content = scrollRect != null && scrollRect.content != null ? scrollRect.content
+            : template != null && template.transform.parent != null ? template.transform.parent : transform;
+        if (template != null && template.transform.parent != null)
+        {
+            template.SetActive(false);
+        }
+    }
+
+    private static Transform FindDeep(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name)
+            {
+                return child;
+            }
+            Transform found = FindDeep(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Adds a clone of the template at the index (-1: at the end) and returns it.
+    /// </summary>
+    public GameObject AddItem(int index = -1, bool isSelect = false, int siblingIndex = -1)
+    {
+        Init();
+        GameObject item = Instantiate(template, content);
+        item.name = template.name;
+        item.SetActive(true);
+        if (index < 0 || index > items.Count)
+        {
+            index = items.Count;
+        }
+        items.Insert(index, item);
+        for (int i = 0; i < items.Count; i++)
+        {
+            items[i].transform.SetAsLastSibling();
+        }
+        return item;
+    }
+
+    public T AddItem<T>(int index = -1, bool isSelect = false)
+    {
+        return AddItem(index, isSelect).GetComponent<T>();
+    }
+
+    public GameObject GetItem(int index)
+    {
+        return items[index];
+    }
+
+    public int GetLength()
+    {
+        return items.Count;
+    }
+
+    public IEnumerable<GameObject> Tolist()
+    {
+        return items.ToArray();
+    }
+
+    public void RemoveItem(GameObject item)
+    {
+        items.Remove(item);
+        Destroy(item);
+    }
+
+    public void ClearItems()
+    {
+        DestroyAllItems();
+    }
+
+    public void DestroyAllItems()
+    {
+        Init();
+        foreach (GameObject item in items)
+        {
+            item.SetActive(false);
+            Destroy(item);
+        }
+        items.Clear();
+    }
+
+    /// <summary>
+    /// Scrolls to a place: 0..1 of the list, or a row index above 1.
+    /// </summary>
+    public void MoveTo(float place)
+    {
+        float normalized = place <= 1 || items.Count <= 1 ? place : 1 - place / (items.Count - 1);
+        if (scrollRect != null)
+        {
+            scrollRect.verticalNormalizedPosition = Mathf.Clamp01(normalized);
+        }
+    }
+
+    public void MoveTop()
+    {
+        MoveTo(1);
+    }
+
+    public void MoveEnd()
+    {
+        MoveTo(0);
+    }
+
+    public void AlignVertical(float height)
+    {
+    }
+}

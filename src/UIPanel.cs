@@ -1,0 +1,114 @@
+using UnityEngine;
+
+/// <summary>
+/// A panel of a window: opens, shuts and refreshes, and passes each of these to its extensions. An exclusive
+/// panel shuts its exclusive siblings when it opens (tabs).
+/// </summary>
+public class UIPanel : MonoBehaviour
+{
+    public HWindowBase windowParent;
+    public bool exclusive;
+    private bool created;
+
+    private void Awake()
+    {
+        Create(GetComponentInParent<HWindowBase>());
+    }
+
+    public void Create(HWindowBase window)
+    {
+        if (created)
+        {
+            return;
+        }
+        created = true;
+        windowParent = window;
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.BasePanel = this;
+        }
+        OnCreate();
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.OnPanelCreate();
+        }
+    }
+
+    protected virtual void OnCreate()
+    {
+    }
+
+    protected virtual void OnDisplay()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void OnShut()
+    {
+    }
+
+    public void Display()
+    {
+        Create(GetComponentInParent<HWindowBase>());
+        if (exclusive && transform.parent != null)
+        {
+            foreach (Transform sibling in transform.parent)
+            {
+                UIPanel other = sibling.GetComponent<UIPanel>();
+                if (other != null && other != this && other.exclusive && other.gameObject.activeSelf)
+                {
+                    other.Shut();
+                }
+            }
+        }
+        gameObject.SetActive(true);
+        OnDisplay();
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.OnPanelDisplay();
+        }
+    }
+
+    /// <summary>
+    /// Opens the panel, then hands the data to its extensions.
+    /// </summary>
+    public virtual void Display(object data)
+    {
+        Display();
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.OnPanelDisplay(data);
+        }
+    }
+
+    public void Shut()
+    {
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.OnPanelShut();
+        }
+        OnShut();
+        gameObject.SetActive(false);
+    }
+
+    public void OnRefersh()
+    {
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.OnPanelRefersh();
+        }
+    }
+
+    /// <summary>
+    /// Opens the sibling panel of that name.
+    /// </summary>
+    public void StartPanel(string name)
+    {
+        Transform sibling = transform.parent == null ? null : transform.parent.Find(name);
+        UIPanel panel = sibling == null ? windowParent.GetChildPanel(name) : sibling.GetComponent<UIPanel>();
+        panel.Display();
+    }
+}

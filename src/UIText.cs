@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// The game's text component.
+/// </summary>
+public class UIText : Text
+{
+}

@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// How a dialog asks: Dialog has OK and Cancel.
+/// </summary>
+public enum TipWindowType
+{
+    Tips,
+    Dialog
+}
+
+/// <summary>
+/// Message dialogs (OK, or OK and Cancel, with callbacks) and the loading spinner, over every screen.
+/// </summary>
+public class UITipsWindow : MonoBehaviour
+{
+    public static UITipsWindow Instance;
+
+    public GameObject dialog;
+    public Text textTitle;
+    public Text textMessage;
+    public Button buttonOk;
+    public Button buttonCancel;
+    public GameObject loading;
+    public Text textLoading;
+
+    private Action onOk;
+    private Action onCancel;
+
+    private void Awake()
+    {
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+        buttonOk.onClick.AddListener(() => Close(onOk));
+        buttonCancel.onClick.AddListener(() => Close(onCancel));
+        dialog.SetActive(false);
+        loading.SetActive(false);
+    }
+
+    private void Close(Action callback)
+    {
+        dialog.SetActive(false);
+        onOk = null;
+        onCancel = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    public void ShowDialog(string message)
+    {
+        ShowDialog(message, null, null, TipWindowType.Tips, string.Empty);
+    }
+
+    /// <summary>
+    /// A message; closeLoading also closes the loading spinner.
+    /// </summary>
+    public void ShowDialog(string message, bool closeLoading)
+    {
+        if (closeLoading)
+        {
+            CloseDialogLoading();
+        }
+        ShowDialog(message);
+    }
+
+    public void ShowDialog(string message, Action ok)
+    {
+        ShowDialog(message, ok, null, TipWindowType.Tips, string.Empty);
+    }
+
+    public void ShowDialog(string message, Action ok, string title)
+    {
+        ShowDialog(message, ok, null, TipWindowType.Tips, title);
+    }
+
+    public void ShowDialog(string message, Action ok, Action cancel, TipWindowType type, string title = "")
+    {
+        onOk = ok;
+        onCancel = cancel;
+        textTitle.text = title ?? string.Empty;
+        textMessage.text = message ?? string.Empty;
+        buttonCancel.gameObject.SetActive(type == TipWindowType.Dialog);
+        dialog.SetActive(true);
+    }
+
+    public void ShowDialogLoading(string text = "")
+    {
+        textLoading.text = text ?? string.Empty;
+        loading.SetActive(true);
+    }
+
+    public void CloseDialogLoading()
+    {
+        loading.SetActive(false);
+    }
+
+    /// <summary>
+    /// Closes the loading spinner; a dialog stays.
+    /// </summary>
+    public void Shut()
+    {
+        CloseDialogLoading();
+    }
+}
