@@ -31,11 +31,30 @@ public class HWindowBase : MonoBehaviour
     {
         HWindowManager.Instance.Register(this);
         OnWindowEnable();
+        StartCoroutine(HTimer.FrameNext(OpenPanels));
     }
 
     private void OnDisable()
     {
+        foreach (UIPanel panel in GetComponentsInChildren<UIPanel>(true))
+        {
+            panel.shown = false;
+        }
         OnWindowDisable();
+    }
+
+    /// <summary>
+    /// Displays the panels that stand open in the window and were not displayed since it opened.
+    /// </summary>
+    private void OpenPanels()
+    {
+        foreach (UIPanel panel in GetComponentsInChildren<UIPanel>())
+        {
+            if (!panel.shown && panel.gameObject.activeInHierarchy)
+            {
+                panel.Display();
+            }
+        }
     }
 
     protected virtual void OnCreate()
@@ -57,14 +76,20 @@ public class HWindowBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the window and hands the data to its open panels.
+    /// Opens the window and displays with the data the panels that open with it (openWith), or else its open
+    /// panels.
     /// </summary>
     public void Display(object data)
     {
         Display();
-        foreach (UIPanel panel in GetComponentsInChildren<UIPanel>())
+        UIPanel[] panels = GetComponentsInChildren<UIPanel>(true);
+        bool chosen = System.Array.Exists(panels, p => p.openWith != string.Empty);
+        foreach (UIPanel panel in panels)
         {
-            panel.Display(data);
+            if (chosen ? panel.openWith == data + string.Empty : panel.gameObject.activeInHierarchy)
+            {
+                panel.Display(data);
+            }
         }
     }
 

@@ -7,7 +7,16 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour
 {
     public HWindowBase windowParent;
+    /// <summary>
+    /// An exclusive panel shuts its exclusive siblings when it opens.
+    /// </summary>
     public bool exclusive;
+    /// <summary>
+    /// The data (as text) of the window's Display(data) that opens this panel.
+    /// </summary>
+    public string openWith = string.Empty;
+    [System.NonSerialized]
+    public bool shown;
     private bool created;
 
     private void Awake()
@@ -65,6 +74,7 @@ public class UIPanel : MonoBehaviour
             }
         }
         gameObject.SetActive(true);
+        shown = true;
         OnDisplay();
         foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
         {
@@ -91,6 +101,7 @@ public class UIPanel : MonoBehaviour
             extension.OnPanelShut();
         }
         OnShut();
+        shown = false;
         gameObject.SetActive(false);
     }
 

@@ -21,6 +21,10 @@ public class Host
         Echo = echo;
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = Path.GetFullPath(dataDir);
+        SystemInfo.deviceUniqueIdentifier = HttpUrls.Setting("deviceId");
+        cn.sharesdk.unity3d.ShareSDK.Settings["wechat_state"] = HttpUrls.Setting("wechat_state");
+        cn.sharesdk.unity3d.ShareSDK.Settings["wechat_openid"] = HttpUrls.Setting("wechat_openid");
+        Physics2D.gravity = new Vector2(0, -10.5f);
         Engine.Reset();
         Engine.Log = Print;
         Engine.Scenes = Scenes.Table;

@@ -12,9 +12,16 @@ public static class Scenes
     {
         [First] = new[]
         {
-            "GameRoot: XDontDestroyUIPanel UICanvansMain",
+            "GameRoot: XMainScenes GameCenter BerryNetObj AudioManager AudioSource",
+            "UI/Window/Canvas_Tips",
+            "UI/Window/Canvas_Login",
+            "UI/Window/Canvas_UserLogin",
         },
-        ["Main"] = new string[0],
+        ["Main"] = new[]
+        {
+            "Main Camera",
+            "UI/Window/Canvas_newMain",
+        },
         ["EditScene"] = new string[0],
     };
 }
