@@ -27,7 +27,26 @@ public static class World
         Directory.CreateDirectory(dir);
         XUserInfoManager.fi = new FileIO(dir);
         XUserInfoManager.userMeta.Clear();
-        return new Host(dir, false);
+        var host = new Host(dir, false);
+        SystemInfo.deviceUniqueIdentifier = "test-device-" + Guid.NewGuid().ToString("N");
+        return host;
+    }
+
+    /// <summary>Starts the program and signs in as a new guest: the main menu is open.</summary>
+    public static Host SignIn()
+    {
+        var host = Boot();
+        host.Wait(0.1f);
+        host.Execute("click Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
+        host.Wait(0.2f);
+        Assert.Equal("Main", Engine.ActiveScene);
+        return host;
+    }
+
+    /// <summary>The text of the Text component at the path.</summary>
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
     public static GameObject Find(string path)
