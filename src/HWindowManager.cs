@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Finds the windows of the scene by name or type; the window displayed last is the active one.
@@ -27,10 +28,24 @@ public class HWindowManager
         windows.Add(window);
     }
 
+    /// <summary>
+    /// The windows of the scene, shut ones too (they are set up when first found).
+    /// </summary>
     private IEnumerable<HWindowBase> Live()
     {
         windows.RemoveAll(w => w == null);
-        return windows;
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            foreach (HWindowBase window in root.GetComponentsInChildren<HWindowBase>(true))
+            {
+                if (!windows.Contains(window))
+                {
+                    windows.Insert(0, window);
+                    window.Create();
+                }
+            }
+        }
+        return windows.ToArray();
     }
 
     public HWindowBase GetWindow(string name)

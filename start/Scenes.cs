@@ -22,6 +22,14 @@ public static class Scenes
             "Main Camera",
             "UI/Window/Canvas_newMain",
         },
-        ["EditScene"] = new string[0],
+        ["EditScene"] = new[]
+        {
+            "Main Camera",
+            "EditRoot",
+            "UI/Window/Canvas_EditMain",
+            "UI/Window/UIDynamicWindow",
+            "UI/Window/UIControlWindow",
+            "UI/Window/Canvas_LevelFinish",
+        },
     };
 }

@@ -8,6 +8,7 @@ namespace UnityEngine.SceneManagement
     {
         public string name;
         public bool isLoaded { get { return name == Engine.ActiveScene; } }
+        public GameObject[] GetRootGameObjects() { return System.Linq.Enumerable.ToArray(Engine.Roots()); }
     }
 
     public static class SceneManager
