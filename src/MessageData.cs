@@ -48,7 +48,7 @@ public class MessageData
     /// </summary>
     public void AddObject(object value)
     {
-        Write(value, value == null ? typeof(object) : value.GetType());
+        Write(value, value == null ? typeof(object) : value.GetType(), 0);
     }
 
     public byte[] ToDataBytes()
@@ -134,7 +134,7 @@ public class MessageData
         return listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
     }
 
-    private void Write(object value, Type type)
+    private void Write(object value, Type type, int depth)
     {
         if (type == typeof(int) || type.IsEnum)
         {
@@ -171,16 +171,16 @@ public class MessageData
                 Type element = ElementType(type);
                 foreach (object item in list)
                 {
-                    Write(item, element);
+                    Write(item, element, depth + 1);
                 }
             }
         }
-        else
+        else if (value != null || depth < 8)
         {
             object target = value ?? Activator.CreateInstance(type);
             foreach (FieldInfo field in Fields(target.GetType()))
             {
-                Write(field.GetValue(target), field.FieldType);
+                Write(field.GetValue(target), field.FieldType, depth + 1);
             }
         }
     }

@@ -172,8 +172,7 @@ public class UIPanelStandaloneSetting : UIPanelExtension
 
     /// <summary>
     /// Moves the highlight to the newly clicked key button and puts the default back on the
-    /// previous one if it was left blank. Nothing happens for the very first click, since no button
-    /// is selected yet.
+    /// previous one if it was left blank.
     /// </summary>
     public void UpdateButtonStatus(Button button)
     {
@@ -181,8 +180,8 @@ public class UIPanelStandaloneSetting : UIPanelExtension
         {
             CheckAndSetDefaultKey();
             currentSelectButton.transform.Find("Image").GetComponent<Image>().color=new Color(1, 1, 1,0);
-            button.transform.Find("Image").GetComponent<Image>().color=new Color(1, 1, 1,1);
         }
+        button.transform.Find("Image").GetComponent<Image>().color=new Color(1, 1, 1,1);
         
     }
 

@@ -13,7 +13,7 @@ public class StartTests
         int before = World.Server.Store.Players.Count;
         host.Execute("click Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
         host.Wait(0.2f);
-        Assert.Equal("Main", Engine.ActiveScene);
+        Assert.True("Main" == Engine.ActiveScene, host.Output.ToString());
         Assert.Equal(before + 1, World.Server.Store.Players.Count);
         var name = World.Find("Canvas_newMain/UIPanel_Main/textName").GetComponent<UnityEngine.UI.Text>().text;
         Assert.Equal(XUserInfoManager.XUserInfo.username, name);
