@@ -68,13 +68,14 @@ public class UIListView : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a clone of the template at the index (-1: at the end) and returns it.
+    /// Adds a clone of the template (named after it with the count of rows before it) at the index (-1: at the
+    /// end) and returns it.
     /// </summary>
     public GameObject AddItem(int index = -1, bool isSelect = false, int siblingIndex = -1)
     {
         Init();
         GameObject item = Instantiate(template, content);
-        item.name = template.name;
+        item.name = template.name + items.Count;
         item.SetActive(true);
         if (index < 0 || index > items.Count)
         {

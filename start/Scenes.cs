@@ -16,6 +16,7 @@ public static class Scenes
             "UI/Window/Canvas_Tips",
             "UI/Window/Canvas_Login",
             "UI/Window/Canvas_UserLogin",
+            "XBCTEST: XBCTEST\n  button: Button\n    Text: Text text=隐藏\n  button11: Button\n    Text: Text text=显示\n  gameObject: Image",
         },
         ["Main"] = new[]
         {

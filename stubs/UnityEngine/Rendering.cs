@@ -192,7 +192,7 @@ namespace UnityEngine
 
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
-    /// <summary>Keeps the clip, volume and settings; plays nothing. The clips it was asked to play are listed.</summary>
+    /// <summary>Keeps the clip, volume and settings; plays nothing. The clips played at a volume above zero are listed.</summary>
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -207,11 +207,11 @@ namespace UnityEngine
         {
             if (clip == null) return;
             endsAt = Time.time + clip.length;
-            Played.Add(clip.name);
+            if (volume > 0 && !mute) Played.Add(clip.name);
         }
         public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip c) { if (c != null) Played.Add(c.name); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null && volume * volumeScale > 0 && !mute) Played.Add(c.name); }
         public void Stop() { endsAt = -1; }
         public void Pause() { endsAt = -1; }
         public void UnPause() { Play(); }

@@ -22,13 +22,21 @@ public static class World
     /// <summary>Starts the program in a fresh data folder, as the start does.</summary>
     public static Host Boot()
     {
+        return Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), "test-device-" + Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>Starts the program on a data folder (a restart when it was used before) and a device.</summary>
+    public static Host Boot(string dir, string device)
+    {
         HttpUrls.Server = Server.Url;
-        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         XUserInfoManager.fi = new FileIO(dir);
         XUserInfoManager.userMeta.Clear();
+        if (XUserInfoManager.fi.HasFile("userData.xbc"))
+            MessageData.CreateMessage(XUserInfoManager.fi.ReadFile("userData.xbc")).Pakcet2Object(XUserInfoManager.userMeta);
+        AudioSource.Played.Clear();
         var host = new Host(dir, false);
-        SystemInfo.deviceUniqueIdentifier = "test-device-" + Guid.NewGuid().ToString("N");
+        SystemInfo.deviceUniqueIdentifier = device;
         return host;
     }
 
