@@ -47,16 +47,26 @@ public class UIPanel : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Shows the panel.
+    /// </summary>
     protected virtual void OnDisplay()
     {
+        gameObject.SetActive(true);
+        shown = true;
     }
 
     public virtual void Start()
     {
     }
 
+    /// <summary>
+    /// Hides the panel.
+    /// </summary>
     public virtual void OnShut()
     {
+        shown = false;
+        gameObject.SetActive(false);
     }
 
     public void Display()
@@ -73,8 +83,6 @@ public class UIPanel : MonoBehaviour
                 }
             }
         }
-        gameObject.SetActive(true);
-        shown = true;
         OnDisplay();
         foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
         {
@@ -101,8 +109,6 @@ public class UIPanel : MonoBehaviour
             extension.OnPanelShut();
         }
         OnShut();
-        shown = false;
-        gameObject.SetActive(false);
     }
 
     public void OnRefersh()
