@@ -51,7 +51,7 @@ public class UIPanelChangeInfo : UIPanelExtension {
                 UITipsWindow.Instance.ShowDialog("修改成功！", true);
                 // Local user info is only updated after the server returns state 0, using the
                 // values still in the form.
-                XUserInfoManager.XUserInfo.head = toggleGroup.GetSelectIndex() + String.Empty;
+                XUserInfoManager.XUserInfo.head = toggleGroup.GetSelectIndex() + (XUserInfoManager.XUserInfo.head.Contains(",") ? XUserInfoManager.XUserInfo.head.Substring(XUserInfoManager.XUserInfo.head.IndexOf(',')) : String.Empty);
                 XUserInfoManager.XUserInfo.username = inputField.text + String.Empty;
                 Debug.Log(HWindowManager.Instance.GetActiveSingleWindow());
                 HWindowManager.Instance.RefirshActiveWindow();

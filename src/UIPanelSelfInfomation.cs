@@ -77,7 +77,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
 
                  // Both tabs clear the list before loading, because the loaders only append items.
                  listView.ClearItems();
-                 LoadLevelList(userId);
+                 LoadLevelList(userHomeInfo.userId);
              }
         );
         btnMyCollection.onClick.AddListener

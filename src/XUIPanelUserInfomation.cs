@@ -282,6 +282,7 @@ public class XUIPanelUserInfomation : UIPanelExtension
 
             }, (e) =>
             {
+                UITipsWindow.Instance.ShowDialog(e, true);
             }, () =>
             {
                 MessageData messageData = new MessageData();
@@ -302,13 +303,11 @@ public class XUIPanelUserInfomation : UIPanelExtension
                     textAttention.text = "关注";
                 }
 
-                // Only unfollow refreshes the active window, so the follow count updates there.
-                HWindowManager.Instance.RefirshActiveWindow();//关注数刷新
-
                 UITipsWindow.Instance.Shut();
 
             }, (e) =>
             {
+                UITipsWindow.Instance.ShowDialog(e, true);
             }, () =>
             {
                 MessageData messageData = new MessageData();
@@ -407,9 +406,8 @@ public class XUIPanelUserInfomation : UIPanelExtension
         }, () =>
         {
             MessageData messageData = new MessageData();
-            messageData.AddInt(XUserInfoManager.XUserInfo.id);
-            // This request sends only the signed-in id and 1, so the liked list does not depend on
-            // the profile shown.
+            // The shown player's id and 1: the levels that player liked.
+            messageData.AddInt(xUserInfoData.id);
             messageData.AddInt(1);
             return messageData;
         });
