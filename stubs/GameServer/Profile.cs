@@ -96,16 +96,16 @@ namespace GameServer
         {
             if (profileSeeded || SeedPlayers.Count == 0) return;
             profileSeeded = true;
-            var others = Levels.Values.Where(l => SeedPlayers.Any(p => p.Info.id == l.Vo.uid)).OrderBy(l => l.Vo.levelId).ToList();
+            var seedLevels = Levels.Values.Where(l => SeedPlayers.Any(p => p.Info.id == l.Vo.uid)).OrderBy(l => l.Vo.levelId).ToList();
             foreach (var p in SeedPlayers)
             {
                 p.Following.AddRange(SeedPlayers.Where(x => x != p).Select(x => x.Info.id));
-                var notMine = others.Where(l => l.Vo.uid != p.Info.id).Select(l => l.Vo.levelId).ToList();
+                var notMine = seedLevels.Where(l => l.Vo.uid != p.Info.id).Select(l => l.Vo.levelId).ToList();
                 p.Praised.AddRange(notMine.Take(2));
                 p.Collected.AddRange(notMine.Skip(2).Take(2));
             }
-            foreach (var l in others) LevelPost(l);
-            var first = Dynamics[0];
+            foreach (var l in seedLevels) LevelPost(l);
+            var first = LevelPost(seedLevels[0]);
             foreach (var p in SeedPlayers.Where(x => x.Info.id != first.Uid))
                 first.Replies.Add(new CommentDyLVo { avatar = HeadIndex(p.Info.head), name = p.Info.username, createTime = first.Time, commentText = "关卡很有趣" });
         }
