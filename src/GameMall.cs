@@ -23,7 +23,7 @@ public class GameMall : MonoBehaviour {
 
     void Button_LfetListener()
     {
-        number = number - 1;
+        number = Mathf.Clamp(number - 1, 0, addNumber - 1);
         // The pager moves first and the label is redrawn after, so both show the same index.
         uIViewPager.Move(number);
         ShowPagination();
@@ -31,7 +31,7 @@ public class GameMall : MonoBehaviour {
 
     void Button_RightListener()
     {
-        number = number + 1;
+        number = Mathf.Clamp(number + 1, 0, addNumber - 1);
         uIViewPager.Move(number);
         ShowPagination();
     }

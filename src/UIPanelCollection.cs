@@ -34,7 +34,11 @@ public class UIPanelCollection : UIPanelExtension
             item.GetComponent<CollectionItem>().itenID = itemInfos[i].itemID;
             SetButtonEvent(item.GetComponent<Button>(), itemInfos[i].itemID);
         }
-        // The preview reads the first entry, so a tab with no items throws here.
+        // The preview reads the first entry; a tab with no items keeps the last preview.
+        if (itemInfos.Count == 0)
+        {
+            return;
+        }
         preview.sprite = AssetManager.Instance.LoadSprite(itemInfos[0].texture, "Texture/2019/" + itemInfos[0].texture);
         textTitle.text = itemInfos[0].itemName;
         textDescript.text = itemInfos[0].itemDes;

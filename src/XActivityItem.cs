@@ -65,12 +65,14 @@ public class XActivityItem : MonoBehaviour
             }
             else if (MessageData.CreateMessage(obj).GetInt() == 1)
             {
+                UITipsWindow.Instance.Shut();
                 return;
             }
 
             UITipsWindow.Instance.Shut();
         }, (obj) =>
         {
+            UITipsWindow.Instance.ShowDialog(obj, true);
         }, () =>
         {
             MessageData messageData = new MessageData();
@@ -333,12 +335,14 @@ public class XActivityItem : MonoBehaviour
             }
             else if (MessageData.CreateMessage(obj).GetInt() == 1)
             {
+                UITipsWindow.Instance.Shut();
                 return;
             }
 
             UITipsWindow.Instance.Shut();
         }, (obj) =>
         {
+            UITipsWindow.Instance.ShowDialog(obj, true);
         }, () =>
         {
             MessageData messageData = new MessageData();

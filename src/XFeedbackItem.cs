@@ -24,10 +24,10 @@ public class XFeedbackItem : MonoBehaviour
         imageFrame.transform.gameObject.SetActive(true);
         iTextContent.text = str;
         iTextUserName.text = XUserInfoManager.XUserInfo.username;
-        // head holds "avatarIndex,frameName". Index 0 picks an entry from avatars, so it must be
-        // between 0 and 5, and the string needs a comma or indexing fails.
+        // head holds "avatarIndex[,frameName]". Index 0 picks an entry from avatars, so it must be
+        // between 0 and 5; without a frame the empty name loads the default frame.
         string[] strheadFrame = XUserInfoManager.XUserInfo.head.Split(',');
-        imageFrame.sprite =XResourcesUtils.ResourcesImage(strheadFrame[1]);
+        imageFrame.sprite = XResourcesUtils.ResourcesImage(strheadFrame.Length > 1 ? strheadFrame[1] : string.Empty);
         imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(strheadFrame[0])], "Texture/2019/UI/" + avatars[int.Parse(strheadFrame[0])]);
         iTextTime.text = "";
     }
@@ -50,7 +50,7 @@ public class XFeedbackItem : MonoBehaviour
         iTextContent.text = xFeedback.playerText;
         iTextUserName.text = XUserInfoManager.XUserInfo.username;
         string[] strheadFrame = XUserInfoManager.XUserInfo.head.Split(',');
-        imageFrame.sprite = XResourcesUtils.ResourcesImage(strheadFrame[1]);
+        imageFrame.sprite = XResourcesUtils.ResourcesImage(strheadFrame.Length > 1 ? strheadFrame[1] : string.Empty);
         imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(strheadFrame[0])], "Texture/2019/UI/" + avatars[int.Parse(strheadFrame[0])]);
         iTextTime.text = xFeedback.createTime;
     }

@@ -13,6 +13,11 @@ public class XMallItem : MonoBehaviour
 
     XLevelEmail xLevelEmail;
 
+    public XLevelEmail Mail
+    {
+        get { return xLevelEmail; }
+    }
+
     UIListView uIListView;
 
     public GameObject goMallOne, goMallTwo;

@@ -47,16 +47,18 @@ public class XUIPanelActivity : UIPanelExtension
         //刷新界面
         UITipsWindow.Instance.ShowDialogLoading("loading...");
         // Reloads the user record so the currency reflects the server; a reply whose first int is
-        // 1 leaves the old record and the loading dialog in place.
+        // 1 leaves the old record.
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("login_synchronization"), (byte[] b) =>
         {
             XUserInfoData user = new XUserInfoData();
             if (MessageData.CreateMessage(b).GetInt() == 1)
             {
+                UITipsWindow.Instance.Shut();
                 return;
             }
             MessageData.CreateMessage(b).Pakcet2Object(user);
             XUserInfoManager.XUserInfo = user;
+            uITextCurrency.text = XUserInfoManager.XUserInfo.money_one + string.Empty;
             UITipsWindow.Instance.Shut();
 
         }, (string e) =>
@@ -67,9 +69,6 @@ public class XUIPanelActivity : UIPanelExtension
         {
             return int.Parse(XUserInfoManager.GetUserData("userID"));
         });
-        // This line runs before the request above answers, so it shows the currency held before
-        // this refresh.
-        uITextCurrency.text = XUserInfoManager.XUserInfo.money_one + string.Empty;
     }
 
     public override void OnPanelCreate()

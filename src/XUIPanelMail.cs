@@ -163,7 +163,7 @@ public class XUIPanelMail : UIPanelExtension {
         XLE.Clear();
         isGet = true;
         for (int i = 0; i < uIListViewMall.GetLength(); i++) { 
-            XLevelEmail xle = uIListViewMall.GetItem(i).GetComponent<XLevelEmail>();
+            XLevelEmail xle = uIListViewMall.GetItem(i).GetComponent<XMallItem>().Mail;
             if (xle.isReceive == 1) {
                 XLE.Add(xle);
             }

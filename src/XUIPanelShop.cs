@@ -141,7 +141,7 @@ public class XUIPanelShop : UIPanelExtension
 
         }, (e) =>
         {
-
+            UITipsWindow.Instance.ShowDialog(e, true);
         }, () =>
         {
             MessageData messageData = new MessageData();
@@ -276,6 +276,7 @@ public class XUIPanelShop : UIPanelExtension
             Debug.Log(MessageData.CreateMessage(b).GetInt());
             if (MessageData.CreateMessage(b).GetInt() == 0)
             {
+                xShopItemID.Add(new XShopItemID { id = item.id });
                 DataRequest(uIToggleRootShop.GetSelectIndex() + 2);
                 AwardItem awardItem = new AwardItem();
                 awardItem.id = item.id;
@@ -336,7 +337,7 @@ public class XUIPanelShop : UIPanelExtension
 
         }, (e) =>
         {
-
+            UITipsWindow.Instance.ShowDialog(e, true);
         }, () =>
         {
             MessageData messageData = new MessageData();
