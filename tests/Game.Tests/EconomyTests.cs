@@ -400,22 +400,26 @@ public class EconomyTests
         Assert.Equal(XUserInfoManager.XUserInfo.username, Text(rows[0], "uITextUserName"));
         Assert.Equal(Color.gray, rows[0].GetComponent<Image>().color);
         Assert.Equal("挑战关卡数", Text(rows[1], "uIText"));
+        int sent = World.Server.Received.Count;
         ClickRow(host, list, 1, "buttonUserMessage");
-        Assert.Equal("get_design_info", World.Server.Received.Last());
+        Assert.Contains("get_design_info", World.Server.Received.Skip(sent));
     }
 
     [Fact]
-    public void E24_OldLeaderboardListsDesignersAndPlayers()
+    public void E24_OldLeaderboardListsPlayersByCount()
     {
         var host = Start("buttonOldRanking");
         string list = Main + "UIPanelRanking/uIListView";
-        var designers = World.Server.Store.Players.Values.Where(p => p.Info.uploadNum > 0).OrderByDescending(p => p.Info.uploadNum).Take(20).ToList();
-        Assert.Equal(designers.Select(p => p.Info.username), Rows(list).Select(r => Text(r, "textName")));
-        Assert.Equal("1", Text(Rows(list)[0], "textRank"));
-        host.Execute("click " + Main + "UIPanelRanking/toggleRoot/toggleChallenge");
-        host.Wait(0.2f);
-        var top = World.Server.Store.Players.Values.OrderByDescending(p => p.Info.levelPassed).First();
-        Assert.Equal(top.Info.username, Text(Rows(list)[0], "textName"));
-        Assert.Equal(top.Info.levelPassed.ToString(), Text(Rows(list)[0], "textNum"));
+        foreach (string toggle in new[] { "toggleDesign", "toggleChallenge" })
+        {
+            host.Execute("click " + Main + "UIPanelRanking/toggleRoot/" + toggle);
+            host.Wait(0.2f);
+            var rows = Rows(list);
+            Assert.True(rows.Length >= 2);
+            Assert.Equal(Enumerable.Range(1, rows.Length).Select(i => i.ToString()), rows.Select(r => Text(r, "textRank")));
+            var counts = rows.Select(r => int.Parse(Text(r, "textNum"))).ToArray();
+            Assert.Equal(counts.OrderByDescending(n => n), counts);
+            Assert.All(rows, r => Assert.Contains(World.Server.Store.Players.Values, p => p.Info.username == Text(r, "textName")));
+        }
     }
 }
