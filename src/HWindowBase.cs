@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A window: the root of a screen and of its panels. It sets up all its panels, open or not, when it is created.
+/// A window: the root of a screen and of its panels. It binds all its panels, open or not, when it is created; each
+/// panel is created when it first becomes active.
 /// </summary>
 public class HWindowBase : MonoBehaviour
 {
@@ -22,7 +23,7 @@ public class HWindowBase : MonoBehaviour
         HWindowManager.Instance.Register(this);
         foreach (UIPanel panel in GetComponentsInChildren<UIPanel>(true))
         {
-            panel.Create(this);
+            panel.Bind(this);
         }
         OnCreate();
     }

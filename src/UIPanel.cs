@@ -21,20 +21,34 @@ public class UIPanel : MonoBehaviour
 
     private void Awake()
     {
-        Create(GetComponentInParent<HWindowBase>());
+        Create();
     }
 
-    public void Create(HWindowBase window)
+    /// <summary>
+    /// Joins the panel to its window and its extensions to the panel.
+    /// </summary>
+    public void Bind(HWindowBase window)
+    {
+        windowParent = window;
+        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        {
+            extension.BasePanel = this;
+        }
+    }
+
+    /// <summary>
+    /// Creates the panel once, when it first becomes active: OnCreate, then the extensions' OnPanelCreate.
+    /// </summary>
+    public void Create()
     {
         if (created)
         {
             return;
         }
         created = true;
-        windowParent = window;
-        foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
+        if (windowParent == null)
         {
-            extension.BasePanel = this;
+            Bind(GetComponentInParent<HWindowBase>());
         }
         OnCreate();
         foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
@@ -71,7 +85,6 @@ public class UIPanel : MonoBehaviour
 
     public void Display()
     {
-        Create(GetComponentInParent<HWindowBase>());
         if (exclusive && transform.parent != null)
         {
             foreach (Transform sibling in transform.parent)
@@ -84,6 +97,7 @@ public class UIPanel : MonoBehaviour
             }
         }
         OnDisplay();
+        Create();
         foreach (UIPanelExtension extension in GetComponents<UIPanelExtension>())
         {
             extension.OnPanelDisplay();

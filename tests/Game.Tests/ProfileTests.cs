@@ -305,7 +305,7 @@ public class ProfileTests
         var list = List("XUIPictureFrame/uIListView_PictureFrame");
         Assert.Equal(2, list.GetLength());
         list.GetItem(1).transform.Find("buttonItem").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("星光头像框", Text("XUIPictureFrame/uITextName"));
+        Assert.Equal(ChartManager.Instance.GetItemInfoByID("3002").itemName, Text("XUIPictureFrame/uITextName"));
         Click("XUIPictureFrame/buttonUse");
         Assert.Equal("修改成功！", Dialog);
         Assert.Equal("0,PictureFrame2", Me.Info.head);
