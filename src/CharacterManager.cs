@@ -88,9 +88,7 @@ public class CharacterManager:MonoBehaviour
             return;
         }
 
-        // Only the slot reached through count is held, so after ChangePlayer(int) or AddPlayer the
-        // cycle can start from another character.
-        characters[count % characters.Count].mHContoller.isHold = true;
+        currentPlayer.mHContoller.isHold = true;
         ++count;
         CharacterBase nextPlayer = characters[count % characters.Count];
         nextPlayer.mHContoller.isHold = false;

@@ -5,7 +5,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// A hold button: down when pressed, click every frame while held (from the press on), up when released.
+/// A hold button: down when pressed, click every frame while held (from the press on), up when released. Clicks go
+/// out in LateUpdate, and a release waits until the press has clicked once, so even a tap is seen for a frame.
 /// </summary>
 public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
@@ -14,6 +15,8 @@ public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private readonly List<Action> onClick = new List<Action>();
     private readonly List<Action> onUp = new List<Action>();
     private bool pressed;
+    private bool clicked;
+    private bool released;
 
     private void Awake()
     {
@@ -41,21 +44,30 @@ public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         pressed = true;
+        clicked = false;
+        released = false;
         onDown.ForEach(a => a());
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        pressed = false;
-        onUp.ForEach(a => a());
+        released = true;
     }
 
-    private void Update()
+    private void LateUpdate()
     {
-        if (pressed)
+        if (!pressed)
         {
-            onClick.ForEach(a => a());
+            return;
         }
+        if (released && clicked)
+        {
+            pressed = false;
+            onUp.ForEach(a => a());
+            return;
+        }
+        clicked = true;
+        onClick.ForEach(a => a());
     }
 
     private void OnDisable()

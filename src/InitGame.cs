@@ -46,7 +46,11 @@ public class InitGame : MonoBehaviour
             toggles[i].gameObject.SetActive(i < manager.GetPlayerCount());
             toggles[i].interactable = true;
         }
-        window.toggles_Content.SetToggleSelect(index => manager.ChangePlayer(index));
+        window.toggles_Content.SetToggleSelect(index =>
+        {
+            manager.ChangePlayer(index);
+            window.Refresh_text_skillCount();
+        });
         window.toggles_Content.SetToggleIndex(0);
         manager.ChangePlayer(0);
         EditMesh.Instance.StartPhysics();

@@ -86,14 +86,14 @@ public class UIToggleRoot : MonoBehaviour
     }
 
     /// <summary>
-    /// The first other toggle that is shown and may be chosen; -1 when there is none.
+    /// The first toggle that is shown and may be chosen (a living character); -1 when there is none.
     /// </summary>
     public int GetFreeToggleIndex()
     {
         Init();
         for (int i = 0; i < toggles.Length; i++)
         {
-            if (i != selectIndex && toggles[i].interactable && toggles[i].gameObject.activeInHierarchy)
+            if (toggles[i].interactable && toggles[i].gameObject.activeInHierarchy)
             {
                 return i;
             }

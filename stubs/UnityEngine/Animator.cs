@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Animator: keeps parameters and the current state. A controller file
 // (Resources/<path>.controller) lists the states, the StateMachineBehaviours of each and the transitions:
 //   state NAME: BehaviourType field=value ...      (the first state is the default)
-//   NAME|any -> NAME: param=true|false|trigger ...  (all conditions must hold; a trigger is used up)
+//   NAME|any -> NAME: param=true|false|trigger ...  (all conditions must hold; a trigger is used up;
+//                                                    exit=T holds once the state has run T seconds)
 // On entering a state its behaviours get OnStateEnter; OnStateUpdate each frame.
 using System;
 using System.Collections.Generic;
@@ -151,6 +152,7 @@ namespace UnityEngine
 
         bool Holds(string param, string want)
         {
+            if (param == "exit") return stateTime >= float.Parse(want, System.Globalization.CultureInfo.InvariantCulture) - 1e-4f;
             parameters.TryGetValue(param, out var v);
             if (want == "trigger") return v as string == "trigger";
             if (want == "true" || want == "false") return (v is bool b && b) == (want == "true");

@@ -38,6 +38,11 @@ namespace UnityEngine
         /// <summary>Clears the whole world: objects, coroutines, time and input. The host calls it before booting.</summary>
         public static void Reset()
         {
+            foreach (var o in objects)
+            {
+                o.destroyed = true;
+                foreach (var c in o.components) c.destroyed = true;
+            }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             pendingScene = null; pendingOperation = null; ActiveScene = ""; QuitRequested = false;
             Time.Reset(); Input.Reset(); Physics2D.Reset(); Resources.ClearCache();
