@@ -35,7 +35,8 @@ namespace UnityEngine
         public static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed).ToArray(); }
         public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(o => o.transform.parent == null); }
 
-        /// <summary>Clears the whole world: objects, coroutines, time and input. The host calls it before booting.</summary>
+        /// <summary>Clears the whole world (its objects count as destroyed), coroutines, time and input. The host calls it
+        /// before booting.</summary>
         public static void Reset()
         {
             foreach (var o in objects)

@@ -391,6 +391,7 @@ public class PlayTests
     public void DeathIsAnnouncedOnTheEventBus()
     {
         var host = Play();
+        // The bus keeps the first event made under a name (an earlier run's), so the manager's own is read.
         var ev = (BerryEvent)typeof(CharacterManager).GetField("onPlayerDeadEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager);
         int heard = 0;
         UnityEngine.Events.UnityAction listener = () => heard++;
