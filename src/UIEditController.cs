@@ -43,6 +43,7 @@ public class UIEditController : MonoBehaviour
     private System.Collections.IEnumerator LoadThenOpen(EditSceneInfo info, bool play, UIControlWindow controlWindow)
     {
         yield return StartCoroutine(editMesh.LoadLevel(info, play));
+        HWindowManager.Instance.GetWindow<UIDynamicWindow>().Shut();
         if (play)
         {
             controlWindow.Display();

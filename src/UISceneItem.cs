@@ -3,9 +3,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// A cell of the editor's item palette: shows an item kind; pressing it tells the palette.
+/// A cell of the editor's item palette: shows an item kind; pressing it tells the palette; dragging it scrolls
+/// the palette.
 /// </summary>
-public class UISceneItem : MonoBehaviour, IPointerDownHandler
+public class UISceneItem : UIButtonItem, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     public delegate void OnPointDown(UISceneItem item);
 

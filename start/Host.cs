@@ -103,6 +103,12 @@ public class Host
     public void Click(string path)
     {
         var go = Target(path);
+        if (IsWorld(go))
+        {
+            Press(go);
+            Release(go);
+            return;
+        }
         var selectable = go.GetComponent<Selectable>();
         if (selectable != null && (!selectable.interactable || !selectable.enabled)) throw new ArgumentException(path + " is not interactable");
         var data = new PointerEventData { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
@@ -136,6 +142,19 @@ public class Host
         var a = rest.Split(' ');
         var go = Target(a[0]);
         var delta = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
+        if (IsWorld(go))
+        {
+            Vector3 from = go.transform.position;
+            Press(go);
+            for (int i = 1; i <= DragFrames; i++)
+            {
+                Input.mousePosition = Camera.main.WorldToScreenPoint(from + (Vector3)(delta * i / DragFrames));
+                foreach (var m in go.GetComponents<MonoBehaviour>()) Engine.Send(m, "OnMouseDrag");
+                Frames(1);
+            }
+            Release(go);
+            return;
+        }
         var start = new Vector2(Screen.width / 2f, Screen.height / 2f);
         var data = new PointerEventData { pressPosition = start, position = start, delta = Vector2.zero };
         var begins = go.GetComponents<IBeginDragHandler>();
@@ -147,6 +166,26 @@ public class Host
         data.delta = delta;
         foreach (var h in drags) h.OnDrag(data);
         foreach (var h in ends) h.OnEndDrag(data);
+        Frames(1);
+    }
+
+    const int DragFrames = 4;
+
+    /// <summary>An object of the scene, not of a UI canvas: the mouse presses it where the camera shows it.</summary>
+    static bool IsWorld(GameObject go) { return go.GetComponentInParent<Canvas>() == null && Camera.main != null; }
+
+    void Press(GameObject go)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+        Input.SetKey(KeyCode.Mouse0, true);
+        foreach (var m in go.GetComponents<MonoBehaviour>()) Engine.Send(m, "OnMouseDown");
+        Frames(1);
+    }
+
+    void Release(GameObject go)
+    {
+        Input.SetKey(KeyCode.Mouse0, false);
+        foreach (var m in go.GetComponents<MonoBehaviour>()) Engine.Send(m, "OnMouseUp");
         Frames(1);
     }
 
