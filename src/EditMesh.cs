@@ -87,7 +87,7 @@ public class EditMesh : MonoBehaviour
         {
             return;
         }
-        GameObject go = new GameObject("AreaButton " + next.x + "," + next.y);
+        GameObject go = new GameObject("AreaButton" + next.x + "," + next.y);
         go.transform.SetParent(transform);
         go.transform.position = new Vector3(next.x + AreaWidth / 2f, next.y + AreaHeight / 2f, 0);
         go.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -213,8 +213,10 @@ public class EditMesh : MonoBehaviour
             return false;
         }
         FreeCells(item);
+        item.OnChanged();
         item.SetPos(pos);
         PutSceneItem(item);
+        item.OnChanged();
         return true;
     }
 
@@ -355,10 +357,6 @@ public class EditMesh : MonoBehaviour
         if (ChartManager.selectEditMap == string.Empty)
         {
             ChartManager.selectEditMap = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
-        }
-        if (GetLevelMeta("set_name") == string.Empty)
-        {
-            PutLevelMeta("set_name", "关卡" + ChartManager.selectEditMap.Substring(ChartManager.selectEditMap.Length - 4));
         }
         ChartManager.Instance.SaveScene(ChartManager.selectEditMap, GetSceneInfo());
         ChangeNeedSaveStatus(false);

@@ -287,9 +287,7 @@ public class PropChangeArithmetic : SceneItemBase {
             if ( varticalGrassPieceColorType == VerticalGrassPieceType.DownmostStump && vector == Vector2.down ) {
                 spriteRenderer.sprite = spriteInit;
                 grassPieceColorType = GrassPieceColorType.Init;
-                // This assigns the local copy only; the neighbour's and this block's vertical type
-                // stay unchanged.
-                varticalGrassPieceColorType = VerticalGrassPieceType.None;
+                verticalGrassPieceColorType = VerticalGrassPieceType.None;
                 return;
             }else if ( vector == Vector2.up ) {
                 spriteRenderer.sprite = VerticalGrassPieceSprite(2);

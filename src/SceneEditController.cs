@@ -61,6 +61,7 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
                 selectItem.transform.position = dragStart;
                 UITipsWindow.Instance.ShowDialog("这里放不下");
             }
+            Select(selectItem);
         }
     }
 
