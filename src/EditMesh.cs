@@ -204,7 +204,8 @@ public class EditMesh : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves a placed item to another cell when it fits there; false leaves it where it was.
+    /// Moves a placed item to another cell when it fits there, telling it of the change at both places (bricks
+    /// retile their neighbours); false leaves it where it was.
     /// </summary>
     public bool MoveSceneItem(SceneItemBase item, Vector2 pos)
     {
