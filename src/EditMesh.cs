@@ -87,7 +87,7 @@ public class EditMesh : MonoBehaviour
         {
             return;
         }
-        GameObject go = new GameObject("AreaButton " + next.x + "," + next.y);
+        GameObject go = new GameObject("AreaButton" + next.x + "," + next.y);
         go.transform.SetParent(transform);
         go.transform.position = new Vector3(next.x + AreaWidth / 2f, next.y + AreaHeight / 2f, 0);
         go.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -204,7 +204,8 @@ public class EditMesh : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves a placed item to another cell when it fits there; false leaves it where it was.
+    /// Moves a placed item to another cell when it fits there, telling it of the change at both places (bricks
+    /// retile their neighbours); false leaves it where it was.
     /// </summary>
     public bool MoveSceneItem(SceneItemBase item, Vector2 pos)
     {
@@ -213,8 +214,10 @@ public class EditMesh : MonoBehaviour
             return false;
         }
         FreeCells(item);
+        item.OnChanged();
         item.SetPos(pos);
         PutSceneItem(item);
+        item.OnChanged();
         return true;
     }
 
@@ -355,10 +358,6 @@ public class EditMesh : MonoBehaviour
         if (ChartManager.selectEditMap == string.Empty)
         {
             ChartManager.selectEditMap = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
-        }
-        if (GetLevelMeta("set_name") == string.Empty)
-        {
-            PutLevelMeta("set_name", "关卡" + ChartManager.selectEditMap.Substring(ChartManager.selectEditMap.Length - 4));
         }
         ChartManager.Instance.SaveScene(ChartManager.selectEditMap, GetSceneInfo());
         ChangeNeedSaveStatus(false);
