@@ -231,7 +231,7 @@ public class UIPanelChallenge : UIPanelExtension
                 listChallengeItems[i].SetItemInfo(challengeLevels[i].isPassed, challengeLevels[i].levelName, challengeLevels[i].userName, challengeLevels[i].head);
                 LoadLevelsData(challengeLevels[i].levelUrl, i);
                 OnLevelItemClick(listChallengeItems[i].GetComponent<Button>(), i, challengeLevels[i]);
-                OnPlayerHeadClick(listChallengeItems[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].levelId);
+                OnPlayerHeadClick(listChallengeItems[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].uid);
             }
             UITipsWindow.Instance.Shut();
         }, (e) =>
@@ -266,7 +266,7 @@ public class UIPanelChallenge : UIPanelExtension
 
                 LoadLevelsData(challengeLevels[i].levelUrl, i, 1);
                 OnLevelItemClick(listChallengeItems2[i].GetComponent<Button>(), i, challengeLevels[i]);
-                OnPlayerHeadClick(listChallengeItems2[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].levelId);
+                OnPlayerHeadClick(listChallengeItems2[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].uid);
             }
             UITipsWindow.Instance.Shut();
         }, (e) =>
@@ -288,8 +288,8 @@ public class UIPanelChallenge : UIPanelExtension
             List<XUserLevelVo> challengeLevels = new List<XUserLevelVo>();
             MessageData messageData = MessageData.CreateMessage(b);
             messageData.Pakcet2Object(challengeLevels);
-            // An empty reply keeps the old list and cache, then still redraws it, so the panel
-            // shows the previous levels.
+            // An empty reply keeps the old list and cache, then still redraws it on the challenge
+            // tab, so the panel shows the previous levels.
             if (challengeLevels.Count == 0)
             {
                 UITipsWindow.Instance.ShowDialog("未找到此关卡！", () => { }, String.Empty);
@@ -300,7 +300,10 @@ public class UIPanelChallenge : UIPanelExtension
                 XUserInfoManager.SaveChallengeData(new ChallengeData(this.challengeLevels));
                 UITipsWindow.Instance.Shut();
             }
-            LoadUILevels();
+            if (currentRightSideIndex == 2)
+            {
+                LoadUILevels();
+            }
 
         }, (e) =>
         {
@@ -332,7 +335,7 @@ public class UIPanelChallenge : UIPanelExtension
             listChallengeItems[i].SetItemInfo(challengeLevels[i].isPassed, challengeLevels[i].levelName, challengeLevels[i].userName, challengeLevels[i].head);
             LoadLevelsData(challengeLevels[i].levelUrl, i);
             OnLevelItemClick(listChallengeItems[i].GetComponent<Button>(), i, challengeLevels[i]);
-            OnPlayerHeadClick(listChallengeItems[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].levelId);
+            OnPlayerHeadClick(listChallengeItems[i].imgAvatar.GetComponent<Button>(), challengeLevels[i].uid);
         }
     }
 
@@ -398,7 +401,7 @@ public class UIPanelChallenge : UIPanelExtension
                 textLevelJiangchi.text = jiangchi+ String.Empty;
                 imgAvatar.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(userLevelVo.head)], "Texture/2019/UI/"+avatars[int.Parse(userLevelVo.head)]);
                 paneLevelDescription.SetActive(true);
-                OnPlayerHeadClick(imgAvatar.GetComponent<Button>(), userLevelVo.levelId);
+                OnPlayerHeadClick(imgAvatar.GetComponent<Button>(), userLevelVo.uid);
                 UITipsWindow.Instance.Shut();
             }, (e) => {
              
@@ -448,6 +451,7 @@ public class UIPanelChallenge : UIPanelExtension
         BerryNetObj.Instance.HttpGetBytes(currentUserLevel.levelUrl, (b) => {
             UITipsWindow.Instance.CloseDialogLoading();
             GameCenter.Instance.PutSceneInfo(b);
+            GameCenter.Instance.PutPalyerLevel(currentUserLevel);
             GameCenter.Instance.GameStatus = GameStatus.Gaming;
             GameCenter.Instance.LoadSceneAsync("EditScene");
         }, (e) => {

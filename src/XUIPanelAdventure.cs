@@ -58,7 +58,7 @@ public class XUIPanelAdventure : UIPanelExtension
             XUserInfoData user = new XUserInfoData();
             if (MessageData.CreateMessage(b).GetInt() == 1)
             {
-                Debug.Log(1111);
+                UITipsWindow.Instance.ShowDialog("同步用户数据失败", true);
                 return;
             }
             //刷新金币数量

@@ -21,6 +21,7 @@ public static class Scenes
         {
             "Main Camera",
             "UI/Window/Canvas_newMain",
+            "UI/Window/Canvas_AllLevel",
         },
         ["EditScene"] = new[]
         {
