@@ -102,7 +102,7 @@ namespace GameServer
                     : Store.PlayerLevels().OrderByDescending(l => l.Vo.levelPraiseNum).ThenByDescending(l => l.Jackpot);
                 return Obj(levels.Take(6).Select(Store.BrowseRow).ToList());
             });
-            // The player's challenge set: up to 6 levels of others, matching the filter (0 all, 1-3 difficulty
+            // The player's challenge set: up to 6 levels of others, oldest first, matching the filter (0 all, 1-3 difficulty
             // 1001-1003, 4 name contains the search); each set starts where the last one ended. A paid refresh
             // (type 1) costs 100 gold.
             On("get_challenge_level", r =>
@@ -115,7 +115,7 @@ namespace GameServer
                     if (p.Info.money_one < 100) throw new Refusal("金币不足");
                     p.Info.money_one -= 100;
                 }
-                var match = Store.PlayerLevels().Where(l => l.Vo.uid != p.Info.id).Where(l =>
+                var match = Store.PlayerLevels().Reverse().Where(l => l.Vo.uid != p.Info.id).Where(l =>
                     filter >= 1 && filter <= 3 ? l.Vo.levelLabel.Split(',')[0] == (1000 + filter).ToString()
                     : filter != 4 || l.Vo.levelName.Contains(search)).ToList();
                 var set = new List<XUserLevelVo>();

@@ -298,7 +298,7 @@ public class BrowseTests
         host.Execute("click " + Lobby + "/btnRefresh");
         Ok(host);
         host.Wait(0.1f);
-        Assert.Equal(new[] { "小画家的关卡2", "小画家的关卡1" }, Rows(Lobby + "/recommendPanel").Select(s => s.GetComponent<UIChallengeItem>().textLevelName.text));
+        Assert.Equal(new[] { "小画家的关卡1", "小画家的关卡2" }, Rows(Lobby + "/recommendPanel").Select(s => s.GetComponent<UIChallengeItem>().textLevelName.text));
 
         host.Execute("click " + Lobby + "/btnRefine");
         host.Execute("type " + Lobby + "/panelRefine/inputField 没有这关");
