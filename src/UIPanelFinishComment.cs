@@ -67,17 +67,17 @@ public class UIPanelFinishComment : UIPanelExtension
                     btnComment.interactable = true;
                     break;
                 case 1:
-                    inputField.interactable = true;
-                    btnComment.interactable = true;
-                    btnUp.interactable = false;
-                    btnDown.interactable = false;
-                    textComment.text = "您已经评论过";
-                    break;
-                case 2:
                     inputField.interactable = false;
                     btnComment.interactable = false;
                     btnUp.interactable = true;
                     btnDown.interactable = true;
+                    textComment.text = "您已经评论过";
+                    break;
+                case 2:
+                    inputField.interactable = true;
+                    btnComment.interactable = true;
+                    btnUp.interactable = false;
+                    btnDown.interactable = false;
                     textCompliment.text = "您已经评价过";
 
                     break;

@@ -53,16 +53,15 @@ public class UIPanelLevelFinish : UIPanelExtension
         toggledislike.gameObject.SetActive(GameCenter.Instance.GameStatus == GameStatus.Gaming);
         toggleLike.gameObject.SetActive(GameCenter.Instance.GameStatus == GameStatus.Gaming);
 
-        UITipsWindow.Instance.ShowDialogLoading("正在计算结果中");
         if (GameCenter.Instance.GameStatus == GameStatus.Story || GameCenter.Instance.GameStatus == GameStatus.Gaming)
         {
             GameCenter.Instance.lastIsVectory = true;
 
             if (GameCenter.Instance.GameStatus == GameStatus.Gaming)
             {
-                // Only user levels report the result; story wins just set the victory flag, and
-                // the loading dialog stays open.
-                BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_before"), (byte[] b) =>
+                // Only user levels report the result; story wins just set the victory flag.
+                UITipsWindow.Instance.ShowDialogLoading("正在计算结果中");
+                BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_after"), (byte[] b) =>
                 {
                     UITipsWindow.Instance.CloseDialogLoading();
                     List<XLevelPlayVo> levelPlays = new List<XLevelPlayVo>();

@@ -293,7 +293,7 @@ public class XUILoadItem : MonoBehaviour
 
                     (e) =>
                     {
-                       
+                        UITipsWindow.Instance.ShowDialog(e, true);
                     }, () => {
                         // This request sends only the level id, while the others build a
                         // MessageData.

@@ -125,8 +125,8 @@ public class XUIPanelLevelDetails : UIPanelExtension {
         uITextLabelOne.text = XLabelUtils.LabelType(str[0]);
         // A label with no comma has no str[1], so this line needs at least two parts.
         uITextLabelTwo.text = XLabelUtils.LabelType(str[1]);
-        // The like, bookmark, tag and best-time texts are only refreshed for other people's
-        // levels, so on an own level they keep whatever the previous display left.
+        // The like, bookmark, tag and best-time texts follow the data for other people's levels;
+        // an own level shows them reset.
         if (xLevelDetailsVo.uid!= XUserInfoManager.XUserInfo.id) {
             if (xLevelDetailsVo.isCollect != 0) {
                 textCollectButton.text = "已收藏";
@@ -160,6 +160,12 @@ public class XUIPanelLevelDetails : UIPanelExtension {
                 buttonLike.interactable = true;
                 textLikeButton.text = "点赞";
             }
+        }
+        else {
+            textCollectButton.text = "收藏";
+            textLabelButton.text = "添加标签";
+            textLikeButton.text = "点赞";
+            uITextMyTime.text = "- -";
         }
         Introduce();
     }
@@ -456,10 +462,9 @@ public class XUIPanelLevelDetails : UIPanelExtension {
         //分享  
     }
     private void ButtonAddTagsListener() {
-        // Toggle indices come straight from the stored label parts, so those parts must parse as
-        // integers.
-        uIToggleRootDifficulty.SetToggleIndex(int.Parse(str[0]));
-        uIToggleRootType.SetToggleIndex(int.Parse(str[1]));
+        // The stored label codes (1001-1003, 1004-1011) preselect their toggles; -1 (no tag) preselects nothing.
+        if (str[0] != "-1") uIToggleRootDifficulty.SetToggleIndex(int.Parse(str[0]) - 1001);
+        if (str[1] != "-1") uIToggleRootType.SetToggleIndex(int.Parse(str[1]) - 1004);
         tagSelection.SetActive(true);
     }
     /// <summary>
