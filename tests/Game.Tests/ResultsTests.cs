@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,6 +59,7 @@ public class ResultsTests
         return l;
     }
 
+    /// <summary>A record as the server sends it: a copy through the message format.</summary>
     static T Sent<T>(T value) where T : new()
     {
         var m = new MessageData();
