@@ -34,12 +34,14 @@ namespace GameServer
         int nextLevel = 100;
         Server server;
 
-        /// <summary>Fills the store with the seed data of every area (each area's Seed... method).</summary>
+        /// <summary>Fills the store with the seed data of every area (each area's Seed... method), SeedCore first.</summary>
         public void Seed(Server owner)
         {
             server = owner;
-            foreach (var m in GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
-                if (m.Name.StartsWith("Seed") && m.GetParameters().Length == 0) m.Invoke(this, null);
+            var seeds = GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Where(m => m.Name.StartsWith("Seed") && m.GetParameters().Length == 0)
+                .OrderBy(m => m.Name == "SeedCore" ? "" : m.Name, StringComparer.Ordinal);
+            foreach (var m in seeds) m.Invoke(this, null);
         }
 
         public Player NewPlayer(string name)

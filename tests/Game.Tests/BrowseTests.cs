@@ -359,16 +359,16 @@ public class BrowseTests
     public void EntryFeeIsATenthOfTheJackpotAtMostFiveHundred()
     {
         var host = World.SignIn();
+        var store = World.Server.Store;
+        var levels = new[] { 4999, 5000, 80000 }.Select(j =>
+        {
+            var l = store.NewLevel(store.SeedPlayers[0], "fee" + j, GameServer.Store.PlainLevel("fee", 6));
+            l.Jackpot = j;
+            return l;
+        }).ToList();
         host.Execute(Bar + "buttonChallengeLobby");
         host.Wait(0.1f);
-        var levels = World.Server.Store.PlayerLevels().Take(3).ToList();
-        var kept = levels.Select(l => l.Jackpot).ToList();
-        levels[0].Jackpot = 4999;
-        levels[1].Jackpot = 5000;
-        levels[2].Jackpot = 80000;
-        var fees = levels.Select(l => FeeOf(host, l)).ToList();
-        for (int i = 0; i < 3; i++) levels[i].Jackpot = kept[i];
-        Assert.Equal(new[] { "499", "500", "500" }, fees);
+        Assert.Equal(new[] { "499", "500", "500" }, levels.Select(l => FeeOf(host, l)));
     }
 
     [Fact]
@@ -490,10 +490,6 @@ public class BrowseTests
     public void L40_ThreeQuickClicksOpenTheAllLevelsListWhoseRowsPlay()
     {
         var host = World.SignIn();
-        // Windows of earlier boots in this process are still listed by the window manager (a new boot does not
-        // destroy the old world), and GetWindow would find theirs first.
-        HWindowBase window;
-        while ((window = HWindowManager.Instance.GetWindow("Canvas_AllLevel")).gameObject != Host.Find("Canvas_AllLevel")) UnityEngine.Object.DestroyImmediate(window.gameObject);
         host.Execute(Bar + "hiddentButton");
         host.Execute(Bar + "hiddentButton");
         host.Wait(3.1f);

@@ -30,15 +30,9 @@ public class EconomyTests
         return host;
     }
 
-    /// <summary>Signs in as a new guest; the main menus of earlier tests are destroyed, as the window manager
-    /// would still find them first.</summary>
     static Host SignIn()
     {
-        var host = World.SignIn();
-        var current = World.Find("Canvas_newMain").GetComponent<HWindowBase>();
-        for (var w = HWindowManager.Instance.GetWindow("Canvas_newMain"); w != current; w = HWindowManager.Instance.GetWindow("Canvas_newMain"))
-            Object.DestroyImmediate(w.gameObject);
-        return host;
+        return World.SignIn();
     }
 
     /// <summary>The rows of a list, as its path from the root.</summary>

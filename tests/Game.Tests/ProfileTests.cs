@@ -164,7 +164,7 @@ public class ProfileTests
         Assert.True(Shown("XUIPanelUserInfomation/button_Attention") && Shown("XUIPanelUserInfomation/uIToggleRoot/goLikeLevels"));
         Assert.False(Shown("XUIPanelUserInfomation/button_Edit"));
         Assert.Equal(other.Info.username, Text("XUIPanelUserInfomation/uIText_Name"));
-        Assert.Equal("2", Text("XUIPanelUserInfomation/goData/uIText_Creation"));
+        Assert.Equal(Store.LevelsOf(other.Info.id).Count.ToString(), Text("XUIPanelUserInfomation/goData/uIText_Creation"));
         Assert.Equal("38%", Text("XUIPanelUserInfomation/goData/uIText_Probability"));
         Assert.Equal("ChallengeRating2", World.Find(M + "XUIPanelUserInfomation/goData/imageChallengeRating").GetComponent<Image>().sprite.name);
     }
@@ -325,11 +325,12 @@ public class ProfileTests
         var left = List("UIPanelMysubscribe/listViewLeft");
         var right = List("UIPanelMysubscribe/listViewRight");
         Assert.Equal(new[] { Seed(0).Info.username, Seed(1).Info.username }, new[] { Cell(left, 0, "name"), Cell(left, 1, "name") });
-        Assert.Equal(4, right.GetLength());
+        int a = Seed(0).Info.id, b = Seed(1).Info.id;
+        Assert.Equal(Store.Dynamics.Count(d => d.Uid == a || d.Uid == b), right.GetLength());
         left.GetItem(1).GetComponent<Button>().onClick.Invoke();
         host.Wait(0.1f);
         Assert.Equal(Seed(1).Info.username + "的动态", Text("UIPanelMysubscribe/textTitle"));
-        Assert.Equal(2, right.GetLength());
+        Assert.Equal(Store.Dynamics.Count(d => d.Uid == b), right.GetLength());
         Assert.Equal(Seed(1).Info.username, Cell(right, 1, "username"));
     }
 

@@ -154,8 +154,8 @@ public class StartTests
         Click(host, "Canvas_Tips/dialog/buttonOk");
         Assert.False(World.Find(Old + "btn_toggle_visitor").GetComponent<Button>().interactable);
         Assert.Equal(2, World.Server.Store.Get(XUserInfoManager.XUserInfo.id).Info.money_two);
-        host = OldLogin();
-        SystemInfo.deviceUniqueIdentifier = World.Server.Store.Get(XUserInfoManager.XUserInfo.id).Device;
+        host = World.Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N")), World.Server.Store.Get(XUserInfoManager.XUserInfo.id).Device);
+        host.Wait(0.1f);
         Click(host, Old + "btn_toggle_visitor");
         Assert.Equal("已绑定微信，请使用微信登录", World.Text(Message));
         ShareSDK.Settings["wechat_openid"] = HttpUrls.Setting("wechat_openid");

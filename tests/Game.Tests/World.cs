@@ -8,8 +8,8 @@ using Xunit;
 /// <summary>Boots the program as the start does, in a fresh data folder, for one test.</summary>
 public static class World
 {
-    /// <summary>The game server stand-in, on a free loopback port, for the whole test run.</summary>
-    public static readonly GameServer.Server Server = StartServer();
+    /// <summary>The game server stand-in, on a free loopback port: a new one for each fresh boot.</summary>
+    public static GameServer.Server Server = StartServer();
 
     static GameServer.Server StartServer()
     {
@@ -19,9 +19,11 @@ public static class World
         return server;
     }
 
-    /// <summary>Starts the program in a fresh data folder, as the start does.</summary>
+    /// <summary>Starts the program in a fresh data folder with a fresh server, as the start does.</summary>
     public static Host Boot()
     {
+        Server.Dispose();
+        Server = StartServer();
         return Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), "test-device-" + Guid.NewGuid().ToString("N"));
     }
 
