@@ -201,9 +201,14 @@ namespace GameServer
                 int op = old ? r.Int() : 0;
                 var p = Store.Get(r.Int());
                 int lid = r.Int();
-                Store.GetLevel(lid);
+                var level = Store.GetLevel(lid);
                 p.Collected.Remove(lid);
-                if (op == 0) p.Collected.Add(lid);
+                level.Collectors.Remove(p.Info.id);
+                if (op == 0)
+                {
+                    p.Collected.Add(lid);
+                    level.Collectors.Add(p.Info.id);
+                }
                 return Ints(0);
             });
             OnProfile("sendDynamics", r =>

@@ -37,12 +37,14 @@ namespace GameServer
         {
             l.Comments.Add(new XLevelCommentVo { uid = p.Info.id, text = text, createTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
             l.Vo.levelCommentNum = l.Comments.Count;
+            p.Did("comment");
         }
 
         public void Play(Level l, Player p)
         {
             l.Vo.levelChanllengeNum++;
             p.Info.chanllangeNUm++;
+            p.Did("challenge");
         }
 
         /// <summary>A reported clear: keeps the best time; a first clear counts a pass, and a first story clear of an
@@ -70,6 +72,8 @@ namespace GameServer
         {
             if (!l.Likers.Add(p.Info.id)) return false;
             l.Vo.levelPraiseNum = l.Likers.Count;
+            p.Praised.Add(l.Vo.levelId);
+            p.Did("like");
             if (Players.TryGetValue(l.Vo.uid, out var author)) author.Info.praiseNum++;
             return true;
         }
@@ -161,8 +165,10 @@ namespace GameServer
             });
             On("cancel_collect_level", r =>
             {
-                int me = r.Int();
-                return Ints(Store.GetLevel(r.Int()).Collectors.Remove(me) ? 0 : 1);
+                var p = Store.Get(r.Int());
+                var l = Store.GetLevel(r.Int());
+                p.Collected.Remove(l.Vo.levelId);
+                return Ints(l.Collectors.Remove(p.Info.id) ? 0 : 1);
             });
             // 0 allowed, the fee (a tenth of the jackpot, at most 500 crystals) paid; 1 not enough crystals.
             On("play_level_before", r =>
