@@ -47,14 +47,25 @@ public class Host
     /// <summary>The object at a path from its root ("Canvas_Login/panel_login/btn_login"); active roots first.</summary>
     public static GameObject Find(string path)
     {
-        var parts = path.Split(new[] { '/' }, 2);
+        var parts = path.Split('/');
         foreach (var root in Engine.Roots().OrderBy(r => r.activeInHierarchy ? 0 : 1))
         {
             if (root.name != parts[0]) continue;
-            if (parts.Length == 1) return root;
-            var t = root.transform.Find(parts[1]);
+            Transform t = root.transform;
+            for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
             if (t != null) return t.gameObject;
         }
+        return null;
+    }
+
+    /// <summary>The child of that name; "name[i]" is the i-th (from 0) of the children so named.</summary>
+    static Transform Child(Transform parent, string part)
+    {
+        int index = 0;
+        int open = part.LastIndexOf('[');
+        if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index)) part = part.Substring(0, open);
+        foreach (Transform child in parent)
+            if (child.name == part && index-- == 0) return child;
         return null;
     }
 
@@ -210,6 +221,8 @@ public class Host
         if (!go.activeInHierarchy) return;
         sb.Append(new string(' ', depth * 2)).Append(go.name);
         foreach (var c in go.GetComponents<Component>()) sb.Append(Detail(c));
+        if (go.GetComponentInParent<Canvas>() == null && go.transform.parent != null)
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.#},{1:0.#})", go.transform.position.x, go.transform.position.y));
         sb.Append('\n');
         foreach (Transform child in go.transform) Describe(child.gameObject, depth + 1, sb);
     }

@@ -150,8 +150,9 @@ namespace UnityEngine
 
         static readonly List<Collider2D> colliders = new List<Collider2D>();
         static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
-        /// <summary>The project's layer collision matrix: a body passing a one-way channel (13) skips its collider (10).</summary>
-        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)> { (10, 13) };
+        /// <summary>The project's layer collision matrix: a body passing a one-way channel (13) skips its collider (10);
+        /// the characters (11) pass through each other.</summary>
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)> { (10, 13), (11, 11) };
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
 
         internal static void Reset() { colliders.Clear(); bodies.Clear(); contacts.Clear(); }
