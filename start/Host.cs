@@ -52,7 +52,7 @@ public class Host
         {
             if (root.name != parts[0]) continue;
             Transform t = root.transform;
-            for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
+            for (int i = 1; i < parts.Length && t != null; i++) if (parts[i].Length > 0) t = Child(t, parts[i]);
             if (t != null) return t.gameObject;
         }
         return null;
