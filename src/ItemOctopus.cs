@@ -113,7 +113,7 @@ public class ItemOctopus : SceneItemBase, IBombListener
 
             if (g.CompareTag("Player"))
             {
-                CharacterManager.Instance.currentPlayer.PlayerDead();
+                g.GetComponent<CharacterBase>().PlayerDead();
             }
         }
 );

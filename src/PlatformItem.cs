@@ -10,7 +10,7 @@ public class PlatformItem : SceneItemBase
 {
     private Vector2 startPos;
     private Vector2 endPos;
-    private Vector2 defaultDirection;
+    private Vector2 defaultDirection = Vector2.up;
     public bool isMove;
     public SceneItemCollider Scenecollider;
     public SceneItemCollider coreCollider;

@@ -87,7 +87,7 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
                     g.GetComponent<CharacterBase>().PlayerDead();
                 }
 
-                var velocity = CharacterManager.Instance.currentPlayer.mHContoller.Velocity;
+                var velocity = g.GetComponent<CharacterBase>().mHContoller.Velocity;
                 // A downward fall, faster down than sideways, during Muddle counts as a stomp.
                 if (CorpseFlowerState1 == CorpseFlowerState.Muddle && velocity.y < 0 && velocity.y < velocity.x) {
                     CorpseFlowerState1 = CorpseFlowerState.Trample1;
@@ -182,8 +182,8 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
                 CorpseFlowerState1 = CorpseFlowerState.Trample2;
             }
             StartCoroutine(HTimer.Timing(0.5f, () => {
-                attackCollider.HideCollider();
                 CorpseFlowerState1 = CorpseFlowerState.Idle;
+                attackCollider.HideCollider();
 
             }));
         }));

@@ -30,6 +30,8 @@ public class SimplexChannel : SceneItemBase
     int directionNum;//控制通道方向的参数
     Transform player;//玩家身上的相关组件
     int num;
+    System.Action<GameObject> triggerEnter;
+    System.Action<GameObject> triggerExit;
                      /// <summary>
                      /// 初始化
                      /// </summary>
@@ -55,6 +57,8 @@ public class SimplexChannel : SceneItemBase
             TriggerEnterMethod(i);
             DiamondsBoxCollider(i);
         }
+        sceneItemTrigger.SetTriggerEnterEvent(triggerEnter);
+        sceneItemTrigger.SetTriggerExitEvent(triggerExit);
     }
     protected override void UpdateParameter(List<MetaValue> values)
     {
@@ -176,7 +180,7 @@ public class SimplexChannel : SceneItemBase
             }
         });
 
-        sceneItemTrigger.SetTriggerEnterEvent(c =>
+        triggerEnter += c =>
         {
             // Objects with no Rigidbody2D on themselves or their children are ignored, since the
             // velocity read next needs one.
@@ -220,8 +224,8 @@ public class SimplexChannel : SceneItemBase
                     }
                 }
             }
-        });
-        sceneItemTrigger.SetTriggerExitEvent(c =>
+        };
+        triggerExit += c =>
         {
             if (c.layer == 11 || c.layer == 12
             || c.layer == 8 || c.layer == 13)
@@ -239,7 +243,7 @@ public class SimplexChannel : SceneItemBase
                     }
                 }
             }
-        });
+        };
     }
     private void TriggerEnterMethod(int i)
     {

@@ -26,6 +26,7 @@ public class SimplexChannelSripts : SceneItemBase {
 
     protected override void Init () {
 		base.Init ();
+		SimplexChannel ();
 	}
 
 	public override bool OnDragCreate () {

@@ -52,8 +52,8 @@ public class WaterItem : SceneItemBase
         // the player's normal gravity.
         topcollider.SetTriggerEnterEvent((obj) => { if (obj.CompareTag("Player")) obj.GetComponent<Rigidbody2D>().gravityScale = 1; });
         topcollider.SetTriggerExitEvent((g) => { if (g.CompareTag("Player")) g.GetComponent<Rigidbody2D>().gravityScale = 3.69f; });
-        actionCollider.SetTriggerEnterEvent((g) => { if (g.CompareTag("Player")) CharacterManager.Instance.currentPlayer.mHContoller.PlayAnimation("full", 1, 10); });
-        actionCollider.SetTriggerExitEvent((g) => { if (g.CompareTag("Player")) CharacterManager.Instance.currentPlayer.mHContoller.ChangeAnimatorClip("idle"); });
+        actionCollider.SetTriggerEnterEvent((g) => { if (g.CompareTag("Player")) g.GetComponent<CharacterBase>().mHContoller.PlayAnimation("full", 1, 10); });
+        actionCollider.SetTriggerExitEvent((g) => { if (g.CompareTag("Player")) g.GetComponent<CharacterBase>().mHContoller.ChangeAnimatorClip("idle"); });
 
         itemCollider.SetTriggerEnterEvent((g) => { if (g.GetComponent<Rigidbody2D>()) g.GetComponent<Rigidbody2D>().velocity = Vector2.zero; });
         itemCollider.SetTriggerExitEvent((g) => { });

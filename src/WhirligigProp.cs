@@ -244,11 +244,10 @@ public class WhirligigProp : ReceiverItemBase
 
 			// 调整角度
 			if(plankCount==3){
-				// Quaternion.z is a quaternion component, not an angle in degrees.
-				plank.parent.rotation=Quaternion.Euler(0,0,centralPoints.transform.rotation.z/2);
+				plank.parent.rotation=Quaternion.Euler(0,0,centralPoints.transform.eulerAngles.z/2);
 			}
 			if(plankCount==4){
-				plank.parent.rotation=Quaternion.Euler(0,0,-centralPoints.transform.rotation.z);
+				plank.parent.rotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
 			}
 
 			gameObjectsProp.Add(centralPoints);

@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Scene items, part 2 (enemies, hazards, movers, pickups, one-way bricks): each placed in a level (a floor
+/// at y 0 over x 0..19, the start at (1,1): the characters stand at (0,1) and (1,1)), played in Test status and met
+/// by a character walking, jumping or falling into it; a few set up in the editor from the start.</summary>
+public class ItemTests2
+{
+    static CharacterManager Manager { get { return CharacterManager.Instance; } }
+
+    /// <summary>An item of a level: its id, cell and parameters ("key=value;key=value").</summary>
+    static SceneItemInfo It(string id, int x, int y, string metas = "")
+    {
+        var list = metas.Split(';').Where(m => m.Length > 0).Select(m => new MetaValue(m.Split('=')[0], m.Split('=')[1])).ToList();
+        return new SceneItemInfo { id = id, pos = new Position2(x, y), metas = list };
+    }
+
+    static EditSceneInfo Level(params SceneItemInfo[] items)
+    {
+        var info = new EditSceneInfo();
+        info.PutMetaValue("set_name", "物件");
+        for (int x = 0; x < 20; x++) info.items.Add(It("1003", x, 0));
+        info.items.Add(It("1001", 1, 1));
+        info.items.AddRange(items);
+        return info;
+    }
+
+    /// <summary>Hands the level to the edit scene in Test status, as the editor's test button does, and waits until
+    /// the characters stand at the start.</summary>
+    static Host Play(params SceneItemInfo[] items)
+    {
+        var host = World.Boot();
+        host.Wait(0.1f);
+        var m = new MessageData();
+        m.AddObject(Level(items));
+        GameCenter.Instance.PutSceneInfo(m.ToDataBytes());
+        GameCenter.Instance.GameStatus = GameStatus.Test;
+        GameCenter.Instance.LoadSceneAsync("EditScene");
+        host.Frames(1);
+        host.Wait(1.3f);
+        return host;
+    }
+
+    static CharacterBase Role(int i)
+    {
+        return Engine.SceneObjects().Select(o => o.GetComponent<CharacterBase>()).First(c => c != null && Manager.GetPlayerIndex(c) == i);
+    }
+
+    static T Item<T>(int x, int y) where T : Component { return EditMesh.Instance.GetSceneItemOne(new Vector2(x, y)).GetComponent<T>(); }
+
+    static string Clip(Component item) { return item.GetComponentInChildren<Spine.Unity.SkeletonAnimation>().state.GetCurrent(0).ToString(); }
+
+    static bool Dead(int i) { return !Role(i).gameObject.activeSelf; }
+
+    static void Hold(Host host, string key, float seconds)
+    {
+        host.Execute("key " + key + " down");
+        host.Wait(seconds);
+        host.Execute("key " + key + " up");
+    }
+
+    /// <summary>Puts a character somewhere (as if it had jumped there) and lets it fall or stand.</summary>
+    static void Drop(Host host, int i, float x, float y, float seconds = 0.5f)
+    {
+        Role(i).transform.position = new Vector3(x, y);
+        host.Wait(seconds);
+    }
+
+    static void Tap(Host host, string key)
+    {
+        host.Execute("key " + key + " down");
+        host.Execute("key " + key + " up");
+    }
+
+    /// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
+    static void Until(Host host, System.Func<bool> condition, float seconds = 5f)
+    {
+        for (int i = 0; i < seconds / 0.02f && !condition(); i++) host.Frames(1);
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void CorpseFlowerGetsReadyBitesAndKills()
+    {
+        var host = Play(It("1308", 8, 1));
+        var flower = Item<SceneItemCorpseFlower>(8, 1);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Clip(flower) == "attack-begin");
+        Until(host, () => flower.CorpseFlowerState1 == SceneItemCorpseFlower.CorpseFlowerState.Attack);
+        Assert.Equal("attack_attack", Clip(flower));
+        Until(host, () => Dead(1));
+        host.Execute("key D up");
+        Assert.Same(Role(0), Manager.currentPlayer);
+        host.Wait(1f);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Idle, flower.CorpseFlowerState1);
+    }
+
+    [Fact]
+    public void ABombStunsTheCorpseFlowerAndAStompTramplesIt()
+    {
+        var host = Play(It("1308", 8, 1));
+        var flower = Item<SceneItemCorpseFlower>(8, 1);
+        flower.OnBombTrigger();
+        Drop(host, 0, 8, 3, 0.6f);
+        Assert.False(Dead(0));
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample1, flower.CorpseFlowerState1);
+        host.Wait(2f);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample2, flower.CorpseFlowerState1);
+        host.Wait(0.5f);
+        Assert.False(flower.attackCollider.GetComponent<Collider2D>().enabled);
+        Assert.False(Dead(0));
+    }
+
+    [Fact]
+    public void OctopusTurnsAtLedgesAndCarriesARider()
+    {
+        var host = Play(It("1003", 5, 2), It("1003", 6, 2), It("1003", 7, 2), It("1003", 8, 2), It("1301", 7, 3));
+        var octopus = Item<ItemOctopus>(7, 3);
+        float min = 99, max = 0;
+        for (int i = 0; i < 400; i++)
+        {
+            host.Frames(1);
+            min = Mathf.Min(min, octopus.transform.position.x);
+            max = Mathf.Max(max, octopus.transform.position.x);
+        }
+        Assert.InRange(min, 4.3f, 4.7f);
+        Assert.InRange(max, 8.3f, 8.7f);
+        Assert.Equal(3f, octopus.transform.position.y, 1);
+        Drop(host, 0, octopus.transform.position.x, 4.5f);
+        Assert.Same(octopus.transform, Role(0).transform.parent);
+        float dx = Role(0).transform.position.x - octopus.transform.position.x;
+        host.Wait(1f);
+        Assert.Equal(dx, Role(0).transform.position.x - octopus.transform.position.x, 2);
+        Assert.False(Dead(0));
+    }
+
+    [Fact]
+    public void OctopusKillsWhomItTouchesAndTurnsAway()
+    {
+        var host = Play(It("1301", 6, 1));
+        var octopus = Item<ItemOctopus>(6, 1);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Dead(1));
+        host.Execute("key D up");
+        float x = octopus.transform.position.x;
+        host.Wait(0.5f);
+        Assert.True(octopus.transform.position.x > x);
+    }
+
+    [Fact]
+    public void NoticeBoardShowsItsTextToACharacterAtIt()
+    {
+        var host = Play(It("1302", 4, 1, "input_noticeboard=小心前面"));
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => World.Find("Canvas_Tips/dialog").activeSelf);
+        Assert.Equal("小心前面", World.Text("Canvas_Tips/dialog/textMessage"));
+    }
+
+    [Fact]
+    public void ArrowTowerShootsItsBurstEveryTwoSecondsAtSpeedEightOnItsOpenSide()
+    {
+        var host = Play(It("1309", 8, 1, "toggle_direction=0;slider_count=2"), It("1003", 9, 1));
+        System.Func<arrow1309[]> arrows = () => Engine.SceneObjects().Select(o => o.GetComponent<arrow1309>()).Where(a => a != null && a.gameObject.activeSelf).ToArray();
+        Until(host, () => arrows().Length == 1, 3f);
+        float start = Time.time;
+        var first = arrows()[0];
+        Assert.Equal(new Vector3(7.5f, 1.3f), first.transform.position);
+        host.Wait(0.2f);
+        Assert.Equal(2, arrows().Length);
+        Assert.Equal(7.5f - 8 * 0.2f, first.transform.position.x, 1);
+        Assert.All(arrows(), a => Assert.True(a.transform.position.x < 8));
+        Until(host, () => Dead(1), 1f);
+        Until(host, () => arrows().Length == 3, 2f);
+        Assert.Equal(2f, Time.time - start, 2);
+    }
+}
