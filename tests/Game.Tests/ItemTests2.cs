@@ -178,4 +178,98 @@ public class ItemTests2
         Until(host, () => arrows().Length == 3, 2f);
         Assert.Equal(2f, Time.time - start, 2);
     }
+
+    [Fact]
+    public void SpikedBallRingTurnsItsThreeBallsAndKills()
+    {
+        var host = Play(It("1303", 3, 1, "toggle_speed=2"));
+        var ring = Item<MaoQiuItem>(3, 1);
+        var balls = ring.root.GetComponentsInChildren<SceneItemCollider>();
+        Assert.Equal(3, balls.Length);
+        Assert.All(balls, b => Assert.InRange(Vector2.Distance(b.transform.position, ring.transform.position), 0.5f, 2.01f));
+        Assert.False(ring.Center.activeSelf);
+        float angle = ring.root.eulerAngles.z;
+        host.Frames(1);
+        Assert.Equal(Mathf.Repeat(angle - 3 * 20 * 0.02f, 360), ring.root.eulerAngles.z, 2);
+        Until(host, () => Dead(1));
+    }
+
+    [Fact]
+    public void MovingPlatformRisesByDefaultTurnsBackAfterItsRangeAndCarriesItsRider()
+    {
+        var host = Play(It("1304", 5, 2, "toggle_speed=1;slider_move=1"));
+        var platform = Item<PlatformItem>(5, 2);
+        Drop(host, 0, 5, 3.5f, 0.3f);
+        Assert.Same(platform.transform, Role(0).transform.parent);
+        float top = 0, low = 9;
+        for (int i = 0; i < 150; i++)
+        {
+            host.Frames(1);
+            top = Mathf.Max(top, platform.transform.position.y);
+            low = Mathf.Min(low, platform.transform.position.y);
+            Assert.Equal(platform.transform.position.y + 0.7f, Role(0).transform.position.y, 1);
+        }
+        Assert.InRange(top, 3f, 3.05f);
+        Assert.InRange(low, 1.95f, 2.1f);
+    }
+
+    [Fact]
+    public void TheLastCheckpointTouchedRevivesTheDead()
+    {
+        var host = Play(It("1305", 4, 1), It("1305", 7, 1), It("1316", 10, 1));
+        var first = Item<ReBirthItem>(4, 1);
+        var second = Item<ReBirthItem>(7, 1);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => first.IsAcitve);
+        Assert.Contains("Audio-resurgence-sound", AudioSource.Played);
+        Until(host, () => second.IsAcitve);
+        Assert.False(first.IsAcitve);
+        Until(host, () => Role(1).transform.position.x > 9);
+        Until(host, () => Role(1).transform.position.x < 8);
+        host.Execute("key D up");
+        Assert.False(Dead(1));
+        Assert.InRange(Role(1).transform.position.x, 6.9f, 7.2f);
+        Assert.Same(Role(1), Manager.currentPlayer);
+    }
+
+    [Fact]
+    public void KillZoneKillsACharacterEnteringIt()
+    {
+        var host = Play(It("1316", 4, 1));
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Dead(1));
+        Assert.Same(Role(0), Manager.currentPlayer);
+    }
+
+    [Fact]
+    public void ThornsKillACharacterTouchingThem()
+    {
+        var host = Play(It("1315", 4, 1));
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Dead(1));
+    }
+
+    [Fact]
+    public void RotatingLogTurnsAtThirtyDegreesASecondTimesItsSpeed()
+    {
+        var host = Play(It("1306", 10, 4, "toggle_speed=2;toggle_direction=-1"));
+        var log = Item<RotateWoodItem>(10, 4);
+        float angle = log.rotateObj.transform.eulerAngles.z;
+        host.Wait(1f);
+        Assert.Equal(Mathf.Repeat(angle + 60, 360), log.rotateObj.transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void WindmillTurnsItsRotorsOppositeWaysTheSmallOneAtHalfSpeed()
+    {
+        var host = Play(It("1307", 10, 4, "toggle_speed=60;toggle_direction=1"));
+        var rotors = Item<WhellItem>(10, 4).rotateItems;
+        float a = rotors[0].transform.eulerAngles.z, b = rotors[1].transform.eulerAngles.z;
+        host.Wait(1f);
+        Assert.Equal(Mathf.Repeat(a - 30, 360), rotors[0].transform.eulerAngles.z, 1);
+        Assert.Equal(Mathf.Repeat(b + 60, 360), rotors[1].transform.eulerAngles.z, 1);
+    }
 }
