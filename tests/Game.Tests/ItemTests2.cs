@@ -68,6 +68,8 @@ public class ItemTests2
         host.Wait(seconds);
     }
 
+    static float Angle(Vector2 v) { return (float)(System.Math.Atan2(v.y, v.x) * 180 / System.Math.PI); }
+
     static void Tap(Host host, string key)
     {
         host.Execute("key " + key + " down");
@@ -271,5 +273,114 @@ public class ItemTests2
         host.Wait(1f);
         Assert.Equal(Mathf.Repeat(a - 30, 360), rotors[0].transform.eulerAngles.z, 1);
         Assert.Equal(Mathf.Repeat(b + 60, 360), rotors[1].transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void FerrisWheelOrbitsItsPlanksWhileOffAndAPlankCarriesWhoLandsOnIt()
+    {
+        var host = Play(It("1310", 10, 4, "select_number=2;select_speed=30;select_receiveid=5"));
+        var wheel = Item<WhirligigProp>(10, 4);
+        var planks = wheel.root.GetComponentsInChildren<LuaUIItem>().Select(p => p.GetItem("1").transform).ToArray();
+        Assert.Equal(2, planks.Length);
+        Vector2 centre = wheel.transform.position;
+        Assert.All(planks, p => Assert.Equal(2f, Vector2.Distance(p.position, centre), 2));
+        float before = Angle((Vector2)planks[0].position - centre);
+        host.Wait(1f);
+        Assert.Equal(before - 30, Angle((Vector2)planks[0].position - centre), 0);
+        Assert.Equal((Vector3)centre, planks[0].GetComponent<LineRenderer>().points[0]);
+        var low = planks.First(p => Mathf.Abs(Mathf.Repeat(p.eulerAngles.z + 180, 360) - 180) < 1);
+        Drop(host, 0, low.position.x, low.position.y + 1.5f, 0.3f);
+        Assert.Same(low.parent, Role(0).transform.parent);
+        Assert.False(low.GetComponent<Collider2D>().isTrigger);
+        EditMesh.Instance.SendCastTrigger(5, true);
+        Vector3 at = low.position;
+        host.Wait(0.5f);
+        Assert.Equal(at, low.position);
+        Assert.Equal(low.position.y + 0.65f, Role(0).transform.position.y, 1);
+    }
+
+    [Fact]
+    public void StretchBlocksCloseOnTheirCellAndOpenAgain()
+    {
+        var host = Play(It("1311", 10, 1));
+        var blocks = Item<SretchBlockItem>(10, 1);
+        Assert.Equal(2, blocks.leftBlocks.Count);
+        Drop(host, 1, 10, 1.5f, 0f);
+        Until(host, () => Dead(1), 4f);
+        Assert.True(Mathf.Abs(blocks.leftBlocks[1].transform.localPosition.x) < 1);
+        Until(host, () => blocks.rightBlocks[1].transform.localPosition.x > 1.99f, 4f);
+    }
+
+    [Fact]
+    public void OneWayBrickHoldsWhoFallsOnItAndLetsThroughOnlyFromItsOpenSide()
+    {
+        var host = Play(It("1312", 5, 1, "toggle_bricktype=2"), It("1312", 12, 2));
+        Drop(host, 0, 12, 4f);
+        Assert.Equal(3f, Role(0).transform.position.y, 1);
+        Tap(host, "E");
+        Hold(host, "D", 2f);
+        Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
+        Drop(host, 1, 7, 1f, 0.3f);
+        Hold(host, "A", 1.5f);
+        Assert.True(Role(1).transform.position.x < 4);
+    }
+
+    [Fact]
+    public void LayeredOneWayBrickMovesWhoPassesToLayerThirteen()
+    {
+        var host = Play(It("1313", 5, 1, "choice_bricktype=2"));
+        Tap(host, "E");
+        Hold(host, "D", 2f);
+        Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
+        Assert.Equal(11, Role(1).gameObject.layer);
+        Drop(host, 1, 7, 1f, 0.3f);
+        Hold(host, "A", 1.5f);
+        Assert.True(Role(1).transform.position.x < 4);
+        Assert.Equal(13, Role(1).gameObject.layer);
+    }
+
+    [Fact]
+    public void SolidSidedOneWayBrickTurnsSolidUnderAFallingBodyAndOpensWhenItLeaves()
+    {
+        var host = Play(It("1314", 6, 2));
+        var box = Item<ThroughSquareProp>(6, 2).GetComponentsInChildren<BoxCollider2D>().Single(b => b.name == "diamondsBoxCollider2D");
+        Assert.True(box.isTrigger);
+        Drop(host, 0, 6, 4f);
+        Assert.Equal(3f, Role(0).transform.position.y, 1);
+        Assert.False(box.isTrigger);
+        Hold(host, "D", 0.6f);
+        Until(host, () => box.isTrigger, 1f);
+    }
+
+    [Fact]
+    public void SkillPotionGivesOneMoreUseAndGoes()
+    {
+        var host = Play(It("1317", 4, 1));
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Role(1).mSkillUseCount == 1000);
+        Assert.False(Item<SkillPotionItem>(4, 1).gameObject.activeSelf);
+        Assert.Contains("Audio-Award", AudioSource.Played);
+        host.Execute("key D up");
+        host.Execute("click UIControlWindow/button_skill");
+        Assert.Equal(999, Role(1).mSkillUseCount);
+    }
+
+    [Fact]
+    public void TimeBonusTakesTenSecondsOffTheClockButNotBelowZero()
+    {
+        var host = Play(It("1318", 4, 1), It("1318", 8, 1));
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => !Item<TimeItem>(4, 1).gameObject.activeSelf);
+        host.Execute("key D up");
+        Assert.Equal(0f, InitGame.Instance.gameTime, 1);
+        Assert.True(World.Find("UIControlWindow/effect").activeSelf);
+        host.Wait(12f);
+        Assert.Equal("00:12", World.Text("UIControlWindow/text_time"));
+        host.Execute("key D down");
+        Until(host, () => !Item<TimeItem>(8, 1).gameObject.activeSelf, 3f);
+        host.Frames(1);
+        Assert.InRange(InitGame.Instance.gameTime, 3f, 4.5f);
     }
 }
