@@ -383,4 +383,55 @@ public class ItemTests2
         host.Frames(1);
         Assert.InRange(InitGame.Instance.gameTime, 3f, 4.5f);
     }
+
+    [Fact]
+    public void WaterJetLiftsToItsTopWhereGravityEasesAndIsCutByGroundAbove()
+    {
+        var host = Play(It("1319", 4, 1), It("1319", 12, 1), It("1003", 12, 3));
+        Assert.Equal(1.5f * 0.49f, Item<WaterItem>(12, 1).water.transform.localScale.y, 2);
+        Assert.Equal(3 * 0.49f, Item<WaterItem>(4, 1).water.transform.localScale.y, 2);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Role(1).transform.position.y > 2.5f);
+        host.Execute("key D up");
+        Until(host, () => Role(1).GetComponent<Rigidbody2D>().gravityScale == 1);
+        Assert.Equal(4f, Role(1).transform.position.x, 0);
+        Until(host, () => Role(1).GetComponent<Rigidbody2D>().gravityScale == 3.69f);
+    }
+
+    [Fact]
+    public void SwingSeatTurnsDynamicInPlayAndBearsARider()
+    {
+        var host = Play(It("1320", 8, 3));
+        var seat = Item<SwingItem>(8, 3).physicss[0];
+        Assert.Equal(RigidbodyType2D.Dynamic, seat.bodyType);
+        Drop(host, 0, 8, 4.5f);
+        Assert.Equal(seat.transform.position.y + 0.6f, Role(0).transform.position.y, 1);
+    }
+
+    [Fact]
+    public void SignpostPointsAtTheSetAngle()
+    {
+        var host = Play(It("1321", 8, 1, "scrollbar_starttime=45"));
+        Assert.Equal(315f, World.Find("EditRoot/EditMesh/1321/suidepostTransform").transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void FishIsHitByALandingShowsAgainWhenLeftAndIdlesAfterOtherTouches()
+    {
+        var host = Play(It("1322", 6, 1));
+        var fish = World.Find("EditRoot/EditMesh/1322").GetComponent<FishBomb>();
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Role(1).transform.position.x > 5);
+        host.Execute("key D up");
+        host.Wait(0.6f);
+        Assert.Equal("fish_idle", Clip(fish));
+        Drop(host, 0, 6, 2.5f);
+        Assert.Equal("fish_hit", Clip(fish));
+        Hold(host, "A", 0.2f);
+        Assert.Equal("fish_appear", Clip(fish));
+        host.Wait(0.5f);
+        Assert.Equal("fish_idle", Clip(fish));
+    }
 }
