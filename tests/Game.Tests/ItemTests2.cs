@@ -434,4 +434,94 @@ public class ItemTests2
         host.Wait(0.5f);
         Assert.Equal("fish_idle", Clip(fish));
     }
+
+    const string Palette = "Canvas_EditMain/UIEditBar/";
+
+    /// <summary>Signs in with a saved level (the floor and the start) and opens it in the editor from My levels.</summary>
+    static Host Editor()
+    {
+        var host = World.SignIn();
+        ChartManager.Instance.SaveScene("items", Level());
+        host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonMyLevels");
+        host.Wait(0.1f);
+        host.Execute("click " + PathOf(World.Find("Canvas_newMain/UIPanelEdit/Center1/unLoadList/scrollRect/content").GetComponentInChildren<XUIUnloadItem>().transform.Find("buttonEdit").gameObject));
+        host.Wait(0.2f);
+        return host;
+    }
+
+    static string PathOf(GameObject go)
+    {
+        string path = go.name;
+        for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+        return path;
+    }
+
+    /// <summary>Places an item from the palette (its type button and subtype tab) and drags it to the cell.</summary>
+    static SceneItemBase Place(Host host, int type, int sub, string id, int x, int y)
+    {
+        host.Execute("click Canvas_EditMain/buttonType" + type);
+        host.Execute("click " + Palette + "toggleRoot/sub" + sub);
+        host.Frames(1);
+        host.Execute("click " + Palette + "list/scrollRect/content/" + id);
+        var item = SceneEditController.Instance.selectItem;
+        host.Execute("drag EditRoot/EditMesh/" + id + " " + (x - item.mScenePos.x) + " " + (y - item.mScenePos.y));
+        Assert.Same(item, EditMesh.Instance.GetSceneItemOne(new Vector2(x, y)));
+        return item;
+    }
+
+    static void Test(Host host)
+    {
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.5f);
+        Assert.Equal(GameStatus.Test, GameCenter.Instance.GameStatus);
+    }
+
+    [Fact]
+    public void EditorPlacesACorpseFlowerTurnedRightAndItBitesInTheTest()
+    {
+        var host = Editor();
+        Place(host, 4, 0, "1308", 8, 1);
+        host.Execute("click Canvas_EditMain/buttonProperty");
+        host.Frames(1);
+        var toggle = World.Find("UIDynamicWindow/root").GetComponentInChildren<UIDynamicToggle>();
+        // Both choices are clones named alike, so a path names only the first: the second is switched on as a click does.
+        toggle.m_Toggles[1].isOn = true;
+        host.Execute("click " + PathOf(World.Find("UIDynamicWindow/root").GetComponentInChildren<UnityEngine.UI.Button>().gameObject));
+        Test(host);
+        var flower = Item<SceneItemCorpseFlower>(8, 1);
+        Assert.Equal(180f, flower.transform.eulerAngles.y, 1);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Dead(1));
+    }
+
+    [Fact]
+    public void EditorPlacesASkillPotionThatTheTestRunHandsOut()
+    {
+        var host = Editor();
+        Place(host, 3, 0, "1317", 4, 1);
+        Test(host);
+        Tap(host, "E");
+        host.Execute("key D down");
+        Until(host, () => Role(1).mSkillUseCount == 1000);
+        Assert.False(Item<SkillPotionItem>(4, 1).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EditorShowsTheRingAtRestAndTheTestRunTurnsIt()
+    {
+        var host = Editor();
+        var ring = (MaoQiuItem)Place(host, 4, 1, "1303", 10, 4);
+        var balls = ring.root.GetComponentsInChildren<SceneItemCollider>();
+        Assert.Equal(3, balls.Length);
+        Assert.All(balls, b => Assert.Equal(2f, Vector2.Distance(b.transform.position, ring.transform.position), 2));
+        host.Wait(0.5f);
+        Assert.Equal(3, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
+        Assert.Equal(0f, ring.root.eulerAngles.z);
+        Assert.True(ring.Center.activeSelf);
+        Test(host);
+        ring = Item<MaoQiuItem>(10, 4);
+        Assert.False(ring.Center.activeSelf);
+        Assert.NotEqual(0f, ring.root.eulerAngles.z);
+    }
 }
