@@ -508,9 +508,10 @@ public class ItemTests2
     }
 
     [Fact]
-    public void EditorShowsTheRingAtRestAndTheTestRunTurnsIt()
+    public void EditorShowsTheRingAndSwingAtRestAndTheTestRunMovesThem()
     {
         var host = Editor();
+        var swing = (SwingItem)Place(host, 2, 0, "1320", 5, 4);
         var ring = (MaoQiuItem)Place(host, 4, 1, "1303", 10, 4);
         var balls = ring.root.GetComponentsInChildren<SceneItemCollider>();
         Assert.Equal(3, balls.Length);
@@ -519,7 +520,9 @@ public class ItemTests2
         Assert.Equal(3, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
         Assert.Equal(0f, ring.root.eulerAngles.z);
         Assert.True(ring.Center.activeSelf);
+        Assert.Equal(RigidbodyType2D.Static, swing.physicss[0].bodyType);
         Test(host);
+        Assert.Equal(RigidbodyType2D.Dynamic, Item<SwingItem>(5, 4).physicss[0].bodyType);
         ring = Item<MaoQiuItem>(10, 4);
         Assert.False(ring.Center.activeSelf);
         Assert.NotEqual(0f, ring.root.eulerAngles.z);
