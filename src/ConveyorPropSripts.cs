@@ -31,14 +31,14 @@ public class ConveyorPropSripts :ReceiverItemBase {
 
                     Debug.Log("速度：" + speed + "==方向：" + direction);
 
-                    if (CharacterManager.Instance.currentPlayer.mHContoller.velocityDelta != Vector2.zero) {
-                        CharacterManager.Instance.currentPlayer.mHContoller.isPlayMoveAnimation = true;
+                    if (g.GetComponent<CharacterBase>().mHContoller.velocityDelta != Vector2.zero) {
+                        g.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     } else {
-                        CharacterManager.Instance.currentPlayer.mHContoller.isPlayMoveAnimation = false;
+                        g.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = false;
                     }
 
                     //关键代码                                                             
-                    CharacterManager.Instance.currentPlayer.mHContoller.velocityDeltaOutSide = direction * Vector2.right * speed;
+                    g.GetComponent<CharacterBase>().mHContoller.velocityDeltaOutSide = direction * Vector2.right * speed;
                 } else {
                     if (playerRigidbody2D) {
                         playerRigidbody2D.velocity = direction * Vector2.right * speed;
@@ -55,15 +55,15 @@ public class ConveyorPropSripts :ReceiverItemBase {
                 if (direction == -1) {
                     SceneItemBase mOScenepBaseLeft = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.left);
                     if (mOScenepBaseLeft == null || mOScenepBaseLeft.ID != ID) {
-                        CharacterManager.Instance.currentPlayer.mHContoller.isPlayMoveAnimation = true;
+                        k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 } else {
                     SceneItemBase mOScenepBaseRight = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.right);
                     if (mOScenepBaseRight == null || mOScenepBaseRight.ID != ID) {
-                        CharacterManager.Instance.currentPlayer.mHContoller.isPlayMoveAnimation = true;
+                        k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 }
-                CharacterManager.Instance.currentPlayer.mHContoller.velocityDeltaOutSide = Vector2.zero;
+                k.GetComponent<CharacterBase>().mHContoller.velocityDeltaOutSide = Vector2.zero;
 
             }
         });
@@ -112,6 +112,13 @@ public class ConveyorPropSripts :ReceiverItemBase {
         Debug.Log(direction);
         // The skeleton is flipped only for direction 1.
         hSkeletonAnimation.FlipX = direction == 1;
+    }
+
+    protected override void SwitchON() {
+        base.SwitchON();
+        if (playerRigidbody2D != null && playerRigidbody2D.CompareTag("Player")) {
+            playerRigidbody2D.GetComponent<CharacterBase>().mHContoller.velocityDeltaOutSide = Vector2.zero;
+        }
     }
 
     public override void HoldOff() {

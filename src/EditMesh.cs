@@ -178,6 +178,10 @@ public class EditMesh : MonoBehaviour
             items.Add(item);
         }
         item.name = item.ID;
+        if (item.SceneItemInfo == null)
+        {
+            item.SceneItemInfo = ChartManager.Instance.FindSceneItemChart(item.ID);
+        }
         item.transform.SetParent(transform, true);
         foreach (Vector2 p in CellsOf(item))
         {
@@ -403,7 +407,7 @@ public class EditMesh : MonoBehaviour
             item.SceneItemInfo = ChartManager.Instance.FindSceneItemChart(itemInfo.id);
             item.ID = itemInfo.id;
             item.mScenePos = new Vector2(itemInfo.pos.x, itemInfo.pos.y);
-            item.transform.position = item.mScenePos;
+            item.SetPos(item.mScenePos);
             PutSceneItem(item);
             created.Add(item);
             infos.Add(itemInfo);

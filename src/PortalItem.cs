@@ -107,8 +107,9 @@ public class PortalItem : TwinItem {
 
         effect.transform.position = this.transform.position + Vector3.up * 0.5f;
 
+        GameObject played = effect;
         StartCoroutine(HTimer.Timing(1, () => {
-            pool.GetPool().RecycleObject(effect);
+            pool.GetPool().RecycleObject(played);
         }));
 
 

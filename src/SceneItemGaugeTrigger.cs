@@ -99,6 +99,7 @@ public class SceneItemGaugeTrigger : TriggerItemBase {
         point.rotation = Quaternion.identity;
         currentTime = 0;
         StopAllCoroutines();
+        Switch(false);
 
     }
     protected override void SwitchOFF() {

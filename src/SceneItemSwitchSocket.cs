@@ -90,9 +90,7 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                                 otherTwinItem.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem.ID);
                                 UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem);
                                 groupOtherTwinItems.Add (otherTwinItem);
-                                // All three positions are written under the socket's own meta key,
-                                // so each write uses the same key.
-                                PutItemMeta (metaKey, string.Empty + posUpDoor.x + "-" + posUpDoor.y);
+                                PutItemMeta (otherTwinItem.metaKey, string.Empty + posUpDoor.x + "-" + posUpDoor.y);
                                 //右门
                                 TwinItem otherTwinItem1 = GameObject.Instantiate (Resources.Load ("1205") as GameObject).GetComponent<TwinItem> ();
                                 otherTwinItem1.otherTwinItem = this;
@@ -104,7 +102,7 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                                 otherTwinItem1.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem1.ID);
                                 groupOtherTwinItems.Add (otherTwinItem1);
                                 UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem1);
-                                PutItemMeta (metaKey, string.Empty + posDownLeft.x + "-" + posDownLeft.y);
+                                PutItemMeta (otherTwinItem1.metaKey, string.Empty + posDownLeft.x + "-" + posDownLeft.y);
                                 //左门
                                 TwinItem otherTwinItem2 = GameObject.Instantiate (Resources.Load ("1206") as GameObject).GetComponent<TwinItem> ();
                                 otherTwinItem2.otherTwinItem = this;
@@ -114,7 +112,7 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                                 otherTwinItem2.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem2.ID);
                                 UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem2);
                                 groupOtherTwinItems.Add (otherTwinItem2);
-                                PutItemMeta (metaKey, string.Empty + posRightDown.x + "-" + posRightDown.y);
+                                PutItemMeta (otherTwinItem2.metaKey, string.Empty + posRightDown.x + "-" + posRightDown.y);
 
                         } else {
                                 Debug.LogError ("-------");
