@@ -72,12 +72,14 @@ public class ItemTests1
         return path;
     }
 
-    /// <summary>Signs in, saves a level of a floor and a start at (14,1) and opens it in the editor.</summary>
-    static Host Edit()
+    /// <summary>Signs in, saves a level of a floor, a start at (14,1) and the items (and an empty area left of
+    /// the first one) and opens it in the editor, whose view is centred on (0,0).</summary>
+    static Host Edit(params (string id, int x, int y, string metas)[] items)
     {
         var host = World.SignIn();
-        var level = Level();
-        level.items.Last().pos = new Position2(14, 1);
+        var level = Level(items);
+        level.items.Find(i => i.id == "1001").pos = new Position2(14, 1);
+        level.PutMetaValue("areas", "-16,0;0,0");
         ChartManager.Instance.SaveScene("L0", level);
         host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonMyLevels");
         host.Wait(0.1f);
@@ -96,6 +98,12 @@ public class ItemTests1
         host.Execute("click " + PathOf(World.Find("UIDynamicWindow/root").GetComponentInChildren<Button>().gameObject));
     }
 
+    /// <summary>Drags a placed item to a cell with the mouse.</summary>
+    static void Drag(Host host, SceneItemBase item, int x, int y)
+    {
+        host.Execute("drag " + PathOf(item.gameObject) + " " + (x - item.mScenePos.x) + " " + (y - item.mScenePos.y));
+    }
+
     [Fact]
     public void ALeverWiredToADoorInTheEditorOpensItForTheWalker()
     {
@@ -103,10 +111,10 @@ public class ItemTests1
         host.Execute("click Canvas_EditMain/buttonType3");
         host.Execute("click " + Palette + "1007");
         SetNumber(host, 1);
-        host.Execute("drag EditRoot/EditMesh/1007 9 0");
+        Drag(host, One<SceneItemPullRodSingle>(), 9, 1);
         host.Execute("click " + Palette + "1013");
         SetNumber(host, 1);
-        host.Execute("drag EditRoot/EditMesh/1013 5 0");
+        Drag(host, One<SingleReceiverDoorItem>(), 5, 1);
         Assert.Equal("2", At<SceneItemPullRodSingle>(9, 1).sceneItemInfos.metas.Single(m => m.tag == "select_triggerid").value);
         Assert.Equal(2, At<SingleReceiverDoorItem>(5, 1).ReceiveID);
         host.Execute("click Canvas_EditMain/buttonTest");
@@ -117,5 +125,210 @@ public class ItemTests1
         Assert.Equal("shimenOpen", State(door));
         Hold(host, "A", 1.6f);
         Assert.True(Role(0).transform.position.x < 4);
+    }
+
+    static bool Open(SceneItemBase door) { return State(door) == "shimenOpen"; }
+
+    [Theory]
+    [InlineData(0, "FFT")]
+    [InlineData(1, "FTT")]
+    [InlineData(2, "FTF")]
+    [InlineData(3, "FTF")]
+    [InlineData(4, "TFF")]
+    [InlineData(5, "TTF")]
+    public void AReceiverCombinesItsSendersByItsReceiveStatus(int status, string expected)
+    {
+        var host = Play(Level(("1006", 5, 1, "select_triggerid=4"), ("1006", 8, 1, "select_triggerid=4"), ("1013", 11, 1, "select_receiveid=4;choice_receivestatus=" + status)));
+        var door = At<SingleReceiverDoorItem>(11, 1);
+        string seen = Open(door) ? "T" : "F";
+        Put(0, 5, 1);
+        host.Wait(0.1f);
+        seen += Open(door) ? "T" : "F";
+        Put(1, 8, 1);
+        host.Wait(0.1f);
+        seen += Open(door) ? "T" : "F";
+        Assert.Equal(expected, seen);
+    }
+
+    [Fact]
+    public void ASwitchActsOnChangesOnlyAndARestartPutsTheItemsBackInTheirEditState()
+    {
+        var host = Play(Level(("1006", 5, 1, "select_triggerid=1"), ("1013", 11, 1, "select_receiveid=1"), ("1007", 3, 1, "")));
+        AudioSource.Played.Clear();
+        Put(0, 5, 1);
+        host.Wait(1f);
+        Assert.Equal(1, AudioSource.Played.Count(c => c == "Audio-stonedoor"));
+        var lever = At<SceneItemPullRodSingle>(3, 1);
+        Put(0, 3, 1);
+        host.Wait(0.1f);
+        Assert.True(lever.isTrigger);
+        host.Execute("click " + Hud + "button_restart");
+        host.Wait(1.5f);
+        Assert.False(lever.isTrigger);
+        Assert.Equal(0f, lever.gan.eulerAngles.z, 2);
+        Assert.False(Open(At<SingleReceiverDoorItem>(11, 1)));
+    }
+
+    [Fact]
+    public void APortalComesWithItsTwinLeftWhichKeepsItsCellNumberAndFate()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType2");
+        host.Execute("click " + Palette + "1011");
+        var a = At<PortalItem>(-1, 0);
+        var b = At<PortalItem>(-2, 0);
+        Assert.Same(b, a.otherTwinItem);
+        Assert.Same(a, b.otherTwinItem);
+        Assert.Equal("-2-0", a.sceneItemInfos.metas.Single(m => m.tag == "Rkey").value);
+        Assert.Equal((1, 1), (a.number, b.number));
+        host.Execute("click " + Palette + "1011");
+        var c = At<PortalItem>(-1, 1);
+        Assert.Equal(2, c.number);
+        host.Execute("click EditRoot/EditMesh/1011");
+        host.Execute("click Canvas_EditMain/buttonDelete");
+        Assert.Equal(new[] { c, c.otherTwinItem }, EditMesh.Instance.GetAllSceneItem().Where(i => i.ID == "1011"));
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        c = At<PortalItem>(-1, 1);
+        var d = At<PortalItem>(-2, 1);
+        Assert.Same(d, c.otherTwinItem);
+        Assert.Same(c, d.otherTwinItem);
+        Assert.Equal(c.number.ToString(), d.GetComponentInChildren<TextMesh>().text);
+        Assert.Equal(Color.cyan, d.GetComponentInChildren<TextMesh>().color);
+    }
+
+    [Fact]
+    public void ThePortalsListenToCharactersOnlyAndPlatesToAnyBody()
+    {
+        var host = Play(Level(("1011", 5, 1, "Rkey=2-1"), ("1011", 2, 1, ""), ("1202", 5, 4, ""), ("1202", 8, 4, ""), ("1006", 8, 1, "select_triggerid=3"), ("1013", 11, 1, "select_receiveid=3")));
+        host.Wait(1.5f);
+        var balls = EditMesh.Instance.GetAllSceneItem().OfType<SceneItemSwitchBall>().Select(b => b.transform.position).ToArray();
+        Assert.Equal(new[] { new Vector3(5, 1), new Vector3(8, 1) }, balls);
+        Assert.True(Open(At<SingleReceiverDoorItem>(11, 1)));
+    }
+
+    [Theory]
+    [InlineData("1008", 3)]
+    [InlineData("1009", 5)]
+    public void ASpringLaunchesAtTheSpeedOfItsHeight(string id, int height)
+    {
+        var host = Play(Level((id, 5, 1, "slider_height=" + height)));
+        var body = Put(0, 5, 2.2f).GetComponent<Rigidbody2D>();
+        float vy = 0;
+        for (int i = 0; i < 40 && vy <= 0.5f; i++)
+        {
+            host.Frames(1);
+            vy = body.velocity.y;
+        }
+        Assert.Equal(Mathf.Sqrt(body.gravityScale * 2 * height * 10.5f), vy, 3);
+    }
+
+    [Fact]
+    public void TheOldSpringHoldsTheLanderWhileItSquashesThenReboundsAndRearms()
+    {
+        var host = Play(Level(("1008", 5, 1, "")));
+        var spring = At<SpringItem>(5, 1);
+        var c = Put(0, 5, 2.05f);
+        host.Wait(0.15f);
+        Assert.True(c.mHContoller.isHold);
+        Assert.InRange(spring.transform.localScale.y, 0.35f, 0.9f);
+        Assert.False(spring.mCollider.isCast);
+        host.Wait(0.3f);
+        Assert.False(c.mHContoller.isHold);
+        Assert.True(c.GetComponent<Rigidbody2D>().velocity.y > 5);
+        Assert.Contains("Audio_Spring", AudioSource.Played);
+        host.Wait(0.35f);
+        Assert.Equal(1f, spring.transform.localScale.y, 3);
+        Assert.True(spring.mCollider.isCast);
+    }
+
+    static string Track(SceneItemBase item) { return item.GetComponentInChildren<Spine.Unity.SkeletonAnimation>().state.GetCurrent(0).ToString(); }
+
+    [Fact]
+    public void TheNewSpringTakesControlPlaysItsJumpAndIsReadyHalfASecondAfterTheLaunch()
+    {
+        var host = Play(Level(("1009", 5, 1, "")));
+        var spring = At<NewSpringItem>(5, 1);
+        Assert.Equal("idle", Track(spring));
+        AudioSource.Played.Clear();
+        var c = Put(0, 5, 1.6f);
+        host.Wait(0.1f);
+        Assert.False(c.mHContoller.isCrtl);
+        Assert.Equal("jump", Track(spring));
+        host.Wait(0.2f);
+        Assert.True(c.mHContoller.isCrtl);
+        Assert.Contains("Audio_Spring", AudioSource.Played);
+        Assert.False(spring.itemCollider.isCast);
+        host.Wait(0.5f);
+        Assert.True(spring.itemCollider.isCast);
+        Assert.Equal("idle", Track(spring));
+    }
+
+    [Fact]
+    public void ALockDoorPlacedInTheEditorBringsItsKeyWhichOpensItForItsCarrier()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType2");
+        host.Execute("click " + Palette + "1010");
+        var door = One<LockDoorItem>();
+        var key = One<KeyItem>();
+        Assert.Equal(door.mScenePos + Vector2.left, key.mScenePos);
+        Drag(host, door, 6, 1);
+        Drag(host, key, 9, 1);
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        door = At<LockDoorItem>(6, 1);
+        key = At<KeyItem>(9, 1);
+        Assert.Equal(door.number, key.number);
+        Assert.Equal(new Vector3(9, 1), key.transform.position);
+        Hold(host, "A", 1.5f);
+        Assert.Same(key, Role(0).GetComponent<PlayerHaveItem>().haveItem);
+        Assert.Equal(Role(0).transform.position + Vector3.up, key.transform.position);
+        Hold(host, "A", 1.5f);
+        Assert.Equal("KeyDoorOpen", State(door));
+        Assert.False(key.gameObject.activeSelf);
+        Assert.Null(Role(0).GetComponent<PlayerHaveItem>().haveItem);
+        Assert.True(Role(0).transform.position.x < 5.5f);
+    }
+
+    [Fact]
+    public void AnEnteringCharacterComesOutOfTheTwinHalfASecondLaterAndStaysThere()
+    {
+        var host = Play(Level(("1011", 8, 1, "Rkey=4-1"), ("1011", 4, 1, "")));
+        var c = Put(0, 8, 1);
+        host.Wait(0.3f);
+        Assert.True(c.mHContoller.isHold);
+        Assert.Equal(new Vector3(8, 1.5f), c.transform.position);
+        var effects = Engine.SceneObjects().Where(o => o.name.StartsWith("CFXM2_PickupDiamond2")).ToArray();
+        Assert.Equal(new Vector3(8, 1.5f), effects.Single().transform.position);
+        host.Wait(0.3f);
+        Assert.Equal(4f, c.transform.position.x);
+        host.Wait(0.5f);
+        Assert.False(c.mHContoller.isHold);
+        host.Wait(1f);
+        Assert.Equal(4f, c.transform.position.x, 2);
+        Assert.All(Engine.SceneObjects().Where(o => o.name.StartsWith("CFXM2_PickupDiamond2")), o => Assert.False(o.activeSelf));
+    }
+
+    [Fact]
+    public void TheLaserKillsFromItsDelayAlongItsLengthAndBlinks()
+    {
+        var host = Play(Level(("1012", 5, 4, "slider_delayed=2;slider_distance=3;slider_trigger=0;slider_interval=0"),
+            ("1012", 10, 4, "slider_distance=1"), ("1012", 13, 5, "slider_trigger=1;slider_interval=1")));
+        Put(0, 5, 1);
+        host.Wait(0.5f);
+        Assert.True(Alive(0));
+        host.Wait(1.5f);
+        Assert.False(Alive(0));
+        Put(1, 10, 1);
+        var blinking = At<LaserItem>(13, 5).lineCollier;
+        var seen = new HashSet<bool>();
+        for (int i = 0; i < 120; i++)
+        {
+            host.Frames(1);
+            seen.Add(blinking.activeSelf);
+        }
+        Assert.True(Alive(1));
+        Assert.Equal(2, seen.Count);
     }
 }
