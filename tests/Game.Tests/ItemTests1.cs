@@ -331,4 +331,299 @@ public class ItemTests1
         Assert.True(Alive(1));
         Assert.Equal(2, seen.Count);
     }
+
+    [Fact]
+    public void APressurePlateIsOnWhileSomethingStandsOnIt()
+    {
+        var host = Play(Level(("1006", 5, 1, "select_triggerid=1"), ("1013", 9, 1, "select_receiveid=1")));
+        var plate = At<SingleTriggerSwitchItem>(5, 1);
+        Put(0, 5, 1);
+        host.Wait(0.1f);
+        Assert.True(plate.Status);
+        Assert.Equal(-0.5f, plate.mButton.transform.localPosition.y, 3);
+        Assert.True(Open(At<SingleReceiverDoorItem>(9, 1)));
+        Put(0, 3, 1);
+        host.Wait(0.1f);
+        Assert.False(plate.Status);
+        Assert.Equal(-0.35f, plate.mButton.transform.localPosition.y, 3);
+        Assert.False(Open(At<SingleReceiverDoorItem>(9, 1)));
+    }
+
+    [Fact]
+    public void ALeverFlipsOnATouchButNotAgainWithinSixTenthsOfASecond()
+    {
+        var host = Play(Level(("1007", 5, 1, "")));
+        var lever = At<SceneItemPullRodSingle>(5, 1);
+        Put(0, 5, 1);
+        host.Wait(0.1f);
+        Assert.Equal((true, 270f, "1007_1"), (lever.Status, Mathf.Round(lever.gan.eulerAngles.z), lever.spriteRenderer.sprite.name));
+        Put(0, 3, 1);
+        host.Wait(0.1f);
+        Put(0, 5, 1);
+        host.Wait(0.1f);
+        Assert.True(lever.Status);
+        Put(0, 3, 1);
+        host.Wait(0.5f);
+        Put(0, 5, 1);
+        host.Wait(0.1f);
+        Assert.Equal((false, 0f, "1007_0"), (lever.Status, Mathf.Round(lever.gan.eulerAngles.z), lever.spriteRenderer.sprite.name));
+    }
+
+    [Fact]
+    public void AGatePlacedInTheEditorBringsItsPlateWhichOpensItWhilePressed()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType3");
+        host.Execute("click " + Palette + "1019");
+        var gate = One<DodgeGate>();
+        var plate = One<SwitchItem>();
+        Assert.Equal(gate.mScenePos + Vector2.left, plate.mScenePos);
+        Assert.Equal((gate.number, gate.tipColor), (plate.number, plate.tipColor));
+        Drag(host, gate, 6, 1);
+        Drag(host, plate, 4, 1);
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        gate = At<DodgeGate>(6, 1);
+        Assert.Same(At<SwitchItem>(4, 1), gate.otherTwinItem);
+        Put(0, 4, 1);
+        host.Wait(0.1f);
+        Assert.Equal("shimenOpen", State(gate));
+        Assert.False(gate.transform.Find("leaf").gameObject.activeSelf);
+        AudioSource.Played.Clear();
+        Put(0, 2, 1);
+        host.Wait(0.1f);
+        Assert.Equal("shimenClose", State(gate));
+        Assert.Contains("Audio-stonedoor", AudioSource.Played);
+    }
+
+    [Fact]
+    public void APairedLeverFlipsItsGateWithTheGateSound()
+    {
+        var host = Play(Level(("1021", 6, 1, "Rkey=4-1"), ("1022", 4, 1, "")));
+        var gate = At<DodgeGate>(6, 1);
+        var lever = At<SwitchOneItem>(4, 1);
+        AudioSource.Played.Clear();
+        Put(0, 4, 1);
+        host.Wait(0.1f);
+        Assert.Equal(("shimenOpen", 270f), (State(gate), Mathf.Round(lever.gan.eulerAngles.z)));
+        Assert.Contains("Audio-stonedoor", AudioSource.Played);
+        Put(0, 2, 1);
+        host.Wait(0.6f);
+        Put(0, 4, 1);
+        host.Wait(0.1f);
+        Assert.Equal(("shimenClose", 0f), (State(gate), Mathf.Round(lever.gan.eulerAngles.z)));
+    }
+
+    [Fact]
+    public void AReceiverDoorOpensAndClosesWithItsSoundAndLetsTheWalkerThrough()
+    {
+        var host = Play(Level(("1013", 5, 1, "select_receiveid=5"), ("1007", 12, 1, "select_triggerid=5")));
+        var door = At<SingleReceiverDoorItem>(5, 1);
+        host.Execute("click " + Hud + "toggles_Content/role1");
+        Hold(host, "D", 1.5f);
+        Assert.True(Role(1).transform.position.x < 4.2f);
+        AudioSource.Played.Clear();
+        Put(0, 12, 1);
+        host.Wait(0.1f);
+        Assert.Equal(("shimenOpen", false), (State(door), door.transform.Find("leaf").gameObject.activeSelf));
+        Assert.Contains("Audio-stonedoor", AudioSource.Played);
+        Hold(host, "D", 1f);
+        Assert.True(Role(1).transform.position.x > 6);
+        Put(0, 10, 1);
+        host.Wait(0.6f);
+        Put(0, 12, 1);
+        host.Wait(0.1f);
+        Assert.Equal(("shimenClose", true), (State(door), door.transform.Find("leaf").gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void ASwitchableBlockLetsThroughWhileOnAndKillsWhoIsInsideWhenItTurnsSolid()
+    {
+        var host = Play(Level(("1018", 12, 4, "select_triggerid=6"), ("1014", 5, 1, "select_receiveid=6;toggle_transparency=0.5")));
+        var block = At<InteractiveSquareSripts>(5, 1);
+        Assert.True(block.GetComponent<Collider2D>().enabled);
+        for (int i = 0; i < 100 && !block.isTrigger; i++) host.Frames(1);
+        Assert.False(block.GetComponent<Collider2D>().enabled);
+        Assert.Equal(0.5f, block.GetComponentInChildren<SpriteRenderer>().color.a);
+        Put(0, 5, 1);
+        for (int i = 0; i < 100 && block.isTrigger; i++) host.Frames(1);
+        host.Frames(2);
+        Assert.True(block.GetComponent<Collider2D>().enabled);
+        Assert.False(Alive(0));
+    }
+
+    [Fact]
+    public void AConveyorCarriesItsRiderUntilItIsSwitchedOn()
+    {
+        var host = Play(Level(("1015", 5, 1, "select_receiveid=7;toggle_bricktype=2;toggle_direction=-1"), ("1015", 6, 1, "select_receiveid=7;toggle_bricktype=2;toggle_direction=-1"),
+            ("1015", 7, 1, "select_receiveid=7;toggle_bricktype=2;toggle_direction=-1"), ("1007", 12, 1, "select_triggerid=7")));
+        var c = Put(0, 7, 2);
+        host.Wait(0.3f);
+        Assert.Equal(new Vector2(-2, 0), c.mHContoller.velocityDeltaOutSide);
+        Assert.True(c.transform.position.x < 6.6f);
+        Put(1, 12, 1);
+        host.Wait(0.1f);
+        Assert.Equal(Vector2.zero, c.mHContoller.velocityDeltaOutSide);
+        float x = c.transform.position.x;
+        host.Wait(0.3f);
+        Assert.Equal(x, c.transform.position.x, 3);
+        Assert.Equal(0f, At<ConveyorPropSripts>(6, 1).hSkeletonAnimation.TimeScale);
+    }
+
+    [Fact]
+    public void ACountdownGaugeCountsWhileOnThenSendsItsTrigger()
+    {
+        var host = Play(Level(("1007", 3, 1, "select_triggerid=8"), ("1016", 8, 4, "select_receiveid=8;select_triggerid=9;select_time=2;choice_handle=0"), ("1013", 11, 1, "select_receiveid=9")));
+        var gauge = At<SceneItemDigitalGauge>(8, 4);
+        Assert.Equal("2", gauge.textMesh.text);
+        Put(0, 3, 1);
+        host.Wait(1.1f);
+        Assert.Equal("1", gauge.textMesh.text);
+        Assert.False(Open(At<SingleReceiverDoorItem>(11, 1)));
+        host.Wait(1f);
+        Assert.Equal("0", gauge.textMesh.text);
+        Assert.Equal(Color.gray, gauge.srenderer.color);
+        Assert.True(Open(At<SingleReceiverDoorItem>(11, 1)));
+    }
+
+    [Fact]
+    public void ATimerDialSendsOffThenOnInTurnAndARestartTurnsItOff()
+    {
+        var host = Play(Level(("1018", 8, 4, "select_triggerid=10;select_starttime=1;select_endtime=2"), ("1013", 11, 1, "select_receiveid=10")));
+        var dial = At<SceneItemGaugeTrigger>(8, 4);
+        var door = At<SingleReceiverDoorItem>(11, 1);
+        int frames = 0;
+        while (!Open(door) && frames++ < 100) host.Frames(1);
+        Assert.Equal("1018_1", dial.spriteRenderer.sprite.name);
+        frames = 0;
+        while (Open(door) && frames++ < 200) host.Frames(1);
+        Assert.InRange(frames, 98, 102);
+        frames = 0;
+        while (!Open(door) && frames++ < 200) host.Frames(1);
+        Assert.InRange(frames, 48, 52);
+        host.Execute("click " + Hud + "button_restart");
+        Assert.False(Open(door));
+        Assert.Equal("1018_0", dial.spriteRenderer.sprite.name);
+    }
+
+    /// <summary>The editor places a palette item at the free cell nearest the view's centre; the view is moved
+    /// there (the editor itself has no panning).</summary>
+    static void PlaceAt(Host host, string id, int x, int y)
+    {
+        Camera.main.transform.position = new Vector3(x, y, -10);
+        host.Execute("click " + Palette + id);
+    }
+
+    static bool Shut(SceneItemBase door) { return door.transform.Find("leaf").gameObject.activeSelf; }
+
+    [Fact]
+    public void AnIronDoorPlateBringsItsTwoDoorsAndPressedOpensTheLeftAndShutsTheRight()
+    {
+        var host = Edit(("1003", 6, 1, ""));
+        host.Execute("click Canvas_EditMain/buttonType3");
+        PlaceAt(host, "1209", 13, 2);
+        Assert.Null(EditMesh.Instance.GetAllSceneItem().Find(i => i.ID == "1209"));
+        PlaceAt(host, "1209", 6, 2);
+        var plate = At<SceneItemIronDoorSwitch>(6, 2);
+        Assert.Equal(("1207", "1208"), (At<SceneItemBase>(5, 2).ID, At<SceneItemBase>(7, 2).ID));
+        Assert.Equal(new[] { "door1207:5-2", "door1208:7-2" }, plate.sceneItemInfos.metas.Select(m => m.tag + ":" + m.value));
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        var iron = At<SceneItemIronDoor>(5, 2);
+        var sub = At<SceneItemSubIronDoor>(7, 2);
+        Assert.Equal((true, false), (Shut(iron), Shut(sub)));
+        Hold(host, "A", 2.6f);
+        Assert.Equal(6.9f, Role(0).transform.position.x, 1);
+        Put(0, 6, 2.05f);
+        host.Wait(0.1f);
+        Assert.Equal((false, true), (Shut(iron), Shut(sub)));
+        Assert.Contains("Audio-irondoor", AudioSource.Played);
+        Put(0, 10, 1);
+        host.Wait(0.1f);
+        Assert.Equal((true, false), (Shut(iron), Shut(sub)));
+    }
+
+    [Fact]
+    public void IronDoorsStartShutAndOpenAndDeletingOneTakesItsGroup()
+    {
+        var host = Edit(("1209", 6, 2, "door1207=5-2;door1208=7-2"), ("1207", 5, 2, ""), ("1208", 7, 2, ""));
+        var iron = At<SceneItemIronDoor>(5, 2);
+        Assert.Equal(("ironDoorClose", "ironDoorOpen"), (State(iron), State(At<SceneItemSubIronDoor>(7, 2))));
+        host.Execute("click EditRoot/EditMesh/1207");
+        host.Execute("click Canvas_EditMain/buttonDelete");
+        Assert.DoesNotContain(EditMesh.Instance.GetAllSceneItem(), i => i.ID == "1207" || i.ID == "1208" || i.ID == "1209");
+    }
+
+    [Fact]
+    public void ABallSocketBringsItsThreeDoorsWhichTheBallWorks()
+    {
+        var host = Edit(("1202", 2, 4, ""));
+        host.Execute("click Canvas_EditMain/buttonType3");
+        PlaceAt(host, "1203", 6, 1);
+        var socket = At<SceneItemSwitchSocket>(6, 1);
+        Assert.Equal(new[] { "door1204:6-2", "door1205:4-1", "door1206:8-1" }, socket.sceneItemInfos.metas.Select(m => m.tag + ":" + m.value));
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.6f);
+        socket = At<SceneItemSwitchSocket>(6, 1);
+        var doors = new SceneItemBase[] { At<SceneItemIronDoor>(6, 2), At<SceneItemIronDoor>(4, 1), At<SceneItemSubIronDoor>(8, 1) };
+        Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
+        var ball = One<SceneItemSwitchBall>();
+        Assert.Equal(new Vector3(2, 1), ball.transform.position);
+        ball.transform.position = new Vector3(6, 1);
+        host.Wait(0.1f);
+        Assert.Equal(new[] { false, false, true }, doors.Select(Shut));
+        Assert.Equal("1203_1", socket.GetComponent<SpriteRenderer>().sprite.name);
+        ball.transform.position = new Vector3(10, 1);
+        host.Wait(0.1f);
+        Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
+        Assert.Equal("1203_0", socket.GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void TheSwitchBallFallsInPlayWithItsWeightAndIsBackInPlaceAtARestart()
+    {
+        var host = Play(Level(("1202", 5, 4, "")));
+        var ball = One<SceneItemSwitchBall>();
+        var body = ball.rigidbodyball;
+        Assert.Equal((RigidbodyType2D.Dynamic, 1.3f, 1f), (body.bodyType, body.gravityScale, body.mass));
+        Assert.Equal(new Vector3(5, 1), ball.transform.position);
+        ball.Switch(true);
+        Assert.Equal((15f, 7f, "1202_1"), (body.gravityScale, body.mass, ball.GetComponent<SpriteRenderer>().sprite.name));
+        host.Execute("click " + Hud + "button_restart");
+        Assert.Equal((RigidbodyType2D.Static, 1.3f, 1f), (body.bodyType, body.gravityScale, body.mass));
+        Assert.Equal(new Vector3(5, 4), ball.transform.position);
+        host.Wait(1.5f);
+        Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
+    }
+
+    [Fact]
+    public void TheBlueStoneIsOnInTheEditorOnlyAndTheRedStoneAlwaysKills()
+    {
+        var host = Edit(("1023", 5, 1, ""), ("1024", 9, 1, ""));
+        Assert.True(At<SceneItemSwitchBlueStone>(5, 1).content.activeSelf);
+        Assert.True(At<SceneItemSwitchRedStone>(9, 1).content.activeSelf);
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        Assert.False(At<SceneItemSwitchBlueStone>(5, 1).content.activeSelf);
+        host.Execute("click " + Hud + "toggles_Content/role0");
+        Put(0, 2, 1);
+        Hold(host, "D", 2.5f);
+        Assert.False(Alive(0));
+        Assert.InRange(Role(0).transform.position.x, 8, 8.2f);
+    }
+
+    [Fact]
+    public void TheBreakableStoneStandsInPlayUntilSwitchedOn()
+    {
+        var host = Play(Level(("1025", 5, 1, "")));
+        var stone = At<SceneItemBrokenStone>(5, 1);
+        host.Execute("click " + Hud + "toggles_Content/role1");
+        Hold(host, "D", 1.5f);
+        Assert.Equal(4.1f, Role(1).transform.position.x, 1);
+        stone.Switch(true);
+        Hold(host, "D", 1f);
+        Assert.True(Role(1).transform.position.x > 6);
+        host.Execute("click " + Hud + "button_restart");
+        Assert.True(stone.gameObject.activeSelf);
+    }
 }
