@@ -16,6 +16,8 @@ public class ItemTests1
     {
         var info = new EditSceneInfo();
         info.PutMetaValue("set_name", "items");
+        info.PutMetaValue("set_levelDifficulty", "0");
+        info.PutMetaValue("set_levelType", "0");
         for (int x = 0; x < 16; x++) info.items.Add(new SceneItemInfo { id = "1003", pos = new Position2(x, 0), metas = new List<MetaValue>() });
         foreach (var i in items.Prepend((id: "1001", x: 1, y: 1, metas: "")))
         {
