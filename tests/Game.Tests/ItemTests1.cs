@@ -226,12 +226,12 @@ public class ItemTests1
     }
 
     [Fact]
-    public void TheOldSpringHoldsTheLanderWhileItSquashesThenReboundsAndRearms()
+    public void TheOldSpringHoldsTheLanderWhileItSquashesThenReboundsArmingTheAirJump()
     {
         var host = Play(Level(("1008", 5, 1, "")));
         var spring = At<SpringItem>(5, 1);
-        var c = Put(0, 5, 2.05f);
-        host.Wait(0.15f);
+        var c = Put(0, 5, 2.6f);
+        host.Wait(0.45f);
         Assert.True(c.mHContoller.isHold);
         Assert.InRange(spring.transform.localScale.y, 0.35f, 0.9f);
         Assert.False(spring.mCollider.isCast);
@@ -239,6 +239,9 @@ public class ItemTests1
         Assert.False(c.mHContoller.isHold);
         Assert.True(c.GetComponent<Rigidbody2D>().velocity.y > 5);
         Assert.Contains("Audio_Spring", AudioSource.Played);
+        host.Execute("key J down");
+        Assert.Equal(Mathf.Sqrt(2 * c.jumpHeight * 10.5f), c.GetComponent<Rigidbody2D>().velocity.y, 3);
+        host.Execute("key J up");
         host.Wait(0.35f);
         Assert.Equal(1f, spring.transform.localScale.y, 3);
         Assert.True(spring.mCollider.isCast);
