@@ -28,6 +28,7 @@ public class UITipsWindow : MonoBehaviour
 
     private Action onOk;
     private Action onCancel;
+    private bool tip;
 
     private void Awake()
     {
@@ -56,15 +57,20 @@ public class UITipsWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// A message; closeLoading also closes the loading spinner.
+    /// A message with OK that also closes the loading spinner (true), or a tip without buttons that Shut closes
+    /// (false).
     /// </summary>
-    public void ShowDialog(string message, bool closeLoading)
+    public void ShowDialog(string message, bool withButton)
     {
-        if (closeLoading)
+        if (withButton)
         {
             CloseDialogLoading();
+            ShowDialog(message);
+            return;
         }
         ShowDialog(message);
+        buttonOk.gameObject.SetActive(false);
+        tip = true;
     }
 
     public void ShowDialog(string message, Action ok)
@@ -81,6 +87,8 @@ public class UITipsWindow : MonoBehaviour
     {
         onOk = ok;
         onCancel = cancel;
+        tip = false;
+        buttonOk.gameObject.SetActive(true);
         textTitle.text = title ?? string.Empty;
         textMessage.text = message ?? string.Empty;
         buttonCancel.gameObject.SetActive(type == TipWindowType.Dialog);
@@ -99,10 +107,15 @@ public class UITipsWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the loading spinner; a dialog stays.
+    /// Closes the loading spinner and a tip; a dialog with buttons stays.
     /// </summary>
     public void Shut()
     {
         CloseDialogLoading();
+        if (tip)
+        {
+            tip = false;
+            dialog.SetActive(false);
+        }
     }
 }

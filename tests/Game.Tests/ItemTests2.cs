@@ -154,13 +154,14 @@ public class ItemTests2
     }
 
     [Fact]
-    public void NoticeBoardShowsItsTextToACharacterAtIt()
+    public void NoticeBoardShowsItsTextToACharacterAtItAndClosesWhenItLeaves()
     {
         var host = Play(It("1302", 4, 1, "input_noticeboard=小心前面"));
         Tap(host, "E");
         host.Execute("key D down");
         Until(host, () => World.Find("Canvas_Tips/dialog").activeSelf);
         Assert.Equal("小心前面", World.Text("Canvas_Tips/dialog/textMessage"));
+        Until(host, () => !World.Find("Canvas_Tips/dialog").activeSelf);
     }
 
     [Fact]
