@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs the edit scene as the game's status says: Edit opens the saved level (or a new one) in the editor;
-/// Test, Gaming and Story play the level handed to GameCenter.
+/// Runs the edit scene as the game's status says: Edit opens the saved level (or a new one) in the editor, the
+/// view on the middle of the first area; Test, Gaming and Story play the level handed to GameCenter.
 /// </summary>
 public class UIEditController : MonoBehaviour
 {
@@ -51,6 +51,7 @@ public class UIEditController : MonoBehaviour
         else
         {
             HWindowManager.Instance.GetWindow<UIEditMainWindow>().ShowLevelSettings();
+            Camera.main.transform.position = new Vector3(EditMesh.AreaWidth / 2, EditMesh.AreaHeight / 2, Camera.main.transform.position.z);
         }
     }
 }

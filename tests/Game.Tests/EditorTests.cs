@@ -177,8 +177,8 @@ public class EditorTests
         var bar = World.Find("Canvas_EditMain/UIEditBar").GetComponent<UIEditBar>();
         Assert.Equal(bar.selectColor, World.Find(Palette + "1005").GetComponent<Image>().color);
         Assert.Equal(bar.disableColor, World.Find(Palette + "1004").GetComponent<Image>().color);
-        Assert.Equal("1005", EditMesh.Instance.GetSceneItemOne(Vector2.zero).ID);
-        Assert.Equal("1005 (0,0)", World.Text("Canvas_EditMain/text_selected"));
+        Assert.Equal("1005", EditMesh.Instance.GetSceneItemOne(new Vector2(8, 5)).ID);
+        Assert.Equal("1005 (8,5)", World.Text("Canvas_EditMain/text_selected"));
     }
 
     [Fact]
@@ -200,6 +200,7 @@ public class EditorTests
         host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonMyLevels");
         host.Execute("click " + Panel + "buttonNew");
         host.Wait(0.2f);
+        Camera.main.transform.position = new Vector3(0, 0, -10);
         host.Execute("click Canvas_EditMain/buttonType1");
         host.Execute("click " + Palette + "1003");
         host.Execute("click " + Palette + "1001");

@@ -75,7 +75,7 @@ public class ItemTests1
     }
 
     /// <summary>Signs in, saves a level of a floor, a start at (14,1) and the items (and an empty area left of
-    /// the first one) and opens it in the editor, whose view is centred on (0,0).</summary>
+    /// the first one) and opens it in the editor, its view moved to (0,0).</summary>
     static Host Edit(params (string id, int x, int y, string metas)[] items)
     {
         var host = World.SignIn();
@@ -87,6 +87,7 @@ public class ItemTests1
         host.Wait(0.1f);
         host.Execute("click " + PathOf(World.Find("Canvas_newMain/UIPanelEdit/Center1/unLoadList/scrollRect/content").GetComponentInChildren<XUIUnloadItem>().transform.Find("buttonEdit").gameObject));
         host.Wait(0.2f);
+        Camera.main.transform.position = new Vector3(0, 0, -10);
         return host;
     }
 
