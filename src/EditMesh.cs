@@ -21,6 +21,7 @@ public class EditMesh : MonoBehaviour
     private readonly Dictionary<string, MeshItem> cells = new Dictionary<string, MeshItem>();
     private readonly List<SceneItemBase> items = new List<SceneItemBase>();
     private readonly List<Position2> areas = new List<Position2>();
+    private readonly HashSet<SceneItemBase> loading = new HashSet<SceneItemBase>();
     private bool needSave;
     /// <summary>
     /// The settings of the level (name, theme, difficulty, type, description, jackpot, capture).
@@ -128,9 +129,12 @@ public class EditMesh : MonoBehaviour
         return new List<SceneItemBase>(items);
     }
 
+    /// <summary>
+    /// The placed items of a kind (while a level loads, those created so far: a pair's number is its order).
+    /// </summary>
     public int GetItemCount(string id)
     {
-        return GetAllSceneItem().FindAll(i => i.ID == id).Count;
+        return GetAllSceneItem().FindAll(i => i.ID == id && !loading.Contains(i)).Count;
     }
 
     private IEnumerable<Vector2> CellsOf(SceneItemBase item)
@@ -409,6 +413,7 @@ public class EditMesh : MonoBehaviour
             item.mScenePos = new Vector2(itemInfo.pos.x, itemInfo.pos.y);
             item.SetPos(item.mScenePos);
             PutSceneItem(item);
+            loading.Add(item);
             created.Add(item);
             infos.Add(itemInfo);
         }
@@ -421,6 +426,7 @@ public class EditMesh : MonoBehaviour
                 infos[i].metas = new List<MetaValue>();
             }
             created[i].InitSceneItemInfo(infos[i]);
+            loading.Remove(created[i]);
             created[i].OnCreate();
         }
         foreach (SceneItemBase item in created)
