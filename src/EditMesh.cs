@@ -26,7 +26,7 @@ public class EditMesh : MonoBehaviour
     /// <summary>
     /// The settings of the level (name, theme, difficulty, type, description, jackpot, capture).
     /// </summary>
-    public List<MetaValue> levelMetas = new List<MetaValue>();
+    private EditSceneInfo settings = new EditSceneInfo();
 
     public bool NeedSave
     {
@@ -321,21 +321,12 @@ public class EditMesh : MonoBehaviour
 
     public string GetLevelMeta(string key)
     {
-        MetaValue meta = levelMetas.Find(v => v.tag == key);
-        return meta == null ? string.Empty : meta.value;
+        return settings.GetMetaValue(key);
     }
 
     public void PutLevelMeta(string key, string value)
     {
-        MetaValue meta = levelMetas.Find(v => v.tag == key);
-        if (meta == null)
-        {
-            levelMetas.Add(new MetaValue(key, value));
-        }
-        else
-        {
-            meta.value = value;
-        }
+        settings.PutMetaValue(key, value);
         ChangeNeedSaveStatus(true);
     }
 
@@ -345,7 +336,7 @@ public class EditMesh : MonoBehaviour
     public EditSceneInfo GetSceneInfo()
     {
         EditSceneInfo info = new EditSceneInfo();
-        foreach (MetaValue meta in levelMetas)
+        foreach (MetaValue meta in settings.metas)
         {
             info.PutMetaValue(meta.tag, meta.value);
         }
@@ -378,11 +369,11 @@ public class EditMesh : MonoBehaviour
     /// </summary>
     public IEnumerator LoadLevel(EditSceneInfo info, bool play)
     {
-        levelMetas = new List<MetaValue>();
+        settings = new EditSceneInfo();
         foreach (string key in LevelSettings)
         {
             string value = info.GetMetaValue(key);
-            levelMetas.Add(new MetaValue(key, value == string.Empty && key != "set_name" && key != "set_describe" && key != "capture" ? "0" : value));
+            settings.PutMetaValue(key, value == string.Empty && key != "set_name" && key != "set_describe" && key != "capture" ? "0" : value);
         }
         string areaText = info.GetMetaValue("areas");
         if (areaText == string.Empty)
