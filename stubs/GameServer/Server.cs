@@ -33,18 +33,24 @@ namespace GameServer
         readonly Dictionary<string, Func<Request, byte[]>> handlers = new Dictionary<string, Func<Request, byte[]>>();
         Thread thread;
         public readonly int Port;
-        public readonly Store Store = new Store();
+        public readonly Store Store;
+        /// <summary>The file the store is kept in (none: memory only) and what was last written there.</summary>
+        readonly string file;
+        string saved;
         /// <summary>The request keys the server was sent, in order.</summary>
         public readonly List<string> Received = new List<string>();
 
         public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
 
-        public Server(int port)
+        /// <summary>A server on the port; its store comes from the file when there is one, else from the seed.</summary>
+        public Server(int port, string file = null)
         {
             Port = port;
+            this.file = file;
             listener.Prefixes.Add(Url);
             RegisterAll();
-            Store.Seed(this);
+            if (file != null && File.Exists(file)) Store = Store.Load(this, saved = File.ReadAllText(file));
+            else (Store = new Store()).Seed(this);
         }
 
         /// <summary>A port no one listens on.</summary>
@@ -104,6 +110,8 @@ namespace GameServer
                     if (key.StartsWith("level/")) reply = Store.LevelBytes(int.Parse(key.Substring(6)));
                     else if (handlers.TryGetValue(key, out var handler)) reply = handler(new Request { Key = key, Raw = raw, Body = MessageData.CreateMessage(raw) });
                     else throw new Refusal("no such request: " + key);
+                    string json = file == null ? saved : Store.Json();
+                    if (json != saved) File.WriteAllText(file, saved = json);
                 }
                 catch (Refusal e) { reply = Encoding.UTF8.GetBytes(e.Message); status = 400; reason = Ascii(e.Message); }
                 catch (Exception e) { reply = Encoding.UTF8.GetBytes(e.ToString()); status = 500; reason = "server error"; }

@@ -1,8 +1,12 @@
 // Stand-in for the game's server: what it keeps in memory. Each area adds its own fields (partial classes) and
-// its own seed data (a Seed... method).
+// its own seed data (a Seed... method). The start keeps it in a file of its data folder (Load, Json).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
 
 namespace GameServer
 {
@@ -42,6 +46,37 @@ namespace GameServer
                 .Where(m => m.Name.StartsWith("Seed") && m.GetParameters().Length == 0)
                 .OrderBy(m => m.Name == "SeedCore" ? "" : m.Name, StringComparer.Ordinal);
             foreach (var m in seeds) m.Invoke(this, null);
+        }
+
+        /// <summary>Every field of the store and of all it holds, private ones too, but the server it belongs to.</summary>
+        static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
+        {
+            ReferenceHandler = ReferenceHandler.Preserve,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { AllFields } }
+        };
+
+        static void AllFields(JsonTypeInfo type)
+        {
+            if (type.Kind != JsonTypeInfoKind.Object) return;
+            type.Properties.Clear();
+            foreach (var f in type.Type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.FieldType == typeof(Server)) continue;
+                var p = type.CreateJsonPropertyInfo(f.FieldType, f.Name);
+                p.Get = f.GetValue;
+                p.Set = f.SetValue;
+                type.Properties.Add(p);
+            }
+        }
+
+        public string Json() { return JsonSerializer.Serialize(this, JsonOptions); }
+
+        /// <summary>The store as Json wrote it, for its server.</summary>
+        public static Store Load(Server owner, string json)
+        {
+            var store = JsonSerializer.Deserialize<Store>(json, JsonOptions);
+            store.server = owner;
+            return store;
         }
 
         public Player NewPlayer(string name)

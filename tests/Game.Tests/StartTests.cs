@@ -39,16 +39,16 @@ public class StartTests
     public void SavedUserSignsInAgainAfterARestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-restart-" + System.Guid.NewGuid().ToString("N"));
-        var host = World.Boot(dir, "restart-device");
+        var host = World.Restart(dir, "restart-device");
         host.Wait(0.1f);
         Click(host, "Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
-        int id = XUserInfoManager.XUserInfo.id;
-        World.Server.Store.Get(id).Info.officialNum = 2;
-        host = World.Boot(dir, "restart-device");
+        var user = XUserInfoManager.XUserInfo;
+        var before = (user.id, user.username, user.money_one);
+        host = World.Restart(dir, "restart-device");
         host.Wait(0.3f);
         Assert.Equal("Main", Engine.ActiveScene);
-        Assert.Equal(id, XUserInfoManager.XUserInfo.id);
-        Assert.True(World.Find("Canvas_newMain/UIPanel_Main/buttonChallenge").GetComponent<Button>().interactable);
+        user = XUserInfoManager.XUserInfo;
+        Assert.Equal(before, (user.id, user.username, user.money_one));
     }
 
     [Fact]
@@ -101,18 +101,25 @@ public class StartTests
     [Fact]
     public void OldLoginChecksLengthsAndFindsTheDevicesAccount()
     {
-        var host = OldLogin();
-        var account = World.Server.Store.NewPlayer("olduser");
-        account.Account = "olduser";
-        account.Device = SystemInfo.deviceUniqueIdentifier;
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests-old-" + System.Guid.NewGuid().ToString("N"));
+        var host = World.Restart(dir, "old-device");
+        host.Wait(0.1f);
+        Click(host, Old + "btn_toggle_regist");
+        Type(host, "panel_regist/input_registUsername", "olduser");
+        Type(host, "panel_regist/input_registPassword", "123456");
+        Type(host, "panel_regist/input_registNickName", "123456");
+        Click(host, Old + "panel_regist/btn_Regist");
+        int id = XUserInfoManager.XUserInfo.id;
+        host = World.Restart(dir, "old-device");
+        host.Wait(0.1f);
         Type(host, "panel_login/input_loginUsername", "olduser");
         Type(host, "panel_login/input_loginPassword", "123");
         Click(host, Old + "panel_login/btn_login");
         Assert.Equal("用户名和密码长度为4~10个字符", World.Text(Message));
-        Type(host, "panel_login/input_loginPassword", "1234");
+        Type(host, "panel_login/input_loginPassword", "123456");
         Click(host, Old + "panel_login/btn_login");
         Assert.Equal("Main", Engine.ActiveScene);
-        Assert.Equal(account.Info.id, XUserInfoManager.XUserInfo.id);
+        Assert.Equal(id, XUserInfoManager.XUserInfo.id);
     }
 
     [Fact]

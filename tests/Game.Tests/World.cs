@@ -11,9 +11,9 @@ public static class World
     /// <summary>The game server stand-in, on a free loopback port: a new one for each fresh boot.</summary>
     public static GameServer.Server Server = StartServer();
 
-    static GameServer.Server StartServer()
+    static GameServer.Server StartServer(string file = null)
     {
-        var server = new GameServer.Server(GameServer.Server.FreePort());
+        var server = new GameServer.Server(GameServer.Server.FreePort(), file);
         server.Start();
         HttpUrls.Server = server.Url;
         return server;
@@ -25,6 +25,14 @@ public static class World
         Server.Dispose();
         Server = StartServer();
         return Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), "test-device-" + Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>Starts the program on a data folder as the start does: a new server that keeps its store in the folder.</summary>
+    public static Host Restart(string dir, string device)
+    {
+        Server.Dispose();
+        Server = StartServer(Path.Combine(dir, "server.json"));
+        return Boot(dir, device);
     }
 
     /// <summary>Starts the program on a data folder (a restart when it was used before) and a device.</summary>
