@@ -223,6 +223,8 @@ public class Host
         foreach (var c in go.GetComponents<Component>()) sb.Append(Detail(c));
         if (go.GetComponentInParent<Canvas>() == null && go.transform.parent != null)
             sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.#},{1:0.#})", go.transform.position.x, go.transform.position.y));
+        float angle = Mathf.Round(go.transform.localEulerAngles.z * 10) / 10 % 360;
+        if (angle != 0) sb.Append(" rot " + angle.ToString(CultureInfo.InvariantCulture));
         sb.Append('\n');
         foreach (Transform child in go.transform) Describe(child.gameObject, depth + 1, sb);
     }
@@ -241,7 +243,13 @@ public class Host
             case RawImage r: return r.texture != null ? " (texture " + r.texture.name + ")" : "";
             case SpriteRenderer s: return s.sprite != null ? " (" + s.sprite.name + ")" : "";
             case TextMesh t: return " \"" + t.text + "\"";
+            case Animator a: return Animation(a.CurrentState);
+            case Spine.Unity.SkeletonAnimation s: return Animation(s.state.GetCurrent(0));
+            case Spine.Unity.SkeletonGraphic s: return Animation(s.AnimationState.GetCurrent(0));
+            case DragonBones.UnityArmatureComponent d: return Animation(d.animation.lastAnimationState?.name);
             default: return "";
         }
     }
+
+    static string Animation(object name) { return name == null || name.ToString().Length == 0 ? "" : " [anim " + name + "]"; }
 }

@@ -192,7 +192,8 @@ namespace UnityEngine
 
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
-    /// <summary>Keeps the clip, volume and settings; plays nothing. The clips played at a volume above zero are listed.</summary>
+    /// <summary>Keeps the clip, volume and settings; plays nothing. The clips played at a volume above zero are listed
+    /// and written to the log ("sound: NAME").</summary>
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -207,15 +208,16 @@ namespace UnityEngine
         {
             if (clip == null) return;
             endsAt = Time.time + clip.length;
-            if (volume > 0 && !mute) Played.Add(clip.name);
+            if (volume > 0 && !mute) Started(clip.name);
         }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null && volume * volumeScale > 0 && !mute) Played.Add(c.name); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null && volume * volumeScale > 0 && !mute) Started(c.name); }
         public void Stop() { endsAt = -1; }
         public void Pause() { endsAt = -1; }
         public void UnPause() { Play(); }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { if (c != null) Played.Add(c.name); }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { if (c != null) Started(c.name); }
+        static void Started(string name) { Played.Add(name); Engine.Log("sound: " + name); }
     }
 
     public sealed class AudioListener : Behaviour

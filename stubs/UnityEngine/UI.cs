@@ -255,6 +255,7 @@ namespace UnityEngine.UI
             set
             {
                 string v = value ?? "";
+                if (contentType == ContentType.IntegerNumber || contentType == ContentType.DecimalNumber) v = Number(v);
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (m_Text == v) return;
                 m_Text = v;
@@ -262,11 +263,20 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
+        /// <summary>Keeps the digits, a leading '-' and, in a decimal field, the first '.'.</summary>
+        string Number(string v)
+        {
+            string kept = "";
+            foreach (char c in v)
+                if (c >= '0' && c <= '9' || c == '-' && kept.Length == 0 || c == '.' && contentType == ContentType.DecimalNumber && !kept.Contains(".")) kept += c;
+            return kept;
+        }
         public void ActivateInputField() { }
         public void DeactivateInputField() { }
     }
 
-    public class Slider : Selectable
+    /// <summary>A drag moves the value by its X over the control's width.</summary>
+    public class Slider : Selectable, IDragHandler
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
@@ -290,9 +300,13 @@ namespace UnityEngine.UI
         }
         public float normalizedValue { get { return maxValue == minValue ? 0 : (m_Value - minValue) / (maxValue - minValue); } set { this.value = minValue + value * (maxValue - minValue); } }
         public void SetValueWithoutNotify(float v) { m_Value = Mathf.Clamp(v, minValue, maxValue); }
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) normalizedValue += eventData.delta.x / ((RectTransform)transform).rect.width;
+        }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Selectable, IDragHandler
     {
         [Serializable] public class ScrollEvent : UnityEvent<float> { }
         [SerializeField] float m_Value;
@@ -311,6 +325,10 @@ namespace UnityEngine.UI
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
+        }
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) value += eventData.delta.x / ((RectTransform)transform).rect.width;
         }
     }
 

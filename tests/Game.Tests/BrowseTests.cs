@@ -480,6 +480,10 @@ public class BrowseTests
         var level = World.Server.Store.PlayerLevels().Last();
         host.Execute("click " + Hub + "/buttonSearch");
         host.Execute("click " + search + "/uIToggleRoot/byId");
+        host.Execute("type " + search + "/inputFieldContent abc");
+        host.Execute("click " + search + "/buttonConfirm");
+        Assert.Equal("请输入关卡ID", World.Text(Tip));
+        Ok(host);
         host.Execute("type " + search + "/inputFieldContent " + level.Vo.levelId);
         host.Execute("click " + search + "/buttonConfirm");
         host.Wait(0.1f);

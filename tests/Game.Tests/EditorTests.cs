@@ -326,10 +326,10 @@ public class EditorTests
             Assert.Equal(new[] { true, false }, toggle.m_Toggles.Select(t => t.isOn));
             Assert.Equal("0", toggle.GetSelectValue());
             var slider = Control<UIDynamicSlider>();
-            slider.scrollbar.value = 0.4f;
+            host.Execute("drag " + PathOf(slider.scrollbar.gameObject) + " 40 0");
             Assert.Equal((1f / 3, "2"), (slider.scrollbar.value, slider.GetSelectValue()));
             var bar = Control<UIDynamicScrollbar>();
-            bar.slider.value = 0.5f;
+            host.Execute("drag " + PathOf(bar.slider.gameObject) + " 50 0");
             Assert.Equal("50", EditMesh.Instance.GetSceneItemOne(new Vector2(2, 2)).sceneItemInfos.metas.Find(m => m.tag == "scrollbar_starttime").value);
             host.Execute("type " + PathOf(Control<UIDynamicInput>().input.gameObject) + " 你好");
             Assert.Equal("你好", Control<UIDynamicInput>().GetSelectValue());

@@ -303,7 +303,8 @@ public class StartTests
         string panel = "Canvas_newMain/UIPanelStandaloneSetting/";
         Click(host, "Canvas_newMain/UIPanelBaseBar/buttonStandaloneSetting");
         Click(host, panel + "toggleRootLeftSide/tabSound");
-        World.Find(panel + "Views2/slider").GetComponent<Slider>().value = 0.5f;
+        host.Execute("drag " + panel + "Views2/slider -100 0");
+        host.Execute("drag " + panel + "Views2/slider 50 0");
         Assert.Equal("0.5", ChartManager.Instance.GetSetingValue("set_volume"));
         Click(host, panel + "Views2/toggleRootAudio/soundOff");
         Assert.False(AudioManager.audioStauts);
