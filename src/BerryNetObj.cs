@@ -59,7 +59,8 @@ public class BerryNetObj : MonoBehaviour
             Debug.LogError(url + ": " + request.error);
             if (onError != null)
             {
-                onError(request.error);
+                // A refusal (400) gives its reason as the reply's text.
+                onError(request.responseCode == 400 ? request.downloadHandler.text : request.error);
             }
         }
         else if (onBytes != null)

@@ -23,7 +23,8 @@ namespace GameServer
         /// <summary>The gold an adventure level costs to enter (the LevelData table's NeedCoinNum).</summary>
         public static int AdventureCost(int levelId)
         {
-            return levelId <= 3 ? 0 : levelId <= 6 ? 20 : levelId <= 12 ? 50 : 100;
+            var row = TableFileReader.Instance.LoadToBean<LevelData>().Find(d => d.LevelID == levelId);
+            return row == null ? 0 : row.NeedCoinNum;
         }
 
         /// <summary>The entry fee of a challenge: a tenth of the jackpot, at most 500.</summary>
@@ -32,8 +33,9 @@ namespace GameServer
             return Math.Clamp((int)(l.Jackpot * 0.1), 0, 500);
         }
 
-        /// <summary>A level as the lists show it: its author's name and head as they are now.</summary>
-        public XUserLevelVo BrowseRow(Level l)
+        /// <summary>A level as the lists show it: its author's name and head as they are now (the avatar index alone for
+        /// the old lobby's keys), passed (1) when the asker has a record on it.</summary>
+        public XUserLevelVo BrowseRow(Level l, int asker, bool headIndex = false)
         {
             var m = new MessageData();
             m.AddObject(l.Vo);
@@ -41,6 +43,8 @@ namespace GameServer
             MessageData.CreateMessage(m.ToDataBytes()).Pakcet2Object(v);
             if (Players.TryGetValue(v.uid, out var author) && !l.Official) { v.userName = author.Info.username; v.head = author.Info.head; }
             if (string.IsNullOrEmpty(v.head)) v.head = "0";
+            if (headIndex) v.head = HeadIndex(v.head);
+            v.isPassed = l.Records.Any(x => x.Uid == asker) ? 1 : 0;
             return v;
         }
 
@@ -50,12 +54,12 @@ namespace GameServer
             return Levels.Values.Where(l => !l.Official).OrderByDescending(l => l.Vo.levelId);
         }
 
-        /// <summary>Two levels by a painter, with thumbnails (the level file's "capture").</summary>
+        /// <summary>Two levels by a painter with a framed avatar, with thumbnails (the level file's "capture").</summary>
         void SeedBrowse()
         {
             var painter = NewPlayer("小画家");
             painter.Account = "seed" + painter.Info.id;
-            painter.Info.head = "4";
+            painter.Info.head = "4,PictureFrame1";
             for (int i = 1; i <= 2; i++)
             {
                 var info = new EditSceneInfo();
@@ -67,7 +71,7 @@ namespace GameServer
                 l.Vo.levelLabel = "1002,1008";
                 l.Describe = "有缩略图的关卡";
                 l.Jackpot = 8000 * i;
-                l.Vo.levelPraiseNum = 3 * i;
+                foreach (var p in SeedPlayers.Take(i + 1)) Like(l, p);
                 l.Dislikes = i;
                 painter.Info.uploadNum++;
             }
@@ -94,13 +98,14 @@ namespace GameServer
                 p.Info.money_one -= cost;
                 return Ints(0);
             });
-            // 0 recommended: the newest player levels; 1 quality: the most liked, then the richest jackpots.
+            // 0 recommended: the newest player levels; 1 quality: the most liked, then the richest jackpots. The asker
+            // is not sent: no row is marked passed.
             On("offical_recommendation_levels", r =>
             {
                 int kind = r.Int();
                 var levels = kind == 0 ? Store.PlayerLevels()
                     : Store.PlayerLevels().OrderByDescending(l => l.Vo.levelPraiseNum).ThenByDescending(l => l.Jackpot);
-                return Obj(levels.Take(6).Select(Store.BrowseRow).ToList());
+                return Obj(levels.Take(6).Select(l => Store.BrowseRow(l, 0, true)).ToList());
             });
             // The player's challenge set: up to 6 levels of others, oldest first, matching the filter (0 all, 1-3 difficulty
             // 1001-1003, 4 name contains the search); each set starts where the last one ended. A paid refresh
@@ -120,7 +125,7 @@ namespace GameServer
                     : filter != 4 || l.Vo.levelName.Contains(search)).ToList();
                 var set = new List<XUserLevelVo>();
                 int start = match.Count == 0 ? 0 : p.ChallengeTurn * 6 % match.Count;
-                for (int i = 0; i < Math.Min(6, match.Count); i++) set.Add(Store.BrowseRow(match[(start + i) % match.Count]));
+                for (int i = 0; i < Math.Min(6, match.Count); i++) set.Add(Store.BrowseRow(match[(start + i) % match.Count], p.Info.id, true));
                 p.ChallengeTurn++;
                 return Obj(set);
             });
@@ -142,19 +147,18 @@ namespace GameServer
             // Pages of 4 player levels, newest first, from page 1; an empty page (count 0) = no more.
             On("get_recommend_level", r =>
             {
-                r.Int();
+                int me = r.Int();
                 int page = Math.Max(1, r.Int());
-                return Obj(Store.PlayerLevels().Skip((page - 1) * 4).Take(4).Select(Store.BrowseRow).ToList());
+                return Obj(Store.PlayerLevels().Skip((page - 1) * 4).Take(4).Select(l => Store.BrowseRow(l, me)).ToList());
             });
             // By name (0, me, 1, name: names containing it) or by id (1, me, id, ""); count 0 = none.
             On("search_level", r =>
             {
-                int by = r.Int();
-                r.Int();
+                int by = r.Int(), me = r.Int();
                 int id = r.Int();
                 string name = r.Str();
                 var found = Store.Levels.Values.Where(l => by == 1 ? l.Vo.levelId == id : name.Length > 0 && l.Vo.levelName.Contains(name));
-                return Obj(found.OrderBy(l => l.Vo.levelId).Select(Store.BrowseRow).ToList());
+                return Obj(found.OrderBy(l => l.Vo.levelId).Select(l => Store.BrowseRow(l, me)).ToList());
             });
         }
     }

@@ -9,9 +9,8 @@ namespace GameServer
 {
     public partial class Player
     {
-        /// <summary>What the player did, as tasks, achievements and boards count it: "like" (given), "comment",
-        /// "challenge", "share", "fastest" (fastest clears), "first" (first clears); each is also kept under
-        /// today's date ("2026-12-14 like").</summary>
+        /// <summary>What the player did, as tasks and achievements count it: "like" (given), "comment", "challenge",
+        /// "share"; each is also kept under today's date ("2026-12-14 like").</summary>
         public readonly Dictionary<string, int> Tally = new Dictionary<string, int>();
         /// <summary>The player's mailbox: copies of the mails sent to everyone, and mails sent to the player.</summary>
         public readonly List<XLevelEmail> Mails = new List<XLevelEmail>();
@@ -40,7 +39,6 @@ namespace GameServer
         public List<AchievementTables> Achievements;
         public List<ActivityTable> Tasks;
         int nextMail = 1, nextFeedback = 1;
-        bool boardsSeeded;
 
         void SeedEconomy()
         {
@@ -91,21 +89,23 @@ namespace GameServer
             else if (goodsId > 0 && !p.Goods.Contains(goodsId)) p.Goods.Add(goodsId);
         }
 
-        /// <summary>The seeded players' standing on the boards, given once the seed players exist.</summary>
-        public void EnsureBoards()
+        /// <summary>The seeded players' likes got, plays and passes from before (passes at most plays).</summary>
+        void SeedBoards()
         {
-            if (boardsSeeded || SeedPlayers.Count == 0) return;
-            boardsSeeded = true;
-            int[,] stats = { { 15, 9, 4, 6, 20 }, { 8, 12, 2, 3, 11 }, { 3, 4, 1, 0, 5 } };
+            int[,] stats = { { 15, 9, 6 }, { 8, 12, 3 }, { 3, 4, 1 } };
             for (int i = 0; i < SeedPlayers.Count && i < 3; i++)
             {
                 var p = SeedPlayers[i];
                 p.Info.praiseNum += stats[i, 0];
                 p.Info.chanllangeNUm += stats[i, 1];
-                p.Info.levelPassed += stats[i, 4];
-                p.Tally["fastest"] = p.Count("fastest") + stats[i, 2];
-                p.Tally["first"] = p.Count("first") + stats[i, 3];
+                p.Info.levelPassed += stats[i, 2];
             }
+        }
+
+        /// <summary>How many levels' fastest clear (fastest) or first clear (else) is the player's.</summary>
+        public int Leads(Player p, bool fastest)
+        {
+            return Levels.Values.Count(l => l.Records.Count > 0 && (fastest ? l.Records.OrderBy(x => x.Time).First() : l.Records[0]).Uid == p.Info.id);
         }
 
         /// <summary>Progress towards an achievement of a type (1 passes, 2 challenges, 3 uploads, 4 likes got,
@@ -265,7 +265,7 @@ namespace GameServer
                 int tab = r.Int();
                 var me = Me(r);
                 if (tab < 0 || tab > 3) return Ints(0);
-                Func<Player, int> value = p => tab == 0 ? p.Info.praiseNum : tab == 1 ? p.Info.chanllangeNUm : p.Count(tab == 2 ? "fastest" : "first");
+                Func<Player, int> value = p => tab == 0 ? p.Info.praiseNum : tab == 1 ? p.Info.chanllangeNUm : Store.Leads(p, tab == 2);
                 var ranked = Store.Players.Values.Where(p => value(p) > 0).OrderByDescending(value).ThenBy(p => p.Info.id).ToList();
                 Func<Player, XLevelRankingVo> row = p => new XLevelRankingVo { index = ranked.IndexOf(p) + 1, uid = p.Info.id, username = p.Info.username, head = p.Info.head, rankingNum = value(p) };
                 var vo = new XLevelRankingUserVo { list = ranked.Take(20).Select(row).ToList() };
@@ -274,16 +274,6 @@ namespace GameServer
                 if (vo.isContain == 1) vo.list.Add(vo.lkv);
                 return Obj(vo);
             });
-            // The old board: 0 designers by uploads, 1 players by levels passed (the profile area may answer it).
-            if (!handlers.ContainsKey("advance_design_challenge_levelrank"))
-                On("advance_design_challenge_levelrank", r =>
-                {
-                    int type = r.Int();
-                    Store.EnsureBoards();
-                    Func<Player, int> value = p => type == 0 ? p.Info.uploadNum : p.Info.levelPassed;
-                    return Obj(Store.Players.Values.Where(p => value(p) > 0).OrderByDescending(value).Take(20)
-                        .Select(p => new GameUserVo { id = p.Info.id, heard = p.Info.head, name = p.Info.username, num = value(p) }).ToList());
-                });
             On("get_user_back_props", r =>
             {
                 var p = Me(r);
@@ -296,7 +286,6 @@ namespace GameServer
         /// <summary>The player whose id comes next in the body.</summary>
         Player Me(Request r)
         {
-            Store.EnsureBoards();
             return Store.Get(r.Int());
         }
     }

@@ -65,12 +65,6 @@ namespace GameServer
             return Dynamics.FirstOrDefault(d => d.LevelId == l.Vo.levelId) ?? Post(l.Vo.uid, l.Vo.levelId, "");
         }
 
-        public XUserLevelVo LevelVo(Level l)
-        {
-            if (Players.TryGetValue(l.Vo.uid, out var a)) { l.Vo.userName = a.Info.username; l.Vo.head = a.Info.head; }
-            return l.Vo;
-        }
-
         public LevelDynamicsVo DynamicsRow(Dynamic d)
         {
             var a = Get(d.Uid);
@@ -101,7 +95,7 @@ namespace GameServer
             {
                 p.Following.AddRange(SeedPlayers.Where(x => x != p).Select(x => x.Info.id));
                 var notMine = seedLevels.Where(l => l.Vo.uid != p.Info.id).Select(l => l.Vo.levelId).ToList();
-                p.Praised.AddRange(notMine.Take(2));
+                foreach (int lid in notMine.Take(2)) Like(Levels[lid], p);
                 p.Collected.AddRange(notMine.Skip(2).Take(2));
             }
             foreach (var l in seedLevels) LevelPost(l);
@@ -140,9 +134,9 @@ namespace GameServer
             return levelIds.Where(Store.Levels.ContainsKey).Select(lid => Store.DynamicsRow(Store.LevelPost(Store.Levels[lid]))).ToList();
         }
 
-        List<XUserLevelVo> LevelVos(IEnumerable<int> levelIds)
+        List<XUserLevelVo> LevelVos(IEnumerable<int> levelIds, int asker)
         {
-            return levelIds.Where(Store.Levels.ContainsKey).Select(lid => Store.LevelVo(Store.Levels[lid])).ToList();
+            return levelIds.Where(Store.Levels.ContainsKey).Select(lid => Store.BrowseRow(Store.Levels[lid], asker)).ToList();
         }
 
         void Follow(Player p, int target, bool on)
@@ -240,12 +234,17 @@ namespace GameServer
                 return Obj(Store.Profile(p, r.Int()));
             });
             // Own levels (me, -1) or another player's (uid, me): the levels of the first id.
-            OnProfile("get_design_level", r => Obj(LevelVos(Store.LevelsOf(r.Int()).Select(l => l.Vo.levelId))));
-            // 1: the levels the player liked; 0: its favourites.
+            OnProfile("get_design_level", r =>
+            {
+                int uid = r.Int(), me = r.Int();
+                return Obj(LevelVos(Store.LevelsOf(uid).Select(l => l.Vo.levelId), me == -1 ? uid : me));
+            });
+            // 1: the levels the player liked; 0: its favourites. The player's id is the only one sent: the passed marks
+            // are that player's.
             OnProfile("get_collect_or_praise_level", r =>
             {
                 var p = Store.Get(r.Int());
-                return Obj(LevelVos(r.Int() == 1 ? p.Praised : p.Collected));
+                return Obj(LevelVos(r.Int() == 1 ? p.Praised : p.Collected, p.Info.id));
             });
             // Hat, clothes, accessory, mouth and role: 1 when a part is missing.
             OnProfile("reset_User_skin", r =>

@@ -47,25 +47,23 @@ namespace GameServer
             p.Did("challenge");
         }
 
-        /// <summary>A reported clear: keeps the best time; a first clear counts a pass, and a first story clear of an
-        /// official level raises the player's official progress and pays the adventure table's reward.</summary>
+        /// <summary>A reported clear: keeps the best time; a first clear counts a pass. A story clear of an official
+        /// level pays the LevelData table's reward: the first one past the player's official progress (which it raises),
+        /// else the later one.</summary>
         public void Clear(Level l, Player p, int mode, int seconds)
         {
             var mine = l.Records.Find(x => x.Uid == p.Info.id);
-            if (mine != null)
+            if (mine != null) mine.Time = Math.Min(mine.Time, seconds);
+            else
             {
-                mine.Time = Math.Min(mine.Time, seconds);
-                return;
+                l.Records.Add(new Record { Uid = p.Info.id, Time = seconds });
+                l.Vo.levelPassedNum = l.Records.Count;
+                p.Info.levelPassed++;
             }
-            l.Records.Add(new Record { Uid = p.Info.id, Time = seconds });
-            l.Vo.levelPassedNum = l.Records.Count;
-            p.Info.levelPassed++;
-            if (l.Official && mode == 0 && l.Vo.levelId > p.Info.officialNum)
-            {
-                p.Info.officialNum = l.Vo.levelId;
-                var row = TableFileReader.Instance.LoadToBean<AdventureTables>().Find(a => a.id == l.Vo.levelId);
-                if (row != null && int.TryParse(row.reward, out int reward)) p.Info.money_one += reward;
-            }
+            var row = TableFileReader.Instance.LoadToBean<LevelData>().Find(d => d.LevelID == l.Vo.levelId);
+            if (!l.Official || mode != 0 || row == null) return;
+            p.Info.money_one += l.Vo.levelId > p.Info.officialNum ? row.FirstRewardCoinNum : row.NormalRewardCoinNum;
+            p.Info.officialNum = Math.Max(p.Info.officialNum, l.Vo.levelId);
         }
 
         public bool Like(Level l, Player p)
@@ -203,6 +201,7 @@ namespace GameServer
                 {
                     state = (l.Comments.Any(c => c.uid == me) ? 1 : 0) + (l.Likers.Contains(me) ? 2 : 0),
                     praise = l.Likers.Count,
+                    tread = l.Dislikes,
                     comments = l.Comments.Select(c => new CommentVo { name = Store.NameOf(c.uid, ""), commentText = c.text }).ToList()
                 });
             });
@@ -217,15 +216,15 @@ namespace GameServer
                 Store.Comment(l, p, text);
                 return Ints(0);
             });
-            // The author takes the jackpot times the likes' share of the votes, at least a tenth, once (no dislikes are
-            // recorded, so a like makes the share whole).
+            // The author takes the jackpot times the likes' share of the votes (likes and dislikes), at least a tenth, once.
             On("player_getgold", r =>
             {
                 var p = Store.Get(r.Int());
                 var l = Store.GetLevel(r.Int());
                 if (l.Vo.uid != p.Info.id) throw new Refusal("not your level");
                 if (l.JackpotClaimed) throw new Refusal("already claimed");
-                float share = l.Likers.Count == 0 ? 0.1f : 1f;
+                float votes = l.Likers.Count + l.Dislikes;
+                float share = Math.Max(0.1f, votes == 0 ? 0 : l.Likers.Count / votes);
                 int gold = (int)(share * l.Jackpot);
                 p.Info.money_one += gold;
                 l.JackpotClaimed = true;

@@ -105,7 +105,7 @@ namespace GameServer
                     else if (handlers.TryGetValue(key, out var handler)) reply = handler(new Request { Key = key, Raw = raw, Body = MessageData.CreateMessage(raw) });
                     else throw new Refusal("no such request: " + key);
                 }
-                catch (Refusal e) { reply = Encoding.UTF8.GetBytes(e.Message); status = 400; reason = Ascii(e.Message); }
+                catch (Refusal e) { reply = Encoding.UTF8.GetBytes(e.Message); status = 400; reason = "Bad Request"; }
                 catch (Exception e) { reply = Encoding.UTF8.GetBytes(e.ToString()); status = 500; reason = "server error"; }
             }
             context.Response.StatusCode = status;
@@ -113,13 +113,6 @@ namespace GameServer
             context.Response.ContentLength64 = reply.Length;
             context.Response.OutputStream.Write(reply, 0, reply.Length);
             context.Response.Close();
-        }
-
-        static string Ascii(string s)
-        {
-            var sb = new StringBuilder();
-            foreach (char c in s) sb.Append(c < 128 && c >= 32 ? c : '?');
-            return sb.ToString();
         }
 
         /// <summary>A reply of ints.</summary>

@@ -78,8 +78,8 @@ public class BrowseTests
         host.Wait(0.1f);
         Assert.Equal("初入森林", World.Text(Map + "/preparePane/dialog/textLeveName"));
         Assert.Equal("免费", World.Text(Map + "/preparePane/dialog/textDemand"));
-        Assert.Equal("5", World.Text(Map + "/preparePane/dialog/textReward"));
-        Assert.Equal("ui_main_diamend", World.Find(Map + "/preparePane/dialog/imgReward").GetComponent<Image>().sprite.name);
+        Assert.Equal("10", World.Text(Map + "/preparePane/dialog/textReward"));
+        Assert.Equal("ui_icon_gold", World.Find(Map + "/preparePane/dialog/imgReward").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -197,6 +197,7 @@ public class BrowseTests
         host.Wait(0.1f);
         var newest = World.Server.Store.PlayerLevels().Take(6).Select(l => l.Vo.levelName).ToList();
         Assert.Equal(newest, Rows(Lobby + "/recommendPanel").Select(s => s.GetComponent<UIChallengeItem>().textLevelName.text));
+        Assert.Equal("ui_avatar5", World.Find(Lobby + "/recommendPanel/slot1/imgAvatar").GetComponent<Image>().sprite.name);
         host.Execute("click " + Lobby + "/toggleRootRightSide/tabQuality");
         host.Wait(0.1f);
         var quality = Rows(Lobby + "/qualityPanel").Select(s => s.GetComponent<UIChallengeItem>()).ToList();
@@ -277,6 +278,13 @@ public class BrowseTests
         var after = XUserInfoManager.LoadChallengeData().challengeLevels.Select(l => l.levelId).ToList();
         Assert.NotEqual(before, after);
         Assert.Equal(World.Server.Store.GetLevel(after[0]).Vo.levelName, World.Text(Lobby + "/recommendPanel/slot1/textLevelName"));
+
+        // The game still counts 150 gold; the server refuses, and its reason is shown.
+        host.Execute("click " + Lobby + "/btnRefresh");
+        Ok(host);
+        host.Wait(0.1f);
+        Assert.Equal("get_challenge_level", World.Server.Received.Last());
+        Assert.Equal("金币不足", World.Text(Tip));
     }
 
     [Fact]
@@ -377,9 +385,7 @@ public class BrowseTests
         var host = World.SignIn();
         host.Execute(Bar + "buttonChallengeLobby");
         host.Wait(0.1f);
-        // The old profile page is the profile area's screen; without it in the main window there is nothing to open.
         var profile = World.Find("Canvas_newMain").GetComponent<HWindowBase>().GetChildPanelExtension<UIPanelSelfInfomation>();
-        if (profile == null) return;
         var author = World.Server.Store.Get(World.Server.Store.PlayerLevels().First().Vo.uid);
         host.Execute("click " + Lobby + "/recommendPanel/slot1/imgAvatar");
         host.Wait(0.1f);
@@ -417,6 +423,7 @@ public class BrowseTests
     public void L19_L20_RecommendedPagesComeWithSpaceUntilNoneAreLeft()
     {
         var host = World.SignIn();
+        EconomyTests.ClaimMails(host);
         host.Execute(Bar + "buttonChallengeMode");
         host.Wait(0.1f);
         var all = World.Server.Store.PlayerLevels().ToList();
@@ -444,8 +451,8 @@ public class BrowseTests
         var played = World.Server.Store.GetLevel(all.Skip((all.Count - 1) / 4 * 4).First().Vo.levelId);
         host.Execute("click " + Hub + "/goRecommendedLevels/uIListView_Recommend/content/listItem0/buttonPlay");
         host.Wait(0.2f);
-        // play_level_before is answered by the level-results area's handlers.
-        if (Engine.ActiveScene != "EditScene") return;
+        Assert.Equal("EditScene", Engine.ActiveScene);
+        Assert.Equal(400 - GameServer.Store.ChallengeFee(played), Me.Info.money_one);
         Assert.Equal(GameStatus.Gaming, GameCenter.Instance.GameStatus);
         Assert.Equal(played.Vo.levelId, GameCenter.Instance.userLevelVo.levelId);
     }
@@ -524,11 +531,17 @@ public class BrowseTests
         Assert.False(World.Find(Role + "/boyRole").activeSelf);
         Assert.Equal("0", World.Text(Role + "/uITextCurrency"));
 
-        // Whether the boy may be chosen comes from get_player_goods, answered by the profile area's handlers.
+        // The boy may be chosen once a role is owned (get_player_goods): bought with the mails' crystals.
         var boyToggle = World.Find(Role + "/uiToggleRoot/hUIToggle").GetComponent<HUIToggle>();
-        Assert.Equal(!boyToggle.interactable, World.Find(Role + "/uiToggleRoot/hUIToggle/goUIToggle").activeSelf);
-        if (!boyToggle.interactable) return;
-        Ok(host);
+        Assert.False(boyToggle.interactable);
+        Assert.True(World.Find(Role + "/uiToggleRoot/hUIToggle/goUIToggle").activeSelf);
+        host.Execute("click " + Role + "/buttonClose");
+        EconomyTests.ClaimMails(host);
+        EconomyTests.Buy(host, "toggleRole", 0);
+        host.Execute(Bar + "buttonRoleChoices");
+        host.Wait(0.1f);
+        Assert.True(boyToggle.interactable);
+        Assert.False(World.Find(Role + "/uiToggleRoot/hUIToggle/goUIToggle").activeSelf);
         host.Execute("click " + Role + "/uiToggleRoot/hUIToggle");
         Assert.Equal("1", ChartManager.Instance.GetSetingValue("Role"));
         Assert.False(World.Find(Role + "/girlRole").activeSelf);

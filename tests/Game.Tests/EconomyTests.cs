@@ -49,6 +49,36 @@ public class EconomyTests
         host.Wait(0.2f);
     }
 
+    /// <summary>Takes the crystals of the two seeded mails (400), as a user does.</summary>
+    public static void ClaimMails(Host host)
+    {
+        host.Execute("click " + Main + "UIPanelBaseBar/buttonMail");
+        host.Wait(0.2f);
+        foreach (int row in new[] { 0, 1 })
+        {
+            host.Execute("click " + Mail + "goMall/uIListViewMall/content/listItem" + row + "/buttonOpenMall");
+            host.Wait(0.2f);
+            host.Execute("click " + Open + "buttonAward");
+            host.Wait(0.2f);
+        }
+        host.Execute("click " + Mail + "goMall/buttonReturn");
+    }
+
+    /// <summary>Buys rows of a shop tab (toggleRole, toggleFrame, toggleSkin) and leaves the shop, as a user does.</summary>
+    public static void Buy(Host host, string tab, params int[] rows)
+    {
+        host.Execute("click " + Main + "UIPanelBaseBar/buttonShop");
+        host.Wait(0.2f);
+        host.Execute("click " + Shop + "uIToggleRootShop/" + tab);
+        foreach (int row in rows)
+        {
+            host.Execute("click " + Shop + "uIListViewShop/content/listItem" + row + "/buttonBuy");
+            host.Execute("click " + Shop + "goBuyItem/buttonBuyOne");
+            host.Wait(0.2f);
+        }
+        host.Execute("click " + Shop + "buttonRetrun");
+    }
+
     static string Text(GameObject row, string child)
     {
         return row.transform.Find(child).GetComponent<Text>().text;
@@ -73,7 +103,8 @@ public class EconomyTests
         Assert.Equal(new[] { "PictureFrame1", "PictureFrame2", "PictureFrame3" },
             Rows(Shop + "uIListViewShop").Select(r => r.transform.Find("imageItem").GetComponent<Image>().sprite.name));
         host.Execute("click " + Shop + "uIToggleRootShop/toggleSkin");
-        Assert.Equal(3, Rows(Shop + "uIListViewShop").Length);
+        Assert.Equal(new[] { "SkinHatBlue", "SkinHatStraw", "SkinClothesBlue", "SkinClothesRed", "SkinScarf", "SkinMouthLaugh" },
+            Rows(Shop + "uIListViewShop").Select(r => r.transform.Find("imageItem").GetComponent<Image>().sprite.name));
     }
 
     [Fact]

@@ -41,7 +41,7 @@ public class NetworkTests
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("register"), b => { }, e => unreachable = e, () => 0);
         host.Frames(2);
         HttpUrls.Server = World.Server.Url;
-        Assert.Contains("400", refused);
+        Assert.Equal("no such player: -5", refused);
         Assert.False(string.IsNullOrEmpty(unreachable));
     }
 }

@@ -212,6 +212,10 @@ public class ProfileTests
         Click("XUIPanelUserInfomation/uIToggleRoot/goLikeLevels");
         Assert.Equal(other.Praised.Count, list.GetLength());
         Assert.Equal(Store.GetLevel(other.Praised[1]).Vo.levelName, list.GetItem(1).GetComponent<XUILoadItem>().uITextLeveName.text);
+        // The seeded likes: each level once, its count its likers.
+        var liked = Enumerable.Range(0, list.GetLength()).Select(i => list.GetItem(i).GetComponent<XUILoadItem>()).ToList();
+        Assert.Equal(liked.Select(r => r.uITextLeveName.text).Distinct(), liked.Select(r => r.uITextLeveName.text));
+        Assert.Equal(other.Praised.Select(id => Store.GetLevel(id).Likers.Count.ToString()), liked.Select(r => r.uITextLike.text));
         MyLevels("上传一", "上传二");
         Profile(Me.Info.id);
         Click("XUIPanelUserInfomation/uIToggleRoot/toggleLevel");
@@ -228,7 +232,10 @@ public class ProfileTests
         var skeleton = World.Find(M + "XUIPanelUserCabin/RoleOne/skeletonAnimation").GetComponent<Spine.Unity.SkeletonAnimation>();
         Assert.Contains("hat/bucket-hat-orange", skeleton.Skeleton.Skin.Parts);
         Click("XUIPanelUserCabin/buttonRetrun");
-        Me.Goods.AddRange(new[] { 4001, 4002, 4003, 4004, 4005, 4006, 3001 });
+        EconomyTests.ClaimMails(host);
+        EconomyTests.Buy(host, "toggleSkin", 0, 1, 4, 5);
+        EconomyTests.Buy(host, "toggleFrame", 0);
+        Assert.Equal(new[] { 4001, 4002, 4005, 4006, 3001 }, Me.Goods);
         Click("UIPanelBaseBar/buttonCabin");
         var list = List("XUIPanelUserCabin/uIListViewItem");
         Click("XUIPanelUserCabin/uIToggleRootItem/toggleHat");
@@ -242,7 +249,8 @@ public class ProfileTests
     public void P10_TryingOnAndSavingAnOutfit()
     {
         Start();
-        Me.Goods.AddRange(new[] { 4001, 4002, 4003 });
+        EconomyTests.ClaimMails(host);
+        EconomyTests.Buy(host, "toggleSkin", 0, 1, 2);
         Click("UIPanelBaseBar/buttonCabin");
         Click("XUIPanelUserCabin/uIToggleRootItem/toggleHat");
         var list = List("XUIPanelUserCabin/uIListViewItem");

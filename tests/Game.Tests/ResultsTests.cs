@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Level rows, level details, the end-of-level screens and the old result screens, driven as a user does.
-/// Seeded: levels 100 and 101 each have two comments, two clears and two likes by the other seeded players; 102 none.
+/// Seeded: levels 100 and 101 each have two comments, two clears and two likes by the other seeded players; 102 two likes.
 /// Tests that add plays, clears, likes or comments to a level use a level of their own, not these.</summary>
 public class ResultsTests
 {
@@ -122,6 +122,47 @@ public class ResultsTests
         Assert.Equal("ui_avatar3", World.Find(R + "buttonUserHead/imageUserHead").GetComponent<Image>().sprite.name);
         Assert.False(Active(R + "imageIsPass"));
         Assert.False(Active(R + "goExtend"));
+
+        // After a clear, the level's row as a search by its id finds it is marked passed.
+        var level = NewLevel(0);
+        Play(host, level.Vo.levelId, GameStatus.Gaming);
+        End(host, true);
+        host.Execute("click " + F + "buttonConfirm");
+        host.Wait(0.1f);
+        const string H = "Canvas_newMain/XUIPanelChallengeMode/";
+        host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonChallengeMode");
+        host.Wait(0.1f);
+        host.Execute("click " + H + "buttonSearch");
+        host.Execute("click " + H + "searchFunction/uIToggleRoot/byId");
+        host.Execute("type " + H + "searchFunction/inputFieldContent " + level.Vo.levelId);
+        host.Execute("click " + H + "searchFunction/buttonConfirm");
+        host.Wait(0.1f);
+        var row = World.Find(H + "goAllList/uIListViewAll/content").GetComponentInChildren<XUILoadItem>();
+        Assert.Equal("新关卡", row.uITextLeveName.text);
+        Assert.True(row.imageIsPass.gameObject.activeSelf);
+        NoErrors(host);
+    }
+
+    [Fact] // E22: a clear counts on the fastest-clear board, and on the first-clear board only when it was the first
+    public void ClearBoardsCountTheStoredClears()
+    {
+        var host = World.SignIn();
+        var level = NewLevel(0);
+        Store.Clear(level, Store.SeedPlayers[0], 1, 999);
+        Play(host, level.Vo.levelId, GameStatus.Gaming);
+        End(host, true);
+        host.Execute("click " + F + "buttonConfirm");
+        host.Wait(0.1f);
+        host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonRanking");
+        host.Wait(0.2f);
+        foreach (var (tab, count) in new[] { ("toggleFastest", "1"), ("toggleFirst", "- -") })
+        {
+            host.Execute("click Canvas_newMain/XUIPanelRanking/uIToggleRoot/" + tab);
+            host.Wait(0.2f);
+            var mine = World.Find("Canvas_newMain/XUIPanelRanking/uIListView").GetComponentsInChildren<XRankingItem>()
+                .Single(r => r.uITextUserName.text == XUserInfoManager.XUserInfo.username);
+            Assert.Equal(count, mine.uITextLikeNumber.text);
+        }
         NoErrors(host);
     }
 
@@ -133,6 +174,9 @@ public class ResultsTests
         host.Execute("click Canvas_newMain/hub/row101/buttonUserHead");
         host.Wait(0.1f);
         Assert.Equal("get_design_info", World.Server.Received.Last());
+        Assert.True(Active("Canvas_newMain/XUIPanelUserInfomation"));
+        Assert.Equal("小红", World.Text("Canvas_newMain/XUIPanelUserInfomation/uIText_Name"));
+        Assert.Equal("玩家ID:" + Store.SeedPlayers[1].Info.id, World.Text("Canvas_newMain/XUIPanelUserInfomation/textID"));
         NoErrors(host);
     }
 
@@ -303,26 +347,28 @@ public class ResultsTests
     {
         var host = World.SignIn();
         int me = XUserInfoManager.XUserInfo.id;
-        Store.Levels[102].Collectors.Add(me);
-        Details(host, 102);
+        var level = NewLevel(0);
+        int id = level.Vo.levelId;
+        level.Collectors.Add(me);
+        Details(host, id);
         host.Execute("click " + D + "buttonLike");
         host.Wait(0.1f);
         Assert.Equal("已点赞", World.Text(D + "buttonLike/textLikeButton"));
-        Assert.Equal(1, Store.Levels[102].Vo.levelPraiseNum);
+        Assert.Equal(1, level.Vo.levelPraiseNum);
 
         // Liking twice: the details know the like, and the button is off.
-        Details(host, 102);
+        Details(host, id);
         Assert.Equal("1", World.Text(D + "uITextLike"));
         Assert.False(On(D + "buttonLike"));
         host.Execute("click " + D + "buttonLike");
         Assert.Contains("is not interactable", host.Output.ToString());
-        Assert.Single(Store.Levels[102].Likers);
+        Assert.Single(level.Likers);
 
         Assert.Equal("已收藏", World.Text(D + "buttonCollect/textCollectButton"));
         host.Execute("click " + D + "buttonCollect");
         host.Wait(0.1f);
         Assert.Equal("收藏", World.Text(D + "buttonCollect/textCollectButton"));
-        Assert.DoesNotContain(me, Store.Levels[102].Collectors);
+        Assert.DoesNotContain(me, level.Collectors);
         Assert.False(Active("Canvas_Tips/loading"));
         NoErrors(host);
     }
@@ -387,7 +433,7 @@ public class ResultsTests
         NoErrors(host);
     }
 
-    [Fact] // L34, the story: the first clear pays the adventure reward, a later one does not
+    [Fact] // L34, the story: the first clear pays and shows the first-clear reward, a later one pays the later reward unshown
     public void FinishedStoryLevelShowsTheRewardOnlyOnTheFirstClear()
     {
         var host = World.SignIn();
@@ -405,7 +451,7 @@ public class ResultsTests
         Play(host, 1, GameStatus.Story);
         End(host, true);
         Assert.False(Active(F + "goFirst"));
-        Assert.Equal((1, 1, 10), (Me.Info.officialNum, Me.Info.levelPassed, Me.Info.money_one));
+        Assert.Equal((1, 1, 20), (Me.Info.officialNum, Me.Info.levelPassed, Me.Info.money_one));
         Assert.Single(Store.Levels[1].Records, r => r.Uid == XUserInfoManager.XUserInfo.id);
         NoErrors(host);
     }
@@ -491,6 +537,7 @@ public class ResultsTests
             Store.Comment(level, p, p == Store.SeedPlayers[0] ? "跳台设计得不错" : "终点藏得好");
             Store.Like(level, p);
         }
+        level.Dislikes = 1;
         Play(host, level.Vo.levelId, GameStatus.Gaming);
         var panel = Place<UIPanelFinishComment>("Canvas_LevelFinish", "UI/Panel/UIPanelFinishComment");
         const string P = "Canvas_LevelFinish/UIPanelFinishComment/Content/";
@@ -500,6 +547,7 @@ public class ResultsTests
         var rows = World.Find(P + "listView").GetComponentsInChildren<UICommentItem>();
         Assert.Equal(new[] { "跳台设计得不错", "终点藏得好" }.OrderBy(t => t), rows.Select(r => r.textComment.text).OrderBy(t => t));
         Assert.Equal("2", World.Text(P + "btnUp/Text"));
+        Assert.Equal("1", World.Text(P + "btnDown/Text"));
         Assert.True(On(P + "btnComment") && On(P + "btnUp"));
 
         host.Execute("click " + P + "btnComment");
@@ -526,6 +574,7 @@ public class ResultsTests
         var host = World.SignIn();
         var own = Store.NewLevel(Me, "我的关卡", GameServer.Store.PlainLevel("我的关卡", 12));
         own.Jackpot = 600;
+        own.Dislikes = 1;
         Store.Like(own, Store.SeedPlayers[0]);
         Store.Comment(own, Store.SeedPlayers[1], "不错");
         var data = new UploadItemData();
@@ -533,6 +582,7 @@ public class ResultsTests
         data.userLevel.levelName = own.Vo.levelName;
         data.levelDetail.state = 1;
         data.levelDetail.praise = own.Likers.Count;
+        data.levelDetail.tread = own.Dislikes;
         data.levelDetail.jackpot = own.Jackpot;
         data.levelDetail.playLevelNum = own.Vo.levelChanllengeNum;
         data.levelDetail.list = own.Comments.Select(c => new CommentVo { name = Store.NameOf(c.uid, ""), commentText = c.text }).ToList();
@@ -542,15 +592,15 @@ public class ResultsTests
         const string P = "Canvas_newMain/UIPanelCommnet/Content/";
         Assert.Equal("我的关卡", World.Text(P + "textTitle"));
         Assert.Equal("600", World.Text(P + "textRewardPool"));
-        Assert.Equal("100%", World.Text(P + "textPercentage"));
-        Assert.Equal("600", World.Text(P + "reward/Text"));
+        Assert.Equal("50%", World.Text(P + "textPercentage"));
+        Assert.Equal("300", World.Text(P + "reward/Text"));
         Assert.Equal("不错", World.Find(P + "listView").GetComponentsInChildren<UICommentItem>().Single().textComment.text);
 
         host.Execute("click " + P + "buttonReward");
         host.Wait(0.1f);
         Assert.Equal("领取成功！", World.Text(Tip));
         Assert.Equal("已领取", World.Text(P + "textTips"));
-        Assert.Equal(600, Me.Info.money_one);
+        Assert.Equal(300, Me.Info.money_one);
         Assert.True(own.JackpotClaimed);
         NoErrors(host);
     }
