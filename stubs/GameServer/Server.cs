@@ -113,7 +113,7 @@ namespace GameServer
                     string json = file == null ? saved : Store.Json();
                     if (json != saved) File.WriteAllText(file, saved = json);
                 }
-                catch (Refusal e) { reply = Encoding.UTF8.GetBytes(e.Message); status = 400; reason = Ascii(e.Message); }
+                catch (Refusal e) { reply = Encoding.UTF8.GetBytes(e.Message); status = 400; reason = "Bad Request"; }
                 catch (Exception e) { reply = Encoding.UTF8.GetBytes(e.ToString()); status = 500; reason = "server error"; }
             }
             context.Response.StatusCode = status;
@@ -121,13 +121,6 @@ namespace GameServer
             context.Response.ContentLength64 = reply.Length;
             context.Response.OutputStream.Write(reply, 0, reply.Length);
             context.Response.Close();
-        }
-
-        static string Ascii(string s)
-        {
-            var sb = new StringBuilder();
-            foreach (char c in s) sb.Append(c < 128 && c >= 32 ? c : '?');
-            return sb.ToString();
         }
 
         /// <summary>A reply of ints.</summary>
