@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A window: the root of a screen and of its panels. It binds all its panels, open or not, when it is created; each
-/// panel is created when it first becomes active.
+/// A window: the root of a screen and of its panels. It binds all its panels, open or not, when it is created, and
+/// creates them as the prefab holds them, active: the panels that stand shut are shown for it, then hidden again.
 /// </summary>
 public class HWindowBase : MonoBehaviour
 {
@@ -21,9 +21,20 @@ public class HWindowBase : MonoBehaviour
         }
         created = true;
         HWindowManager.Instance.Register(this);
-        foreach (UIPanel panel in GetComponentsInChildren<UIPanel>(true))
+        UIPanel[] panels = GetComponentsInChildren<UIPanel>(true);
+        UIPanel[] shut = System.Array.FindAll(panels, p => !p.gameObject.activeSelf);
+        foreach (UIPanel panel in panels)
         {
             panel.Bind(this);
+        }
+        foreach (UIPanel panel in shut)
+        {
+            panel.gameObject.SetActive(true);
+        }
+        System.Array.Reverse(shut);
+        foreach (UIPanel panel in shut)
+        {
+            panel.gameObject.SetActive(false);
         }
         OnCreate();
     }

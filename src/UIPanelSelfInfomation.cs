@@ -123,7 +123,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                      image.sprite = AssetManager.Instance.LoadSprite(XUserInfoManager.avatars[int.Parse(userHomeInfo.headid)],"Texture/2019/UI/"+ XUserInfoManager.avatars[int.Parse(userHomeInfo.headid)]);
                  
                      // isDynamics 0 shows "取消关注"; any other value shows "关注".
-                     btnSubScript.GetComponentInChildren<Text>().text = (userHomeInfo.isDynamics==0)?"取消关注":"关注";
+                     btnSubScript.GetComponentInChildren<Text>(true).text = (userHomeInfo.isDynamics==0)?"取消关注":"关注";
                      // Loads levels for the id the server returned, not for userId, which may be
                      // -1.
                      LoadLevelList(userHomeInfo.userId);

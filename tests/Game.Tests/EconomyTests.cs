@@ -170,11 +170,14 @@ public class EconomyTests
     [Fact]
     public void E7_ClaimAddsCrystalsOnce()
     {
+        XUIPanelAchievement.Instance = null; // as at a fresh start: the achievements were never opened
         var host = Start("buttonMail");
         ClickRow(host, Mail + "goMall/uIListViewMall", 0, "buttonOpenMall");
         Assert.Equal("领取", World.Text(Open + "buttonAward/textAward"));
         host.Execute("click " + Open + "buttonAward");
         host.Wait(0.2f);
+        host.Execute("click " + Award + "buttonClose");
+        Assert.DoesNotContain("refused", host.Output.ToString());
         Assert.Equal(300, Me.Info.money_one);
         Assert.Equal(300, XUserInfoManager.XUserInfo.money_one);
         Assert.Equal("300", World.Text(Mail + "goMall/uITextCurrency"));

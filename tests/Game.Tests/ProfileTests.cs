@@ -77,10 +77,10 @@ public class ProfileTests
         Assert.Equal(Me.Info.id.ToString(), Text("UIPanelSelfInfomation/textID"));
         Assert.Equal("2", Text("UIPanelSelfInfomation/textDesign"));
         Assert.False(Shown("UIPanelSelfInfomation/btnSubScript"));
-        Click("UIPanelSelfInfomation/btnMyLevel");
         var list = List("UIPanelSelfInfomation/listView");
         Assert.Equal(2, list.GetLength());
         Assert.Equal("我的关卡一", Cell(list, 0, "levelname"));
+        Assert.DoesNotContain("exception:", host.Output.ToString());
     }
 
     [Fact]
@@ -202,6 +202,7 @@ public class ProfileTests
     [Fact]
     public void P8_LevelTabsListUploadsAndTheShownPlayersLikes()
     {
+        XUIPanelChallengeMode.Instance = null; // as at a fresh start: the hub was never opened
         Start();
         var other = Seed(1);
         Me.Praised.Add(Store.LevelsOf(Seed(0).Info.id)[0].Vo.levelId);
@@ -209,6 +210,8 @@ public class ProfileTests
         var list = List("XUIPanelUserInfomation/goLevel/UIListView_UploadingLevel");
         Click("XUIPanelUserInfomation/uIToggleRoot/toggleLevel");
         Assert.Equal(Store.LevelsOf(other.Info.id).Select(l => l.Vo.levelName), Enumerable.Range(0, list.GetLength()).Select(i => list.GetItem(i).GetComponent<XUILoadItem>().uITextLeveName.text));
+        Click("XUIPanelUserInfomation/goLevel/UIListView_UploadingLevel/content/listItem0/buttonExtend");
+        Assert.True(list.GetItem(0).GetComponent<XUILoadItem>().goExtend.activeSelf);
         Click("XUIPanelUserInfomation/uIToggleRoot/goLikeLevels");
         Assert.Equal(other.Praised.Count, list.GetLength());
         Assert.Equal(Store.GetLevel(other.Praised[1]).Vo.levelName, list.GetItem(1).GetComponent<XUILoadItem>().uITextLeveName.text);
