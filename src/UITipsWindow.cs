@@ -33,7 +33,6 @@ public class UITipsWindow : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        DontDestroyOnLoad(gameObject);
         buttonOk.onClick.AddListener(() => Close(onOk));
         buttonCancel.onClick.AddListener(() => Close(onCancel));
         dialog.SetActive(false);
@@ -57,14 +56,12 @@ public class UITipsWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// A message with OK that also closes the loading spinner (true), or a tip without buttons that Shut closes
-    /// (false).
+    /// A message with OK (true), or a tip without buttons that Shut closes (false).
     /// </summary>
     public void ShowDialog(string message, bool withButton)
     {
         if (withButton)
         {
-            CloseDialogLoading();
             ShowDialog(message);
             return;
         }
@@ -83,8 +80,12 @@ public class UITipsWindow : MonoBehaviour
         ShowDialog(message, ok, null, TipWindowType.Tips, title);
     }
 
+    /// <summary>
+    /// Shows the dialog in place of the loading spinner.
+    /// </summary>
     public void ShowDialog(string message, Action ok, Action cancel, TipWindowType type, string title = "")
     {
+        CloseDialogLoading();
         onOk = ok;
         onCancel = cancel;
         tip = false;
