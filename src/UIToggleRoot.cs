@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The toggles under it, by index: one is selected at a time, and selecting one calls the select callback.
+/// The toggles under it, by index: one is selected at a time (first the one that its view sets on), and selecting one
+/// calls the select callback.
 /// </summary>
 public class UIToggleRoot : MonoBehaviour
 {
@@ -28,6 +29,10 @@ public class UIToggleRoot : MonoBehaviour
         {
             int index = i;
             toggles[i].onValueChanged.AddListener(on => OnToggle(index, on));
+            if (toggles[i].isOn && selectIndex == -1)
+            {
+                selectIndex = i;
+            }
         }
     }
 

@@ -35,6 +35,8 @@ public class XUIPanelAdventure : UIPanelExtension
     {
         base.OnPanelDisplay();
         npc.SetActive(true);
+        // Opened by Display alone (the guide's last step, the main menu), the list fills as on a refresh.
+        OnPanelRefersh();
     }
 
     public override void OnPanelShut()

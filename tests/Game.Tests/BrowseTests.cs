@@ -158,6 +158,44 @@ public class BrowseTests
     }
 
     [Fact]
+    public void MainMenuOpensTheAdventureListTheHubAndMyLevelsWithClickSounds()
+    {
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-menu-" + Guid.NewGuid().ToString("N"));
+        var host = World.Boot(dir, "menu-device");
+        host.Wait(0.1f);
+        host.Execute("click Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
+        host.Wait(0.2f);
+        Me.Info.officialNum = 2;
+        host = World.Boot(dir, "menu-device");
+        host.Wait(0.3f);
+        const string Menu = "click Canvas_newMain/UIPanel_Main/";
+        host.Execute(Menu + "buttonAdventure");
+        host.Wait(0.1f);
+        Assert.Equal(19, Rows(List + "/uIListView").Count);
+        Assert.Contains("Audio-Button-Press", AudioSource.Played);
+        host.Execute("click " + List + "/buttonRetrun");
+        Assert.Contains("Audio-Button-Close", AudioSource.Played);
+        host.Execute(Menu + "buttonChallenge");
+        Assert.True(World.Find(Hub).activeSelf);
+        host.Execute("click " + Hub + "/buttonClose");
+        host.Execute(Menu + "buttonWorkshop");
+        Assert.True(World.Find("Canvas_newMain/UIPanelEdit").activeSelf);
+        Assert.DoesNotContain("refused", host.Output.ToString());
+    }
+
+    [Fact]
+    public void GuidesLastStepOpensTheFilledAdventureList()
+    {
+        var host = World.SignIn();
+        host.Execute(Bar + "buttonGuide");
+        foreach (char who in "NNNNPNP")
+            host.Execute("click Canvas_newMain/XUIPanelNoviceGuide/" + (who == 'N' ? "goNPC/buttonNPC" : "goPlayer/buttonPlayer"));
+        host.Wait(0.1f);
+        Assert.False(World.Find("Canvas_newMain/XUIPanelNoviceGuide").activeSelf);
+        Assert.Equal(19, Rows(List + "/uIListView").Count);
+    }
+
+    [Fact]
     public void AdventureLockOpensOneLevelPastProgressAndAllAtTheEnd()
     {
         foreach (var (progress, open) in new[] { (0, 1), (16, 17), (20, 17) })
@@ -442,6 +480,14 @@ public class BrowseTests
         Assert.Equal(last, Rows(Hub + "/goRecommendedLevels/uIListView_Recommend/content").Select(r => r.GetComponent<XUIChallengeItem>().uITextLevelName.text));
 
         var played = World.Server.Store.GetLevel(all.Skip((all.Count - 1) / 4 * 4).First().Vo.levelId);
+        int jackpot = played.Jackpot;
+        played.Jackpot = 2000;
+        host.Execute("click " + Hub + "/goRecommendedLevels/uIListView_Recommend/content/listItem0/buttonPlay");
+        host.Wait(0.1f);
+        Assert.Equal("进入关卡失败", World.Text(Tip));
+        Assert.False(World.Find("Canvas_Tips/loading").activeSelf);
+        Ok(host);
+        played.Jackpot = jackpot;
         host.Execute("click " + Hub + "/goRecommendedLevels/uIListView_Recommend/content/listItem0/buttonPlay");
         host.Wait(0.2f);
         // play_level_before is answered by the level-results area's handlers.
@@ -458,7 +504,6 @@ public class BrowseTests
         host.Wait(0.1f);
         string search = Hub + "/searchFunction";
         host.Execute("click " + Hub + "/buttonSearch");
-        host.Execute("click " + search + "/uIToggleRoot/byName");
         host.Execute("click " + search + "/buttonConfirm");
         Assert.Equal("请输入关卡名字", World.Text(Tip));
         Ok(host);
