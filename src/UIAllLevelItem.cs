@@ -31,8 +31,10 @@ public class UIAllLevelItem : MonoBehaviour
             // Status is set and the packet unpacked into the edit scene info before the scene
             // loads.
             GameCenter.Instance.GameStatus = GameStatus.Gaming;
+            XMainScenes.Instance.number = "1";
             MessageData md = new MessageData(bytes);
             md.Pakcet2Object(GameCenter.Instance.mEditSceneInfo);
+            GameCenter.Instance.PutPalyerLevel(level);
             GameCenter.Instance.LoadSceneAsync("EditScene");
 
         }, (string error) =>

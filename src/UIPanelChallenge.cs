@@ -453,6 +453,7 @@ public class UIPanelChallenge : UIPanelExtension
             GameCenter.Instance.PutSceneInfo(b);
             GameCenter.Instance.PutPalyerLevel(currentUserLevel);
             GameCenter.Instance.GameStatus = GameStatus.Gaming;
+            XMainScenes.Instance.number = "1";
             GameCenter.Instance.LoadSceneAsync("EditScene");
         }, (e) => {
             UITipsWindow.Instance.ShowDialog(e, true);

@@ -400,6 +400,7 @@ public class UIPanelMysubscribe : UIPanelExtension
             GameCenter.Instance.PutPalyerLevel(userLevel);
 
             GameCenter.Instance.GameStatus = GameStatus.Gaming;
+            XMainScenes.Instance.number = "1";
             GameCenter.Instance.LoadSceneAsync("EditScene");
 
 

@@ -287,6 +287,7 @@ public class UIPanelSelfInfomation : UIPanelExtension
                 if (flag == 0)
                 {
                     UITipsWindow.Instance.CloseDialogLoading();
+                    XMainScenes.Instance.number = "1";
                     LoadLevel(levelUrl, userLevel,GameStatus.Gaming);
                 }
                 else

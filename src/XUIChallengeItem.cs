@@ -104,6 +104,7 @@ public class XUIChallengeItem : MonoBehaviour
                     // Status is set to Gaming before the load so the edit scene starts in play
                     // mode.
                     GameCenter.Instance.GameStatus = GameStatus.Gaming;
+                    XMainScenes.Instance.number = "1";
                     GameCenter.Instance.LoadSceneAsync("EditScene");
 
 

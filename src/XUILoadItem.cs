@@ -419,6 +419,7 @@ public class XUILoadItem : MonoBehaviour
                     GameCenter.Instance.PutSceneInfo(bytes);
                     GameCenter.Instance.PutPalyerLevel(xUserLevel);
                     GameCenter.Instance.GameStatus = GameStatus.Gaming;
+                    XMainScenes.Instance.number = "1";
                     GameCenter.Instance.LoadSceneAsync("EditScene");
                 }, (e) =>
                 {

@@ -553,6 +553,7 @@ public class XUIPanelLevelDetails : UIPanelExtension {
                     // The status is set to Gaming before loading EditScene, so the scene is
                     // entered for playing rather than editing.
                     GameCenter.Instance.GameStatus = GameStatus.Gaming;
+                    XMainScenes.Instance.number = "1";
                     GameCenter.Instance.LoadSceneAsync("EditScene");
                 }, (error) => {
                     UITipsWindow.Instance.ShowDialog(error, true);

@@ -124,6 +124,11 @@ public class XUIPanelLevelFinish : UIPanelExtension
                         return messageData;
                     });
                 }
+                else
+                {
+                    // A story clear may raise the progress on the server: the player's data is taken again from it.
+                    BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("syn_user_info"), (b) => MessageData.CreateMessage(b).Pakcet2Object(XUserInfoManager.XUserInfo), (e) => { }, () => XUserInfoManager.XUserInfo.id);
+                }
 
 
             }, (e) =>

@@ -507,6 +507,7 @@ public class BrowseTests
         Assert.Equal("EditScene", Engine.ActiveScene);
         Assert.Equal(GameStatus.Gaming, GameCenter.Instance.GameStatus);
         Assert.Equal("官方关卡1", GameCenter.Instance.mEditSceneInfo.GetMetaValue("set_name"));
+        Assert.Equal(1, GameCenter.Instance.userLevelVo.levelId);
     }
 
     [Fact]

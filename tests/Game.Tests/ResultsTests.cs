@@ -70,16 +70,30 @@ public class ResultsTests
         host.Wait(0.2f);
     }
 
-    /// <summary>Hands a level to the game as the lists and the adventure do, and starts the run.</summary>
+    /// <summary>Starts a level as a user does: a story level (of the first chapter) from the adventure list, a player's
+    /// level from its row (the fee paid); a test run is handed to the edit scene as the editor's test button does.</summary>
     static void Play(Host host, int id, GameStatus status)
     {
-        var level = Store.Levels[id];
-        XMainScenes.Instance.number = status == GameStatus.Story ? "0" : "1";
-        XMainScenes.Instance.locationNumber = id;
-        GameCenter.Instance.PutSceneInfo(level.Bytes);
-        GameCenter.Instance.PutPalyerLevel(Sent(level.Vo));
-        GameCenter.Instance.GameStatus = status;
-        GameCenter.Instance.LoadSceneAsync("EditScene");
+        if (status == GameStatus.Story)
+        {
+            host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonAdventureList");
+            host.Wait(0.1f);
+            host.Execute("click Canvas_newMain/XUIPanelAdventure/uIListView/gameObjectOne" + (id - 1));
+        }
+        else if (status == GameStatus.Gaming)
+        {
+            Rows(host, id);
+            host.Execute("click Canvas_newMain/hub/row" + id + "/buttonExtend");
+            host.Wait(0.1f);
+            host.Execute("click Canvas_newMain/hub/row" + id + "/goExtend/buttonExtendStart");
+        }
+        else
+        {
+            GameCenter.Instance.PutSceneInfo(Store.Levels[id].Bytes);
+            GameCenter.Instance.PutPalyerLevel(Sent(Store.Levels[id].Vo));
+            GameCenter.Instance.GameStatus = status;
+            GameCenter.Instance.LoadSceneAsync("EditScene");
+        }
         host.Wait(3f);
     }
 
@@ -361,7 +375,7 @@ public class ResultsTests
     public void FinishedChallengeReportsTheClearAndOffersLikeAndReplay()
     {
         var host = World.SignIn();
-        Me.Info.money_one = 200;
+        Me.Info.money_one = 400;
         var level = NewLevel(2000);
         Play(host, level.Vo.levelId, GameStatus.Gaming);
         End(host, true);
@@ -387,7 +401,7 @@ public class ResultsTests
         NoErrors(host);
     }
 
-    [Fact] // L34, the story: the first clear pays the adventure reward, a later one does not
+    [Fact] // L34, M1, the story: the first clear pays the adventure reward, a replay does not; two clears open 挑战
     public void FinishedStoryLevelShowsTheRewardOnlyOnTheFirstClear()
     {
         var host = World.SignIn();
@@ -398,15 +412,28 @@ public class ResultsTests
         Assert.False(Active(F + "buttonLike"));
         Assert.Equal((1, 1, 10), (Me.Info.officialNum, Me.Info.levelPassed, Me.Info.money_one));
 
-        host.Execute("click " + F + "buttonConfirm");
-        host.Wait(0.1f);
-        Assert.Equal("Main", Engine.ActiveScene);
-        XUserInfoManager.XUserInfo.officialNum = Me.Info.officialNum;
-        Play(host, 1, GameStatus.Story);
+        host.Execute("click " + F + "buttonReplay");
+        host.Wait(3f);
+        Assert.Equal(GameStatus.Story, GameCenter.Instance.GameStatus);
         End(host, true);
         Assert.False(Active(F + "goFirst"));
         Assert.Equal((1, 1, 10), (Me.Info.officialNum, Me.Info.levelPassed, Me.Info.money_one));
         Assert.Single(Store.Levels[1].Records, r => r.Uid == XUserInfoManager.XUserInfo.id);
+
+        host.Execute("click " + F + "buttonConfirm");
+        host.Wait(0.1f);
+        Play(host, 2, GameStatus.Story);
+        End(host, true);
+        Assert.Equal("X10", World.Text(F + "goFirst/uITextmoney"));
+        host.Execute("click " + F + "buttonConfirm");
+        host.Wait(0.1f);
+        Assert.True(On("Canvas_newMain/UIPanel_Main/buttonChallenge"));
+
+        // A player's level played after the story is no story run: no reward, a like button.
+        Play(host, NewLevel(0).Vo.levelId, GameStatus.Gaming);
+        End(host, true);
+        Assert.False(Active(F + "goFirst"));
+        Assert.True(Active(F + "buttonLike"));
         NoErrors(host);
     }
 
@@ -460,7 +487,7 @@ public class ResultsTests
     public void FailedScreenShowsTheTimeAndRetriesOrGoesBack()
     {
         var host = World.SignIn();
-        Me.Info.money_one = 400;
+        Me.Info.money_one = 600;
         var level = NewLevel(2000);
         Play(host, level.Vo.levelId, GameStatus.Gaming);
         End(host, false);
