@@ -83,17 +83,18 @@ public class CharacterManager:MonoBehaviour
     public void ChangePlayer()
     {
         //角色过少不给切换
-        if (characters.Count < 2)
+        if (characters.Count - deadPlayers.Count < 2)
         {
             return;
         }
 
         currentPlayer.mHContoller.isHold = true;
-        ++count;
+        do { ++count; } while (deadPlayers.Contains(characters[count % characters.Count].UID));
         CharacterBase nextPlayer = characters[count % characters.Count];
         nextPlayer.mHContoller.isHold = false;
         CameraController.Instacne.character = nextPlayer.gameObject;
         currentPlayer = nextPlayer;
+        HWindowManager.Instance.GetWindow<UIControlWindow>().toggles_Content.SetToggleIndex(count % characters.Count);
     }
 
     /// <summary>
@@ -102,6 +103,7 @@ public class CharacterManager:MonoBehaviour
     /// <param name="index">切换角色数组的下标</param>
     public void ChangePlayer(int index)
     {
+        count = index;
         for(int i = 0; i < characters.Count; ++i)
         {
             if (i == index)
@@ -223,6 +225,7 @@ public class CharacterManager:MonoBehaviour
         }
         else if (isGray)
         {
+            InitGame.Instance.GameOver();
             HWindowManager.Instance.GetWindow("Canvas_LevelFinish").Display(false);
             AudioManager.Instance.PlayAudioClip(AssetManager.Instance.LoadAudioClip(ChartManager.Instance.FindAudioInfoByID(29).Audiopath));
         }

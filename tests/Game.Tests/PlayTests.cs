@@ -322,12 +322,14 @@ public class PlayTests
         Assert.Same(Role(1), Manager.currentPlayer);
         Assert.True(Role(0).mHContoller.isHold);
         Assert.False(Role(1).mHContoller.isHold);
+        Assert.True(World.Find(Hud + "toggles_Content/role1").GetComponent<Toggle>().isOn);
         Hold(host, "D", 0.5f);
         Assert.Equal(0f, Role(0).transform.position.x, 3);
         Assert.Equal(Role(1).transform.position.x, World.Find("Main Camera").transform.position.x, 3);
         host.Execute("click " + Hud + "toggles_Content/role0");
         Tap(host, "E");
-        Assert.Single(new[] { Role(0), Role(1) }, r => !r.mHContoller.isHold);
+        Assert.Same(Role(1), Manager.currentPlayer);
+        Assert.True(Role(0).mHContoller.isHold);
     }
 
     [Fact]
@@ -380,11 +382,19 @@ public class PlayTests
         Assert.True(World.Find(Hud + "toggles_Content/role1").GetComponent<Toggle>().isOn);
         Assert.Contains("Audio-death", AudioSource.Played);
         Assert.False(World.Find("Canvas_LevelFinish").activeSelf);
+        // E passes over the dead one.
+        Tap(host, "E");
+        Tap(host, "E");
+        Assert.Same(Role(1), Manager.currentPlayer);
+        Assert.False(Role(1).mHContoller.isHold);
         Role(1).PlayerDead();
         host.Wait(0.1f);
         Assert.Equal(2, Manager.GetDeadPlayerCount());
         Assert.True(World.Find("Canvas_LevelFinish/UIPanelLevelFailed").activeInHierarchy);
         Assert.Contains("Audio-all-dead", AudioSource.Played);
+        string time = World.Text(Hud + "text_time");
+        host.Wait(1.1f);
+        Assert.Equal(time, World.Text(Hud + "text_time"));
     }
 
     [Fact]
