@@ -488,7 +488,7 @@ public class BrowseTests
 
         var played = World.Server.Store.GetLevel(all.Skip((all.Count - 1) / 4 * 4).First().Vo.levelId);
         int jackpot = played.Jackpot;
-        played.Jackpot = 2000;
+        played.Jackpot = 5000;
         host.Execute("click " + Hub + "/goRecommendedLevels/uIListView_Recommend/content/listItem0/buttonPlay");
         host.Wait(0.1f);
         Assert.Equal("进入关卡失败", World.Text(Tip));
