@@ -49,11 +49,11 @@ public class EditMesh : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds an area of cells whose lower left cell is start, with area buttons on its free sides.
+    /// Adds an area of cells whose lower left cell is start, with area buttons on its free sides; its own button hides.
     /// </summary>
     public void EnlargeMesh(Position2 start, SpriteButton button)
     {
-        if (button != null)
+        if (button != null || allSpriteButtons.TryGetValue(start.x + "," + start.y, out button))
         {
             button.Hide();
         }
@@ -213,7 +213,7 @@ public class EditMesh : MonoBehaviour
 
     /// <summary>
     /// Moves a placed item to another cell when it fits there, telling it of the change at both places (bricks
-    /// retile their neighbours); false leaves it where it was.
+    /// retile their neighbours: twice at the old place, as a delete does); false leaves it where it was.
     /// </summary>
     public bool MoveSceneItem(SceneItemBase item, Vector2 pos)
     {
@@ -222,6 +222,7 @@ public class EditMesh : MonoBehaviour
             return false;
         }
         FreeCells(item);
+        item.OnChanged();
         item.OnChanged();
         item.SetPos(pos);
         PutSceneItem(item);

@@ -88,7 +88,8 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
     }
 
     /// <summary>
-    /// Places the palette's item at the free cell nearest the centre of the view and selects it.
+    /// Places the palette's item at the free cell nearest the centre of the view and selects it; a pair's twin
+    /// shows their number, as after loading.
     /// </summary>
     public void OnUISceneItemClick(UISceneItem sceneItem)
     {
@@ -113,6 +114,10 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
         EditMesh.Instance.PutSceneItem(item);
         if (item.OnDragCreate())
         {
+            if (item is TwinItem && (item as TwinItem).otherTwinItem != null)
+            {
+                HWindowManager.Instance.GetWindow<UIEditMainWindow>().ChangeCodeText((item as TwinItem).otherTwinItem);
+            }
             Select(item);
         }
         else

@@ -52,7 +52,7 @@ public class TwinItem : SceneItemBase
 
     protected void Statistics()
     {
-        number = UIEditController.Instance.editMesh.GetItemCount(ID);
+        UpdateCount();
     }
 
     public override void OnCreateEndAll()

@@ -364,6 +364,16 @@ public class EditorTests
     }
 
     [Fact]
+    public void AReopenedLevelHidesTheButtonsOfItsAreas()
+    {
+        var level = Level("甲", "0", "0");
+        level.PutMetaValue("areas", "0,0;16,0");
+        Edit(level);
+        Assert.False(World.Find("EditRoot/EditMesh/AreaButton16,0").activeSelf);
+        Assert.True(World.Find("EditRoot/EditMesh/AreaButton32,0").activeSelf);
+    }
+
+    [Fact]
     public void DraggingAPaletteCellScrollsThePalette()
     {
         var host = World.SignIn();
@@ -426,6 +436,18 @@ public class EditorTests
         Look(id, 0, (9, 3), (10, 3));
         Look(id, 5, (9, 2), (10, 2));
         Look(id, 6, (9, 1), (10, 1));
+    }
+
+    [Theory, InlineData("1003"), InlineData("1004")]
+    public void MovingABrickRetilesItsOldAndNewNeighbours(string id)
+    {
+        var host = Edit(Level("砖", "0", "0", (id, 8, 5), (id, 7, 4), (id, 8, 4), (id, 9, 4)));
+        host.Execute("drag EditRoot/EditMesh/" + id + "[1] 1 -1");
+        host.Execute("drag EditRoot/EditMesh/" + id + "[3] 3 -3");
+        host.Frames(1);
+        Look(id, 2, (8, 5));
+        Look(id, 3, (8, 4));
+        Look(id, 4, (8, 3));
     }
 
     [Theory, InlineData("1003"), InlineData("1004"), InlineData("1005")]

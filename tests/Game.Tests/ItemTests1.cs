@@ -200,6 +200,21 @@ public class ItemTests1
         Assert.Equal(Color.cyan, d.GetComponentInChildren<TextMesh>().color);
     }
 
+    static string[] Codes() { return EditMesh.Instance.GetAllSceneItem().OfType<PortalItem>().Select(p => p.GetComponentInChildren<TextMesh>().text).Where(t => t != "").ToArray(); }
+
+    [Fact]
+    public void PortalPairsShowTheirNumberWhenPlacedAndAfterLoading()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType2");
+        host.Execute("click " + Palette + "1011");
+        host.Execute("click " + Palette + "1011");
+        Assert.Equal(new[] { "1", "2" }, Codes());
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        Assert.Equal(new[] { "1", "2" }, Codes());
+    }
+
     [Fact]
     public void ThePortalsListenToCharactersOnlyAndPlatesToAnyBody()
     {
