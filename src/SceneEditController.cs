@@ -88,8 +88,8 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
     }
 
     /// <summary>
-    /// Places the palette's item at the free cell nearest the centre of the view and selects it; a pair's twin
-    /// shows their number, as after loading.
+    /// Places the palette's item at the free cell nearest the centre of the view with the parameter values that
+    /// its property window shows first, and selects it; a pair's twin shows their number, as after loading.
     /// </summary>
     public void OnUISceneItemClick(UISceneItem sceneItem)
     {
@@ -114,6 +114,11 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
         EditMesh.Instance.PutSceneItem(item);
         if (item.OnDragCreate())
         {
+            foreach (SceneItemMeta meta in TableFileReader.Instance.LoadToBean<SceneItemMeta>().FindAll(m => m.item_id == item.ID))
+            {
+                string first = meta.meta_key.Contains("input") ? string.Empty : meta.meta_value.Split('|')[0];
+                item.PutItemMeta(meta.meta_key, first.Substring(first.IndexOf(':') + 1));
+            }
             if (item is TwinItem && (item as TwinItem).otherTwinItem != null)
             {
                 HWindowManager.Instance.GetWindow<UIEditMainWindow>().ChangeCodeText((item as TwinItem).otherTwinItem);

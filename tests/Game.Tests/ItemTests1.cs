@@ -130,6 +130,23 @@ public class ItemTests1
         Assert.True(Role(0).transform.position.x < 4);
     }
 
+    [Fact]
+    public void ALeverAndADoorFromThePaletteTakeTheNumberTheirWindowsShow()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType3");
+        host.Execute("click " + Palette + "1007");
+        Drag(host, One<SceneItemPullRodSingle>(), 9, 1);
+        host.Execute("click " + Palette + "1013");
+        SetNumber(host, 0);
+        Drag(host, One<SingleReceiverDoorItem>(), 5, 1);
+        Assert.Equal("1", At<SceneItemPullRodSingle>(9, 1).sceneItemInfos.metas.Single(m => m.tag == "select_triggerid").value);
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        Hold(host, "A", 1.5f);
+        Assert.Equal("shimenOpen", State(At<SingleReceiverDoorItem>(5, 1)));
+    }
+
     static bool Open(SceneItemBase door) { return State(door) == "shimenOpen"; }
 
     [Theory]

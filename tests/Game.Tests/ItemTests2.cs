@@ -515,10 +515,10 @@ public class ItemTests2
         var swing = (SwingItem)Place(host, 2, 0, "1320", 5, 4);
         var ring = (MaoQiuItem)Place(host, 4, 1, "1303", 10, 4);
         var balls = ring.root.GetComponentsInChildren<SceneItemCollider>();
-        Assert.Equal(3, balls.Length);
+        Assert.Equal(2, balls.Length);
         Assert.All(balls, b => Assert.Equal(2f, Vector2.Distance(b.transform.position, ring.transform.position), 2));
         host.Wait(0.5f);
-        Assert.Equal(3, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
+        Assert.Equal(2, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
         Assert.Equal(0f, ring.root.eulerAngles.z);
         Assert.True(ring.Center.activeSelf);
         Assert.Equal(RigidbodyType2D.Static, swing.physicss[0].bodyType);
