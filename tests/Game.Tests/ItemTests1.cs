@@ -618,6 +618,13 @@ public class ItemTests1
     }
 
     [Fact]
+    public void TheBallLeverDialAndSocketShowTheirOffSpriteInTheEditor()
+    {
+        Edit(("1202", 2, 4, ""), ("1007", 4, 1, ""), ("1018", 6, 1, ""), ("1203", 9, 1, ""));
+        Assert.Equal(new[] { "1202_0", "1007_0", "1018_0", "1203_0" }, new[] { At<SceneItemBase>(2, 4), At<SceneItemBase>(4, 1), At<SceneItemBase>(6, 1), At<SceneItemBase>(9, 1) }.Select(i => i.GetComponent<SpriteRenderer>().sprite.name));
+    }
+
+    [Fact]
     public void TheSwitchBallFallsInPlayWithItsWeightAndIsBackInPlaceAtARestart()
     {
         var host = Play(Level(("1202", 5, 4, "")));
