@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2D physics, plain: bodies keep velocity, gravityScale, bodyType and constraints;
 // the fixed step applies gravity and velocity and stops a dynamic body at solid colliders, one axis at a time.
 // Colliders are boxes (a rotated box counts as the box around it). Overlap and raycast queries answer from the
-// boxes; trigger and collision messages (Enter/Stay/Exit 2D) go out when boxes start or stop touching.
+// boxes; trigger and collision messages (Enter/Stay/Exit 2D) go out when boxes start or stop touching (a collision
+// only when one of the bodies is dynamic).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -237,7 +238,10 @@ namespace UnityEngine
             rb.transform.position = p;
         }
 
-        /// <summary>Sends Enter/Stay/Exit for the pairs of boxes that touch, when one of them has a body.</summary>
+        static bool Dynamic(Rigidbody2D rb) { return rb != null && rb.bodyType == RigidbodyType2D.Dynamic; }
+
+        /// <summary>Sends Enter/Stay/Exit for the pairs of boxes that touch, when one of them has a body (a dynamic one
+        /// for a collision).</summary>
         static void Exchange()
         {
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
@@ -254,6 +258,7 @@ namespace UnityEngine
                     if (ra == null && rbb == null) continue;
                     if (ra != null && ra == rbb) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger && !Dynamic(ra) && !Dynamic(rbb)) continue;
                     if (!Collide(a, b)) continue;
                     if (!Overlap(ba, b.bounds, trigger ? 0 : Skin)) continue;
                     now[(a, b)] = trigger;

@@ -217,6 +217,25 @@ public class ItemTests2
     }
 
     [Fact]
+    public void MovingPlatformTurnsBackWhereItMeetsABrick()
+    {
+        var host = Play(It("1304", 5, 2, "toggle_direction=3;toggle_speed=1;slider_move=4"), It("1003", 8, 2), It("1304", 12, 2, "toggle_speed=1;slider_move=4"), It("1003", 12, 4));
+        var side = Item<PlatformItem>(5, 2).transform;
+        var up = Item<PlatformItem>(12, 2).transform;
+        float right = 0, top = 0;
+        for (int i = 0; i < 200; i++)
+        {
+            host.Frames(1);
+            right = Mathf.Max(right, side.position.x);
+            top = Mathf.Max(top, up.position.y);
+        }
+        Assert.InRange(right, 6.9f, 7f);
+        Assert.InRange(top, 3.3f, 3.4f);
+        Assert.True(side.position.x < 6.5f && up.position.y < 3);
+        Assert.Equal((1, 1), (side.childCount, up.childCount));
+    }
+
+    [Fact]
     public void TheLastCheckpointTouchedRevivesTheDead()
     {
         var host = Play(It("1305", 4, 1), It("1305", 7, 1), It("1316", 10, 1));
