@@ -109,14 +109,17 @@ public class SimplexChannelSripts : SceneItemBase {
     }
 
 	void CollisonSimplexChannel(){
-		simplexChannelCollison.SetCollisonExitEvent((a) =>
+		System.Action<GameObject> restore = (a) =>
         {
 			if (dictionary.ContainsKey(a))
             {
 				a.layer = dictionary[a];
 				dictionary.Remove(a);
 			}
-		});
+		};
+		simplexChannelCollison.SetCollisonExitEvent(restore);
+		// A passing body never touches the solid box it passes, so leaving the zone restores it too.
+		simplexChannelTrigger.SetTriggerExitEvent(restore);
 	}
 
     protected override void UpdateParameter(List<MetaValue> values)

@@ -346,17 +346,24 @@ public class ItemTests2
     }
 
     [Fact]
-    public void LayeredOneWayBrickMovesWhoPassesToLayerThirteen()
+    public void LayeredOneWayBrickMovesWhoPassesToLayerThirteenUntilItLeaves()
     {
         var host = Play(It("1313", 5, 1, "choice_bricktype=2"));
         Tap(host, "E");
         Hold(host, "D", 2f);
         Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
         Assert.Equal(11, Role(1).gameObject.layer);
-        Drop(host, 1, 7, 1f, 0.3f);
-        Hold(host, "A", 1.5f);
-        Assert.True(Role(1).transform.position.x < 4);
-        Assert.Equal(13, Role(1).gameObject.layer);
+        for (int pass = 0; pass < 2; pass++)
+        {
+            Drop(host, 1, 7, 1f, 0.3f);
+            host.Execute("key A down");
+            Until(host, () => Role(1).gameObject.layer == 13);
+            Until(host, () => Role(1).transform.position.x < 3.6f);
+            host.Execute("key A up");
+            Assert.Equal(11, Role(1).gameObject.layer);
+        }
+        Hold(host, "D", 1f);
+        Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
     }
 
     [Fact]
