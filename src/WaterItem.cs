@@ -48,8 +48,7 @@ public class WaterItem : SceneItemBase
     protected override void Init()
     {
         base.Init();
-        // Top zone lowers player gravity to 1 and restores 3.69 on exit; those values must match
-        // the player's normal gravity.
+        // Top zone lowers player gravity to 1 and restores 3.69, the characters' own gravity, on exit.
         topcollider.SetTriggerEnterEvent((obj) => { if (obj.CompareTag("Player")) obj.GetComponent<Rigidbody2D>().gravityScale = 1; });
         topcollider.SetTriggerExitEvent((g) => { if (g.CompareTag("Player")) g.GetComponent<Rigidbody2D>().gravityScale = 3.69f; });
         actionCollider.SetTriggerEnterEvent((g) => { if (g.CompareTag("Player")) g.GetComponent<CharacterBase>().mHContoller.PlayAnimation("full", 1, 10); });

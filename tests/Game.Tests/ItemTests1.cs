@@ -268,12 +268,12 @@ public class ItemTests1
         Assert.True(c.mHContoller.isHold);
         Assert.InRange(spring.transform.localScale.y, 0.35f, 0.9f);
         Assert.False(spring.mCollider.isCast);
-        host.Wait(0.3f);
+        host.Wait(0.1f);
         Assert.False(c.mHContoller.isHold);
         Assert.True(c.GetComponent<Rigidbody2D>().velocity.y > 5);
         Assert.Contains("Audio_Spring", AudioSource.Played);
         host.Execute("key J down");
-        Assert.Equal(Mathf.Sqrt(2 * c.jumpHeight * 10.5f), c.GetComponent<Rigidbody2D>().velocity.y, 3);
+        Assert.Equal(Mathf.Sqrt(3.69f * 2 * c.jumpHeight * 10.5f), c.GetComponent<Rigidbody2D>().velocity.y, 3);
         host.Execute("key J up");
         host.Wait(0.35f);
         Assert.Equal(1f, spring.transform.localScale.y, 3);

@@ -106,7 +106,7 @@ public class ItemTests2
         var host = Play(It("1308", 8, 1));
         var flower = Item<SceneItemCorpseFlower>(8, 1);
         flower.OnBombTrigger();
-        Drop(host, 0, 8, 3, 0.6f);
+        Drop(host, 0, 8, 3.5f, 0.6f);
         Assert.False(Dead(0));
         Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample1, flower.CorpseFlowerState1);
         host.Wait(2f);
@@ -412,12 +412,13 @@ public class ItemTests2
     }
 
     [Fact]
-    public void WaterJetLiftsToItsTopWhereGravityEasesAndIsCutByGroundAbove()
+    public void WaterJetLiftsToItsTopWhereGravityEasesUntilItLeavesAndIsCutByGroundAbove()
     {
         var host = Play(It("1319", 4, 1), It("1319", 12, 1), It("1003", 12, 3));
         Assert.Equal(1.5f * 0.49f, Item<WaterItem>(12, 1).water.transform.localScale.y, 2);
         Assert.Equal(3 * 0.49f, Item<WaterItem>(4, 1).water.transform.localScale.y, 2);
         Tap(host, "E");
+        Assert.Equal(3.69f, Role(1).GetComponent<Rigidbody2D>().gravityScale);
         host.Execute("key D down");
         Until(host, () => Role(1).transform.position.y > 2.5f);
         host.Execute("key D up");
@@ -454,7 +455,7 @@ public class ItemTests2
         host.Execute("key D up");
         host.Wait(0.6f);
         Assert.Equal("fish_idle", Clip(fish));
-        Drop(host, 0, 6, 2.5f);
+        Drop(host, 0, 6, 2.55f);
         Assert.Equal("fish_hit", Clip(fish));
         Hold(host, "A", 0.2f);
         Assert.Equal("fish_appear", Clip(fish));

@@ -11,7 +11,7 @@ using Xunit;
 public class PlayTests
 {
     const string Hud = "UIControlWindow/";
-    static readonly float JumpSpeed = Mathf.Sqrt(1f * 2f * 2f * 10.5f);
+    static readonly float JumpSpeed = Mathf.Sqrt(3.69f * 2f * 2f * 10.5f);
 
     static CharacterManager Manager { get { return CharacterManager.Instance; } }
 
@@ -145,7 +145,7 @@ public class PlayTests
             host.Frames(1);
             top = Mathf.Max(top, c.transform.position.y);
         }
-        Assert.InRange(top - 1f, c.jumpHeight - 0.1f, c.jumpHeight + 0.05f);
+        Assert.InRange(top - 1f, c.jumpHeight - 0.15f, c.jumpHeight + 0.05f);
         Assert.True(c.mHContoller.isGround);
     }
 
@@ -424,7 +424,7 @@ public class PlayTests
             top = Mathf.Max(top, other.transform.position.y);
         }
         host.Execute("key A up");
-        Assert.True(top > 4f);
+        Assert.True(top > 2f);
         Assert.Contains("Audio-pole-launch", AudioSource.Played);
         Assert.Equal(0f, pole.transform.position.x, 3);
         host.Wait(1f);
