@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The arrow an arrow tower shoots: flies level in its direction and kills a character it hits.
+/// The arrow an arrow tower shoots: flies level in its direction, kills a character it hits and stops at a wall.
 /// </summary>
 public class arrow1309 : MonoBehaviour
 {
@@ -28,6 +28,11 @@ public class arrow1309 : MonoBehaviour
             {
                 character.PlayerDead();
             }
+        }
+        else if (!other.isTrigger && other.attachedRigidbody == null && other.GetComponentInParent<SceneItemTower>() == null)
+        {
+            // A wall (a solid box with no body, as the tower counts one) stops the arrow.
+            gameObject.SetActive(false);
         }
     }
 }

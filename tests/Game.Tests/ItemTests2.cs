@@ -183,6 +183,17 @@ public class ItemTests2
     }
 
     [Fact]
+    public void ArrowsStopAtABrick()
+    {
+        var host = Play(It("1309", 8, 1, "toggle_direction=-1"), It("1003", 5, 1));
+        host.Wait(2.7f);
+        var arrow = Engine.SceneObjects().Select(o => o.GetComponent<arrow1309>()).Single(a => a != null);
+        Assert.False(arrow.gameObject.activeSelf);
+        Assert.True(arrow.transform.position.x > 5);
+        Assert.False(Dead(0) || Dead(1));
+    }
+
+    [Fact]
     public void SpikedBallRingTurnsItsThreeBallsAndKills()
     {
         var host = Play(It("1303", 3, 1, "toggle_speed=2"));
