@@ -68,10 +68,9 @@ public class MaoQiuItem : SceneItemBase
     {
         if (!isHold)
         {
+            root.Rotate((float)-direction * Vector3.back, speed * Time.deltaTime);
             for (int i = 0; i < gameObjects.Count; i++)
             {
-                // The root turns once per ball each frame, so 3 balls spin it three times as fast.
-                root.Rotate((float)-direction * Vector3.back, speed * Time.deltaTime);
                 gameObjects[i].transform.Rotate((float)direction * Vector3.back * speed * Time.deltaTime, Space.Self);
 
                 // Each ball is pulled in to radius 0.5 and then eased back to its start spot; the

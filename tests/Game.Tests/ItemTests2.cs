@@ -204,7 +204,7 @@ public class ItemTests2
         Assert.False(ring.Center.activeSelf);
         float angle = ring.root.eulerAngles.z;
         host.Frames(1);
-        Assert.Equal(Mathf.Repeat(angle - 3 * 20 * 0.02f, 360), ring.root.eulerAngles.z, 2);
+        Assert.Equal(Mathf.Repeat(angle - 20 * 0.02f, 360), ring.root.eulerAngles.z, 2);
         Until(host, () => Dead(1));
     }
 
