@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's 2D physics, plain: bodies keep velocity, gravityScale, bodyType and constraints;
-// the fixed step applies gravity and velocity and stops a dynamic body at solid colliders, one axis at a time.
+// the fixed step applies gravity and velocity and stops a dynamic body at solid colliders, one axis at a time (a
+// body moving sideways pushes a dynamic one in its way).
 // Colliders are boxes (a rotated box counts as the box around it). Overlap and raycast queries answer from the
 // boxes; trigger and collision messages (Enter/Stay/Exit 2D) go out when boxes start or stop touching (a collision
 // only when one of the bodies is dynamic).
@@ -208,7 +209,8 @@ namespace UnityEngine
             Exchange();
         }
 
-        /// <summary>Moves a body along one axis; a dynamic body stops at the first solid box in its way.</summary>
+        /// <summary>Moves a body along one axis; a dynamic body stops at the first solid box in its way (moving sideways,
+        /// after pushing a dynamic one in it).</summary>
         static void Move(Rigidbody2D rb, float d, int axis)
         {
             if (d == 0) return;
@@ -225,6 +227,13 @@ namespace UnityEngine
                         // Only boxes that overlap on the other axis and lie ahead on this one block the move.
                         int o = 1 - axis;
                         if (!(a.min[o] < b.max[o] - Skin && b.min[o] < a.max[o] - Skin)) continue;
+                        // A body moving sideways pushes a dynamic body in its way as far as that one can go.
+                        float gap = d > 0 ? b.min[axis] - a.max[axis] : b.max[axis] - a.min[axis];
+                        if (axis == 0 && Dynamic(other.attachedRigidbody) && gap * Math.Sign(d) >= -Skin && Math.Abs(gap) < Math.Abs(d))
+                        {
+                            Move(other.attachedRigidbody, d - gap, axis);
+                            b = other.bounds;
+                        }
                         if (d > 0 && b.min[axis] >= a.max[axis] - Skin) d = Math.Min(d, b.min[axis] - a.max[axis]);
                         else if (d < 0 && b.max[axis] <= a.min[axis] + Skin) d = Math.Max(d, b.max[axis] - a.min[axis]);
                     }

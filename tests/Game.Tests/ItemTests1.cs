@@ -593,9 +593,9 @@ public class ItemTests1
     }
 
     [Fact]
-    public void ABallSocketBringsItsThreeDoorsWhichTheBallWorks()
+    public void ABallSocketBringsItsThreeDoorsWhichTheBallPushedInAndOutWorks()
     {
-        var host = Edit(("1202", 2, 4, ""));
+        var host = Edit(("1202", 10, 4, ""));
         host.Execute("click Canvas_EditMain/buttonType3");
         PlaceAt(host, "1203", 6, 1);
         var socket = At<SceneItemSwitchSocket>(6, 1);
@@ -606,15 +606,16 @@ public class ItemTests1
         var doors = new SceneItemBase[] { At<SceneItemIronDoor>(6, 2), At<SceneItemIronDoor>(4, 1), At<SceneItemSubIronDoor>(8, 1) };
         Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
         var ball = One<SceneItemSwitchBall>();
-        Assert.Equal(new Vector3(2, 1), ball.transform.position);
-        ball.transform.position = new Vector3(6, 1);
-        host.Wait(0.1f);
+        Assert.Equal(new Vector3(10, 1), ball.transform.position);
+        host.Execute("key A down");
+        for (int i = 0; i < 150 && Shut(doors[0]); i++) host.Frames(1);
         Assert.Equal(new[] { false, false, true }, doors.Select(Shut));
         Assert.Equal("1203_1", socket.GetComponent<SpriteRenderer>().sprite.name);
-        ball.transform.position = new Vector3(10, 1);
-        host.Wait(0.1f);
+        for (int i = 0; i < 100 && !Shut(doors[0]); i++) host.Frames(1);
+        host.Execute("key A up");
         Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
         Assert.Equal("1203_0", socket.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(ball.transform.position.x < 6);
     }
 
     [Fact]
