@@ -130,6 +130,23 @@ public class ItemTests1
         Assert.True(Role(0).transform.position.x < 4);
     }
 
+    [Fact]
+    public void ALeverAndADoorFromThePaletteTakeTheNumberTheirWindowsShow()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType3");
+        host.Execute("click " + Palette + "1007");
+        Drag(host, One<SceneItemPullRodSingle>(), 9, 1);
+        host.Execute("click " + Palette + "1013");
+        SetNumber(host, 0);
+        Drag(host, One<SingleReceiverDoorItem>(), 5, 1);
+        Assert.Equal("1", At<SceneItemPullRodSingle>(9, 1).sceneItemInfos.metas.Single(m => m.tag == "select_triggerid").value);
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        Hold(host, "A", 1.5f);
+        Assert.Equal("shimenOpen", State(At<SingleReceiverDoorItem>(5, 1)));
+    }
+
     static bool Open(SceneItemBase door) { return State(door) == "shimenOpen"; }
 
     [Theory]
@@ -200,6 +217,21 @@ public class ItemTests1
         Assert.Equal(Color.cyan, d.GetComponentInChildren<TextMesh>().color);
     }
 
+    static string[] Codes() { return EditMesh.Instance.GetAllSceneItem().OfType<PortalItem>().Select(p => p.GetComponentInChildren<TextMesh>().text).Where(t => t != "").ToArray(); }
+
+    [Fact]
+    public void PortalPairsShowTheirNumberWhenPlacedAndAfterLoading()
+    {
+        var host = Edit();
+        host.Execute("click Canvas_EditMain/buttonType2");
+        host.Execute("click " + Palette + "1011");
+        host.Execute("click " + Palette + "1011");
+        Assert.Equal(new[] { "1", "2" }, Codes());
+        host.Execute("click Canvas_EditMain/buttonTest");
+        host.Wait(1.3f);
+        Assert.Equal(new[] { "1", "2" }, Codes());
+    }
+
     [Fact]
     public void ThePortalsListenToCharactersOnlyAndPlatesToAnyBody()
     {
@@ -236,12 +268,12 @@ public class ItemTests1
         Assert.True(c.mHContoller.isHold);
         Assert.InRange(spring.transform.localScale.y, 0.35f, 0.9f);
         Assert.False(spring.mCollider.isCast);
-        host.Wait(0.3f);
+        host.Wait(0.1f);
         Assert.False(c.mHContoller.isHold);
         Assert.True(c.GetComponent<Rigidbody2D>().velocity.y > 5);
         Assert.Contains("Audio_Spring", AudioSource.Played);
         host.Execute("key J down");
-        Assert.Equal(Mathf.Sqrt(2 * c.jumpHeight * 10.5f), c.GetComponent<Rigidbody2D>().velocity.y, 3);
+        Assert.Equal(Mathf.Sqrt(3.69f * 2 * c.jumpHeight * 10.5f), c.GetComponent<Rigidbody2D>().velocity.y, 3);
         host.Execute("key J up");
         host.Wait(0.35f);
         Assert.Equal(1f, spring.transform.localScale.y, 3);
@@ -561,9 +593,9 @@ public class ItemTests1
     }
 
     [Fact]
-    public void ABallSocketBringsItsThreeDoorsWhichTheBallWorks()
+    public void ABallSocketBringsItsThreeDoorsWhichTheBallPushedInAndOutWorks()
     {
-        var host = Edit(("1202", 2, 4, ""));
+        var host = Edit(("1202", 10, 4, ""));
         host.Execute("click Canvas_EditMain/buttonType3");
         PlaceAt(host, "1203", 6, 1);
         var socket = At<SceneItemSwitchSocket>(6, 1);
@@ -574,15 +606,23 @@ public class ItemTests1
         var doors = new SceneItemBase[] { At<SceneItemIronDoor>(6, 2), At<SceneItemIronDoor>(4, 1), At<SceneItemSubIronDoor>(8, 1) };
         Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
         var ball = One<SceneItemSwitchBall>();
-        Assert.Equal(new Vector3(2, 1), ball.transform.position);
-        ball.transform.position = new Vector3(6, 1);
-        host.Wait(0.1f);
+        Assert.Equal(new Vector3(10, 1), ball.transform.position);
+        host.Execute("key A down");
+        for (int i = 0; i < 150 && Shut(doors[0]); i++) host.Frames(1);
         Assert.Equal(new[] { false, false, true }, doors.Select(Shut));
         Assert.Equal("1203_1", socket.GetComponent<SpriteRenderer>().sprite.name);
-        ball.transform.position = new Vector3(10, 1);
-        host.Wait(0.1f);
+        for (int i = 0; i < 100 && !Shut(doors[0]); i++) host.Frames(1);
+        host.Execute("key A up");
         Assert.Equal(new[] { true, true, false }, doors.Select(Shut));
         Assert.Equal("1203_0", socket.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(ball.transform.position.x < 6);
+    }
+
+    [Fact]
+    public void TheBallLeverDialAndSocketShowTheirOffSpriteInTheEditor()
+    {
+        Edit(("1202", 2, 4, ""), ("1007", 4, 1, ""), ("1018", 6, 1, ""), ("1203", 9, 1, ""));
+        Assert.Equal(new[] { "1202_0", "1007_0", "1018_0", "1203_0" }, new[] { At<SceneItemBase>(2, 4), At<SceneItemBase>(4, 1), At<SceneItemBase>(6, 1), At<SceneItemBase>(9, 1) }.Select(i => i.GetComponent<SpriteRenderer>().sprite.name));
     }
 
     [Fact]

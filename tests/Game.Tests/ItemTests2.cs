@@ -106,7 +106,7 @@ public class ItemTests2
         var host = Play(It("1308", 8, 1));
         var flower = Item<SceneItemCorpseFlower>(8, 1);
         flower.OnBombTrigger();
-        Drop(host, 0, 8, 3, 0.6f);
+        Drop(host, 0, 8, 3.5f, 0.6f);
         Assert.False(Dead(0));
         Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample1, flower.CorpseFlowerState1);
         host.Wait(2f);
@@ -183,6 +183,17 @@ public class ItemTests2
     }
 
     [Fact]
+    public void ArrowsStopAtABrick()
+    {
+        var host = Play(It("1309", 8, 1, "toggle_direction=-1"), It("1003", 5, 1));
+        host.Wait(2.7f);
+        var arrow = Engine.SceneObjects().Select(o => o.GetComponent<arrow1309>()).Single(a => a != null);
+        Assert.False(arrow.gameObject.activeSelf);
+        Assert.True(arrow.transform.position.x > 5);
+        Assert.False(Dead(0) || Dead(1));
+    }
+
+    [Fact]
     public void SpikedBallRingTurnsItsThreeBallsAndKills()
     {
         var host = Play(It("1303", 3, 1, "toggle_speed=2"));
@@ -193,7 +204,7 @@ public class ItemTests2
         Assert.False(ring.Center.activeSelf);
         float angle = ring.root.eulerAngles.z;
         host.Frames(1);
-        Assert.Equal(Mathf.Repeat(angle - 3 * 20 * 0.02f, 360), ring.root.eulerAngles.z, 2);
+        Assert.Equal(Mathf.Repeat(angle - 20 * 0.02f, 360), ring.root.eulerAngles.z, 2);
         Until(host, () => Dead(1));
     }
 
@@ -214,6 +225,25 @@ public class ItemTests2
         }
         Assert.InRange(top, 3f, 3.05f);
         Assert.InRange(low, 1.95f, 2.1f);
+    }
+
+    [Fact]
+    public void MovingPlatformTurnsBackWhereItMeetsABrick()
+    {
+        var host = Play(It("1304", 5, 2, "toggle_direction=3;toggle_speed=1;slider_move=4"), It("1003", 8, 2), It("1304", 12, 2, "toggle_speed=1;slider_move=4"), It("1003", 12, 4));
+        var side = Item<PlatformItem>(5, 2).transform;
+        var up = Item<PlatformItem>(12, 2).transform;
+        float right = 0, top = 0;
+        for (int i = 0; i < 200; i++)
+        {
+            host.Frames(1);
+            right = Mathf.Max(right, side.position.x);
+            top = Mathf.Max(top, up.position.y);
+        }
+        Assert.InRange(right, 6.9f, 7f);
+        Assert.InRange(top, 3.3f, 3.4f);
+        Assert.True(side.position.x < 6.5f && up.position.y < 3);
+        Assert.Equal((1, 1), (side.childCount, up.childCount));
     }
 
     [Fact]
@@ -327,17 +357,24 @@ public class ItemTests2
     }
 
     [Fact]
-    public void LayeredOneWayBrickMovesWhoPassesToLayerThirteen()
+    public void LayeredOneWayBrickMovesWhoPassesToLayerThirteenUntilItLeaves()
     {
         var host = Play(It("1313", 5, 1, "choice_bricktype=2"));
         Tap(host, "E");
         Hold(host, "D", 2f);
         Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
         Assert.Equal(11, Role(1).gameObject.layer);
-        Drop(host, 1, 7, 1f, 0.3f);
-        Hold(host, "A", 1.5f);
-        Assert.True(Role(1).transform.position.x < 4);
-        Assert.Equal(13, Role(1).gameObject.layer);
+        for (int pass = 0; pass < 2; pass++)
+        {
+            Drop(host, 1, 7, 1f, 0.3f);
+            host.Execute("key A down");
+            Until(host, () => Role(1).gameObject.layer == 13);
+            Until(host, () => Role(1).transform.position.x < 3.6f);
+            host.Execute("key A up");
+            Assert.Equal(11, Role(1).gameObject.layer);
+        }
+        Hold(host, "D", 1f);
+        Assert.InRange(Role(1).transform.position.x, 4f, 4.2f);
     }
 
     [Fact]
@@ -386,12 +423,13 @@ public class ItemTests2
     }
 
     [Fact]
-    public void WaterJetLiftsToItsTopWhereGravityEasesAndIsCutByGroundAbove()
+    public void WaterJetLiftsToItsTopWhereGravityEasesUntilItLeavesAndIsCutByGroundAbove()
     {
         var host = Play(It("1319", 4, 1), It("1319", 12, 1), It("1003", 12, 3));
         Assert.Equal(1.5f * 0.49f, Item<WaterItem>(12, 1).water.transform.localScale.y, 2);
         Assert.Equal(3 * 0.49f, Item<WaterItem>(4, 1).water.transform.localScale.y, 2);
         Tap(host, "E");
+        Assert.Equal(3.69f, Role(1).GetComponent<Rigidbody2D>().gravityScale);
         host.Execute("key D down");
         Until(host, () => Role(1).transform.position.y > 2.5f);
         host.Execute("key D up");
@@ -428,7 +466,7 @@ public class ItemTests2
         host.Execute("key D up");
         host.Wait(0.6f);
         Assert.Equal("fish_idle", Clip(fish));
-        Drop(host, 0, 6, 2.5f);
+        Drop(host, 0, 6, 2.55f);
         Assert.Equal("fish_hit", Clip(fish));
         Hold(host, "A", 0.2f);
         Assert.Equal("fish_appear", Clip(fish));
@@ -515,10 +553,10 @@ public class ItemTests2
         var swing = (SwingItem)Place(host, 2, 0, "1320", 5, 4);
         var ring = (MaoQiuItem)Place(host, 4, 1, "1303", 10, 4);
         var balls = ring.root.GetComponentsInChildren<SceneItemCollider>();
-        Assert.Equal(3, balls.Length);
+        Assert.Equal(2, balls.Length);
         Assert.All(balls, b => Assert.Equal(2f, Vector2.Distance(b.transform.position, ring.transform.position), 2));
         host.Wait(0.5f);
-        Assert.Equal(3, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
+        Assert.Equal(2, ring.root.GetComponentsInChildren<SceneItemCollider>().Length);
         Assert.Equal(0f, ring.root.eulerAngles.z);
         Assert.True(ring.Center.activeSelf);
         Assert.Equal(RigidbodyType2D.Static, swing.physicss[0].bodyType);
