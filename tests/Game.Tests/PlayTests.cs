@@ -434,7 +434,7 @@ public class PlayTests
             top = Mathf.Max(top, other.transform.position.y);
         }
         host.Execute("key A up");
-        Assert.True(top > 2f);
+        Assert.True(top > 4f);
         Assert.Contains("Audio-pole-launch", AudioSource.Played);
         Assert.Equal(0f, pole.transform.position.x, 3);
         host.Wait(1f);

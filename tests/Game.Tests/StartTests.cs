@@ -353,7 +353,7 @@ public class StartTests
         AudioManager.Instance.SetAudioStatus(true);
         AudioManager.Instance.AudioOpen();
         Assert.Equal(0.4f, AudioManager.Instance.asource.volume);
-        World.Find("Canvas_newMain/UIPanel_Main").AddComponent<XButtonUtils>().OpenButtonAudio();
+        host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonShop");
         Assert.Contains("Audio-Button-Press", AudioSource.Played);
     }
 }
