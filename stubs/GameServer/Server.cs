@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not rebuilt): an HTTP listener on 127.0.0.1 with one handler per request key
 // the game sends. Bodies and replies are the game's own MessageData; players, levels, comments, mails, goods and
-// the rest are kept in memory (Store) and every reply is computed from what was stored and sent.
+// the rest are kept in memory (Store, saved to a file when one is given) and every reply is computed from what was stored and sent.
 using System;
 using System.Collections.Generic;
 using System.IO;
