@@ -50,7 +50,7 @@ public class EconomyTests
     }
 
     /// <summary>Takes the crystals of the two seeded mails (400), as a user does.</summary>
-    public static void ClaimMails(Host host)
+    internal static void ClaimMails(Host host)
     {
         host.Execute("click " + Main + "UIPanelBaseBar/buttonMail");
         host.Wait(0.2f);
@@ -65,7 +65,7 @@ public class EconomyTests
     }
 
     /// <summary>Buys rows of a shop tab (toggleRole, toggleFrame, toggleSkin) and leaves the shop, as a user does.</summary>
-    public static void Buy(Host host, string tab, params int[] rows)
+    internal static void Buy(Host host, string tab, params int[] rows)
     {
         host.Execute("click " + Main + "UIPanelBaseBar/buttonShop");
         host.Wait(0.2f);
