@@ -89,7 +89,7 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
 
     /// <summary>
     /// Places the palette's item at the free cell nearest the centre of the view with the parameter values that
-    /// its property window shows first, and selects it; a pair's twin shows their number, as after loading.
+    /// its property window shows first, and selects it; both halves of a pair show their number, as after loading.
     /// </summary>
     public void OnUISceneItemClick(UISceneItem sceneItem)
     {
@@ -122,6 +122,7 @@ public class SceneEditController : MonoBehaviour, IEditButtonListener
             if (item is TwinItem && (item as TwinItem).otherTwinItem != null)
             {
                 HWindowManager.Instance.GetWindow<UIEditMainWindow>().ChangeCodeText((item as TwinItem).otherTwinItem);
+                HWindowManager.Instance.GetWindow<UIEditMainWindow>().ChangeCodeText(item as TwinItem);
             }
             Select(item);
         }

@@ -68,8 +68,7 @@ public class SimplexChannelSripts : SceneItemBase {
 						{
 							return;
 						}
-                        // Dictionary.Add throws if the same body enters again before its exit has
-                        // restored it.
+                        // The body's layer is kept until it leaves the zone, which restores and removes it.
                         dictionary.Add(a.gameObject, a.layer);
                         a.layer = 13;
                         simplexChannelCollison.gameObject.layer = 10;

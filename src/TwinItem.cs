@@ -77,6 +77,7 @@ public class TwinItem : SceneItemBase
                     {
                         this.otherTwinItem.tipColor = this.tipColor;
                         (HWindowManager.Instance.GetWindow("Canvas_EditMain") as UIEditMainWindow).ChangeCodeText(this.otherTwinItem);
+                        (HWindowManager.Instance.GetWindow("Canvas_EditMain") as UIEditMainWindow).ChangeCodeText(this);
                     }
                 }
             }

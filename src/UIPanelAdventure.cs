@@ -134,6 +134,8 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 			GameCenter.Instance.PutSceneInfo(b);							//关卡信息
 			GameCenter.Instance.PutPalyerLevel(userLevelVo);				//推入用户信息
 			GameCenter.Instance.GameStatus = GameStatus.Story;
+			XMainScenes.Instance.number = "0";
+			XMainScenes.Instance.locationNumber = currentLevelData.LevelID;
 			GameCenter.Instance.LoadSceneAsync("EditScene");
 
 		}, (e) => {

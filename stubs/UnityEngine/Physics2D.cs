@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics, plain: bodies keep velocity, gravityScale, bodyType and constraints;
 // the fixed step applies gravity and velocity and stops a dynamic body at solid colliders, one axis at a time (a
-// body moving sideways pushes a dynamic one in its way).
+// body moving sideways pushes a dynamic one in its way; one standing on a box slows by friction 0.4).
 // Colliders are boxes (a rotated box counts as the box around it). Overlap and raycast queries answer from the
 // boxes; trigger and collision messages (Enter/Stay/Exit 2D) go out when boxes start or stop touching (a collision
 // only when one of the bodies is dynamic).
@@ -204,16 +204,20 @@ namespace UnityEngine
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity = new Vector2(0, rb.velocity.y);
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity = new Vector2(rb.velocity.x, 0);
                 Move(rb, rb.velocity.x * dt, 0);
-                Move(rb, rb.velocity.y * dt, 1);
+                // Standing on a solid box, a body's sideways speed falls by the default material's friction (0.4).
+                float fall = rb.velocity.y;
+                if (Move(rb, fall * dt, 1) && fall < 0)
+                    rb.velocity = new Vector2(Mathf.MoveTowards(rb.velocity.x, 0, 0.4f * Math.Abs(gravity.y * rb.gravityScale) * dt), 0);
             }
             Exchange();
         }
 
         /// <summary>Moves a body along one axis; a dynamic body stops at the first solid box in its way (moving sideways,
-        /// after pushing a dynamic one in it).</summary>
-        static void Move(Rigidbody2D rb, float d, int axis)
+        /// after pushing a dynamic one in it); true when a box stopped it.</summary>
+        static bool Move(Rigidbody2D rb, float d, int axis)
         {
-            if (d == 0) return;
+            if (d == 0) return false;
+            bool stopped = false;
             var own = rb.GetComponentsInChildren<Collider2D>().Where(c => Solid(c) && c.attachedRigidbody == rb).ToArray();
             if (rb.bodyType == RigidbodyType2D.Dynamic && own.Length > 0)
             {
@@ -239,12 +243,14 @@ namespace UnityEngine
                     }
                 }
                 float v = axis == 0 ? rb.velocity.x : rb.velocity.y;
-                if (Math.Abs(d) < Math.Abs(v * Time.fixedDeltaTime) - 1e-5f)
+                stopped = Math.Abs(d) < Math.Abs(v * Time.fixedDeltaTime) - 1e-5f;
+                if (stopped)
                     rb.velocity = axis == 0 ? new Vector2(0, rb.velocity.y) : new Vector2(rb.velocity.x, 0);
             }
             var p = rb.transform.position;
             p[axis] += d;
             rb.transform.position = p;
+            return stopped;
         }
 
         static bool Dynamic(Rigidbody2D rb) { return rb != null && rb.bodyType == RigidbodyType2D.Dynamic; }

@@ -118,6 +118,7 @@ public class BrowseTests
         Assert.Equal("EditScene", Engine.ActiveScene);
         Assert.Equal(GameStatus.Story, GameCenter.Instance.GameStatus);
         Assert.Equal(7, GameCenter.Instance.userLevelVo.levelId);
+        Assert.Equal(("0", 7), (XMainScenes.Instance.number, XMainScenes.Instance.locationNumber));
         Assert.Equal("官方关卡7", GameCenter.Instance.mEditSceneInfo.GetMetaValue("set_name"));
     }
 
@@ -158,16 +159,9 @@ public class BrowseTests
     }
 
     [Fact]
-    public void MainMenuOpensTheAdventureListTheHubAndMyLevelsWithClickSounds()
+    public void MainMenuOpensTheAdventureListAndMyLevelsWithClickSounds()
     {
-        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-menu-" + Guid.NewGuid().ToString("N"));
-        var host = World.Boot(dir, "menu-device");
-        host.Wait(0.1f);
-        host.Execute("click Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
-        host.Wait(0.2f);
-        Me.Info.officialNum = 2;
-        host = World.Boot(dir, "menu-device");
-        host.Wait(0.3f);
+        var host = World.SignIn();
         const string Menu = "click Canvas_newMain/UIPanel_Main/";
         host.Execute(Menu + "buttonAdventure");
         host.Wait(0.1f);
@@ -175,9 +169,6 @@ public class BrowseTests
         Assert.Contains("Audio-Button-Press", AudioSource.Played);
         host.Execute("click " + List + "/buttonRetrun");
         Assert.Contains("Audio-Button-Close", AudioSource.Played);
-        host.Execute(Menu + "buttonChallenge");
-        Assert.True(World.Find(Hub).activeSelf);
-        host.Execute("click " + Hub + "/buttonClose");
         host.Execute(Menu + "buttonWorkshop");
         Assert.True(World.Find("Canvas_newMain/UIPanelEdit").activeSelf);
         Assert.DoesNotContain("refused", host.Output.ToString());

@@ -217,19 +217,27 @@ public class ItemTests1
         Assert.Equal(Color.cyan, d.GetComponentInChildren<TextMesh>().color);
     }
 
-    static string[] Codes() { return EditMesh.Instance.GetAllSceneItem().OfType<PortalItem>().Select(p => p.GetComponentInChildren<TextMesh>().text).Where(t => t != "").ToArray(); }
+    static string[] Codes() { return EditMesh.Instance.GetAllSceneItem().OfType<PortalItem>().Select(p => p.GetComponentInChildren<TextMesh>().text).OrderBy(t => t).ToArray(); }
 
     [Fact]
     public void PortalPairsShowTheirNumberWhenPlacedAndAfterLoading()
     {
         var host = Edit();
         host.Execute("click Canvas_EditMain/buttonType2");
-        host.Execute("click " + Palette + "1011");
-        host.Execute("click " + Palette + "1011");
-        Assert.Equal(new[] { "1", "2" }, Codes());
-        host.Execute("click Canvas_EditMain/buttonTest");
-        host.Wait(1.3f);
-        Assert.Equal(new[] { "1", "2" }, Codes());
+        for (int i = 0; i < 3; i++)
+        {
+            Camera.main.transform.position = new Vector3(-4 * i, 0, -10);
+            host.Execute("click " + Palette + "1011");
+        }
+        Assert.Equal(new[] { "1", "1", "2", "2", "3", "3" }, Codes());
+        host.Execute("click Canvas_EditMain/buttonSave");
+        host.Execute("click Canvas_EditMain/buttonBack");
+        host.Wait(0.2f);
+        host.Execute("click Canvas_newMain/UIPanelBaseBar/buttonMyLevels");
+        host.Wait(0.1f);
+        host.Execute("click " + PathOf(World.Find("Canvas_newMain/UIPanelEdit/Center1/unLoadList/scrollRect/content").GetComponentInChildren<XUIUnloadItem>().transform.Find("buttonEdit").gameObject));
+        host.Wait(0.2f);
+        Assert.Equal(new[] { "1", "1", "2", "2", "3", "3" }, Codes());
     }
 
     [Fact]

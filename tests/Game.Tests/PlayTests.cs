@@ -333,6 +333,20 @@ public class PlayTests
     }
 
     [Fact]
+    public void ACharacterSwitchedAwayWhileWalkingStopsOnTheFloor()
+    {
+        var host = Play();
+        Tap(host, "E");
+        Hold(host, "D", 0.3f);
+        Tap(host, "E");
+        float x = Role(1).transform.position.x;
+        host.Wait(1.5f);
+        Assert.InRange(Role(1).transform.position.x, x, x + 1);
+        Assert.Equal(1f, Role(1).transform.position.y, 1);
+        Assert.Equal(0f, Body(Role(1)).velocity.x);
+    }
+
+    [Fact]
     public void TheCharactersAppearAroundTheStartPoint()
     {
         var host = Play();

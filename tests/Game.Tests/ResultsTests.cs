@@ -474,6 +474,9 @@ public class ResultsTests
         host.Execute("click " + F + "buttonConfirm");
         host.Wait(0.1f);
         Assert.True(On("Canvas_newMain/UIPanel_Main/buttonChallenge"));
+        host.Execute("click Canvas_newMain/UIPanel_Main/buttonChallenge");
+        Assert.True(Active("Canvas_newMain/XUIPanelChallengeMode"));
+        host.Execute("click Canvas_newMain/XUIPanelChallengeMode/buttonClose");
 
         // A player's level played after the story is no story run: no reward, a like button.
         Play(host, NewLevel(0).Vo.levelId, GameStatus.Gaming);

@@ -42,8 +42,10 @@ public class StartTests
         var host = World.Restart(dir, "restart-device");
         host.Wait(0.1f);
         Click(host, "Canvas_UserLogin/UIPanel_Login/UIPanel_UserRegistration/buttonVisitorLogin");
+        EconomyTests.ClaimMails(host);
         var user = XUserInfoManager.XUserInfo;
         var before = (user.id, user.username, user.money_one);
+        Assert.NotEqual(0, before.money_one);
         host = World.Restart(dir, "restart-device");
         host.Wait(0.3f);
         Assert.Equal("Main", Engine.ActiveScene);
