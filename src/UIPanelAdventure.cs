@@ -299,7 +299,7 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 					textReward.text = levelData.NormalRewardCoinNum + string.Empty;
 				}
 			}, (e) => {
-
+				UITipsWindow.Instance.ShowDialog(e);
 			}, () => {
 				MessageData temp = new MessageData();
 				temp.AddInt(XUserInfoManager.XUserInfo.id);

@@ -41,6 +41,9 @@ public class UIPanelChangeInfo : UIPanelExtension {
             UITipsWindow.Instance.ShowDialog("输入内容不合法", true);
             return;
         }
+        // The values as sent (the body below is built now), kept for when the server has saved them.
+        string name = inputField.text;
+        int avatar = toggleGroup.GetSelectIndex();
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("reset_nameAndhead"), (b) => 
         {
         
@@ -50,9 +53,9 @@ public class UIPanelChangeInfo : UIPanelExtension {
             {
                 UITipsWindow.Instance.ShowDialog("修改成功！", true);
                 // Local user info is only updated after the server returns state 0, using the
-                // values still in the form.
-                XUserInfoManager.XUserInfo.head = toggleGroup.GetSelectIndex() + (XUserInfoManager.XUserInfo.head.Contains(",") ? XUserInfoManager.XUserInfo.head.Substring(XUserInfoManager.XUserInfo.head.IndexOf(',')) : String.Empty);
-                XUserInfoManager.XUserInfo.username = inputField.text + String.Empty;
+                // values sent.
+                XUserInfoManager.XUserInfo.head = avatar + (XUserInfoManager.XUserInfo.head.Contains(",") ? XUserInfoManager.XUserInfo.head.Substring(XUserInfoManager.XUserInfo.head.IndexOf(',')) : String.Empty);
+                XUserInfoManager.XUserInfo.username = name + String.Empty;
                 Debug.Log(HWindowManager.Instance.GetActiveSingleWindow());
                 HWindowManager.Instance.RefirshActiveWindow();
             }

@@ -117,8 +117,8 @@ public class UIPanelFinishComment : UIPanelExtension
             }
 
             UITipsWindow.Instance.ShowDialogLoading("加载中...");
-            // The comment is shown before the server replies, so it stays listed even if the post
-            // fails.
+            // The comment is shown before the server replies; a failed post takes it off again and
+            // says why.
             UICommentItem item = listView.AddItem<UICommentItem>(1, false);
             item.SetComment(XUserInfoManager.XUserInfo.head.Split(',')[0], XUserInfoManager.XUserInfo.username, inputField.text);
             StartCoroutine(HTimer.FrameNext(() =>
@@ -136,7 +136,7 @@ public class UIPanelFinishComment : UIPanelExtension
                 inputField.interactable = false;
                 btnComment.interactable = false;
 
-            }, (string e) => { UITipsWindow.Instance.Shut(); }, () =>
+            }, (string e) => { UITipsWindow.Instance.Shut(); listView.RemoveItem(item.gameObject); UITipsWindow.Instance.ShowDialog(e, true); }, () =>
             {
                 MessageData md = new MessageData();
                 md.AddInt(XUserInfoManager.XUserInfo.id);

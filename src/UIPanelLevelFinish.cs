@@ -59,7 +59,7 @@ public class UIPanelLevelFinish : UIPanelExtension
 
             if (GameCenter.Instance.GameStatus == GameStatus.Gaming)
             {
-                // Only user levels report the result; story wins just set the victory flag.
+                // Only user levels report the result; story wins set the victory flag and show the time.
                 UITipsWindow.Instance.ShowDialogLoading("正在计算结果中");
                 BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_after"), (byte[] b) =>
                 {
@@ -99,6 +99,10 @@ public class UIPanelLevelFinish : UIPanelExtension
                     return md;
                 }
                 );
+            }
+            else
+            {
+                text_time.text = GameUtils.IntToTiemrStr((int)InitGame.Instance.gameTime);
             }
         }
     }

@@ -198,7 +198,7 @@ public class UIPanelMysubscribe : UIPanelExtension
 
                     buttonComment.GetComponentInChildren<Text>().text = "评论(" + levelDynamicses[i].textNum + ")";
 
-                    // The comment panel is opened with isIndex as the level id.
+                    // The comment panel is opened with isIndex, the post's id: it lists the post's replies.
                     setButtonCommentListener(buttonComment, levelDynamicses[i].isIndex);
                     setButtonStartListener(buttonStart, ToUserLevelVo(levelDynamicses[i]));
                     SetButtonCollectionListener(buttonCollection, levelDynamicses[i].lid);

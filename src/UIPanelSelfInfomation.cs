@@ -61,10 +61,9 @@ public class UIPanelSelfInfomation : UIPanelExtension
                         // "取消关注".
                         md.AddInt((btnSubScript.GetComponentInChildren<Text>().text == "关注" ? 0 : 1));
                         md.AddInt(XUserInfoManager.XUserInfo.id);  //host
-                        // The guest id comes from the displayed ID text. It stays a parse of the
-                        // previous profile's id until user_home answers, and throws if the text is
-                        // not a number.
-                        md.AddInt(int.Parse(textID.text));   //guest
+                        // The guest is the profile's owner as displayed (the button is hidden
+                        // for -1), also before user_home answers.
+                        md.AddInt(userId);   //guest
                         return md;
                     }
                 );

@@ -41,7 +41,7 @@ public class XLevelParticularsSkip : MonoBehaviour
 
     public void DataRequest()
     {
-        // The loading dialog is shut only on success; the error callback leaves it open.
+        // The loading dialog is shut on success; on an error a failure dialog takes its place.
         UITipsWindow.Instance.ShowDialogLoading("loading...");
         // 请求关卡的数据
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("get_level_details"),
@@ -57,6 +57,7 @@ public class XLevelParticularsSkip : MonoBehaviour
         e =>
         {
             //OnError
+            UITipsWindow.Instance.ShowDialog("关卡详情加载失败", true);
         },
 
         () =>

@@ -135,6 +135,7 @@ public class XUILoadItem : MonoBehaviour
         imageBG.sprite = spriteOne;
         rtExtend.sizeDelta = new Vector2(1120, 210);
         goExtend.SetActive(false);
+        number = 0;
 
         rectTransform.anchoredPosition = new Vector2(-420, 00);
 

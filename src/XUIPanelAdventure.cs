@@ -116,7 +116,7 @@ public class XUIPanelAdventure : UIPanelExtension
             }
             Debug.Log(levnum);
             // Scrolls to the last unlocked row, with indexes that include headers.
-            uIListView.MoveTo(levnum - 1);
+            uIListView.MoveTo(levnum);
             //更新金币
             uITextCurrency.text = XUserInfoManager.XUserInfo.money_one + string.Empty;
             UITipsWindow.Instance.Shut();

@@ -242,7 +242,7 @@ public class XUIPanelLevelFinish : UIPanelExtension
 
         }, (e) =>
         {
-
+            UITipsWindow.Instance.ShowDialog(e, true);
         }, () =>
         {
             int levelId;

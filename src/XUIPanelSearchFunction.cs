@@ -35,8 +35,8 @@ public class XUIPanelSearchFunction : MonoBehaviour
             StartSearchFunction();
         });
 
-        // The input type follows the toggle so an ID search only accepts integers, which the
-        // int.Parse below relies on.
+        // The input type follows the toggle so an ID search takes only digits and a minus; what
+        // int.Parse below cannot read is stopped in StartSearchFunction.
         uIToggleRoot.SetToggleSelect((index) =>
         {
             if (index == 0)
@@ -53,13 +53,14 @@ public class XUIPanelSearchFunction : MonoBehaviour
     }
     private void StartSearchFunction()
     {
-        // Empty input is stopped here, before any request, with a hint that fits the mode.
+        // Empty input, or in ID mode no whole number (a name typed before the switch, a lone minus,
+        // too many digits), is stopped here, before any request, with a hint that fits the mode.
         if (uIToggleRoot.GetSelectIndex() == 0 && inputFieldContent.text == string.Empty)
         {
             UITipsWindow.Instance.ShowDialog("请输入关卡名字", true);
             return;
         }
-        if (uIToggleRoot.GetSelectIndex() == 1 && inputFieldContent.text == string.Empty)
+        if (uIToggleRoot.GetSelectIndex() == 1 && !int.TryParse(inputFieldContent.text, out _))
         {
             UITipsWindow.Instance.ShowDialog("请输入关卡ID", true);
             return;

@@ -527,6 +527,11 @@ public class BrowseTests
         host.Execute("click " + search + "/buttonConfirm");
         Assert.Equal("请输入关卡ID", World.Text(Tip));
         Ok(host);
+        // A lone minus, which the number field keeps, is no ID either.
+        host.Execute("type " + search + "/inputFieldContent -");
+        host.Execute("click " + search + "/buttonConfirm");
+        Assert.True(World.Find("Canvas_Tips/dialog").activeSelf);
+        Ok(host);
         host.Execute("type " + search + "/inputFieldContent " + level.Vo.levelId);
         host.Execute("click " + search + "/buttonConfirm");
         host.Wait(0.1f);

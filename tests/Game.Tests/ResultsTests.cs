@@ -414,6 +414,12 @@ public class ResultsTests
         Assert.True(Active("Canvas_newMain/XUIPanelLevelDetails"));
         Assert.Equal(Store.Levels[102].Vo.levelName, World.Text(D + "uITextLeveName"));
         Assert.Equal("挑战数： - -", World.Text(D + "goIntroduce/uITextChallenge"));
+
+        // A level the server no longer has: a failure notice takes the loading dialog's place.
+        XLevelParticularsSkip.Instance.DontDestroyWindow(new XUserLevelVo { levelId = 99999 });
+        host.Wait(0.2f);
+        Assert.Equal("关卡详情加载失败", World.Text(Tip));
+        Assert.False(Active("Canvas_Tips/loading"));
         NoErrors(host);
     }
 
@@ -529,6 +535,14 @@ public class ResultsTests
         host.Execute("click " + P + "btn_main");
         host.Wait(0.1f);
         Assert.Equal("Main", Engine.ActiveScene);
+
+        // A story level: no ranks are asked for, the time shows.
+        Play(host, 1, GameStatus.Story);
+        panel = Place<UIPanelLevelFinish>("Canvas_LevelFinish", "UI/Panel/UIPanelLevelFinish");
+        HWindowManager.Instance.GetWindow("Canvas_LevelFinish").Display();
+        panel.GetComponent<UIPanel>().Display();
+        host.Wait(0.1f);
+        Assert.Equal(Clock((int)InitGame.Instance.gameTime), World.Text(P + "text_time"));
         NoErrors(host);
     }
 
@@ -582,6 +596,12 @@ public class ResultsTests
 
         host.Execute("click " + P + "btnComment");
         Assert.Equal("评论不能为空！", World.Text(Tip));
+        // Only a space: the server refuses it, the comment comes off the list and the reason shows.
+        host.Type(P + "inputField  ");
+        host.Execute("click " + P + "btnComment");
+        host.Wait(0.1f);
+        Assert.Equal("empty comment", World.Text(Tip));
+        Assert.Equal(2, World.Find(P + "listView").GetComponentsInChildren<UICommentItem>().Length);
         host.Execute("type " + P + "inputField 好关卡");
         host.Execute("click " + P + "btnComment");
         host.Wait(0.1f);
