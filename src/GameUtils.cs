@@ -177,9 +177,10 @@ internal class GameUtils
         yield return new WaitForEndOfFrame();
 
         Rect rect = new Rect(0,0, Screen.width, Screen.height);
-        Texture2D texture = CaptureCamera(Camera.main.transform.Find("Camera").GetComponent<Camera>(), rect);
+        Texture2D capture = CaptureCamera(Camera.main.transform.Find("Camera").GetComponent<Camera>(), rect);
 
-        texture = ScaleTexture(texture, 75, 50); 
+        Texture2D texture = ScaleTexture(capture, 75, 50);
+        GameObject.Destroy(capture);
         texture.Apply();
 
         string info = System.Convert.ToBase64String(texture.EncodeToPNG());
@@ -189,8 +190,9 @@ internal class GameUtils
             onSuccess(texture.EncodeToPNG());
         }
 
-        File.WriteAllText(Application.streamingAssetsPath + "/Capture.txt", info);
-        File.WriteAllBytes(Application.streamingAssetsPath + "/Capture.png", texture.EncodeToPNG());
+        File.WriteAllText(Application.persistentDataPath + "/Capture.txt", info);
+        File.WriteAllBytes(Application.persistentDataPath + "/Capture.png", texture.EncodeToPNG());
+        GameObject.Destroy(texture);
     }
 
     private static Texture2D ScaleTexture(Texture2D source, int targetWidth, int targetHeight)

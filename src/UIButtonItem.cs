@@ -8,7 +8,7 @@ using Debug = UnityEngine.Debug;
 /// Passes drag events to the parent ScrollRect so the list can still scroll while the drag starts
 /// on this item, and offers virtual hooks for subclasses.
 /// </summary>
-public class UIButtonItem : MonoBehaviour
+public class UIButtonItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     ScrollRect scrollrect;
     // Start is called before the first frame update

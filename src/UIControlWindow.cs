@@ -245,8 +245,7 @@ public class UIControlWindow : HWindowBase
     /// <param name="info"></param>
     public void AddToggleItem(RoleInfo info)
     {
-        // The instance is created without a parent.
-        var item = Instantiate(toggleItem).GetComponent<UISelectPlayerItem>();
+        var item = Instantiate(toggleItem, toggles_Content.transform).GetComponent<UISelectPlayerItem>();
         item.GetComponent<UISelectPlayerItem>().SetImage(info);
         Refresh_text_skillCount();
     }

@@ -80,9 +80,10 @@ public class UIDynamicWindow : HWindowBase
         AddEndButton();
         GridLayoutGroup glg = root.GetComponent<GridLayoutGroup>();//字格布局里面自动获取宽和高；
         float height = glg.cellSize.y;//子格布局子格的长和宽
-        int count = root.childCount;//获取底下有多少个子物体
+        int count = uidynamicBases.Count + 1;//控件和确定按钮的个数
         RectTransform rt = root.GetComponent<RectTransform>();  //根据自己底下有多少个子物体。计算宽和高；
-        // Height grows to one cell per child, the OK button included.
+        // Height grows to one cell per control, the OK button included; controls that ClearWindow
+        // destroyed stay children until the frame ends, so they are not counted.
         rt.sizeDelta = new Vector2(rt.sizeDelta.x, height * count);
 
         SceneItemBase[] items = new SceneItemBase[item.Count];

@@ -392,7 +392,7 @@ public class EditorTests
     static readonly Dictionary<string, string[]> Looks = new Dictionary<string, string[]>
     {
         ["1003"] = new[] { "ui-cA[1-4]", "ui-h[1-4]", "ui-sA1", "ui-sA[4-7]", "ui-sA8", "ui-cB[1-4]", "ui-cC[1-4]" },
-        ["1004"] = new[] { "ui-A[12]", "ui-H[12]", "ui-S1", "ui-S3", "ui-S3", "ui-B[12]", "ui-C[12]" },
+        ["1004"] = new[] { "ui-A[12]", "ui-H[12]", "ui-S1", "ui-S[23]", "ui-S2", "ui-B[12]", "ui-C[12]" },
         ["1005"] = new[] { "ui-cA[1-4]", "ui-h[1-4]", "ui-sA1", "ui-sA[4-7]", "ui-sA8", "ui-cB[1-4]", "ui-cC[1-4]" },
     };
 
@@ -438,7 +438,7 @@ public class EditorTests
         Look(id, 6, (9, 1), (10, 1));
     }
 
-    [Theory, InlineData("1003"), InlineData("1004")]
+    [Theory, InlineData("1003"), InlineData("1004"), InlineData("1005")]
     public void MovingABrickRetilesItsOldAndNewNeighbours(string id)
     {
         var host = Edit(Level("砖", "0", "0", (id, 8, 5), (id, 7, 4), (id, 8, 4), (id, 9, 4)));

@@ -530,7 +530,7 @@ public class PlayTests
         var host = Play();
         var window = HWindowManager.Instance.GetWindow<UIControlWindow>();
         window.AddToggleItem(new RoleInfo { id = 2 });
-        Assert.Equal("role2", World.Find("toggleItem(Clone)/image").GetComponent<Image>().sprite.name);
+        Assert.Equal("role2", World.Find(Hud + "toggles_Content/toggleItem(Clone)/image").GetComponent<Image>().sprite.name);
         host.Execute("click " + Hud + "toggles_Content/role1");
         Assert.Same(Role(1), Manager.currentPlayer);
         Assert.True(Role(0).mHContoller.isHold);
