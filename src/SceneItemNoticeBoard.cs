@@ -19,8 +19,9 @@ public class SceneItemNoticeBoard : SceneItemBase {
                         }
                 });
                 itemCollider.SetTriggerExitEvent ((g) => {
-                        // Closes on any leaving object, not only the player.
-                        UITipsWindow.Instance.Shut ();
+                        if (g.CompareTag ("Player")) {
+                                UITipsWindow.Instance.Shut ();
+                        }
                 });
         }
 

@@ -32,6 +32,7 @@ public class SimplexChannel : SceneItemBase
     int num;
     System.Action<GameObject> triggerEnter;
     System.Action<GameObject> triggerExit;
+    System.Action<GameObject>[] collisonExit;
                      /// <summary>
                      /// 初始化
                      /// </summary>
@@ -43,6 +44,7 @@ public class SimplexChannel : SceneItemBase
         // sceneItemCollider.Length index simplexChannelCollison.
         sceneItemCollider = transform.Find("simplexChannelCollison/Colliders").GetComponentsInChildren<SceneItemCollider>();
         simplexChannelCollison = transform.Find("simplexChannelCollison/Colliders").GetComponentsInChildren<Collider2D>();
+        collisonExit = new System.Action<GameObject>[sceneItemCollider.Length];
         // Handlers are registered once here and read directionNum when they fire, so a later
         // direction change takes effect without re-registering.
         ThroughSquare();
@@ -152,12 +154,13 @@ public class SimplexChannel : SceneItemBase
                             simplexChannelCollison[i].isTrigger = true;
                             numup = 0;
                         }
+                        collisonExit[i](c);
                     });
                 }
             }
         });
         //离开的时候
-        sceneItemCollider[i].SetCollisonExitEvent(b =>
+        sceneItemCollider[i].SetCollisonExitEvent(collisonExit[i] = b =>
         {
             if (b.layer == 11 || b.layer == 13)
             {
@@ -309,6 +312,7 @@ public class SimplexChannel : SceneItemBase
                         sceneItemCollider[i].SetCollisonExitEvent(c =>
                         {
                             simplexChannelCollison[i].isTrigger = true;
+                            collisonExit[i](c);
                         });
                     }
                 }
@@ -324,6 +328,7 @@ public class SimplexChannel : SceneItemBase
                         sceneItemCollider[i].SetCollisonExitEvent(c =>
                         {
                             simplexChannelCollison[i].isTrigger = true;
+                            collisonExit[i](c);
                         });
                     }
                 }

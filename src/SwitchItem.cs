@@ -36,7 +36,7 @@ public class SwitchItem : TwinItem
     void OnTriggerOver(GameObject obj)
     {
         this.Switch(false);
-        if (!isTriggerStay)
+        if (!isTriggerStay && otherTwinItem is DodgeGate)
         {
             isTriggerStay = true;
             (otherTwinItem as DodgeGate).PlayAudio();
@@ -46,8 +46,7 @@ public class SwitchItem : TwinItem
     public override void Switch(bool b)
     {
         base.Switch(b);
-        // Forwarding is skipped when there is no partner, though SwitchON and SwitchOFF call it
-        // directly.
+        // Forwarding is skipped when there is no partner, in SwitchON and SwitchOFF too.
         if (otherTwinItem != null && isMoveOn)
         {
             otherTwinItem.Switch(b);
@@ -68,7 +67,7 @@ public class SwitchItem : TwinItem
 
     protected override void SwitchON()
     {
-        otherTwinItem.Switch(true);
+        if (otherTwinItem != null) otherTwinItem.Switch(true);
         mButton.transform.localPosition = startPos + new Vector3(0, -offsetY, 0);
     }
 
@@ -78,7 +77,7 @@ public class SwitchItem : TwinItem
     }
     protected override void SwitchOFF()
     {
-        otherTwinItem.Switch(false);
+        if (otherTwinItem != null) otherTwinItem.Switch(false);
         mButton.transform.localPosition = startPos;
     }
 

@@ -62,9 +62,9 @@ public class ThroughSquareProp : SceneItemBase
 					}
 				}
 				//向左的判断
-				else if (directionNum == 2 && player.position.y < (transform.position.y + 0.05f))//防止有时候碰撞会出问题
+				else if (directionNum == 2)
 				{
-					if (currentSpeed.x > 0f)
+					if (currentSpeed.x > 0f && player.position.y < (transform.position.y + 0.05f))//防止有时候碰撞会出问题
 					{
 
 						DiamondsBoxCollider();

@@ -70,7 +70,7 @@ public class TwinItem : SceneItemBase
                 {
                     this.otherTwinItem = item as TwinItem;
                     this.otherTwinItem.otherTwinItem = this;
-                    this.otherTwinItem.OnOtherCreate(this.otherTwinItem);
+                    this.otherTwinItem.OnOtherCreate(this);
                     this.otherTwinItem.number = this.number;
                     // Color.clear means no tip colour, so the partner keeps its own.
                     if (this.tipColor != Color.clear)

@@ -23,7 +23,7 @@ public class WhirligigProp : ReceiverItemBase
 	float whirligigPropSpeed=30;
 	int plankCount=1;
 	/// <summary>
-	/// Stored from "choice_direction" but not read by the rotation in Update.
+	/// Set from "choice_direction": -1 turns the wheel clockwise, 1 the other way.
 	/// </summary>
 	int whirligigPropDirection=-1;
 	int cordSize=2;
@@ -41,8 +41,8 @@ public class WhirligigProp : ReceiverItemBase
 			{
 				// Orbiting around the centre and then spinning back by the same angle keeps each
 				// plank level while it circles.
-				plankTransform[i].parent.RotateAround(centralPointTransform.position, Vector3.back, whirligigPropSpeed * Time.deltaTime);
-				plankTransform[i].parent.Rotate(Vector3.forward,whirligigPropSpeed*Time.deltaTime);
+				plankTransform[i].parent.RotateAround(centralPointTransform.position, (float)-whirligigPropDirection * Vector3.back, whirligigPropSpeed * Time.deltaTime);
+				plankTransform[i].parent.Rotate((float)-whirligigPropDirection * Vector3.forward,whirligigPropSpeed*Time.deltaTime);
 				lineRenderer[i].SetPosition(0, centralPointTransform.position);
 				lineRenderer[i].SetPosition(1, plankTransform[i].position);
 			}
@@ -232,9 +232,7 @@ public class WhirligigProp : ReceiverItemBase
 			plankTransform.Add (plank);
 			lineRenderer.Add (plank.GetComponent<LineRenderer>());
 
-			// Integer division: with 3 planks each step is 120 degrees, with 7 it is 51, so the
-			// slots do not close the full circle.
-			centralPoints.transform.RotateAround(transform.localPosition, Vector3.back, 360 / plankCount * (i + 1));
+			centralPoints.transform.RotateAround(transform.localPosition, Vector3.back, 360f / plankCount * (i + 1));
 
             // 碰撞器
             SpinningMethod (plank.GetComponent<SceneItemCollider>(), plank.GetChild(1).GetComponent<SceneItemCollider>(), plank.GetChild(2).GetComponent<SceneItemCollider>());
@@ -244,10 +242,10 @@ public class WhirligigProp : ReceiverItemBase
 
 			// 调整角度
 			if(plankCount==3){
-				plank.parent.rotation=Quaternion.Euler(0,0,centralPoints.transform.eulerAngles.z/2);
+				plank.parent.localRotation=Quaternion.Euler(0,0,centralPoints.transform.eulerAngles.z/2);
 			}
 			if(plankCount==4){
-				plank.parent.rotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
 			}
 
 			gameObjectsProp.Add(centralPoints);

@@ -443,6 +443,20 @@ public class ItemTests1
     }
 
     [Fact]
+    public void APlateWithoutItsGateGoesDownAndUpWithoutAnError()
+    {
+        var host = Play(Level(("1020", 4, 1, "")));
+        var plate = At<SwitchItem>(4, 1);
+        Put(0, 4, 1);
+        host.Wait(0.1f);
+        Assert.Equal(-0.5f, plate.mButton.transform.localPosition.y, 2);
+        Put(0, 2, 1);
+        host.Wait(0.1f);
+        Assert.Equal(-0.35f, plate.mButton.transform.localPosition.y, 2);
+        Assert.DoesNotContain("exception:", host.Output.ToString());
+    }
+
+    [Fact]
     public void APairedLeverFlipsItsGateWithTheGateSound()
     {
         var host = Play(Level(("1021", 6, 1, "Rkey=4-1"), ("1022", 4, 1, "")));
