@@ -308,6 +308,18 @@ public class CanvasLogin : HWindowBase
 
     public void OnChangePasswordClick()
     {
+        if (input_newPassword.text.Length < 6 || input_newPassword.text.Length > 16)
+        {
+            UITipsWindow.Instance.ShowDialog(ChartManager.Instance.GetTextInfoByID("100405").content, true);
+            return;
+        }
+
+        if (input_newPassword.text != input_newPasswrod2.text)
+        {
+            UITipsWindow.Instance.ShowDialog(ChartManager.Instance.GetTextInfoByID("100504").content, true);
+            return;
+        }
+
         UITipsWindow.Instance.ShowDialogLoading(ChartManager.Instance.GetTextInfoByID("100508").content);
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.ChangePassword,
         (b) =>
@@ -350,7 +362,7 @@ public class CanvasLogin : HWindowBase
         string username = input_loginUsername.text;
         string password = input_loginPassword.text;
 
-        if (username.Length >= 4 && username.Length <= 10 && password.Length >= 4 && password.Length <= 10)
+        if (username.Length >= 4 && username.Length <= 10 && password.Length >= 6 && password.Length <= 16)
         {
             UITipsWindow.Instance.ShowDialogLoading(ChartManager.Instance.GetTextInfoByID("100508").content);
             BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("login"),
@@ -371,13 +383,15 @@ public class CanvasLogin : HWindowBase
                 },
                 () => {
                     MessageData md = new MessageData();
+                    md.AddString(username);
+                    md.AddString(password);
                     md.AddString(SystemInfo.deviceUniqueIdentifier);
                     return md;
                 });
         }
         else
         {
-            UITipsWindow.Instance.ShowDialog(ChartManager.Instance.GetTextInfoByID("100404").content, delegate {
+            UITipsWindow.Instance.ShowDialog(ChartManager.Instance.GetTextInfoByID("100502").content, delegate {
                 UITipsWindow.Instance.Shut();
             }, string.Empty);
         }

@@ -166,6 +166,8 @@ public class UIPanelPacksack : UIPanelExtension
 
              fileIO.SaveFile("555", messageData.ToDataBytes());
              MessageData.CreateMessage(fileIO.ReadFile("555")).Pakcet2Object(itemListAll);
+             CreationOfItems();
+             classifyUIToggleRoot.SelectToggle(classifyUIToggleRoot.GetSelectIndex());
            
          },
          e =>

@@ -56,6 +56,7 @@ public class UIPanelRanking : UIPanelExtension
             HttpUrls.GetURL("advance_design_challenge_levelrank"),
             delegate (Byte[] b)
             {
+                if (type != selectIndex) return;
                 List<GameUserVo> userInfos = new List<GameUserVo>();
                 MessageData.CreateMessage(b).Pakcet2Object(userInfos);
                 for (int i = 0; i < userInfos.Count; i++)

@@ -121,6 +121,7 @@ public class UIPanelSetting : UIPanelExtension
                                 (e) =>
                                 {
                                     UITipsWindow.Instance.CloseDialogLoading();
+                                    UITipsWindow.Instance.ShowDialog(e, true);
                                 },
                                 () =>
                                 {

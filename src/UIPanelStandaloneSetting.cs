@@ -122,17 +122,17 @@ public class UIPanelStandaloneSetting : UIPanelExtension
         // with the same culture by string.Empty + v.
         float volumevolume = volume == string.Empty ? defaultVolume : float.Parse(volume);
         AudioManager.Instance.asource.volume =volumevolume ;
-        toggleRootAudio.SetToggleIndex(AudioManager.audioStauts?0:1);
         // Setting the slider fires onValueChanged if the value changes, so the volume is applied
         // and saved again here.
         slider.value =volumevolume ;
         string audioSetting = ChartManager.Instance.GetSetingValue("audio_set");
-        // The saved audio on/off state is applied after the toggle index was set from
-        // AudioManager.audioStauts, so the toggle shows the state from before this call.
+        // The saved audio on/off state is applied before the toggle index is set from
+        // AudioManager.audioStauts, so the toggle shows the state in use.
         if (audioSetting!= string.Empty)
         {
             AudioManager.Instance.SetAudioStatus(bool.Parse(audioSetting));
         }
+        toggleRootAudio.SetToggleIndex(AudioManager.audioStauts?0:1);
         // Every view but the last is hidden, and the left-side toggle select below then shows only
         // the view whose index matches.
         for (int i = 0; i < Views.Length-1; i++)

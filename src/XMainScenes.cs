@@ -64,9 +64,9 @@ public class XMainScenes : MonoBehaviour
             MessageData.CreateMessage(fi.ReadFile("CacheTime.xbc")).Pakcet2Object(cacheTimeMeta);
         }
 
-        // The cached time is reset to 0 on every launch, so time from earlier runs is never
-        // reported.
-        SaveTimeData("cacheTime", "0");
+        // The cached time starts at 0 only when none is kept, so time from earlier runs is
+        // still reported.
+        if (GetTimeData("cacheTime") == string.Empty) SaveTimeData("cacheTime", "0");
 
     }
 
@@ -93,6 +93,7 @@ public class XMainScenes : MonoBehaviour
                     // Only a successful post resets the counters; on error the next minute tries
                     // again.
                     SaveTimeData("cacheTime", "0");
+                    startTime = Time.time;
 
                     numberss = 0;
                 }, delegate (string e)

@@ -54,8 +54,8 @@ public class XRankingItem : MonoBehaviour
     public void SetInfo(XLevelRankingVo xLevelRankingVo,int num)
     {
         this.xLevelRankingVo = xLevelRankingVo;
-        // A listener is added on every call, so reusing an item stacks click handlers and sends
-        // several requests per click.
+        // The listener is removed before it is added, so reusing an item keeps one click handler.
+        buttonUserMessage.onClick.RemoveListener(ButtonUserListener);
         buttonUserMessage.onClick.AddListener(ButtonUserListener);
         imageRanking.gameObject.SetActive(true);
         // num is the selected leaderboard tab (0 to 3) and picks the value label; only tab 0 shows
@@ -131,6 +131,7 @@ public class XRankingItem : MonoBehaviour
     /// </summary>
     public void SetInfoUser(XLevelRankingVo xLevelRankingVo,int num)
     {
+        buttonUserMessage.onClick.RemoveListener(ButtonUserListener);
         buttonUserMessage.onClick.AddListener(ButtonUserListener);
         this.xLevelRankingVo = xLevelRankingVo;
         RankingImage(xLevelRankingVo.index);

@@ -150,6 +150,7 @@ public class XUIPanelMallOpen : UIPanelExtension
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("read_receive_del_email_prize"), (b) =>
         {
             int number = MessageData.CreateMessage(b).GetInt();
+            UITipsWindow.Instance.Shut();
             if (number == 0)
             {
                 UITipsWindow.Instance.ShowDialogLoading("loading...");
@@ -184,7 +185,6 @@ public class XUIPanelMallOpen : UIPanelExtension
             {
                 UITipsWindow.Instance.ShowDialog("错误操作", true);
             }
-            UITipsWindow.Instance.Shut();
 
         }, (e) =>
         {

@@ -24,12 +24,11 @@ namespace GameServer
                 }
                 return Obj(p.Info);
             });
-            // The old sign-in sends only the device: the account registered from it.
+            // The old sign-in sends the typed name and password (and the device).
             On("login", r =>
             {
-                string device = r.Str();
-                var p = Store.Players.Values.LastOrDefault(x => x.Device == device && x.Account != "");
-                if (p == null) throw new Refusal("no account on this device");
+                var p = Account(r.Str());
+                if (r.Str() != p.Password) throw new Refusal("wrong password");
                 return Obj(p.Info);
             });
             On("regist", r =>

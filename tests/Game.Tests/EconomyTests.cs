@@ -151,6 +151,24 @@ public class EconomyTests
     }
 
     [Fact]
+    public void E2_ShopNetworkErrorsCloseTheLoadingAndShowTheError()
+    {
+        var host = SignIn();
+        XUserInfoManager.XUserInfo.money_one = 1000;
+        HttpUrls.Server = "http://127.0.0.1:" + Server.FreePort() + "/";
+        host.Execute("click " + Main + "UIPanelBaseBar/buttonShop");
+        host.Wait(0.2f);
+        bool afterOwned = World.Find("Canvas_Tips/loading").activeSelf;
+        host.Execute("click " + Shop + "uIListViewShop/content/listItem0/buttonBuy");
+        host.Execute("click " + Shop + "goBuyItem/buttonBuyOne");
+        host.Wait(0.2f);
+        HttpUrls.Server = World.Server.Url;
+        Assert.False(afterOwned);
+        Assert.False(World.Find("Canvas_Tips/loading").activeSelf);
+        Assert.True(World.Find("Canvas_Tips/dialog").activeSelf);
+    }
+
+    [Fact]
     public void E3_MallPagesStayWithinTheFourPages()
     {
         var host = Start("buttonShop");

@@ -101,24 +101,28 @@ public class StartTests
     }
 
     [Fact]
-    public void OldLoginChecksLengthsAndFindsTheDevicesAccount()
+    public void OldLoginChecksLengthsAndTheAccountsPassword()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-old-" + System.Guid.NewGuid().ToString("N"));
         var host = World.Restart(dir, "old-device");
         host.Wait(0.1f);
         Click(host, Old + "btn_toggle_regist");
         Type(host, "panel_regist/input_registUsername", "olduser");
-        Type(host, "panel_regist/input_registPassword", "123456");
-        Type(host, "panel_regist/input_registNickName", "123456");
+        Type(host, "panel_regist/input_registPassword", "12345678901");
+        Type(host, "panel_regist/input_registNickName", "12345678901");
         Click(host, Old + "panel_regist/btn_Regist");
         int id = XUserInfoManager.XUserInfo.id;
-        host = World.Restart(dir, "old-device");
+        host = World.Restart(dir, "other-device");
         host.Wait(0.1f);
         Type(host, "panel_login/input_loginUsername", "olduser");
         Type(host, "panel_login/input_loginPassword", "123");
         Click(host, Old + "panel_login/btn_login");
-        Assert.Equal("用户名和密码长度为4~10个字符", World.Text(Message));
-        Type(host, "panel_login/input_loginPassword", "123456");
+        Assert.Equal("用户名长度为4~10个字符，密码长度为6~16个字符", World.Text(Message));
+        Type(host, "panel_login/input_loginPassword", "1234567890");
+        Click(host, Old + "panel_login/btn_login");
+        Assert.Equal("wrong password\n", World.Text(Message));
+        Assert.Equal("Start", Engine.ActiveScene);
+        Type(host, "panel_login/input_loginPassword", "12345678901");
         Click(host, Old + "panel_login/btn_login");
         Assert.Equal("Main", Engine.ActiveScene);
         Assert.Equal(id, XUserInfoManager.XUserInfo.id);
@@ -139,7 +143,15 @@ public class StartTests
         Type(host, "panel_lastpassword/input_verifyCode", account.Code);
         Click(host, Old + "panel_lastpassword/btn_lastbtn");
         Assert.True(World.Find(Old + "panel_changepassword").activeSelf);
+        Type(host, "panel_changepassword/input_newPassword", "abcd");
+        Click(host, Old + "panel_changepassword/btn_changePassword");
+        Assert.Equal("密码长度为6~16个字符", World.Text(Message));
         Type(host, "panel_changepassword/input_newPassword", "newpass1");
+        Type(host, "panel_changepassword/input_newPasswrod2", "newpass2");
+        Click(host, Old + "panel_changepassword/btn_changePassword");
+        Assert.Equal("两次输入的密码不一致", World.Text(Message));
+        Assert.Equal("", account.Password);
+        Type(host, "panel_changepassword/input_newPasswrod2", "newpass1");
         Click(host, Old + "panel_changepassword/btn_changePassword");
         Assert.Equal("密码修改成功", World.Text(Message));
         Assert.Equal("newpass1", account.Password);

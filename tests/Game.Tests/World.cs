@@ -42,6 +42,7 @@ public static class World
         Directory.CreateDirectory(dir);
         XUserInfoManager.fi = new FileIO(dir);
         XUserInfoManager.userMeta.Clear();
+        XMainScenes.cacheTimeMeta.Clear();
         if (XUserInfoManager.fi.HasFile("userData.xbc"))
             MessageData.CreateMessage(XUserInfoManager.fi.ReadFile("userData.xbc")).Pakcet2Object(XUserInfoManager.userMeta);
         AudioSource.Played.Clear();
