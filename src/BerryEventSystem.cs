@@ -18,7 +18,7 @@ public class BerryEventSystem
         {
             observerPairs.Add(name, _event);
         }
-        return _event;
+        return observerPairs[name] as BerryEvent;
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class BerryEventSystem
         {
             observerPairs.Add(name, _event);
         }
-        return _event;
+        return observerPairs[name] as BerryEvent<T>;
     }
 
     /// <summary>

@@ -147,9 +147,8 @@ public class CharacterManager:MonoBehaviour
     {
         if (characters.Count > 0)
         {
-            // Only the last character added is held, since AddPlayer always makes the newest one
-            // current.
-            characters[characters.Count - 1].mHContoller.isHold = true;
+            // The current character is held, since AddPlayer makes the newest one current.
+            currentPlayer.mHContoller.isHold = true;
         }
         characters.Add(character);
         currentPlayer = character;

@@ -328,8 +328,7 @@ public class HCharacterController : MonoBehaviour {
                 //如果是速度为0 则不改变速度
                 if (mRigidbody.velocity != Vector2.zero)
                 {
-                    // There is no Abs here, so a negative gravityScale gives NaN.
-                    mRigidbody.velocity = transform.up.normalized * Mathf.Sqrt(mRigidbody.gravityScale * 2f * (poolHeight + character.jumpHeight) * 10.5f);
+                    mRigidbody.velocity = transform.up.normalized * Mathf.Sqrt(Mathf.Abs(mRigidbody.gravityScale) * 2f * (poolHeight + character.jumpHeight) * 10.5f);
                 }
                 character.OnJump();
 

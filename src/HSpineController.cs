@@ -56,8 +56,9 @@ public class HSpineController : HSkeletonAnimation{
     public override IAnimationState GotoAndStopByFrame(string name, uint frame = 0)
     {
         TrackEntry entry = skeletonAnimation.state.SetAnimation(0, name, false);
-        // Plays from the start and ends at the given frame; it does not freeze there.
-        entry.TrackEnd = frame / 30f;
+        // Jumps to the given frame (taken as 30 fps) and holds it there.
+        entry.TrackTime = frame / 30f;
+        entry.TimeScale = 0;
         return new SpineAnimationState(entry);
     }
 

@@ -145,7 +145,7 @@ public class ItemOctopus : SceneItemBase, IBombListener
     void CheckIsBorder()
     {
         var types = Physics2D.RaycastAll(point.transform.position, Vector2.down, 100);
-        if (types.Length > 0 && types[0].distance > 0.95f)
+        if (types.Length == 0 || types[0].distance > 0.95f)
         {
             for (int i = 0; i < types.Length; i++)
             {

@@ -119,6 +119,8 @@ public class LaserItem : SceneItemBase
     public override void HoldOn()
     {
         base.HoldOn();
+        StopAllCoroutines();
+        isTrun = true;
         lineCollier.gameObject.SetActive(false);
         isCast = false;
         delayed = false;

@@ -123,9 +123,8 @@ public class MaoQiuItem : SceneItemBase
             mq.transform.SetParent(root);
             mq.transform.localPosition = Vector3.left * 2f;
             mq.transform.localRotation = Quaternion.identity;
-            // Balls are spread evenly by integer division: 3 balls sit 120 degrees apart and 7
-            // balls sit 51 degrees apart, leaving a gap.
-            mq.transform.RotateAround(transform.localPosition, Vector3.back, (360 / mqCount) * (i + 1));
+            // Balls are spread evenly: 3 balls sit 120 degrees apart.
+            mq.transform.RotateAround(transform.localPosition, Vector3.back, (360f / mqCount) * (i + 1));
             mq.GetComponent<SceneItemCollider>().SetCollisonEnterEvent((g) =>
             {
                 if (g.CompareTag("Player"))

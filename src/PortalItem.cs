@@ -41,7 +41,7 @@ public class PortalItem : TwinItem {
     /// </summary>
     /// <param name="obj">Object.</param>
 	void OnPlayerIn(GameObject obj) {
-        player = obj.GetComponent<CharacterBase>();
+        CharacterBase player = obj.GetComponent<CharacterBase>();
         AudioManager.Instance.PlayAudioClip(portalClip, mScenePos);
 
         // A character listed on the twin just came from there: only play the effect and release

@@ -89,7 +89,7 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
 
                 var velocity = g.GetComponent<CharacterBase>().mHContoller.Velocity;
                 // A downward fall, faster down than sideways, during Muddle counts as a stomp.
-                if (CorpseFlowerState1 == CorpseFlowerState.Muddle && velocity.y < 0 && velocity.y < velocity.x) {
+                if (CorpseFlowerState1 == CorpseFlowerState.Muddle && velocity.y < 0 && velocity.y < -Mathf.Abs(velocity.x)) {
                     CorpseFlowerState1 = CorpseFlowerState.Trample1;
                 }
             }

@@ -357,6 +357,19 @@ public class ItemTests1
     }
 
     [Fact]
+    public void TwoCharactersEnteringTogetherBothComeOutOfTheTwin()
+    {
+        var host = Play(Level(("1011", 8, 1, "Rkey=4-1"), ("1011", 4, 1, "")));
+        Put(0, 8, 1);
+        host.Wait(0.2f);
+        Put(1, 8, 1);
+        host.Wait(2f);
+        Assert.Equal(4f, Role(0).transform.position.x, 2);
+        Assert.Equal(4f, Role(1).transform.position.x, 2);
+        Assert.All(Engine.SceneObjects().Where(o => o.name.StartsWith("CFXM2_PickupDiamond2")), o => Assert.False(o.activeSelf));
+    }
+
+    [Fact]
     public void TheLaserKillsFromItsDelayAlongItsLengthAndBlinks()
     {
         var host = Play(Level(("1012", 5, 4, "slider_delayed=2;slider_distance=3;slider_trigger=0;slider_interval=0"),
@@ -375,6 +388,12 @@ public class ItemTests1
             seen.Add(blinking.activeSelf);
         }
         Assert.True(Alive(1));
+        Assert.Equal(2, seen.Count);
+        // A restart while it blinks leaves it blinking.
+        host.Execute("click " + Hud + "button_restart");
+        host.Wait(1.5f);
+        seen.Clear();
+        for (int i = 0; i < 120; i++, host.Frames(1)) seen.Add(blinking.activeSelf);
         Assert.Equal(2, seen.Count);
     }
 

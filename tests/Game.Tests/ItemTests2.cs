@@ -117,6 +117,17 @@ public class ItemTests2
     }
 
     [Fact]
+    public void WalkingOffAStepIntoTheStunnedFlowerIsNoStomp()
+    {
+        var host = Play(It("1003", 5, 1), It("1003", 6, 1), It("1308", 8, 1));
+        var flower = Item<SceneItemCorpseFlower>(8, 1);
+        flower.OnBombTrigger();
+        Drop(host, 0, 5, 2, 0.1f);
+        Hold(host, "D", 1f);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Muddle, flower.CorpseFlowerState1);
+    }
+
+    [Fact]
     public void OctopusTurnsAtLedgesAndCarriesARider()
     {
         var host = Play(It("1003", 5, 2), It("1003", 6, 2), It("1003", 7, 2), It("1003", 8, 2), It("1301", 7, 3));
@@ -151,6 +162,16 @@ public class ItemTests2
         float x = octopus.transform.position.x;
         host.Wait(0.5f);
         Assert.True(octopus.transform.position.x > x);
+    }
+
+    [Fact]
+    public void OctopusTurnsWhereNothingIsBelow()
+    {
+        var host = Play(It("1003", 21, 5), It("1003", 22, 5), It("1003", 23, 5), It("1301", 22, 6));
+        var octopus = EditMesh.Instance.GetAllSceneItem().OfType<ItemOctopus>().Single();
+        host.Wait(8f);
+        Assert.Equal(6f, octopus.transform.position.y, 1);
+        Assert.InRange(octopus.transform.position.x, 20.4f, 23.6f);
     }
 
     [Fact]

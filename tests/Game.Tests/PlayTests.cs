@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -330,6 +329,10 @@ public class PlayTests
         Tap(host, "E");
         Assert.Same(Role(1), Manager.currentPlayer);
         Assert.True(Role(0).mHContoller.isHold);
+        // A character added after a switch back holds the one that was current.
+        host.Execute("click " + Hud + "toggles_Content/role0");
+        Manager.AddPlayer(Manager.CreatePlayerByIndex(1));
+        Assert.True(Role(0).mHContoller.isHold);
     }
 
     [Fact]
@@ -414,16 +417,16 @@ public class PlayTests
     [Fact]
     public void DeathIsAnnouncedOnTheEventBus()
     {
+        Play();
+        // A later run's manager gets the event the bus already keeps under its name.
         var host = Play();
-        // The bus keeps the first event made under a name (an earlier run's), so the manager's own is read.
-        var ev = (BerryEvent)typeof(CharacterManager).GetField("onPlayerDeadEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager);
+        var ev = BerryEventSystem.GetBerryEvent("playerDeadEvent");
         int heard = 0;
         UnityEngine.Events.UnityAction listener = () => heard++;
         ev.AddListener(listener);
         ev.AddListener(listener);
         Role(0).PlayerDead();
         Assert.Equal(1, heard);
-        Assert.NotNull(BerryEventSystem.GetBerryEvent("playerDeadEvent"));
     }
 
     [Fact]
