@@ -75,8 +75,8 @@ public class LaserItem : SceneItemBase
     }
 
     /// <summary>
-    /// The assignment inside the condition makes the body run only when status is true, which
-    /// Update passes while isTrun is false.
+    /// The assignment inside the condition makes the body run only when status is false, which
+    /// Update passes while isTrun is true.
     /// </summary>
     void Cycle(bool status)
     {
