@@ -132,25 +132,32 @@ public class UIListView : MonoBehaviour
     }
 
     /// <summary>
-    /// Scrolls to a place: 0..1 of the list, or a row index above 1.
+    /// Scrolls to a place of the list from 0 (its end) to 1 (its top).
     /// </summary>
     public void MoveTo(float place)
     {
-        float normalized = place <= 1 || items.Count <= 1 ? place : 1 - place / (items.Count - 1);
         if (scrollRect != null)
         {
-            scrollRect.verticalNormalizedPosition = Mathf.Clamp01(normalized);
+            scrollRect.verticalNormalizedPosition = Mathf.Clamp01(place);
         }
+    }
+
+    /// <summary>
+    /// Scrolls to the row of this index (0: the top).
+    /// </summary>
+    public void MoveTo(int index)
+    {
+        MoveTo(items.Count <= 1 ? 1f : 1 - (float)index / (items.Count - 1));
     }
 
     public void MoveTop()
     {
-        MoveTo(1);
+        MoveTo(1f);
     }
 
     public void MoveEnd()
     {
-        MoveTo(0);
+        MoveTo(0f);
     }
 
     public void AlignVertical(float height)

@@ -242,7 +242,7 @@ public class WhirligigProp : ReceiverItemBase
 
 			// 调整角度
 			if(plankCount==3){
-				plank.parent.localRotation=Quaternion.Euler(0,0,centralPoints.transform.eulerAngles.z/2);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
 			}
 			if(plankCount==4){
 				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);

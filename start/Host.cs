@@ -239,6 +239,7 @@ public class Host
             case Toggle t: return " [toggle " + (t.isOn ? "on" : "off") + (t.interactable ? "" : ", off") + "]";
             case Slider s: return " [slider " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "]";
             case Scrollbar s: return " [scrollbar " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "]";
+            case ScrollRect s: return " [scroll " + s.verticalNormalizedPosition.ToString("0.##", CultureInfo.InvariantCulture) + "]";
             case Image i: return i.sprite != null ? " (" + i.sprite.name + ")" : "";
             case RawImage r: return r.texture != null ? " (texture " + r.texture.name + ")" : "";
             case SpriteRenderer s: return s.sprite != null ? " (" + s.sprite.name + ")" : "";

@@ -195,9 +195,13 @@ public class BrowseTests
             Me.Info.officialNum = progress;
             host.Execute(Bar + "buttonAdventureList");
             host.Wait(0.1f);
-            var levels = Rows(List + "/uIListView").Select(r => r.GetComponent<XUIAdventureItem>()).Where(i => i != null).ToList();
+            var rows = Rows(List + "/uIListView");
+            var levels = rows.Select(r => r.GetComponent<XUIAdventureItem>()).Where(i => i != null).ToList();
             Assert.Equal(open, levels.Count(i => i.button.interactable));
             Assert.True(levels.Take(open).All(i => i.button.interactable));
+            // The list scrolls to the last open level's row, row 0 being the top.
+            float place = 1 - (float)rows.IndexOf(levels[open - 1].gameObject) / (rows.Count - 1);
+            Assert.Equal(place, World.Find(List + "/uIListView").GetComponent<ScrollRect>().verticalNormalizedPosition, 2);
         }
     }
 

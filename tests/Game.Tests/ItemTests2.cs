@@ -352,14 +352,18 @@ public class ItemTests2
     }
 
     [Fact]
-    public void FerrisWheelOfFourLevelsItsPlanksAndTurnsTheSetWay()
+    public void FerrisWheelOfThreeOrFourLevelsItsPlanksAndTurnsTheSetWay()
     {
-        var host = Play(It("1310", 10, 4, "select_number=4;select_speed=30;choice_direction=1"));
-        var planks = Item<WhirligigProp>(10, 4).root.GetComponentsInChildren<LuaUIItem>().Select(p => p.GetItem("1").transform).ToArray();
-        Assert.All(planks, p => Assert.Equal(0f, Mathf.Repeat(p.eulerAngles.z + 180, 360) - 180, 1));
-        float before = Angle((Vector2)planks[0].position - new Vector2(10, 4));
-        host.Wait(1f);
-        Assert.Equal(before + 30, Angle((Vector2)planks[0].position - new Vector2(10, 4)), 0);
+        foreach (int count in new[] { 3, 4 })
+        {
+            var host = Play(It("1310", 10, 4, "select_number=" + count + ";select_speed=30;choice_direction=1"));
+            var planks = Item<WhirligigProp>(10, 4).root.GetComponentsInChildren<LuaUIItem>().Select(p => p.GetItem("1").transform).ToArray();
+            Assert.Equal(count, planks.Length);
+            Assert.All(planks, p => Assert.Equal(0f, Mathf.Repeat(p.eulerAngles.z + 180, 360) - 180, 1));
+            float before = Angle((Vector2)planks[0].position - new Vector2(10, 4));
+            host.Wait(1f);
+            Assert.Equal(before + 30, Angle((Vector2)planks[0].position - new Vector2(10, 4)), 0);
+        }
     }
 
     [Fact]
