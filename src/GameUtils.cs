@@ -10,11 +10,11 @@ using UnityEngine.UI;
 
 internal class GameUtils
 {
-    public static bool StrCheck(string str)
+    public static bool StrCheck(string text)
     {
         //error_key_words
 
-        bool flag = true;
+        bool clean = true;
 
         string[] words = AssetManager.Instance.LoadText("ppword").Split('\n');
 
@@ -23,22 +23,22 @@ internal class GameUtils
             string key = ConvertStr(s.Trim());
             if (!string.IsNullOrEmpty(key))
             {
-                if (str.Contains(key) || str == key)
+                if (text.Contains(key) || text == key)
                 {
-                    Debug.Log(key + "  " + str);
-                    flag = false;
+                    Debug.Log(key + "  " + text);
+                    clean = false;
                     break;
                 }
             }
         }
 
-        return flag;
+        return clean;
     }
-    public static string ConvertStr(string str)
+    public static string ConvertStr(string text)
     {
         string targetStr = string.Empty;
 
-        char[] chars = str.ToCharArray();
+        char[] chars = text.ToCharArray();
 
         for (int i = 0; i < chars.Length; i++)
         {
@@ -81,13 +81,13 @@ internal class GameUtils
         string timerStr = string.Empty;
 
         int second = time % 60;
-        int minute = time / 60;
+        int totalMinutes = time / 60;
 
-        int hour = minute % 60;
-        int minute2 = minute / 60;
+        int minute = totalMinutes % 60;
+        int hour = totalMinutes / 60;
 
-        timerStr = (minute2 < 10 ? "0" + minute2 : "" + minute2) +
-            ":" + (hour < 10 ? "0" + hour : "" + hour) +
+        timerStr = (hour < 10 ? "0" + hour : "" + hour) +
+            ":" + (minute < 10 ? "0" + minute : "" + minute) +
             ":" + (second < 10 ? "0" + second : "" + second);
 
         return timerStr;
@@ -98,15 +98,15 @@ internal class GameUtils
         string deadlineString = deadlineTime.ToString("yyyy-MM-dd HH:mm:ss");
         DateTime deadline = DateTime.Parse(deadlineString);
         DateTime CurrDate = DateTime.Now;
-        TimeSpan ts3 = deadline - CurrDate;
+        TimeSpan remaining = deadline - CurrDate;
 
-        if (ts3.TotalMilliseconds < 0)
+        if (remaining.TotalMilliseconds < 0)
         {
             return "已过期";
         }
         else
         {
-            return SecondToTimeStr((int)ts3.TotalSeconds);
+            return SecondToTimeStr((int)remaining.TotalSeconds);
         }
 
     }
@@ -117,27 +117,27 @@ internal class GameUtils
         //秒
         int second = time % 60;
         //分钟
-        int minute = time / 60;
+        int totalMinutes = time / 60;
 
         //小时
-        int hour = minute % 60;
-        int minute2 = minute / 60;
+        int minute = totalMinutes % 60;
+        int totalHours = totalMinutes / 60;
 
         //天
-        int day = minute2 % 24;
-        int hour2 = minute2 / 24;
+        int hour = totalHours % 24;
+        int day = totalHours / 24;
 
-        if (hour2 != 0)
+        if (day != 0)
         {
-            timerStr = hour2 + "天" + day + "时";
+            timerStr = day + "天" + hour + "时";
         }
-        else if (minute2 != 0)
+        else if (totalHours != 0)
         {
-            timerStr = day + "时" + hour + "分";
+            timerStr = hour + "时" + minute + "分";
         }
         else
         {
-            timerStr = hour + "分" + second + "秒";
+            timerStr = minute + "分" + second + "秒";
         }
 
         return timerStr;
@@ -183,14 +183,14 @@ internal class GameUtils
         GameObject.Destroy(capture);
         texture.Apply();
 
-        string info = System.Convert.ToBase64String(texture.EncodeToPNG());
+        string base64 = System.Convert.ToBase64String(texture.EncodeToPNG());
 
         if (onSuccess != null)
         {
             onSuccess(texture.EncodeToPNG());
         }
 
-        File.WriteAllText(Application.persistentDataPath + "/Capture.txt", info);
+        File.WriteAllText(Application.persistentDataPath + "/Capture.txt", base64);
         File.WriteAllBytes(Application.persistentDataPath + "/Capture.png", texture.EncodeToPNG());
         GameObject.Destroy(texture);
     }
@@ -203,7 +203,7 @@ internal class GameUtils
         {
             for (int j = 0; j < texture.width; ++j)
             {
-                Color newColor = source.GetPixelBilinear((float)j / (float)texture.width, (float)i / (float)texture.height);
+                Color newColor = source.GetPixelBilinear((float)j / texture.width, (float)i / texture.height);
                 texture.SetPixel(j, i, newColor);
             }
         }
