@@ -4,46 +4,46 @@ public static class XLabelUtils
     /// Maps a label code "1001" to "1011" to its display name; any other code gives an empty
     /// string.
     /// </summary>
-    public static string LabelType(string str)
+    public static string LabelType(string code)
     {
-        string tyeps = string.Empty;
-        switch (str)
+        string labelName = string.Empty;
+        switch (code)
         {
             case "1001":
-                tyeps = "简单";
+                labelName = "简单";
                 break;
             case "1002":
-                tyeps = "中等";
+                labelName = "中等";
                 break;
             case "1003":
-                tyeps = "噩梦";
+                labelName = "噩梦";
                 break;
             case "1004":
-                tyeps = "跑酷";
+                labelName = "跑酷";
                 break;
             case "1005":
-                tyeps = "剧情";
+                labelName = "剧情";
                 break;
             case "1006":
-                tyeps = "限时过关";
+                labelName = "限时过关";
                 break;
             case "1007":
-                tyeps = "极限操作";
+                labelName = "极限操作";
                 break;
             case "1008":
-                tyeps = "解密";
+                labelName = "解密";
                 break;
             case "1009":
-                tyeps = "自动";
+                labelName = "自动";
                 break;
             case "1010":
-                tyeps = "步步惊心";
+                labelName = "步步惊心";
                 break;
             case "1011":
-                tyeps = "美轮美奂";
+                labelName = "美轮美奂";
                 break;
         }
 
-        return tyeps;
+        return labelName;
     }
 }
