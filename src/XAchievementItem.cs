@@ -53,19 +53,19 @@ public class XAchievementItem : MonoBehaviour
     /// <summary>
     /// 设置信息
     /// </summary>
-    /// <param name="xauv"></param>
-    /// <param name="at"></param>
-    /// <param name="numID"></param>
-    /// <param name="labelNumber"></param>
-    public void SetInfo(XAchievementUserVo xauv, AchievementTables at,int numID,int labelNumber)
+    /// <param name="userVo"></param>
+    /// <param name="table"></param>
+    /// <param name="achievementID"></param>
+    /// <param name="claimState"></param>
+    public void SetInfo(XAchievementUserVo userVo, AchievementTables table,int achievementID,int claimState)
     {
 
-        AchievementID = numID;
-        // labelNumber is the claim state: 0 not reached, 1 claimable, 2 already claimed; any other
+        AchievementID = achievementID;
+        // claimState: 0 not reached, 1 claimable, 2 already claimed; any other
         // value leaves the button as it was.
-        AchievementNum = labelNumber;
-        xAchievementUserVo = xauv;
-        achievementTables = at;
+        AchievementNum = claimState;
+        xAchievementUserVo = userVo;
+        achievementTables = table;
 
         //先创建
         uITextName.text = achievementTables.name;
@@ -118,8 +118,7 @@ public class XAchievementItem : MonoBehaviour
                     uITextSlider.text = xAchievementUserVo.oNum + "/" + achievementTables.requirement;
                     // Ratio rounded to three places, e.g. 7 of 30 gives 0.233; a requirement of 0
                     // with a counter of 0 takes the capped branch, so no division by zero happens.
-                    double number = Math.Round((double)xAchievementUserVo.oNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.oNum / achievementTables.requirement,3);
                 }
                 break;
             //挑战数
@@ -133,8 +132,7 @@ public class XAchievementItem : MonoBehaviour
                 else
                 {
                     uITextSlider.text = xAchievementUserVo.cNum + "/" + achievementTables.requirement;
-                    double number = Math.Round((double)xAchievementUserVo.cNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.cNum / achievementTables.requirement,3);
                 }
                 break;
             //上次数
@@ -148,8 +146,7 @@ public class XAchievementItem : MonoBehaviour
                 else
                 {
                     uITextSlider.text = xAchievementUserVo.uNum + "/" + achievementTables.requirement;
-                    double number = Math.Round((double)xAchievementUserVo.uNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.uNum / achievementTables.requirement,3);
                 }
                 break;
             //获得点赞数
@@ -163,8 +160,7 @@ public class XAchievementItem : MonoBehaviour
                 else
                 {
                     uITextSlider.text = xAchievementUserVo.gpNum + "/" + achievementTables.requirement;
-                    double number = Math.Round((double)xAchievementUserVo.gpNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.gpNum / achievementTables.requirement,3);
                 }
                 break;
             //点赞数
@@ -178,8 +174,7 @@ public class XAchievementItem : MonoBehaviour
                 else
                 {
                     uITextSlider.text = xAchievementUserVo.pNum + "/" + achievementTables.requirement;
-                    double number = Math.Round((double)xAchievementUserVo.pNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.pNum / achievementTables.requirement,3);
                 }
                 break;
             //评论数
@@ -193,8 +188,7 @@ public class XAchievementItem : MonoBehaviour
                 else
                 {
                     uITextSlider.text = xAchievementUserVo.coNum + "/" + achievementTables.requirement;
-                    double number = Math.Round((double)xAchievementUserVo.coNum / (double)achievementTables.requirement,3);
-                    slider.value = (float)number;
+                    slider.value = (float)Math.Round((double)xAchievementUserVo.coNum / achievementTables.requirement,3);
                 }
                 break;
 
@@ -209,9 +203,9 @@ public class XAchievementItem : MonoBehaviour
         ReceiveAward(AchievementID);
     }
     /// <summary>
-    /// 成就领取奖励 number 成就ID
+    /// 成就领取奖励 achievementID 成就ID
     /// </summary>
-    public void ReceiveAward(int number)
+    public void ReceiveAward(int achievementID)
     {
         UITipsWindow.Instance.ShowDialogLoading();
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("receive_achievement_reward"),
@@ -219,8 +213,8 @@ public class XAchievementItem : MonoBehaviour
           (b) =>
           {
               // The reply's first int is a status; only 0 means the reward was granted.
-              int a = MessageData.CreateMessage(b).GetInt();
-              if (a == 0)
+              int status = MessageData.CreateMessage(b).GetInt();
+              if (status == 0)
               {
                   AwardItem awardItem = new AwardItem();
                   awardItem.id = achievementTables.rewardGoods;
@@ -258,7 +252,7 @@ public class XAchievementItem : MonoBehaviour
               MessageData msg = new MessageData();
               // Order is user ID then achievement ID.
               msg.AddInt(XUserInfoManager.XUserInfo.id);
-              msg.AddInt(number);
+              msg.AddInt(achievementID);
               return msg;
           }
       );
