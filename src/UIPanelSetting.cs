@@ -17,7 +17,7 @@ public class UIPanelSetting : UIPanelExtension
     /// Set to 1 only by ButtonWeiXin. Any user-info success that happens while it is 1 runs the
     /// binding request.
     /// </summary>
-    int number;
+    int weChatAction;
     public GameObject weixinGo;
 
     public ShareSDK shareSDK;
@@ -78,19 +78,19 @@ public class UIPanelSetting : UIPanelExtension
             }, string.Empty);
 
             Debug.Log("反馈信息");
-            if (number == 1)  //绑定微信时
+            if (weChatAction == 1)  //绑定微信时
             {
-                // number is never reset, so every later user-info success repeats this binding
+                // weChatAction is never reset, so every later user-info success repeats this binding
                 // request.
                 BerryNetObj.Instance.HttpPostBytes
                     (
                     HttpUrls.GetURL("data_migrations"),
                     (b) =>
                     {
-                        int iAward = MessageData.CreateMessage(b).GetInt();
+                        int status = MessageData.CreateMessage(b).GetInt();
                         // A reply of 0 means the binding succeeded. The reward request is sent
                         // only after the player closes this dialog.
-                        if (iAward == 0)
+                        if (status == 0)
                         {
                             UITipsWindow.Instance.ShowDialog("\u8d26\u53f7\u7ed1\u5b9a\u6210\u529f\uff0c\u4f60\u5df2\u4f7f\u7528\u5fae\u4fe1\u767b\u5f55", () =>
                             {
@@ -102,10 +102,10 @@ public class UIPanelSetting : UIPanelExtension
                                 (HttpUrls.GetURL("receive_wechat_rewords"),
                                 (by) =>
                                 {
-                                    int attenum = MessageData.CreateMessage(by).GetInt();
+                                    int rewardStatus = MessageData.CreateMessage(by).GetInt();
                                     // The award dialog opens only on 0. Other values are silently
                                     // ignored.
-                                    if (attenum == 0)
+                                    if (rewardStatus == 0)
                                     {
                                         //打开得到奖励 窗口
                                         AwardItem item = new AwardItem
@@ -187,20 +187,20 @@ public class UIPanelSetting : UIPanelExtension
             this.buttonWeiXin.interactable = true;
             this.iTextWeixin.text = "绑定";
     }
-        string getValue = ChartManager.Instance.GetSetingValue("setatuosave");
+        string autoSaveSetting = ChartManager.Instance.GetSetingValue("setatuosave");
         // bool.Parse accepts only "True" or "False", ignoring case, and throws on anything else.
-        isAutoSave = bool.Parse(getValue);
+        isAutoSave = bool.Parse(autoSaveSetting);
         if (isAutoSave)
         {
-            RectTransform temp = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
+            RectTransform knob = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
             // The knob sits at -90.5 for on and +90.5 for off. The same offsets are used by both
             // toggle handlers.
-            temp.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
+            knob.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
         }
         else
         {
-            RectTransform temp = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(90.5f, 0, 0);
+            RectTransform knob = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(90.5f, 0, 0);
         }
 
 
@@ -208,22 +208,22 @@ public class UIPanelSetting : UIPanelExtension
         {
 
 
-            RectTransform temp = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
+            RectTransform knob = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
 
         }
         else
         {
 
-            RectTransform temp = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(90.5f, 0, 0);
+            RectTransform knob = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(90.5f, 0, 0);
         }
     }
 
     //绑定微信
     void ButtonWeiXin()
     {
-        number = 1;
+        weChatAction = 1;
         shareSDK.GetUserInfo(PlatformType.WeChat);
     }
 
@@ -248,15 +248,15 @@ public class UIPanelSetting : UIPanelExtension
         if (AudioManager.audioStauts)
         {
             //将cell按钮位置调整为开
-            RectTransform temp = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
+            RectTransform knob = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
             AudioManager.Instance.SetAudioStatus(true);
         }
         else
         {
             //将cell按钮位置调整为关
-            RectTransform temp = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(90.5f, 0, 0);
+            RectTransform knob = this.buttonAudio.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(90.5f, 0, 0);
             AudioManager.Instance.SetAudioStatus(false);
         }
     }
@@ -273,15 +273,15 @@ public class UIPanelSetting : UIPanelExtension
         if (isAutoSave)
         {
             //将cell按钮位置调整为开
-            RectTransform temp = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
+            RectTransform knob = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(-90.5f, 0, 0);
             ChartManager.Instance.PutAndSaveSetingValue("setatuosave", "True");
         }
         else
         {
             //将cell按钮位置调整为关
-            RectTransform temp = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
-            temp.anchoredPosition3D = new Vector3(90.5f, 0, 0);
+            RectTransform knob = this.buttonAutoSave.transform.Find("Image").GetComponent<RectTransform>();
+            knob.anchoredPosition3D = new Vector3(90.5f, 0, 0);
             ChartManager.Instance.PutAndSaveSetingValue("setatuosave", "False");
         }
     }
