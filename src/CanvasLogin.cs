@@ -47,7 +47,7 @@ public class CanvasLogin : HWindowBase
     public UIText uITextid;
     public UIText uITextName;
 
-    int number;
+    int weChatAction;
 
     public static CanvasLogin Instance;
 
@@ -92,13 +92,13 @@ public class CanvasLogin : HWindowBase
         {
             WeiXinID = result["openid"].ToString();
             Debug.Log("反馈信息");
-            if (number == 1)
+            if (weChatAction == 1)
             {
                 uITextid.text = "游客账号ID：" + XUserInfoManager.XUserInfo.id;
                 uITextName.text = "游客账号名称：" + XUserInfoManager.XUserInfo.username;
                 HWindowManager.Instance.GetWindow("Canvas_Login").GetChildPanel("UIPanel_ConfirmationInformation").Display();
             }
-            else if (number == 2)
+            else if (weChatAction == 2)
             {
                 BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("we_chat_resiter"),
                     (b) => {
@@ -137,16 +137,16 @@ public class CanvasLogin : HWindowBase
 
 
         //加载动画设置
-        string blazon = ChartManager.Instance.GetSetingValue("setatuosave");
-        if (blazon != string.Empty) ChartManager.Instance.PutAndSaveSetingValue("setatuosave", blazon);
+        string autoSave = ChartManager.Instance.GetSetingValue("setatuosave");
+        if (autoSave != string.Empty) ChartManager.Instance.PutAndSaveSetingValue("setatuosave", autoSave);
 
        
         butBinding.onClick.AddListener(() =>
         {
             BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("data_migrations"),
                    (b) => {
-                       int Number = MessageData.CreateMessage(b).GetInt();
-                       if (Number == 0)
+                       int status = MessageData.CreateMessage(b).GetInt();
+                       if (status == 0)
                        {
                            UITipsWindow.Instance.ShowDialog("账号绑定成功,请使用微信登录", () => {
                                btn_toggle_visitor.interactable = false;
@@ -177,7 +177,7 @@ public class CanvasLogin : HWindowBase
         //确认绑定微信
         buttonBinding.onClick.AddListener(() =>
         {
-            number = 1;
+            weChatAction = 1;
             shareSDK.Authorize(PlatformType.WeChat);
         });
         //取消
@@ -261,10 +261,10 @@ public class CanvasLogin : HWindowBase
                         return md;
                     });
         });
-        //微信登录 number = 2
+        //微信登录 weChatAction = 2
         btn_wx_login.onClick.AddListener(() =>
         {
-            number = 2;
+            weChatAction = 2;
             UITipsWindow.Instance.ShowDialogLoading("正在登陆");
             shareSDK.Authorize(PlatformType.WeChat);
 
