@@ -69,10 +69,10 @@ public class UIPanelStandaloneSetting : UIPanelExtension
         buttonRight.GetComponentInChildren<Text>().text = rightKeyCode == string.Empty ? defaultRightKeyCode.ToString(): rightKeyCode;
         buttonThrowBombCode.GetComponentInChildren<Text>().text =bombcode==string.Empty?defaultThrowBombCode.ToString():bombcode;
         buttonJump.GetComponentInChildren<Text>().text = jumpcode ==string.Empty?defaultJumpKeyCode.ToString():jumpcode;
-        string preView_screen = ChartManager.Instance.GetSetingValue("set_screen");
+        string savedScreen = ChartManager.Instance.GetSetingValue("set_screen");
         // The stored screen string has the form "width x height"; with no saved value, "1920 x
         // 1080" is used, so Split('x') gives "1920 " and " 1080".
-        string set_screen=preView_screen == string.Empty ? "1920 x 1080" : preView_screen;
+        string set_screen=savedScreen == string.Empty ? "1920 x 1080" : savedScreen;
         
         string[] screenInfo = set_screen.Split('x');
         // Int32.Parse throws if the stored text lacks an 'x' or holds non-digits, which would stop
@@ -81,14 +81,14 @@ public class UIPanelStandaloneSetting : UIPanelExtension
         screenHeight = Int32.Parse(screenInfo[1].Trim());
         
         currenSelectScreenInfo.text = screenWidth + " x " + screenHeight;
-        string preView_isfullScrren = ChartManager.Instance.GetSetingValue("set_isFullScreen");
-        isFullScreen =  bool.Parse(preView_isfullScrren == string.Empty ?"true":preView_isfullScrren);
+        string savedFullScreen = ChartManager.Instance.GetSetingValue("set_isFullScreen");
+        isFullScreen =  bool.Parse(savedFullScreen == string.Empty ?"true":savedFullScreen);
         int index = 0;
         foreach (var item in Screen.resolutions)
         {
             // Only resolutions at least about 16:9 wide are listed; 1920/1080 is about 1.778 and
             // passes, while 1280/1024 = 1.25 is skipped.
-            if (((float) item.width / (float) item.height)<1.76f)
+            if (((float) item.width / item.height)<1.76f)
             {
                 continue;
             }
@@ -120,11 +120,11 @@ public class UIPanelStandaloneSetting : UIPanelExtension
         string volume = ChartManager.Instance.GetSetingValue("set_volume");
         // float.Parse reads the saved volume in the current culture, and the value was written
         // with the same culture by string.Empty + v.
-        float volumevolume = volume == string.Empty ? defaultVolume : float.Parse(volume);
-        AudioManager.Instance.asource.volume =volumevolume ;
+        float volumeValue = volume == string.Empty ? defaultVolume : float.Parse(volume);
+        AudioManager.Instance.asource.volume =volumeValue ;
         // Setting the slider fires onValueChanged if the value changes, so the volume is applied
         // and saved again here.
-        slider.value =volumevolume ;
+        slider.value =volumeValue ;
         string audioSetting = ChartManager.Instance.GetSetingValue("audio_set");
         // The saved audio on/off state is applied before the toggle index is set from
         // AudioManager.audioStauts, so the toggle shows the state in use.
@@ -236,25 +236,25 @@ public class UIPanelStandaloneSetting : UIPanelExtension
     /// </summary>
     private bool CheckKeyExsit(KeyCode key)
     {
-        bool flag = false;
+        bool exists = false;
         if (key.ToString()== buttonLeft.GetComponentInChildren<Text>().text)
         {
-            flag=true;
+            exists=true;
         }
         if (key.ToString()== buttonRight.GetComponentInChildren<Text>().text)
         {
-            flag=true;
+            exists=true;
         }
         if (key.ToString()== buttonThrowBombCode.GetComponentInChildren<Text>().text)
         {
-            flag=true;
+            exists=true;
         }
         if (key.ToString()== buttonJump.GetComponentInChildren<Text>().text)
         {
-            flag=true;
+            exists=true;
         }
     
-        return flag;
+        return exists;
     }
 
     /// <summary>
