@@ -47,9 +47,9 @@ public class XActivityItem : MonoBehaviour
     void DataRequestAward()
     {
         UITipsWindow.Instance.ShowDialogLoading("正在领取奖励");
-        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("recive_every_day_task"), (obj) =>
+        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("recive_every_day_task"), (bytes) =>
         {
-            MessageData messageData = MessageData.CreateMessage(obj);
+            MessageData messageData = MessageData.CreateMessage(bytes);
 
             // A status of 0 means the claim succeeded: show the prize, lock the button and credit
             // the coins locally, then refresh the active window.
@@ -63,16 +63,16 @@ public class XActivityItem : MonoBehaviour
                 HWindowManager.Instance.RefirshActiveWindow();
 
             }
-            else if (MessageData.CreateMessage(obj).GetInt() == 1)
+            else if (MessageData.CreateMessage(bytes).GetInt() == 1)
             {
                 UITipsWindow.Instance.Shut();
                 return;
             }
 
             UITipsWindow.Instance.Shut();
-        }, (obj) =>
+        }, (error) =>
         {
-            UITipsWindow.Instance.ShowDialog(obj, true);
+            UITipsWindow.Instance.ShowDialog(error, true);
         }, () =>
         {
             MessageData messageData = new MessageData();
@@ -320,9 +320,9 @@ public class XActivityItem : MonoBehaviour
     void DataRequest()
     {
         UITipsWindow.Instance.ShowDialogLoading("正在签到");
-        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("recive_seven_sign_goods"), (obj) =>
+        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("recive_seven_sign_goods"), (bytes) =>
         {
-            MessageData messageData = MessageData.CreateMessage(obj);
+            MessageData messageData = MessageData.CreateMessage(bytes);
 
             if (messageData.GetInt() == 0)
             {
@@ -333,16 +333,16 @@ public class XActivityItem : MonoBehaviour
 
                 HWindowManager.Instance.RefirshActiveWindow();
             }
-            else if (MessageData.CreateMessage(obj).GetInt() == 1)
+            else if (MessageData.CreateMessage(bytes).GetInt() == 1)
             {
                 UITipsWindow.Instance.Shut();
                 return;
             }
 
             UITipsWindow.Instance.Shut();
-        }, (obj) =>
+        }, (error) =>
         {
-            UITipsWindow.Instance.ShowDialog(obj, true);
+            UITipsWindow.Instance.ShowDialog(error, true);
         }, () =>
         {
             MessageData messageData = new MessageData();
