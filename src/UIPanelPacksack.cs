@@ -69,12 +69,12 @@ public class UIPanelPacksack : UIPanelExtension
     /// <summary>
     /// 分类判定
     /// </summary>
-    /// <param name="number"></param>
-    void MessageDisplay(int number)
+    /// <param name="index"></param>
+    void MessageDisplay(int index)
     {
         // Index 0 lists every owned item, and 1–4 filter by item_Type equal to the index. Any
         // other index leaves the list as it is.
-        switch (number)
+        switch (index)
         {
             case 0:
                 CreationOfItems();
@@ -109,14 +109,14 @@ public class UIPanelPacksack : UIPanelExtension
     /// <summary>
     /// 分类道具
     /// </summary>
-    /// <param name="number"></param>
-    public void ItemType(int number)
+    /// <param name="itemType"></param>
+    public void ItemType(int itemType)
     {
         backpackGridUIListView.ClearItems();
 
         // itemList holds the table definitions and itemListAll holds the server-owned counts, so
         // the two are joined on id.
-        var itemTypeList = itemList.FindAll(v => v.item_Type == number);
+        var itemTypeList = itemList.FindAll(v => v.item_Type == itemType);
         for (int i = 0; i < itemTypeList.Count; i++)
         {
             var backpack = itemListAll.Find(v => v.itemID == itemTypeList[i].id);
@@ -156,12 +156,12 @@ public class UIPanelPacksack : UIPanelExtension
          {
              // The response is decoded, re-encoded and saved under "555". itemListAll is then
              // filled from the saved file, so memory and cache come from the same bytes.
-             List<BackpackGridList> dataJsonLitJson = new List<BackpackGridList>();
-             MessageData.CreateMessage(b).Pakcet2Object(dataJsonLitJson);
+             List<BackpackGridList> ownedItems = new List<BackpackGridList>();
+             MessageData.CreateMessage(b).Pakcet2Object(ownedItems);
              fileIO = new FileIO();
 
              MessageData messageData = new MessageData();
-             messageData.AddObject(dataJsonLitJson);
+             messageData.AddObject(ownedItems);
              messageData.ToDataBytes();
 
              fileIO.SaveFile("555", messageData.ToDataBytes());
