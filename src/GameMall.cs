@@ -9,8 +9,8 @@ public class GameMall : MonoBehaviour {
     public Text pagination;
 
     private int maxNumber;
-    private int number;
-    private int addNumber = 4;
+    private int page;
+    private int pageCount = 4;
 
     // Use this for initialization
     void Start () {
@@ -23,23 +23,23 @@ public class GameMall : MonoBehaviour {
 
     void Button_LfetListener()
     {
-        number = Mathf.Clamp(number - 1, 0, addNumber - 1);
+        page = Mathf.Clamp(page - 1, 0, pageCount - 1);
         // The pager moves first and the label is redrawn after, so both show the same index.
-        uIViewPager.Move(number);
+        uIViewPager.Move(page);
         ShowPagination();
     }
 
     void Button_RightListener()
     {
-        number = Mathf.Clamp(number + 1, 0, addNumber - 1);
-        uIViewPager.Move(number);
+        page = Mathf.Clamp(page + 1, 0, pageCount - 1);
+        uIViewPager.Move(page);
         ShowPagination();
     }
 
     void ShowPagination () {
 
-        // Page index is zero-based, so index 0 shows as "1/4"; the total is the fixed addNumber,
+        // Page index is zero-based, so index 0 shows as "1/4"; the total is the fixed pageCount,
         // not maxNumber.
-        pagination.text = number+1+"/"+addNumber;
+        pagination.text = page+1+"/"+pageCount;
     }
 }
