@@ -19,16 +19,16 @@ public class XFeedbackItem : MonoBehaviour
     /// <summary>
     /// Shows text the user has just typed, with the user's own name and avatar and no timestamp.
     /// </summary>
-    public void SteInfo(string str)
+    public void SteInfo(string text)
     {
         imageFrame.transform.gameObject.SetActive(true);
-        iTextContent.text = str;
+        iTextContent.text = text;
         iTextUserName.text = XUserInfoManager.XUserInfo.username;
         // head holds "avatarIndex[,frameName]". Index 0 picks an entry from avatars, so it must be
         // between 0 and 5; without a frame the empty name loads the default frame.
-        string[] strheadFrame = XUserInfoManager.XUserInfo.head.Split(',');
-        imageFrame.sprite = XResourcesUtils.ResourcesImage(strheadFrame.Length > 1 ? strheadFrame[1] : string.Empty);
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(strheadFrame[0])], "Texture/2019/UI/" + avatars[int.Parse(strheadFrame[0])]);
+        string[] headParts = XUserInfoManager.XUserInfo.head.Split(',');
+        imageFrame.sprite = XResourcesUtils.ResourcesImage(headParts.Length > 1 ? headParts[1] : string.Empty);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
         iTextTime.text = "";
     }
 
@@ -49,9 +49,9 @@ public class XFeedbackItem : MonoBehaviour
         imageFrame.transform.gameObject.SetActive(true);
         iTextContent.text = xFeedback.playerText;
         iTextUserName.text = XUserInfoManager.XUserInfo.username;
-        string[] strheadFrame = XUserInfoManager.XUserInfo.head.Split(',');
-        imageFrame.sprite = XResourcesUtils.ResourcesImage(strheadFrame.Length > 1 ? strheadFrame[1] : string.Empty);
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(strheadFrame[0])], "Texture/2019/UI/" + avatars[int.Parse(strheadFrame[0])]);
+        string[] headParts = XUserInfoManager.XUserInfo.head.Split(',');
+        imageFrame.sprite = XResourcesUtils.ResourcesImage(headParts.Length > 1 ? headParts[1] : string.Empty);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
         iTextTime.text = xFeedback.createTime;
     }
 }
