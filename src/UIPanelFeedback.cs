@@ -45,14 +45,14 @@ public class UIPanelFeedback : UIPanelExtension
                   }
               , () =>
               {
-                  MessageData me = new MessageData();
-                  me.AddInt(XUserInfoManager.XUserInfo.id);
-                  me.AddString(inputField.text);
+                  MessageData message = new MessageData();
+                  message.AddInt(XUserInfoManager.XUserInfo.id);
+                  message.AddString(inputField.text);
 
                   // The field is cleared only after its text has been packed, so the message sent
                   // is the one typed.
                   inputField.text = string.Empty;
-                     return me;
+                     return message;
               });
             }
 
@@ -100,15 +100,15 @@ public class UIPanelFeedback : UIPanelExtension
             }
             // A fixed welcome row is appended after the history on every display, stamped with the
             // current time.
-            GameObject item1 = listView.AddItem(-1, false, -1);
-            item1.SetActive(true);
-            item1.transform.Find("ImageOther").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/2019/UI/ui-ico-touxiangguanfang");
-            this.InitItem(item1, 1);
-            item1.transform.Find("CommentBody/Text").GetComponent<Text>().text = "您好,感谢您的反馈.邀请您加入官方群,方便玩法交流,有机会获得精美奖品.QQ群:100000000";
-            item1.transform.Find("CommentBody/TextName").GetComponent<Text>().text = "官方";
+            GameObject welcomeItem = listView.AddItem(-1, false, -1);
+            welcomeItem.SetActive(true);
+            welcomeItem.transform.Find("ImageOther").GetComponent<Image>().sprite = Resources.Load<Sprite>("Texture/2019/UI/ui-ico-touxiangguanfang");
+            this.InitItem(welcomeItem, 1);
+            welcomeItem.transform.Find("CommentBody/Text").GetComponent<Text>().text = "您好,感谢您的反馈.邀请您加入官方群,方便玩法交流,有机会获得精美奖品.QQ群:100000000";
+            welcomeItem.transform.Find("CommentBody/TextName").GetComponent<Text>().text = "官方";
 
 
-            item1.transform.Find("CommentBody/TextTime").GetComponent<Text>().text = DateTime.Now.ToString();
+            welcomeItem.transform.Find("CommentBody/TextTime").GetComponent<Text>().text = DateTime.Now.ToString();
             listView.MoveTop();
               }, (string e) =>
               {
