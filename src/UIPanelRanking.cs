@@ -73,7 +73,7 @@ public class UIPanelRanking : UIPanelExtension
             delegate ()
             {
                 // The type sent is the one captured at call time, while items read selectIndex.
-                return (object)type;
+                return type;
             });
 
     }
