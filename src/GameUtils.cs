@@ -65,32 +65,24 @@ internal class GameUtils
     /// <returns></returns>
     public static string IntToTiemrStr(int time)
     {
-        string timerStr = string.Empty;
-
         int second = time % 60;
         int minute = time / 60;
 
-        timerStr = (minute < 10 ? "0" + minute : "" + minute) +
+        return (minute < 10 ? "0" + minute : "" + minute) +
             ":" + (second < 10 ? "0" + second : "" + second);
-
-        return timerStr;
     }
 
     public static string IntToTiemrStrLang(int time)
     {
-        string timerStr = string.Empty;
-
         int second = time % 60;
         int totalMinutes = time / 60;
 
         int minute = totalMinutes % 60;
         int hour = totalMinutes / 60;
 
-        timerStr = (hour < 10 ? "0" + hour : "" + hour) +
+        return (hour < 10 ? "0" + hour : "" + hour) +
             ":" + (minute < 10 ? "0" + minute : "" + minute) +
             ":" + (second < 10 ? "0" + second : "" + second);
-
-        return timerStr;
     }
     public static string DateTimeToString(string date)
     {
