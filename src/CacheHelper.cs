@@ -30,7 +30,7 @@ public class CacheHelper
     /// <summary>
     /// Fills the caller's list in place. The name must match the one used when saving.
     /// </summary>
-    public static void CacheLoading<T>(string name,List<T> itemListAll)
+    public static void CacheLoading<T>(string name,List<T> list)
     {
         // Only creates a FileIO if nothing was saved earlier in this run.
         if (fileIO == null)
@@ -38,10 +38,10 @@ public class CacheHelper
             fileIO = new FileIO();
         }
         //读取文件
-        byte[] reading = fileIO.ReadFile(name);
+        byte[] bytes = fileIO.ReadFile(name);
         //创建数据包
-        MessageData dataLoading = MessageData.CreateMessage(reading);
+        MessageData dataLoading = MessageData.CreateMessage(bytes);
         //解析数据包
-        dataLoading.Pakcet2Object(itemListAll);
+        dataLoading.Pakcet2Object(list);
     }
 }
