@@ -36,11 +36,11 @@ public class XMainScenes : MonoBehaviour
     public float endTime = 0;
 
     private float cacheNumber = 0;
-    private float num = 0;
+    private float elapsedTime = 0;
 
-    private float nums = 0;
+    private float lastFocusTime = 0;
 
-    private float numberss = 0;
+    private float secondsSinceReport = 0;
 
     private bool isOk = false;
 
@@ -76,17 +76,17 @@ public class XMainScenes : MonoBehaviour
 
         number = "1";
 
-        // Adds 60 to numberss every minute and reports once the cached focus time modulo 600 plus
-        // that reaches 600. Example: cache 550 plus 60 is 610, so it reports.
+        // Adds 60 to secondsSinceReport every minute and reports once the cached focus time modulo
+        // 600 plus that reaches 600. Example: cache 550 plus 60 is 610, so it reports.
         StartCoroutine(HTimer.IntervalTiming(60f, () =>
         {
             double timeNum = System.Math.Round(float.Parse(GetTimeData("cacheTime")), 0);
 
-            numberss += 60;
+            secondsSinceReport += 60;
 
-            double i = timeNum % 600;
+            double cachedRemainder = timeNum % 600;
 
-            if ((i + numberss) >= 600)
+            if ((cachedRemainder + secondsSinceReport) >= 600)
             {
                 BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("add_onLine_time"), delegate (byte[] b)
                 {
@@ -95,7 +95,7 @@ public class XMainScenes : MonoBehaviour
                     SaveTimeData("cacheTime", "0");
                     startTime = Time.time;
 
-                    numberss = 0;
+                    secondsSinceReport = 0;
                 }, delegate (string e)
                 {
                     UITipsWindow.Instance.ShowDialog(e);
@@ -118,7 +118,7 @@ public class XMainScenes : MonoBehaviour
 
     void Update()
     {
-        num += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
     }
     public void OnApplicationFocus(bool focus)
     {
@@ -130,7 +130,7 @@ public class XMainScenes : MonoBehaviour
             if (focus==true)
             {
                 startTime = Time.time;
-                nums= startTime;
+                lastFocusTime= startTime;
 
 
             }
@@ -143,7 +143,7 @@ public class XMainScenes : MonoBehaviour
 
 
                 SaveTimeData("cacheTime", (timeNuber+float.Parse(GetTimeData("cacheTime")))+"");
-                numberss = 0;
+                secondsSinceReport = 0;
                 timeNuber = 0;
             }
 
