@@ -41,9 +41,9 @@ public class XMallItem : MonoBehaviour
     /// isRead is 0 for unread and 1 for read. Any other value leaves the icon and markers as they
     /// were.
     /// </summary>
-    public void AlreadyReceived(int num)
+    public void AlreadyReceived(int isRead)
     {
-        switch (num)
+        switch (isRead)
         {
           
             case 0:
