@@ -51,16 +51,16 @@ public class XRankingItem : MonoBehaviour
     /// <summary>
     /// 设置数据
     /// </summary>
-    public void SetInfo(XLevelRankingVo xLevelRankingVo,int num)
+    public void SetInfo(XLevelRankingVo xLevelRankingVo,int tabIndex)
     {
         this.xLevelRankingVo = xLevelRankingVo;
         // The listener is removed before it is added, so reusing an item keeps one click handler.
         buttonUserMessage.onClick.RemoveListener(ButtonUserListener);
         buttonUserMessage.onClick.AddListener(ButtonUserListener);
         imageRanking.gameObject.SetActive(true);
-        // num is the selected leaderboard tab (0 to 3) and picks the value label; only tab 0 shows
-        // the extra icon.
-        switch (num)
+        // tabIndex is the selected leaderboard tab (0 to 3) and picks the value label; only tab 0
+        // shows the extra icon.
+        switch (tabIndex)
         {
             case 0:
                 image.gameObject.SetActive(true);
@@ -109,19 +109,19 @@ public class XRankingItem : MonoBehaviour
 
         // head has the form "avatarIndex" or "avatarIndex,frameName"; with no comma the frame
         // image is loaded with an empty name.
-        string[] b = xLevelRankingVo.head.Split(',');
+        string[] headParts = xLevelRankingVo.head.Split(',');
         if (!Regex.IsMatch(xLevelRankingVo.head, ","))
         {
             imagePictureFrame.sprite =XResourcesUtils.ResourcesImage(string.Empty);
         }
         else
         {
-            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(b[1]);
+            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
         // int.Parse throws on a non-numeric index, and an index outside 0 to 5 throws when
         // indexing avatars.
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(b[0])],"Texture/2019/UI/" +avatars[ int.Parse(b[0])]);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])],"Texture/2019/UI/" +avatars[ int.Parse(headParts[0])]);
 
 
     }
@@ -129,7 +129,7 @@ public class XRankingItem : MonoBehaviour
     /// <summary>
     ///设置个人数据
     /// </summary>
-    public void SetInfoUser(XLevelRankingVo xLevelRankingVo,int num)
+    public void SetInfoUser(XLevelRankingVo xLevelRankingVo,int tabIndex)
     {
         buttonUserMessage.onClick.RemoveListener(ButtonUserListener);
         buttonUserMessage.onClick.AddListener(ButtonUserListener);
@@ -140,7 +140,7 @@ public class XRankingItem : MonoBehaviour
         // record.
         uITextUserName.text = XUserInfoManager.XUserInfo.username + string.Empty;
         uITextLikeNumber.text = xLevelRankingVo.rankingNum + string.Empty;
-        switch (num)
+        switch (tabIndex)
         {
             case 0:
                 image.gameObject.SetActive(true);
@@ -177,17 +177,17 @@ public class XRankingItem : MonoBehaviour
             uITextRanking.text = xLevelRankingVo.index + string.Empty;
         }
 
-        string[] b = xLevelRankingVo.head.Split(',');
+        string[] headParts = xLevelRankingVo.head.Split(',');
         if (!Regex.IsMatch(xLevelRankingVo.head, ","))
         {
             imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(string.Empty);
         }
         else
         {
-            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(b[1]);
+            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(b[0])], "Texture/2019/UI/" + avatars[int.Parse(b[0])]);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
 
     }
 
@@ -212,10 +212,10 @@ public class XRankingItem : MonoBehaviour
         // Rank text is set but not made visible; it keeps whatever active state the template had.
         uITextRanking.text = "无数据";
        
-        string[] b = XUserInfoManager.XUserInfo.head.Split(',');
+        string[] headParts = XUserInfoManager.XUserInfo.head.Split(',');
         // The own-profile head string follows the same "avatarIndex[,frameName]" format and the
         // same parsing limits.
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(b[0])], "Texture/2019/UI/" + avatars[int.Parse(b[0])]);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
 
         if (!Regex.IsMatch(XUserInfoManager.XUserInfo.head, ","))
         {
@@ -223,7 +223,7 @@ public class XRankingItem : MonoBehaviour
         }
         else
         {
-            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(b[1]);
+            imagePictureFrame.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
 
@@ -233,11 +233,11 @@ public class XRankingItem : MonoBehaviour
     /// <summary>
     /// 图片内容
     /// </summary>
-    /// <param name="num"></param>
-    void RankingImage(int num)
+    /// <param name="rank"></param>
+    void RankingImage(int rank)
     {
         imageRanking.gameObject.SetActive(true);
-        switch (num)
+        switch (rank)
         {
             case 1:
                 imageRanking.sprite = Resources.Load<Sprite>("Texture/Ranking/ui-Ranking1");
@@ -252,7 +252,7 @@ public class XRankingItem : MonoBehaviour
 
         // Sprites exist only for ranks 1 to 3, so the image is hidden for higher ranks; ranks of 0
         // or below keep it shown with the previous sprite.
-        if (num > 3)
+        if (rank > 3)
         {
             imageRanking.gameObject.SetActive(false);
         }
@@ -270,16 +270,16 @@ public class XRankingItem : MonoBehaviour
     /// </summary>
     private void ButtonAward()
     {
-        AwardItem a = new AwardItem();
-        a.id = 0;
-        a.number = 0;
+        AwardItem awardItem = new AwardItem();
+        awardItem.id = 0;
+        awardItem.number = 0;
         HWindowManager.Instance.RefirshActiveWindow();
 
         HWindowManager.Instance.
             GetWindow("Canvas_newMain").
             GetChildPanelExtension<XUIPanelReceiveAward>().
             BasePanel.
-            Display(a);
+            Display(awardItem);
 
     }
     /// <summary>
