@@ -53,11 +53,11 @@ public class XResource : MonoBehaviour
     /// <summary>
     /// Frame index 0 to 3; any other value falls back to frame 0.
     /// </summary>
-    public Sprite LabelPictureFrame(int num)
+    public Sprite LabelPictureFrame(int index)
     {
         Sprite sprite = LabelPictureFrame0;
 
-        switch (num)
+        switch (index)
         {
             case 0:
                 sprite = LabelPictureFrame0;
@@ -79,11 +79,11 @@ public class XResource : MonoBehaviour
     /// <summary>
     /// Picture index 0 to 3; any other value falls back to picture 0.
     /// </summary>
-    public Sprite LabelPicture(int num)
+    public Sprite LabelPicture(int index)
     {
         Sprite sprite = LabelPicture0;
 
-        switch (num)
+        switch (index)
         {
             case 0:
                 sprite = LabelPicture0;
@@ -105,10 +105,10 @@ public class XResource : MonoBehaviour
     /// <summary>
     /// Only codes "1004" to "1011" have a picture; others, including "1001" to "1003", give null.
     /// </summary>
-    public Sprite LabelType(string num)
+    public Sprite LabelType(string code)
     {
         Sprite sprite = null;
-        switch (num)
+        switch (code)
         {
             case "1004":
                 sprite = Picture1004;

@@ -27,11 +27,11 @@ public class XResourcesUtils
     /// <summary>
     /// Unlike XResource, values outside 0 to 3 return null here.
     /// </summary>
-    public static Sprite LabelPictureFrame(int num)
+    public static Sprite LabelPictureFrame(int index)
     {
         Sprite sprite = null;
 
-        switch (num)
+        switch (index)
         {
             case 0:
                 sprite = Resources.Load<Sprite>("Texture/LabelPicture/" + "LabelPictureFrame0");
@@ -53,11 +53,11 @@ public class XResourcesUtils
         return sprite;
     }
 
-    public static Sprite LabelPicture(int num)
+    public static Sprite LabelPicture(int index)
     {
         Sprite sprite = null;
 
-        switch (num)
+        switch (index)
         {
             case 0:
                 sprite = Resources.Load<Sprite>("Texture/LabelPicture/" + "LabelPicture0");
@@ -79,10 +79,10 @@ public class XResourcesUtils
     /// <summary>
     /// Codes without a picture return null.
     /// </summary>
-    public static Sprite LabelType(string num)
+    public static Sprite LabelType(string code)
     {
         Sprite sprite = null;
-        switch (num)
+        switch (code)
         {
             case "1004":
                 sprite = Resources.Load<Sprite>("Texture/LabelPicture/" + "1004");
