@@ -194,8 +194,7 @@ public class XUIPanelAchievement : UIPanelExtension
                 uITextPointNum.text = xAchievementUserVo.pointNum + "/" + xAchievementUserVo.allPointNum;
                 // Overall progress, e.g. 12 of 40 points gives 0.3; an allPointNum of 0 gives NaN
                 // or infinity for the slider.
-                double number = Math.Round((double)xAchievementUserVo.pointNum / (double)xAchievementUserVo.allPointNum,3);
-                sliderAward.value = (float)number;
+                sliderAward.value = (float)Math.Round((double)xAchievementUserVo.pointNum / xAchievementUserVo.allPointNum,3);
                 UITipsWindow.Instance.Shut();
 
 
