@@ -99,12 +99,12 @@ public class XUIPanelActivity : UIPanelExtension
     /// <summary>
     /// 活动数字
     /// </summary>
-    /// <param name="num"></param>
-    void ActivityNumber(int num)
+    /// <param name="tabIndex"></param>
+    void ActivityNumber(int tabIndex)
     {
         uITextSign.gameObject.SetActive(false);
       
-        switch (num)
+        switch (tabIndex)
         {
             //每日活动
             case 0:
@@ -167,7 +167,6 @@ public class XUIPanelActivity : UIPanelExtension
                
                 // Rows keep table order; a task with no matching server entry is skipped, and a
                 // labelId appearing twice in the reply adds the row twice.
-                var data = everyDayTaskVo.list.Find(v => v.labelId == taskList[i].id);
                 if (everyDayTaskVo.list.Find(v => v.labelId == taskList[i].id) != null)
                 {
                     for (int j = 0; j < everyDayTaskVo.list.Count; j++)
@@ -176,8 +175,8 @@ public class XUIPanelActivity : UIPanelExtension
                         {
                             Debug.LogError("来了几次");
                             int id = everyDayTaskVo.list[j].labelId;
-                            int num = everyDayTaskVo.list[j].labelNum;
-                            uIListViewActivity.AddItem<XActivityItem>().SetInfoEveryday(taskList[i], id,num,everyDayTaskVo, itemTables);
+                            int labelNum = everyDayTaskVo.list[j].labelNum;
+                            uIListViewActivity.AddItem<XActivityItem>().SetInfoEveryday(taskList[i], id,labelNum,everyDayTaskVo, itemTables);
                         }
                     }
                 }
@@ -223,7 +222,6 @@ public class XUIPanelActivity : UIPanelExtension
 
             for (int i = 0; i < taskList.Count; i++)
             {
-                var data = everyDayTaskVo.list.Find(v => v.labelId == taskList[i].id);
                 if (everyDayTaskVo.list.Find(v => v.labelId == taskList[i].id) != null)
                 {
                     for (int j = 0; j < everyDayTaskVo.list.Count; j++)
@@ -231,8 +229,8 @@ public class XUIPanelActivity : UIPanelExtension
                         if (taskList[i].id == everyDayTaskVo.list[j].labelId)
                         {
                             int id = everyDayTaskVo.list[j].labelId;
-                            int num = everyDayTaskVo.list[j].labelNum;
-                            uIListViewActivity.AddItem<XActivityItem>().SetInfoAccumulative(taskList[i], id, num, everyDayTaskVo,itemTables);
+                            int labelNum = everyDayTaskVo.list[j].labelNum;
+                            uIListViewActivity.AddItem<XActivityItem>().SetInfoAccumulative(taskList[i], id, labelNum, everyDayTaskVo,itemTables);
                         }
                     }
                 }
