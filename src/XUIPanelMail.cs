@@ -48,7 +48,7 @@ public class XUIPanelMail : UIPanelExtension {
     [SerializeField]
     private InputField inputFieldRedeemCode;
 
-    List<XLevelEmail> XLE = new List<XLevelEmail>();
+    List<XLevelEmail> collectedMails = new List<XLevelEmail>();
     bool isGet;
     public override void OnPanelCreate() {
         base.OnPanelCreate();
@@ -156,16 +156,16 @@ public class XUIPanelMail : UIPanelExtension {
     }
 
     /// <summary>
-    /// Collects mail rows whose isReceive is 1 into XLE and sets isGet. Nothing is sent to the
-    /// server here.
+    /// Collects mail rows whose isReceive is 1 into collectedMails and sets isGet. Nothing is sent to
+    /// the server here.
     /// </summary>
     void AKeyToGetListener() {
-        XLE.Clear();
+        collectedMails.Clear();
         isGet = true;
         for (int i = 0; i < uIListViewMall.GetLength(); i++) { 
-            XLevelEmail xle = uIListViewMall.GetItem(i).GetComponent<XMallItem>().Mail;
-            if (xle.isReceive == 1) {
-                XLE.Add(xle);
+            XLevelEmail mail = uIListViewMall.GetItem(i).GetComponent<XMallItem>().Mail;
+            if (mail.isReceive == 1) {
+                collectedMails.Add(mail);
             }
         }
     }
