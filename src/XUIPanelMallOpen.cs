@@ -84,8 +84,8 @@ public class XUIPanelMallOpen : UIPanelExtension
         // Request body is user id, mail id, then action code 1 (claim); a reply of 0 is success.
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("read_receive_del_email_prize"), (b) =>
         {
-            int number = MessageData.CreateMessage(b).GetInt();
-            if (number == 0)
+            int status = MessageData.CreateMessage(b).GetInt();
+            if (status == 0)
             {
 
                 AwardItem awardItem = new AwardItem();
@@ -149,9 +149,9 @@ public class XUIPanelMallOpen : UIPanelExtension
         // fetched again and rebuilt.
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("read_receive_del_email_prize"), (b) =>
         {
-            int number = MessageData.CreateMessage(b).GetInt();
+            int status = MessageData.CreateMessage(b).GetInt();
             UITipsWindow.Instance.Shut();
-            if (number == 0)
+            if (status == 0)
             {
                 UITipsWindow.Instance.ShowDialogLoading("loading...");
                 BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("get_player_email"), (by) =>
