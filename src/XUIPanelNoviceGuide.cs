@@ -12,9 +12,9 @@ public class XUIPanelNoviceGuide : UIPanelExtension
     [SerializeField]
     UIText uITextNPC, uITextPlayer;
     /// <summary>
-    /// number is the next step to show. Each click shows that step and then moves it forward one.
+    /// step is the next step to show. Each click shows that step and then moves it forward one.
     /// </summary>
-    int number;
+    int step;
     [SerializeField]
     GameObject goOne, goTwo, goThree;
     [SerializeField]
@@ -31,27 +31,27 @@ public class XUIPanelNoviceGuide : UIPanelExtension
 
         buttonNPC.onClick.AddListener(() =>
         {
-            PlayerNPCDialogue(number);
-            number++;
+            PlayerNPCDialogue(step);
+            step++;
         });
 
         buttonPlayer.onClick.AddListener(() =>
         {
-            PlayerNPCDialogue(number);
-            number++;
+            PlayerNPCDialogue(step);
+            step++;
         });
     }
 
     public override void OnPanelDisplay()
     {
         base.OnPanelDisplay();
-        // Shows the step stored in number, then sets number to 1. On the first display this shows
+        // Shows the stored step, then sets step to 1. On the first display this shows
         // step 0, so the next click shows step 1.
-        PlayerNPCDialogue(number);
-        number = 1;
+        PlayerNPCDialogue(step);
+        step = 1;
     }
 
-    void PlayerNPCDialogue(int number)
+    void PlayerNPCDialogue(int step)
     {
         // Everything is hidden first so that each step shows only its own speaker and highlight.
         goNPC.SetActive(false);
@@ -61,7 +61,7 @@ public class XUIPanelNoviceGuide : UIPanelExtension
         goThree.SetActive(false);
         uITextNPC.text = "";
         uITextPlayer.text = "";
-        switch (number)
+        switch (step)
         {
             case 0:
                 goNPC.SetActive(true);
