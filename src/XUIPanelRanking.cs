@@ -51,7 +51,7 @@ public class XUIPanelRanking : UIPanelExtension
     /// <summary>
     /// Never assigned, so it stays 0, and display always loads the first board.
     /// </summary>
-    int number;
+    int category;
 
     public UIText uIText;
 
@@ -94,7 +94,7 @@ public class XUIPanelRanking : UIPanelExtension
 
         // The request is sent before the toggle is reset to tab 0, so the rows' tab labels may use
         // the previously selected index.
-        ButtonRanking(number);
+        ButtonRanking(category);
 
 
         //开关控制，初始化
@@ -113,8 +113,8 @@ public class XUIPanelRanking : UIPanelExtension
     /// 排行榜数据
     /// 通关数 挑战关卡数 排行榜
     /// </summary>
-    /// <param name="number"></param>
-    private void ButtonRanking(int number)
+    /// <param name="category"></param>
+    private void ButtonRanking(int category)
     {
         UITipsWindow.Instance.ShowDialogLoading();
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("m_level_ranking"),
@@ -128,8 +128,8 @@ public class XUIPanelRanking : UIPanelExtension
 
                // The first int is a status where 0 means failure; the packet is then parsed again
                // from the start, so the object mapping must also cover that leading int.
-               int  a= message.GetInt();
-               if (a == 0)
+               int  status= message.GetInt();
+               if (status == 0)
                { 
                    // The loading dialog is not shut on this path, and the old rows are already
                    // gone.
@@ -193,7 +193,7 @@ public class XUIPanelRanking : UIPanelExtension
            {
                MessageData msg = new MessageData();
                // Order is category index, then user ID.
-               msg.AddInt(number);
+               msg.AddInt(category);
                msg.AddInt(XUserInfoManager.XUserInfo.id);
                return msg;
            }
