@@ -164,12 +164,12 @@ public class XUIPanelShop : UIPanelExtension
     /// <summary>
     /// 分页数据请求
     /// </summary>
-    private void UIToggleRootShop(int number)
+    private void UIToggleRootShop(int tabIndex)
     {
 
         // Tab index maps to ItemType by adding 2: tab 0 is type 2, tab 1 is type 3, tab 2 is type
         // 4. Other indexes rebuild nothing.
-        switch (number)
+        switch (tabIndex)
         {
             case 0:
                 DataRequest(2);
@@ -189,13 +189,12 @@ public class XUIPanelShop : UIPanelExtension
     /// <summary>
     /// 商店数据
     /// </summary>
-    /// <param name="num"></param>
-    private void DataRequest(int num)
+    /// <param name="itemType"></param>
+    private void DataRequest(int itemType)
     {
         // Rows are cleared before refilling so switching tabs never mixes categories.
         uIListViewShop.ClearItems();
-        List<ShopTables> shopTables = new List<ShopTables>();
-        shopTables = itemTables.FindAll(v => v.ItemType == num);
+        List<ShopTables> shopTables = itemTables.FindAll(v => v.ItemType == itemType);
 
         for (int i = 0; i < shopTables.Count; i++)
         {
@@ -206,9 +205,9 @@ public class XUIPanelShop : UIPanelExtension
     /// <summary>
     /// 关闭按钮
     /// </summary>
-    private void CancelButtonListener(int num)
+    private void CancelButtonListener(int popup)
     {
-        switch (num)
+        switch (popup)
         {
             case 0:
                 goBuyItem.SetActive(false);
@@ -223,12 +222,12 @@ public class XUIPanelShop : UIPanelExtension
     /// <summary>  
     /// 打开匹配的面板
     /// </summary>
-    /// <param name="num"></param>
-    public void OpenButtonListener(int num)
+    /// <param name="popup"></param>
+    public void OpenButtonListener(int popup)
     {
         goBuyItem.SetActive(false);
-        Debug.Log(num);
-        switch (num)
+        Debug.Log(popup);
+        switch (popup)
         {
             case 0:
                 goBuyItem.SetActive(true);
