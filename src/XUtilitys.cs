@@ -33,42 +33,42 @@ public class XUtilitys
     //将阿拉伯的"1"转变成汉字的"一"
     public static string NumberConversion(int num)
     {
-        string strstr = string.Empty;
+        string numeral = string.Empty;
 
         switch (num)
         {
             case 1:
-                strstr = "一";
+                numeral = "一";
                 break;
             case 2:
-                strstr = "二";
+                numeral = "二";
                 break;
             case 3:
-                strstr = "三";
+                numeral = "三";
                 break;
             case 4:
-                strstr = "四";
+                numeral = "四";
                 break;
             case 5:
-                strstr = "五";
+                numeral = "五";
                 break;
             case 6:
-                strstr = "六";
+                numeral = "六";
                 break;
             case 7:
-                strstr = "七";
+                numeral = "七";
                 break;
             case 8:
-                strstr = "八";
+                numeral = "八";
                 break;
             case 9:
-                strstr = "九";
+                numeral = "九";
                 break;
             case 10:
-                strstr = "十";
+                numeral = "十";
                 break;
         }
 
-        return strstr;
+        return numeral;
     }
 }
