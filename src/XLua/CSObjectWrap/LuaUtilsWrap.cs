@@ -57,8 +57,8 @@ namespace XLua.CSObjectWrap
                 // the error below.
                 if (LuaDLL.Lua.lua_gettop(L) == 1)
                 {
-                    LuaUtils @LuaUtils = new LuaUtils();
-                    translator.Push(L, @LuaUtils);
+                    LuaUtils instance = new LuaUtils();
+                    translator.Push(L, instance);
                     return 1;
                 }
             } catch (Exception exception)
@@ -101,8 +101,8 @@ namespace XLua.CSObjectWrap
             {
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 UnityEngine.GameObject original = (UnityEngine.GameObject)translator.GetObject(L, 1, typeof(UnityEngine.GameObject));
-                UnityEngine.GameObject @GameObject = LuaUtils.InstantiateGameObject(original);
-                translator.Push(L, @GameObject);
+                UnityEngine.GameObject clone = LuaUtils.InstantiateGameObject(original);
+                translator.Push(L, clone);
                 return 1;
             } catch (Exception exception)
             {
@@ -199,8 +199,8 @@ namespace XLua.CSObjectWrap
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 // A non-generic Queue is returned, so Lua can enqueue values of any type without
                 // choosing an element type.
-                System.Collections.Queue @Queue = LuaUtils.CreateQueue();
-                translator.Push(L, @Queue);
+                System.Collections.Queue queue = LuaUtils.CreateQueue();
+                translator.Push(L, queue);
                 return 1;
             } catch (Exception exception)
             {
@@ -213,8 +213,8 @@ namespace XLua.CSObjectWrap
             try
             {
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
-                System.Collections.ArrayList @ArrayList = LuaUtils.CreateList();
-                translator.Push(L, @ArrayList);
+                System.Collections.ArrayList list = LuaUtils.CreateList();
+                translator.Push(L, list);
                 return 1;
             } catch (Exception exception)
             {
