@@ -5,19 +5,19 @@ namespace JAnalytics
 {
     public enum Currency { CNY, USD }
 
-    public class JEvent
+    public class Event
     {
         public readonly Dictionary<string, string> extras = new Dictionary<string, string>();
         public void addKeyValue(string key, string value) { extras[key] = value; }
     }
 
-    public class CountEvent : JEvent
+    public class CountEvent : Event
     {
         public readonly string eventId;
         public CountEvent(string eventId) { this.eventId = eventId; }
     }
 
-    public class PurchaseEvent : JEvent
+    public class PurchaseEvent : Event
     {
         public readonly string id, name, type;
         public readonly double price;
@@ -32,7 +32,7 @@ namespace JAnalytics
 
     public static class JAnalyticsBinding
     {
-        public static readonly List<JEvent> Events = new List<JEvent>();
-        public static void OnEvent(JEvent e) { Events.Add(e); }
+        public static readonly List<Event> Events = new List<Event>();
+        public static void OnEvent(Event e) { Events.Add(e); }
     }
 }
