@@ -85,8 +85,8 @@ public class Host
                 case "show": Show(rest); break;
                 case "key":
                     {
-                        var a = rest.Split(' ');
-                        Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0], true), a[1] == "down");
+                        var words = rest.Split(' ');
+                        Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[0], true), words[1] == "down");
                         Frames(1);
                         break;
                     }
@@ -150,9 +150,9 @@ public class Host
 
     public void Drag(string rest)
     {
-        var a = rest.Split(' ');
-        var go = Target(a[0]);
-        var delta = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
+        var words = rest.Split(' ');
+        var go = Target(words[0]);
+        var delta = new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
         if (IsWorld(go))
         {
             Vector3 from = go.transform.position;
@@ -171,7 +171,7 @@ public class Host
         var begins = go.GetComponents<IBeginDragHandler>();
         var drags = go.GetComponents<IDragHandler>();
         var ends = go.GetComponents<IEndDragHandler>();
-        if (begins.Length + drags.Length + ends.Length == 0) throw new ArgumentException(a[0] + " takes no drag");
+        if (begins.Length + drags.Length + ends.Length == 0) throw new ArgumentException(words[0] + " takes no drag");
         foreach (var h in begins) h.OnBeginDrag(data);
         data.position = start + delta;
         data.delta = delta;
