@@ -67,8 +67,8 @@ namespace GameServer
 
         public LevelDynamicsVo DynamicsRow(Dynamic d)
         {
-            var a = Get(d.Uid);
-            var row = new LevelDynamicsVo { isIndex = d.Id, headid = HeadIndex(a.Info.head), name = a.Info.username, levelName = d.Text, createTime = d.Time, textNum = d.Replies.Count };
+            var author = Get(d.Uid);
+            var row = new LevelDynamicsVo { isIndex = d.Id, headid = HeadIndex(author.Info.head), name = author.Info.username, levelName = d.Text, createTime = d.Time, textNum = d.Replies.Count };
             if (d.LevelId != 0 && Levels.TryGetValue(d.LevelId, out var l))
             {
                 row.lid = row.levelId = l.Vo.levelId;
@@ -120,9 +120,9 @@ namespace GameServer
                 if (lines.Length > 0)
                 {
                     var header = lines[0].TrimStart('\uFEFF').Split('\t').ToList();
-                    int ci = header.IndexOf("id"), ct = header.IndexOf("ItemType");
-                    foreach (var line in lines.Skip(1).Select(x => x.Split('\t')).Where(x => x.Length > Math.Max(ci, ct)))
-                        if (int.TryParse(line[ci], out int gid) && int.TryParse(line[ct], out int type)) types[gid] = type;
+                    int idColumn = header.IndexOf("id"), typeColumn = header.IndexOf("ItemType");
+                    foreach (var cells in lines.Skip(1).Select(x => x.Split('\t')).Where(x => x.Length > Math.Max(idColumn, typeColumn)))
+                        if (int.TryParse(cells[idColumn], out int gid) && int.TryParse(cells[typeColumn], out int type)) types[gid] = type;
                 }
                 goodsTypes = types;
             }

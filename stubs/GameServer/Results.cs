@@ -84,23 +84,23 @@ namespace GameServer
             On("get_level_synopsis", r =>
             {
                 var l = Store.GetLevel(r.Int());
-                var s = new XLevelSynopsisVo { lid = l.Vo.levelId, money = l.Jackpot, ChallageNum = l.Vo.levelChanllengeNum, passedNum = l.Records.Count };
+                var synopsis = new XLevelSynopsisVo { lid = l.Vo.levelId, money = l.Jackpot, ChallageNum = l.Vo.levelChanllengeNum, passedNum = l.Records.Count };
                 var best = l.Records.OrderBy(x => x.Time).FirstOrDefault();
-                s.lpv.lid = best == null ? -1 : l.Vo.levelId;
+                synopsis.lpv.lid = best == null ? -1 : l.Vo.levelId;
                 if (best != null)
                 {
-                    s.lpv.playTime = best.Time;
-                    s.lpv.head = Store.HeadOf(best.Uid);
-                    s.lpv.username = Store.NameOf(best.Uid, "");
+                    synopsis.lpv.playTime = best.Time;
+                    synopsis.lpv.head = Store.HeadOf(best.Uid);
+                    synopsis.lpv.username = Store.NameOf(best.Uid, "");
                 }
-                return Obj(s);
+                return Obj(synopsis);
             });
             On("get_level_details", r =>
             {
                 int me = r.Int();
                 var l = Store.GetLevel(r.Int());
                 var mine = l.Records.Find(x => x.Uid == me);
-                var d = new XLevelDetailsVo
+                var details = new XLevelDetailsVo
                 {
                     uid = l.Vo.uid, head = Store.HeadOf(l.Vo.uid), levelId = l.Vo.levelId, userName = Store.NameOf(l.Vo.uid, l.Vo.userName),
                     levelName = l.Vo.levelName, Leveldescribe = l.Describe, levelLabel = l.Vo.levelLabel, levelUrl = l.Vo.levelUrl,
@@ -112,9 +112,9 @@ namespace GameServer
                 if (l.Records.Count > 0)
                 {
                     int first = l.Records[0].Uid;
-                    d.playerVo = new PlayerVo { uid = first, head = Store.HeadOf(first), username = Store.NameOf(first, "") };
+                    details.playerVo = new PlayerVo { uid = first, head = Store.HeadOf(first), username = Store.NameOf(first, "") };
                 }
-                return Obj(d);
+                return Obj(details);
             });
             On("get_level_comments", r =>
             {
