@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the results area's seed data. Its own file, named to compile after Seed.cs: the
-// store's Seed methods run in file order, and this one needs the players and levels of SeedCore.
+// Stand-in for the game's server: the results area's seed data. It needs the players and levels of SeedCore, which the
+// store's Seed runs first.
 using System.Linq;
 
 namespace GameServer
