@@ -37,7 +37,7 @@ namespace UnityEngine
 
         internal static RuntimeAnimatorController Parse(string text, string name)
         {
-            var c = new RuntimeAnimatorController { name = name };
+            var controller = new RuntimeAnimatorController { name = name };
             foreach (var raw in text.Replace("\r", "").Split('\n'))
             {
                 string line = raw.Trim();
@@ -63,21 +63,21 @@ namespace UnityEngine
                         object value = f.FieldType == typeof(string[]) ? v.Split(',') : f.FieldType == typeof(string) ? v : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture);
                         f.SetValue(current, value);
                     }
-                    c.states.Add(s);
+                    controller.states.Add(s);
                 }
                 else
                 {
                     var ends = head.Split(new[] { "->" }, StringSplitOptions.None);
-                    var tr = new Transition { from = ends[0].Trim(), to = ends[1].Trim() };
+                    var transition = new Transition { from = ends[0].Trim(), to = ends[1].Trim() };
                     foreach (var t in tokens)
                     {
                         int eq = t.IndexOf('=');
-                        tr.conditions.Add(eq < 0 ? (t, "trigger") : (t.Substring(0, eq), t.Substring(eq + 1)));
+                        transition.conditions.Add(eq < 0 ? (t, "trigger") : (t.Substring(0, eq), t.Substring(eq + 1)));
                     }
-                    c.transitions.Add(tr);
+                    controller.transitions.Add(transition);
                 }
             }
-            return c;
+            return controller;
         }
 
         static Type FindBehaviour(string name)

@@ -238,9 +238,9 @@ namespace UnityEngine
             Input.EndFrame();
             if (pendingScene != null)
             {
-                string s = pendingScene; var op = pendingOperation;
+                string scene = pendingScene; var op = pendingOperation;
                 pendingScene = null; pendingOperation = null;
-                DoLoadScene(s);
+                DoLoadScene(scene);
                 op.isDone = true; op.progress = 1f;
             }
         }
@@ -345,12 +345,12 @@ namespace UnityEngine
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); done = true; return; }
                 if (!more) { stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
-                waitFor = y ?? new object();
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested && !(yielded is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                waitFor = yielded ?? new object();
                 startFrame = Time.frameCount;
-                if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime wr) resumeAt = Time.time + wr.seconds;
+                if (yielded is WaitForSeconds w) resumeAt = Time.time + w.seconds;
+                else if (yielded is WaitForSecondsRealtime wr) resumeAt = Time.time + wr.seconds;
                 return;
             }
             done = true;
