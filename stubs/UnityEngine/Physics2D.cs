@@ -229,8 +229,8 @@ namespace UnityEngine
                         if (!Solid(other) || other.attachedRigidbody == rb || !Collide(mine, other)) continue;
                         Bounds b = other.bounds;
                         // Only boxes that overlap on the other axis and lie ahead on this one block the move.
-                        int o = 1 - axis;
-                        if (!(a.min[o] < b.max[o] - Skin && b.min[o] < a.max[o] - Skin)) continue;
+                        int otherAxis = 1 - axis;
+                        if (!(a.min[otherAxis] < b.max[otherAxis] - Skin && b.min[otherAxis] < a.max[otherAxis] - Skin)) continue;
                         // A body moving sideways pushes a dynamic body in its way as far as that one can go.
                         float gap = d > 0 ? b.min[axis] - a.max[axis] : b.max[axis] - a.min[axis];
                         if (axis == 0 && Dynamic(other.attachedRigidbody) && gap * Math.Sign(d) >= -Skin && Math.Abs(gap) < Math.Abs(d))
@@ -264,18 +264,18 @@ namespace UnityEngine
             for (int i = 0; i < live.Length; i++)
             {
                 var a = live[i];
-                Bounds ba = a.bounds;
-                var ra = a.attachedRigidbody;
+                Bounds boundsA = a.bounds;
+                var bodyA = a.attachedRigidbody;
                 for (int j = i + 1; j < live.Length; j++)
                 {
                     var b = live[j];
-                    var rbb = b.attachedRigidbody;
-                    if (ra == null && rbb == null) continue;
-                    if (ra != null && ra == rbb) continue;
+                    var bodyB = b.attachedRigidbody;
+                    if (bodyA == null && bodyB == null) continue;
+                    if (bodyA != null && bodyA == bodyB) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (!trigger && !Dynamic(ra) && !Dynamic(rbb)) continue;
+                    if (!trigger && !Dynamic(bodyA) && !Dynamic(bodyB)) continue;
                     if (!Collide(a, b)) continue;
-                    if (!Overlap(ba, b.bounds, trigger ? 0 : Skin)) continue;
+                    if (!Overlap(boundsA, b.bounds, trigger ? 0 : Skin)) continue;
                     now[(a, b)] = trigger;
                 }
             }
@@ -299,7 +299,7 @@ namespace UnityEngine
             {
                 collider = other, otherCollider = self, rigidbody = other.attachedRigidbody,
                 relativeVelocity = (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector2.zero) - (self.attachedRigidbody != null ? self.attachedRigidbody.velocity : Vector2.zero),
-                contacts = new[] { new ContactPoint2D { point = (Vector2)other.bounds.center, normal = ((Vector2)(self.bounds.center - other.bounds.center)).normalized } }
+                contacts = new[] { new ContactPoint2D { point = other.bounds.center, normal = ((Vector2)(self.bounds.center - other.bounds.center)).normalized } }
             };
             var targets = new List<GameObject> { self.gameObject };
             var rb = self.attachedRigidbody;
