@@ -22,9 +22,9 @@ namespace UnityEngine.Events
         internal void Invoke(object[] args)
         {
             if (!target) return;
-            var ms = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == methodName).ToArray();
-            var zero = ms.FirstOrDefault(m => m.GetParameters().Length == 0);
-            var one = ms.FirstOrDefault(m => m.GetParameters().Length == 1);
+            var methods = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == methodName).ToArray();
+            var zero = methods.FirstOrDefault(m => m.GetParameters().Length == 0);
+            var one = methods.FirstOrDefault(m => m.GetParameters().Length == 1);
             if (argument != null && one != null)
                 one.Invoke(target, new[] { Convert.ChangeType(argument, one.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
             else if (args.Length == 1 && one != null) one.Invoke(target, args);
@@ -229,7 +229,7 @@ namespace UnityEngine.UI
         internal void NotifyOn(Toggle on) { foreach (var t in Members()) if (t != on && t.isOn) t.isOn = false; }
         public IEnumerable<Toggle> ActiveToggles() { return Members().Where(t => t.isOn); }
         public bool AnyTogglesOn() { return ActiveToggles().Any(); }
-        public void SetAllTogglesOff() { bool a = allowSwitchOff; allowSwitchOff = true; foreach (var t in Members()) t.isOn = false; allowSwitchOff = a; }
+        public void SetAllTogglesOff() { bool allowed = allowSwitchOff; allowSwitchOff = true; foreach (var t in Members()) t.isOn = false; allowSwitchOff = allowed; }
         public void RegisterToggle(Toggle t) { }
         public void UnregisterToggle(Toggle t) { }
     }
