@@ -297,7 +297,7 @@ public class HCharacterController : MonoBehaviour {
         {
             Debug.LogError("这个是："+isGround);
             // Layers 2, 8, 10 and 12 only; this mask is separate from the one CheckIsGround uses.
-            Collider2D[] colliders = Physics2D.OverlapBoxAll(transform.position + (-transform.up * jumpOffset), new Vector2(0.2f, 0.1f), 0f, 1 << 2 | 1 << 8 | 1 << 10 | 1 << 12);
+            Collider2D[] colliders = Physics2D.OverlapBoxAll(transform.position + (-transform.up * jumpOffset), new Vector2(0.2f, 0.1f), 0f, 1 << 2 | 1 << (int)LayerType.CharacterClip | 1 << 10 | 1 << 12);
             if (colliders.Length > 0 && isGround)
             {
                 

@@ -130,7 +130,7 @@ public class SimplexChannel : SceneItemBase
         //检测
         sceneItemCollider[i].SetCollisonStayEvent(k =>
         {
-            if (k.layer == 12 || k.layer == 8
+            if (k.layer == 12 || k.layer == (int)LayerType.CharacterClip
             || k.layer == 13)
             {
                 if (directionNum == 2 || directionNum == 3)
@@ -193,7 +193,7 @@ public class SimplexChannel : SceneItemBase
             }
             Vector2 target = c.GetComponentInChildren<Rigidbody2D>().velocity;
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (numup != 0 || numleft != 0)
                 {
@@ -204,7 +204,7 @@ public class SimplexChannel : SceneItemBase
                 }
             }
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 // Moving left through a left-facing block makes every collider of this block
                 // passable at once, not only the one touched.
@@ -217,7 +217,7 @@ public class SimplexChannel : SceneItemBase
                 }
             }
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (directionNum == 3 && target.x > 0)
                 {
@@ -231,7 +231,7 @@ public class SimplexChannel : SceneItemBase
         triggerExit += c =>
         {
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (numup != 0 || numleft != 0)
                 {
@@ -258,7 +258,7 @@ public class SimplexChannel : SceneItemBase
             }
             if (g.GetComponentInChildren<Rigidbody2D>() != null
             && g.layer == 11 || g.layer == 12
-            || g.layer == 8 || g.layer == 13)
+            || g.layer == (int)LayerType.CharacterClip || g.layer == 13)
             {
                 //初始化
                 player = g.transform;

@@ -96,8 +96,8 @@ public class WaterItem : SceneItemBase
     // Update is called once per frame
     void Update()
     {
-        // Cast upward over the jet height against layer 8 only.
-        RaycastHit2D hit = Physics2D.Raycast(this.transform.position, Vector2.up, height, 1 << 8);
+        // Cast upward over the jet height against the CharacterClip layer only.
+        RaycastHit2D hit = Physics2D.Raycast(this.transform.position, Vector2.up, height, 1 << (int)LayerType.CharacterClip);
         // A zero hit point is taken as no hit; a real hit at the world origin would be read the
         // same way.
         if (hit.point == Vector2.zero)

@@ -65,7 +65,7 @@ public class WhirligigProp : ReceiverItemBase
             if ((a.GetComponent<Rigidbody2D>() != null))
             {
                 // Only bodies on layers 8, 11 and 12 are handled.
-                if (a.layer==11| a.layer == 12 | a.layer == 8)
+                if (a.layer==11| a.layer == 12 | a.layer == (int)LayerType.CharacterClip)
                 {
                     if(a.GetComponent<Rigidbody2D>().velocity.y <= 0.05f)
                     {
@@ -95,7 +95,7 @@ public class WhirligigProp : ReceiverItemBase
        {
             if ((a.GetComponent<Rigidbody2D>() != null))
             {
-                if (a.layer == 11 | a.layer == 12 | a.layer == 8)
+                if (a.layer == 11 | a.layer == 12 | a.layer == (int)LayerType.CharacterClip)
                 {
                     Vector2 velocity = a.GetComponent<Rigidbody2D>().velocity;
                     if (triggerNumber == 0)
