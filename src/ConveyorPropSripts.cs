@@ -101,14 +101,14 @@ public class ConveyorPropSripts :ReceiverItemBase {
 
         }
     }
-    void KinematicVelocity(float num) {
-        speed = num;
+    void KinematicVelocity(float newSpeed) {
+        speed = newSpeed;
         // The animation plays at normal rate when speed is 3. Speed 2 gives a timeScale of about
         // 0.67, and speed 0 stops it.
         hSkeletonAnimation.GetComponent<SkeletonAnimation>().timeScale = speed/3;
     }
-    void MovingDirection(int num) {
-        direction = num;
+    void MovingDirection(int newDirection) {
+        direction = newDirection;
         Debug.Log(direction);
         // The skeleton is flipped only for direction 1.
         hSkeletonAnimation.FlipX = direction == 1;

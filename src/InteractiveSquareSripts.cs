@@ -54,10 +54,10 @@ public class InteractiveSquareSripts : ReceiverItemBase
 
         // Without a toggle_transparency parameter the alpha stays 0, so the on state would be
         // fully invisible.
-        var tf = values.Find(v => v.tag == "toggle_transparency");
-        if (tf != null)
+        var transparencyValue = values.Find(v => v.tag == "toggle_transparency");
+        if (transparencyValue != null)
         {
-            this.transparencyNumber = float.Parse(tf.value);
+            this.transparencyNumber = float.Parse(transparencyValue.value);
             Debug.Log("透明度为：" + transparencyNumber);
         }
     }

@@ -129,25 +129,25 @@ public class LaserItem : SceneItemBase
     protected override void UpdateParameter(List<MetaValue> values)
     {
         base.UpdateParameter(values);
-        MetaValue meta = values.Find((v1) => { return v1.tag == "slider_delayed"; });
-        if (meta != null)
+        MetaValue delayedMeta = values.Find((v1) => { return v1.tag == "slider_delayed"; });
+        if (delayedMeta != null)
         {
-            startTime = float.Parse(meta.value);
+            startTime = float.Parse(delayedMeta.value);
         }
-        MetaValue meta1 = values.Find((v1) => { return v1.tag == "slider_interval"; });
-        if (meta1 != null)
+        MetaValue intervalMeta = values.Find((v1) => { return v1.tag == "slider_interval"; });
+        if (intervalMeta != null)
         {
-            intervalTime = float.Parse(meta1.value);
+            intervalTime = float.Parse(intervalMeta.value);
         }
-        MetaValue meta2 = values.Find((v1) => { return v1.tag == "slider_distance"; });
-        if (meta2 != null)
+        MetaValue distanceMeta = values.Find((v1) => { return v1.tag == "slider_distance"; });
+        if (distanceMeta != null)
         {
-            rayLenght = float.Parse(meta2.value);
+            rayLenght = float.Parse(distanceMeta.value);
         }
-        MetaValue meta3 = values.Find((v1) => { return v1.tag == "slider_trigger"; });
-        if (meta3 != null)
+        MetaValue triggerMeta = values.Find((v1) => { return v1.tag == "slider_trigger"; });
+        if (triggerMeta != null)
         {
-            triggerTime = float.Parse(meta3.value == "永久" ? "0" : meta3.value);
+            triggerTime = float.Parse(triggerMeta.value == "永久" ? "0" : triggerMeta.value);
         }
     }
 

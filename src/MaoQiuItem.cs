@@ -45,21 +45,21 @@ public class MaoQiuItem : SceneItemBase
         // mqCount.
         ClearMQ();
 
-        MetaValue meta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
-        if (meta != null)
+        MetaValue directionMeta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
+        if (directionMeta != null)
         {
-            direction = int.Parse(meta.value);
+            direction = int.Parse(directionMeta.value);
         }
-        MetaValue meta1 = values.Find((v1) => { return v1.tag == "toggle_speed"; });
-        if (meta1 != null)
+        MetaValue speedMeta = values.Find((v1) => { return v1.tag == "toggle_speed"; });
+        if (speedMeta != null)
         {
             // The speed value is multiplied by ten: 2 gives 20 degrees per second.
-            speed = float.Parse(meta1.value) * 10f;
+            speed = float.Parse(speedMeta.value) * 10f;
         }
-        MetaValue meta2 = values.Find((v1) => { return v1.tag == "toggle_count"; });
-        if (meta2 != null)
+        MetaValue countMeta = values.Find((v1) => { return v1.tag == "toggle_count"; });
+        if (countMeta != null)
         {
-            mqCount = int.Parse(meta2.value);
+            mqCount = int.Parse(countMeta.value);
         }
         CreateMq();
     }

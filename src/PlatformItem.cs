@@ -117,21 +117,21 @@ public class PlatformItem : SceneItemBase
     protected override void UpdateParameter(List<MetaValue> values)
     {
         base.UpdateParameter(values);
-        MetaValue meta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
-        if (meta != null)
+        MetaValue directionMeta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
+        if (directionMeta != null)
         {
-            direction = GetDirection(float.Parse(meta.value));
+            direction = GetDirection(float.Parse(directionMeta.value));
             defaultDirection = direction;
         }
-        MetaValue meta1 = values.Find((v1) => { return v1.tag == "toggle_speed"; });
-        if (meta1 != null)
+        MetaValue speedMeta = values.Find((v1) => { return v1.tag == "toggle_speed"; });
+        if (speedMeta != null)
         {
-            speed = float.Parse(meta1.value);
+            speed = float.Parse(speedMeta.value);
         }
-        MetaValue meta2 = values.Find((v1) => { return v1.tag == "slider_move"; });
-        if (meta2 != null)
+        MetaValue moveMeta = values.Find((v1) => { return v1.tag == "slider_move"; });
+        if (moveMeta != null)
         {
-            moveRange = float.Parse(meta2.value);
+            moveRange = float.Parse(moveMeta.value);
             // endPos uses defaultDirection, so it matches the direction only when the direction
             // value comes in the same call or earlier.
             endPos = defaultDirection * moveRange + mScenePos;

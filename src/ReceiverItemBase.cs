@@ -33,21 +33,21 @@ public class ReceiverItemBase : SceneItemBase, IItemReceiverListener {
 
     protected override void UpdateParameter(List<MetaValue> values) {
         base.UpdateParameter(values);
-        MetaValue value = values.Find((v) => {
+        MetaValue receiveIdValue = values.Find((v) => {
             return v.tag == "select_receiveid";
         });
-        if (value != null) {
+        if (receiveIdValue != null) {
             // The receiver ID is parsed as an int; non-numeric text throws.
-            ReceiveID = int.Parse(value.value);
+            ReceiveID = int.Parse(receiveIdValue.value);
         }
-        MetaValue value1 = values.Find((v) => {
+        MetaValue receiveStatusValue = values.Find((v) => {
             return v.tag == "choice_receivestatus";
         });
 
-        if (value1 != null) {
+        if (receiveStatusValue != null) {
             // Choice index 0 to 5 maps to a receive status; other values leave the status
             // unchanged.
-            switch (int.Parse(value1.value)) {
+            switch (int.Parse(receiveStatusValue.value)) {
                 case 0:
                     this.ReceiveStatus = global::ReceiveStatus.AllActive;
                     break;

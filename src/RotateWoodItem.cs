@@ -47,18 +47,18 @@ public class RotateWoodItem : SceneItemBase {
 
     protected override void UpdateParameter(List<MetaValue> values) {
         base.UpdateParameter(values);
-        var value = values.Find(v1 => {
+        var directionValue = values.Find(v1 => {
             return v1.tag == "toggle_direction";
         });
-        if (value != null) {
-            rotateDirection = int.Parse(value.value);
+        if (directionValue != null) {
+            rotateDirection = int.Parse(directionValue.value);
         }
 
-        var value1 = values.Find(v1 => {
+        var speedValue = values.Find(v1 => {
             return v1.tag == "toggle_speed";
         });
-        if (value1 != null) {
-            speed = int.Parse(value1.value);
+        if (speedValue != null) {
+            speed = int.Parse(speedValue.value);
         }
     }
 

@@ -135,12 +135,12 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
 
     protected override void UpdateParameter(List<MetaValue> values) {
         base.UpdateParameter(values);
-        var value = values.Find((v) => {
+        var directionValue = values.Find((v) => {
             return v.tag == "toggle_direction";
         });
 
-        if (value != null) {
-            direction = int.Parse(value.value);
+        if (directionValue != null) {
+            direction = int.Parse(directionValue.value);
 
         }
 

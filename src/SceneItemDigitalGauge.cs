@@ -49,31 +49,31 @@ public class SceneItemDigitalGauge : ReceiverItemBase, IItemTriggerListener {
     protected override void UpdateParameter(List<MetaValue> values) {
         base.UpdateParameter(values);
 
-        var value = values.Find((v) => {
+        var triggerIdValue = values.Find((v) => {
             return v.tag == "select_triggerid";
         });
 
-        if (value != null) {
-            TriggerID = int.Parse(value.value);
+        if (triggerIdValue != null) {
+            TriggerID = int.Parse(triggerIdValue.value);
         }
 
-        var value1 = values.Find((v) => {
+        var timeValue = values.Find((v) => {
             return v.tag == "select_time";
         });
 
-        if (value1 != null) {
-            countdown = float.Parse(value1.value);
+        if (timeValue != null) {
+            countdown = float.Parse(timeValue.value);
             textMesh.text = countdown + string.Empty;
             currentcount = countdown;
 
         }
 
-        var value2 = values.Find((v) => {
+        var handleValue = values.Find((v) => {
             return v.tag == "choice_handle";
         });
 
-        if (value2 != null) {
-            handle = int.Parse(value2.value);
+        if (handleValue != null) {
+            handle = int.Parse(handleValue.value);
         }
 
     }

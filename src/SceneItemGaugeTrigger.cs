@@ -16,21 +16,21 @@ public class SceneItemGaugeTrigger : TriggerItemBase {
     protected override void UpdateParameter(List<MetaValue> values) {
         base.UpdateParameter(values);
 
-        var value1 = values.Find((v) => {
+        var startTimeValue = values.Find((v) => {
             return v.tag == "select_starttime";
         });
 
-        if (value1 != null) {
-            startTime = float.Parse(value1.value);
+        if (startTimeValue != null) {
+            startTime = float.Parse(startTimeValue.value);
         }
 
-        var value2 = values.Find((v) => {
+        var endTimeValue = values.Find((v) => {
             return v.tag == "select_endtime";
         });
 
 
-        if (value2 != null) {
-            endTime = float.Parse(value2.value);
+        if (endTimeValue != null) {
+            endTime = float.Parse(endTimeValue.value);
         }
 
     }

@@ -75,16 +75,16 @@ public class SimplexChannel : SceneItemBase
     /// <summary>
     /// 用于控制方向的方法
     /// </summary>
-    /// <param name="num">
+    /// <param name="direction">
     /// 0代表朝上方向
     /// 1代表朝下方向
     /// 2代表朝左方向
     /// 3代表朝右方向
     /// </param>
-    void StopDirection(int num)
+    void StopDirection(int direction)
     {
-        directionNum = num;
-        switch (num)
+        directionNum = direction;
+        switch (direction)
         {
             case 0:
                 // The icon's rotation shows the allowed direction: 0° up, 180° down, 90° left,

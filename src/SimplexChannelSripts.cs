@@ -125,18 +125,18 @@ public class SimplexChannelSripts : SceneItemBase {
     {
         base.UpdateParameter(values);
 
-		var s=values.Find(v1 => v1.tag == "choice_bricktype");
-		if(s!=null){
-			StopDirection (int.Parse(s.value));
+		var brickTypeValue=values.Find(v1 => v1.tag == "choice_bricktype");
+		if(brickTypeValue!=null){
+			StopDirection (int.Parse(brickTypeValue.value));
 		}
     }
 
 	/// <summary>
 	/// Values outside 0 to 3 still set the direction but leave the icon unrotated.
 	/// </summary>
-	void StopDirection(int num){
-        directionNumber = num;
-		switch(num){
+	void StopDirection(int direction){
+        directionNumber = direction;
+		switch(direction){
 			case 0:
 				imageIcon.localEulerAngles = new Vector3 (0,0,0);
 				break;

@@ -59,10 +59,10 @@ public class SpringItem : SceneItemBase
     {
         base.UpdateParameter(values);
         Debug.Log("你好");
-        MetaValue m = values.Find(v1 => v1.tag == "slider_height");
-        if (m != null)
+        MetaValue heightValue = values.Find(v1 => v1.tag == "slider_height");
+        if (heightValue != null)
         {
-            this.speed = float.Parse(m.value);
+            this.speed = float.Parse(heightValue.value);
             Debug.Log(speed);
         }
     }

@@ -96,22 +96,22 @@ public class SretchBlockItem : SceneItemBase
         base.UpdateParameter(values);
         // Old blocks go first so changing count does not leave stale children.
         ClearBlock();
-        MetaValue m = values.Find(v => v.tag == "toggle_speed");
-        if (m != null)
+        MetaValue speedValue = values.Find(v => v.tag == "toggle_speed");
+        if (speedValue != null)
         {
-            this.sertchSpeed = float.Parse(m.value);
+            this.sertchSpeed = float.Parse(speedValue.value);
         }
 
-        MetaValue n = values.Find(v => v.tag == "slider_interval");
-        if (n != null)
+        MetaValue intervalValue = values.Find(v => v.tag == "slider_interval");
+        if (intervalValue != null)
         {
-            this.intavel = float.Parse(n.value);
+            this.intavel = float.Parse(intervalValue.value);
         }
 
-        MetaValue p = values.Find(v => v.tag == "toggle_count");
-        if (p != null)
+        MetaValue countValue = values.Find(v => v.tag == "toggle_count");
+        if (countValue != null)
         {
-            this.count = int.Parse(p.value);
+            this.count = int.Parse(countValue.value);
         }
 
         CreateBlock();

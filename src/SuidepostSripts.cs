@@ -23,17 +23,17 @@ public class SuidepostSripts : SceneItemBase
 	{
 		base.UpdateParameter(values);
 
-		var s=values.Find(v=>v.tag=="scrollbar_starttime");
-		if (s!=null)
+		var angleValue=values.Find(v=>v.tag=="scrollbar_starttime");
+		if (angleValue!=null)
 		{
-			RotationAngle(float.Parse(s.value));
+			RotationAngle(float.Parse(angleValue.value));
 		}
 	}
 
-	void RotationAngle(float num){
-		rotationAngle = num;
+	void RotationAngle(float angle){
+		rotationAngle = angle;
 		// Negated so that positive values turn clockwise; 90 gives a Z angle of -90.
-		suidepostTransform.localEulerAngles = new Vector3 (0,0,-num);
+		suidepostTransform.localEulerAngles = new Vector3 (0,0,-angle);
 	}
 
 	public override void HoldOn()

@@ -159,10 +159,10 @@ public class ThroughSquareProp : SceneItemBase
 		}
 	}
 
-	private void StopDirection(int num)
+	private void StopDirection(int direction)
 	{
-		directionNum = num;
-		switch (num)
+		directionNum = direction;
+		switch (direction)
 		{
 			case 0:
 				// Icon rotation matches the direction: down 0, up 180, left 90, right 270 degrees.

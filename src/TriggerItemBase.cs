@@ -27,10 +27,10 @@ public class TriggerItemBase:SceneItemBase, IItemTriggerListener
     {
         base.UpdateParameter(values);
         // select_triggerid must parse as int, or int.Parse throws.
-        MetaValue m = values.Find(v => v.tag == "select_triggerid");
-        if (m != null)
+        MetaValue triggerIdValue = values.Find(v => v.tag == "select_triggerid");
+        if (triggerIdValue != null)
         {
-            TriggerID = int.Parse(m.value);
+            TriggerID = int.Parse(triggerIdValue.value);
         }
     }
 

@@ -69,15 +69,15 @@ public class WaterItem : SceneItemBase
     protected override void UpdateParameter(List<MetaValue> values)
     {
         base.UpdateParameter(values);
-        MetaValue m = values.Find(v => v.tag == "slider_interval");
-        if (m != null)
+        MetaValue intervalValue = values.Find(v => v.tag == "slider_interval");
+        if (intervalValue != null)
         {
-            this.interval = float.Parse(m.value);
+            this.interval = float.Parse(intervalValue.value);
         }
-        MetaValue n = values.Find(v => v.tag == "slider_height");
-        if (n != null)
+        MetaValue heightValue = values.Find(v => v.tag == "slider_height");
+        if (heightValue != null)
         {
-            this.height = float.Parse(n.value);
+            this.height = float.Parse(heightValue.value);
         }
 
         InitParameter();

@@ -45,18 +45,18 @@ public class WhellItem : SceneItemBase
     {
         Debug.Log("你好");
         base.UpdateParameter(values);
-        MetaValue n = values.Find(v1 => v1.tag == "toggle_direction");
-        if (n != null)
+        MetaValue directionValue = values.Find(v1 => v1.tag == "toggle_direction");
+        if (directionValue != null)
         {
             // Both rotators need at least two elements; the second spins opposite the first.
-            rotateItems[0].axis.z = -float.Parse(n.value);
+            rotateItems[0].axis.z = -float.Parse(directionValue.value);
             rotateItems[1].axis.z = -rotateItems[0].axis.z;
 
         }
-        MetaValue m = values.Find(v1 => v1.tag == "toggle_speed");
-        if (m != null)
+        MetaValue speedValue = values.Find(v1 => v1.tag == "toggle_speed");
+        if (speedValue != null)
         {
-            rotateItems[1].speed = float.Parse(m.value);
+            rotateItems[1].speed = float.Parse(speedValue.value);
             // First rotator runs at half the second's speed; speed 4 gives 2.
             rotateItems[0].speed = rotateItems[1].speed / 2;
         }

@@ -171,13 +171,13 @@ public class WhirligigProp : ReceiverItemBase
 		
 		base.UpdateParameter(values);
 
-		var z=values.Find(v1=>v1.tag=="select_number");
-		if(z!=null)
+		var numberValue=values.Find(v1=>v1.tag=="select_number");
+		if(numberValue!=null)
 		{
 			// Plank count must be set before rebuilding; the planks are always rebuilt, even
 			// without a count.
 			ClearProp();
-			plankCount = int.Parse(z.value);
+			plankCount = int.Parse(numberValue.value);
 			CreateProp();
 		}
 		else
@@ -186,31 +186,31 @@ public class WhirligigProp : ReceiverItemBase
 			CreateProp();
 		}
 
-		var zz=values.Find(v1=>v1.tag=="select_speed");
+		var speedValue=values.Find(v1=>v1.tag=="select_speed");
 
-		if(zz!=null)
+		if(speedValue!=null)
 		{
-			whirligigPropSpeed =int.Parse(zz.value);
+			whirligigPropSpeed =int.Parse(speedValue.value);
 		}
 
-		var zzz=values.Find(v1=>v1.tag=="choice_direction");
-		if(zzz!=null)
+		var directionValue=values.Find(v1=>v1.tag=="choice_direction");
+		if(directionValue!=null)
 		{
-			whirligigPropDirection =int.Parse(zzz.value);
+			whirligigPropDirection =int.Parse(directionValue.value);
 		}
 
-		var zzzz=values.Find(v1=>v1.tag=="choice_size");
-		if(zzzz!=null)
+		var sizeValue=values.Find(v1=>v1.tag=="choice_size");
+		if(sizeValue!=null)
 		{
 			// PlankSize only stores the scale, which takes effect on the next rebuild;
 			// "choice_long" below rebuilds again and so applies it only when it is present.
-			PlankSize(int.Parse(zzzz.value));
+			PlankSize(int.Parse(sizeValue.value));
 		}
 
-		var zzzzz=values.Find(v1=>v1.tag=="choice_long");
-		if(zzzzz!=null)
+		var cordLengthValue=values.Find(v1=>v1.tag=="choice_long");
+		if(cordLengthValue!=null)
 		{
-			CordSize(int.Parse(zzzzz.value));
+			CordSize(int.Parse(cordLengthValue.value));
 		}
 		
 	}
@@ -261,21 +261,21 @@ public class WhirligigProp : ReceiverItemBase
 		return true;
 	}
 
-	public void CordSize(int num)
+	public void CordSize(int size)
 	{
-		cordSize = num;
+		cordSize = size;
 		ClearProp ();
 		CreateProp ();
 	}
 
 
-	public void PlankSize(int num)
+	public void PlankSize(int size)
 	{
 		for(int i=0;i<plankCount;i++){
-			if(num==0){
+			if(size==0){
 				plankSize=Vector3.one;
 			}
-			if(num==1){
+			if(size==1){
 				plankSize=new Vector3(2,1,1);
 			}
 		}
