@@ -68,10 +68,10 @@ public class MaoQiuItem : SceneItemBase
     {
         if (!isHold)
         {
-            root.Rotate((float)-direction * Vector3.back, speed * Time.deltaTime);
+            root.Rotate(-direction * Vector3.back, speed * Time.deltaTime);
             for (int i = 0; i < gameObjects.Count; i++)
             {
-                gameObjects[i].transform.Rotate((float)direction * Vector3.back * speed * Time.deltaTime, Space.Self);
+                gameObjects[i].transform.Rotate(direction * Vector3.back * speed * Time.deltaTime, Space.Self);
 
                 // Each ball is pulled in to radius 0.5 and then eased back to its start spot; the
                 // isNextToCore flag is shared by all balls.

@@ -41,8 +41,8 @@ public class WhirligigProp : ReceiverItemBase
 			{
 				// Orbiting around the centre and then spinning back by the same angle keeps each
 				// plank level while it circles.
-				plankTransform[i].parent.RotateAround(centralPointTransform.position, (float)-whirligigPropDirection * Vector3.back, whirligigPropSpeed * Time.deltaTime);
-				plankTransform[i].parent.Rotate((float)-whirligigPropDirection * Vector3.forward,whirligigPropSpeed*Time.deltaTime);
+				plankTransform[i].parent.RotateAround(centralPointTransform.position, -whirligigPropDirection * Vector3.back, whirligigPropSpeed * Time.deltaTime);
+				plankTransform[i].parent.Rotate(-whirligigPropDirection * Vector3.forward,whirligigPropSpeed*Time.deltaTime);
 				lineRenderer[i].SetPosition(0, centralPointTransform.position);
 				lineRenderer[i].SetPosition(1, plankTransform[i].position);
 			}
