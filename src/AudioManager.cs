@@ -68,10 +68,9 @@ public class AudioManager : MonoBehaviour
        
 
         ChartManager.Instance.PutAndSaveSetingValue("audio_set",status+"");
-        var str = ChartManager.Instance.GetSetingValue("set_volume");
+        var volumeSetting = ChartManager.Instance.GetSetingValue("set_volume");
         // A missing setting falls back to 0.3; a non-numeric value makes float.Parse throw.
-        var volume = str == string.Empty ? 0.3f : float.Parse(str);
-        bgmVolume = volume;
+        bgmVolume = volumeSetting == string.Empty ? 0.3f : float.Parse(volumeSetting);
 
     }
 
@@ -97,11 +96,10 @@ public class AudioManager : MonoBehaviour
         // Keeps the manager, its sources and its clip cache across scene loads.
         DontDestroyOnLoad(gameObject);
 
-        var str = ChartManager.Instance.GetSetingValue("set_volume");
-        var volume = str == string.Empty ? 0.3f : float.Parse(str);
+        var volumeSetting = ChartManager.Instance.GetSetingValue("set_volume");
         // This sets bgmVolume only; asource.volume picks it up on the next AudioOpen or
         // SetAudioVolume.
-        bgmVolume = volume;
+        bgmVolume = volumeSetting == string.Empty ? 0.3f : float.Parse(volumeSetting);
     }
     private void OnRecely(AudioSource source)
     {

@@ -128,15 +128,13 @@ public class CharacterManager:MonoBehaviour
             return v1.UID == id;
         });
         // If no prefab has the UID, player is null and this line throws.
-        CharacterBase result = Instantiate(player.gameObject).GetComponent<CharacterBase>();
-        return result;
+        return Instantiate(player.gameObject).GetComponent<CharacterBase>();
     }
 
     public CharacterBase CreatePlayerByIndex(int index)
     {
         CharacterBase player = palyerPres[index];
-        CharacterBase result = Instantiate(player.gameObject).GetComponent<CharacterBase>();
-        return result;
+        return Instantiate(player.gameObject).GetComponent<CharacterBase>();
     }
 
     /// <summary>
@@ -159,8 +157,7 @@ public class CharacterManager:MonoBehaviour
 
     public int GetPlayerIndex(CharacterBase character)
     {
-        int idx= characters.IndexOf(character);
-        return idx;
+        return characters.IndexOf(character);
     }
 
     /// <summary>
@@ -197,7 +194,6 @@ public class CharacterManager:MonoBehaviour
 
         //当角色死亡时处于等待点则等待点复活角色
         onPlayerDeadEvent.Invoke();
-        int dead = Instance.GetPlayerIndex(role);
         // Only a gray death may be revived; a non-gray death skips both the revival check and the
         // dead list.
         if (isGray&&CheckPlayerRebrith(role))

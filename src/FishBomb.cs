@@ -47,7 +47,7 @@ public class FishBomb : MonoBehaviour
                 // Unparents the player so it no longer moves with the fish once it has left.
                 g.transform.SetParent(null);
                 // Replays the appear animation, then returns to idle 0.5 s later.
-                var idleState = skeletonAnimation.GotoAndPlayByFrame("fish_appear", 0,10);
+                skeletonAnimation.GotoAndPlayByFrame("fish_appear", 0,10);
 
                 StartCoroutine(HTimer.Timing(0.5f, () =>
                 {

@@ -204,9 +204,9 @@ public class PortalItem : TwinItem {
     /// </summary>
     /// <returns>The count.</returns>
     public override int UpdateCount() {
-        int tempNumber = base.UpdateCount();
+        int count = base.UpdateCount();
         // Maps a running item count to a pair number: 1 and 2 give 1, 3 and 4 give 2.
-        int newNumber = (tempNumber - 1) / 2 + 1;
+        int newNumber = (count - 1) / 2 + 1;
         number = newNumber;
 
         return newNumber;

@@ -492,8 +492,7 @@ public class PropChangeArithmetic : SceneItemBase {
     public bool TrueOrFalse(int up,int down,int left,int right) {
         // Each Judged call does its own grid lookup, so one match costs four lookups and the whole
         // PropsTraverse chain can cost dozens per block.
-        bool num = Judged(Vector2.up) == up && Judged(Vector2.down) == down && Judged(Vector2.left) == left && Judged(Vector2.right) == right;
-        return num;
+        return Judged(Vector2.up) == up && Judged(Vector2.down) == down && Judged(Vector2.left) == left && Judged(Vector2.right) == right;
     }
 
     public void PropHierarchy() {
