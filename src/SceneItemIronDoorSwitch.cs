@@ -81,52 +81,52 @@ public class SceneItemIronDoorSwitch : GroupSceneItem {
                 base.OnDragCreate ();
                 // Cells checked are the column to the left (y-1, y, y+1) and the column to the
                 // right (y-1, y, y+1), though doors go only at the two middle cells.
-                Vector2 posUpDoor = mScenePos + Vector2.left;
-                Vector2 posUpDown = mScenePos + Vector2.left + Vector2.up;
-                Vector2 posDownDoor = mScenePos + Vector2.left + Vector2.down;
-                Vector2 posDownLeft = mScenePos + Vector2.right;
-                Vector2 posDownRight = mScenePos + Vector2.right + Vector2.up;
-                Vector2 posDownUp = mScenePos + Vector2.right + Vector2.down;
-                MeshItem meshItemUpDoor = UIEditController.Instance.editMesh.FindMeshItem (posUpDoor);
-                MeshItem meshItemDownUp = UIEditController.Instance.editMesh.FindMeshItem (posUpDown);
-                MeshItem meshItemDownDown = UIEditController.Instance.editMesh.FindMeshItem (posDownDoor);
-                MeshItem meshItemDownLeft = UIEditController.Instance.editMesh.FindMeshItem (posDownLeft);
+                Vector2 posLeft = mScenePos + Vector2.left;
+                Vector2 posLeftUp = mScenePos + Vector2.left + Vector2.up;
+                Vector2 posLeftDown = mScenePos + Vector2.left + Vector2.down;
+                Vector2 posRight = mScenePos + Vector2.right;
+                Vector2 posRightUp = mScenePos + Vector2.right + Vector2.up;
+                Vector2 posRightDown = mScenePos + Vector2.right + Vector2.down;
+                MeshItem meshItemLeft = UIEditController.Instance.editMesh.FindMeshItem (posLeft);
+                MeshItem meshItemLeftUp = UIEditController.Instance.editMesh.FindMeshItem (posLeftUp);
+                MeshItem meshItemLeftDown = UIEditController.Instance.editMesh.FindMeshItem (posLeftDown);
+                MeshItem meshItemRight = UIEditController.Instance.editMesh.FindMeshItem (posRight);
 
-                MeshItem meshItemDownRight = UIEditController.Instance.editMesh.FindMeshItem (posDownRight);
-                MeshItem meshItemDownUp1 = UIEditController.Instance.editMesh.FindMeshItem (posDownUp);
+                MeshItem meshItemRightUp = UIEditController.Instance.editMesh.FindMeshItem (posRightUp);
+                MeshItem meshItemRightDown = UIEditController.Instance.editMesh.FindMeshItem (posRightDown);
                 //铁门
-                if (meshItemUpDoor && meshItemDownUp && meshItemDownDown && meshItemDownLeft && meshItemDownRight && meshItemDownUp1) {
-                        if (meshItemUpDoor.status == MeshItemStatus.Free &&
-                                meshItemDownDown.status == MeshItemStatus.Free &&
-                                meshItemDownUp.status == MeshItemStatus.Free &&
-                                meshItemDownLeft.status == MeshItemStatus.Free &&
-                                meshItemDownRight.status == MeshItemStatus.Free &&
-                                meshItemDownUp1.status == MeshItemStatus.Free) {
+                if (meshItemLeft && meshItemLeftUp && meshItemLeftDown && meshItemRight && meshItemRightUp && meshItemRightDown) {
+                        if (meshItemLeft.status == MeshItemStatus.Free &&
+                                meshItemLeftDown.status == MeshItemStatus.Free &&
+                                meshItemLeftUp.status == MeshItemStatus.Free &&
+                                meshItemRight.status == MeshItemStatus.Free &&
+                                meshItemRightUp.status == MeshItemStatus.Free &&
+                                meshItemRightDown.status == MeshItemStatus.Free) {
 
                                 //上门
-                                TwinItem otherTwinItem = GameObject.Instantiate (Resources.Load ("1207") as GameObject).GetComponent<TwinItem> ();
+                                TwinItem ironDoor = GameObject.Instantiate (Resources.Load ("1207") as GameObject).GetComponent<TwinItem> ();
                                 // Each door links back to this plate and shares its number and tip
                                 // colour so the pair reads as one group in the editor.
-                                otherTwinItem.otherTwinItem = this;
-                                otherTwinItem.number = number;
-                                otherTwinItem.tipColor = tipColor;
-                                otherTwinItem.SetPos (posUpDoor);
-                                otherTwinItem.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem.ID);
-                                UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem);
-                                groupOtherTwinItems.Add (otherTwinItem);
+                                ironDoor.otherTwinItem = this;
+                                ironDoor.number = number;
+                                ironDoor.tipColor = tipColor;
+                                ironDoor.SetPos (posLeft);
+                                ironDoor.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (ironDoor.ID);
+                                UIEditController.Instance.editMesh.PutSceneItem (ironDoor);
+                                groupOtherTwinItems.Add (ironDoor);
                                 // Stores the door position as "x-y" under the door's meta key; for
                                 // a door at (3, 5) this writes "3-5".
-                                PutItemMeta (otherTwinItem.metaKey, string.Empty + posUpDoor.x + "-" + posUpDoor.y);
+                                PutItemMeta (ironDoor.metaKey, string.Empty + posLeft.x + "-" + posLeft.y);
                                 //下门
-                                TwinItem otherTwinItem1 = GameObject.Instantiate (Resources.Load ("1208") as GameObject).GetComponent<TwinItem> ();
-                                otherTwinItem1.otherTwinItem = this;
-                                otherTwinItem1.number = number;
-                                otherTwinItem1.tipColor = tipColor;
-                                otherTwinItem1.SetPos (posDownLeft);
-                                otherTwinItem1.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem1.ID);
-                                UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem1);
-                                groupOtherTwinItems.Add (otherTwinItem1);
-                                PutItemMeta (otherTwinItem1.metaKey, string.Empty + posDownLeft.x + "-" + posDownLeft.y);
+                                TwinItem subIronDoor = GameObject.Instantiate (Resources.Load ("1208") as GameObject).GetComponent<TwinItem> ();
+                                subIronDoor.otherTwinItem = this;
+                                subIronDoor.number = number;
+                                subIronDoor.tipColor = tipColor;
+                                subIronDoor.SetPos (posRight);
+                                subIronDoor.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (subIronDoor.ID);
+                                UIEditController.Instance.editMesh.PutSceneItem (subIronDoor);
+                                groupOtherTwinItems.Add (subIronDoor);
+                                PutItemMeta (subIronDoor.metaKey, string.Empty + posRight.x + "-" + posRight.y);
 
                         } else {
                                 // Both failure paths remove the plate itself so no half-built

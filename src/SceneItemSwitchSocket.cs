@@ -61,58 +61,58 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                 base.OnDragCreate ();
                 // Doors go one cell up, two cells left and two cells right; the other cells only
                 // have to exist or be free.
-                Vector2 posUpDoor = mScenePos + Vector2.up;
-                Vector2 posLeftUp = mScenePos + Vector2.left;
-                Vector2 posDownLeft = mScenePos + Vector2.left * 2;
-                Vector2 posLeftDown = mScenePos + Vector2.left * 3;
-                Vector2 posDownRight = mScenePos + Vector2.right;
-                Vector2 posRightDown = mScenePos + Vector2.right * 2;
-                MeshItem meshItemUpDoor = UIEditController.Instance.editMesh.FindMeshItem (posUpDoor);
-                MeshItem meshItemLeftUp = UIEditController.Instance.editMesh.FindMeshItem (posLeftUp);
-                MeshItem meshItemDownLeft = UIEditController.Instance.editMesh.FindMeshItem (posDownLeft);
-                MeshItem meshItemLeftDown = UIEditController.Instance.editMesh.FindMeshItem (posLeftDown);
-                MeshItem meshItemDownRight = UIEditController.Instance.editMesh.FindMeshItem (posDownRight);
-                MeshItem meshItemSocketDownRight = UIEditController.Instance.editMesh.FindMeshItem (posRightDown);
-                if (meshItemLeftUp && meshItemUpDoor && meshItemDownLeft && meshItemLeftDown && meshItemDownRight && meshItemSocketDownRight) {
+                Vector2 posUp = mScenePos + Vector2.up;
+                Vector2 posLeft = mScenePos + Vector2.left;
+                Vector2 posLeft2 = mScenePos + Vector2.left * 2;
+                Vector2 posLeft3 = mScenePos + Vector2.left * 3;
+                Vector2 posRight = mScenePos + Vector2.right;
+                Vector2 posRight2 = mScenePos + Vector2.right * 2;
+                MeshItem meshItemUp = UIEditController.Instance.editMesh.FindMeshItem (posUp);
+                MeshItem meshItemLeft = UIEditController.Instance.editMesh.FindMeshItem (posLeft);
+                MeshItem meshItemLeft2 = UIEditController.Instance.editMesh.FindMeshItem (posLeft2);
+                MeshItem meshItemLeft3 = UIEditController.Instance.editMesh.FindMeshItem (posLeft3);
+                MeshItem meshItemRight = UIEditController.Instance.editMesh.FindMeshItem (posRight);
+                MeshItem meshItemRight2 = UIEditController.Instance.editMesh.FindMeshItem (posRight2);
+                if (meshItemLeft && meshItemUp && meshItemLeft2 && meshItemLeft3 && meshItemRight && meshItemRight2) {
                         // The cell directly to the left is only required to exist, not to be free.
-                        if (meshItemUpDoor.status == MeshItemStatus.Free &&
-                                meshItemDownLeft.status == MeshItemStatus.Free &&
-                                meshItemLeftDown.status == MeshItemStatus.Free &&
-                                meshItemDownRight.status == MeshItemStatus.Free &&
-                                meshItemSocketDownRight.status == MeshItemStatus.Free) {
+                        if (meshItemUp.status == MeshItemStatus.Free &&
+                                meshItemLeft2.status == MeshItemStatus.Free &&
+                                meshItemLeft3.status == MeshItemStatus.Free &&
+                                meshItemRight.status == MeshItemStatus.Free &&
+                                meshItemRight2.status == MeshItemStatus.Free) {
 
                                 //上门
-                                TwinItem otherTwinItem = GameObject.Instantiate (Resources.Load ("1204") as GameObject).GetComponent<TwinItem> ();
-                                otherTwinItem.otherTwinItem = this;
-                                otherTwinItem.number = number;
-                                otherTwinItem.tipColor = tipColor;
-                                otherTwinItem.SetPos (posUpDoor);
-                                otherTwinItem.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem.ID);
-                                UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem);
-                                groupOtherTwinItems.Add (otherTwinItem);
-                                PutItemMeta (otherTwinItem.metaKey, string.Empty + posUpDoor.x + "-" + posUpDoor.y);
+                                TwinItem upDoor = GameObject.Instantiate (Resources.Load ("1204") as GameObject).GetComponent<TwinItem> ();
+                                upDoor.otherTwinItem = this;
+                                upDoor.number = number;
+                                upDoor.tipColor = tipColor;
+                                upDoor.SetPos (posUp);
+                                upDoor.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (upDoor.ID);
+                                UIEditController.Instance.editMesh.PutSceneItem (upDoor);
+                                groupOtherTwinItems.Add (upDoor);
+                                PutItemMeta (upDoor.metaKey, string.Empty + posUp.x + "-" + posUp.y);
                                 //右门
-                                TwinItem otherTwinItem1 = GameObject.Instantiate (Resources.Load ("1205") as GameObject).GetComponent<TwinItem> ();
-                                otherTwinItem1.otherTwinItem = this;
-                                otherTwinItem1.number = number;
-                                otherTwinItem1.tipColor = tipColor;
+                                TwinItem leftDoor = GameObject.Instantiate (Resources.Load ("1205") as GameObject).GetComponent<TwinItem> ();
+                                leftDoor.otherTwinItem = this;
+                                leftDoor.number = number;
+                                leftDoor.tipColor = tipColor;
                                 // With the socket at (4, 2) this door lands at (2, 2) and the next
                                 // one at (6, 2).
-                                otherTwinItem1.SetPos (posDownLeft);
-                                otherTwinItem1.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem1.ID);
-                                groupOtherTwinItems.Add (otherTwinItem1);
-                                UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem1);
-                                PutItemMeta (otherTwinItem1.metaKey, string.Empty + posDownLeft.x + "-" + posDownLeft.y);
+                                leftDoor.SetPos (posLeft2);
+                                leftDoor.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (leftDoor.ID);
+                                groupOtherTwinItems.Add (leftDoor);
+                                UIEditController.Instance.editMesh.PutSceneItem (leftDoor);
+                                PutItemMeta (leftDoor.metaKey, string.Empty + posLeft2.x + "-" + posLeft2.y);
                                 //左门
-                                TwinItem otherTwinItem2 = GameObject.Instantiate (Resources.Load ("1206") as GameObject).GetComponent<TwinItem> ();
-                                otherTwinItem2.otherTwinItem = this;
-                                otherTwinItem2.number = number;
-                                otherTwinItem2.tipColor = tipColor;
-                                otherTwinItem2.SetPos (posRightDown);
-                                otherTwinItem2.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (otherTwinItem2.ID);
-                                UIEditController.Instance.editMesh.PutSceneItem (otherTwinItem2);
-                                groupOtherTwinItems.Add (otherTwinItem2);
-                                PutItemMeta (otherTwinItem2.metaKey, string.Empty + posRightDown.x + "-" + posRightDown.y);
+                                TwinItem rightDoor = GameObject.Instantiate (Resources.Load ("1206") as GameObject).GetComponent<TwinItem> ();
+                                rightDoor.otherTwinItem = this;
+                                rightDoor.number = number;
+                                rightDoor.tipColor = tipColor;
+                                rightDoor.SetPos (posRight2);
+                                rightDoor.SceneItemInfo = ChartManager.Instance.FindSceneItemChart (rightDoor.ID);
+                                UIEditController.Instance.editMesh.PutSceneItem (rightDoor);
+                                groupOtherTwinItems.Add (rightDoor);
+                                PutItemMeta (rightDoor.metaKey, string.Empty + posRight2.x + "-" + posRight2.y);
 
                         } else {
                                 Debug.LogError ("-------");
