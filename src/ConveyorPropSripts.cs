@@ -53,13 +53,13 @@ public class ConveyorPropSripts :ReceiverItemBase {
             if (k.CompareTag("Player")) {
                 // Any direction other than -1 is treated as moving right.
                 if (direction == -1) {
-                    SceneItemBase mOScenepBaseLeft = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.left);
-                    if (mOScenepBaseLeft == null || mOScenepBaseLeft.ID != ID) {
+                    SceneItemBase leftItem = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.left);
+                    if (leftItem == null || leftItem.ID != ID) {
                         k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 } else {
-                    SceneItemBase mOScenepBaseRight = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.right);
-                    if (mOScenepBaseRight == null || mOScenepBaseRight.ID != ID) {
+                    SceneItemBase rightItem = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.right);
+                    if (rightItem == null || rightItem.ID != ID) {
                         k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 }

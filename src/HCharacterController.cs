@@ -405,11 +405,11 @@ public class HCharacterController : MonoBehaviour {
         }
     }
 
-    public void StopAnimation(string name,uint mode)
+    public void StopAnimation(string name,uint frame)
     {
         if (currentState == null || currentState != skeletonAnimation.GetState(name))
         {
-            currentState = skeletonAnimation.GotoAndStopByFrame(name, mode);
+            currentState = skeletonAnimation.GotoAndStopByFrame(name, frame);
         }
     }
     /// <summary>

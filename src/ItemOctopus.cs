@@ -144,12 +144,12 @@ public class ItemOctopus : SceneItemBase, IBombListener
     /// </summary>
     void CheckIsBorder()
     {
-        var types = Physics2D.RaycastAll(point.transform.position, Vector2.down, 100);
-        if (types.Length == 0 || types[0].distance > 0.95f)
+        var hits = Physics2D.RaycastAll(point.transform.position, Vector2.down, 100);
+        if (hits.Length == 0 || hits[0].distance > 0.95f)
         {
-            for (int i = 0; i < types.Length; i++)
+            for (int i = 0; i < hits.Length; i++)
             {
-                if (types[i].collider.isTrigger && types[i].collider.gameObject.name != "Colliderbing")
+                if (hits[i].collider.isTrigger && hits[i].collider.gameObject.name != "Colliderbing")
                 {
                     return;
                 }

@@ -43,13 +43,13 @@ public class LaserItem : SceneItemBase
             // plus 0.16.
             if (hit2D.point == Vector2.zero)
             {
-                Vector3 tempPos = (-transform.up.normalized) * (rayLenght + 0.16f) + linePos.position;
+                Vector3 beamEnd = (-transform.up.normalized) * (rayLenght + 0.16f) + linePos.position;
 
                 // The beam particles are stretched to the measured length; 0.43 scales world
                 // length to particle scale.
-                partucles[0].transform.localScale = new Vector3(0.43f * Vector3.Distance(linePos.position, tempPos), 1, 1);
-                partucles[1].transform.localScale = new Vector3(0.43f * Vector3.Distance(linePos.position, tempPos), 1, 1);
-                partucles[2].transform.position = tempPos;
+                partucles[0].transform.localScale = new Vector3(0.43f * Vector3.Distance(linePos.position, beamEnd), 1, 1);
+                partucles[1].transform.localScale = new Vector3(0.43f * Vector3.Distance(linePos.position, beamEnd), 1, 1);
+                partucles[2].transform.position = beamEnd;
             }
             else
             {

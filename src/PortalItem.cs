@@ -167,14 +167,14 @@ public class PortalItem : TwinItem {
 
             //计算残余的序列号-获取所有当前ID的预制件，锁定序列号
             List<SceneItemBase> allitem = UIEditController.Instance.editMesh.GetAllSceneItem();
-            List<SceneItemBase> hasitem = allitem.FindAll((v1) => {
+            List<SceneItemBase> sameIdItems = allitem.FindAll((v1) => {
                 return v1.ID == ID;
             });
 
 
             // Items with this ID come in pairs, so the pair number is half the count plus one,
             // e.g. 4 existing gives 3.
-            int newNumber = hasitem == null ? 1 : hasitem.Count / 2 + 1;
+            int newNumber = sameIdItems == null ? 1 : sameIdItems.Count / 2 + 1;
 
 
 

@@ -364,8 +364,8 @@ public class PropChangeArithmetic : SceneItemBase {
             if (EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.down) != null) {
                 SceneItemBase item = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.down);
                 if (item.ID == ID) {
-                    PropChangeArithmetic local = item.GetComponent<PropChangeArithmetic>();
-                    VerticalGrassPieceType varticalGrassPieceColorType = local.verticalGrassPieceColorType;
+                    PropChangeArithmetic propChangeArithmetic = item.GetComponent<PropChangeArithmetic>();
+                    VerticalGrassPieceType varticalGrassPieceColorType = propChangeArithmetic.verticalGrassPieceColorType;
 
                     if (varticalGrassPieceColorType == VerticalGrassPieceType.DownmostStump) {
                         spriteRenderer.sprite = spriteDownmostStump;
@@ -498,12 +498,12 @@ public class PropChangeArithmetic : SceneItemBase {
     public void PropHierarchy() {
         float x = -mScenePos.x;
         float y = mScenePos.y;
-        float z = x + y - 200;
+        float order = x + y - 200;
         if (spriteRenderer!=null) {
             // The order is minus x plus y minus 200, so a block at (3, 5) gets 5 - 3 - 200 = -198.
             // int.Parse of the float's text only succeeds while the position is whole, so a
             // fractional position would throw here.
-            spriteRenderer.sortingOrder = int.Parse(z.ToString());
+            spriteRenderer.sortingOrder = int.Parse(order.ToString());
         }
     }
 }

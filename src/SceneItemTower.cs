@@ -32,22 +32,22 @@ public class SceneItemTower : SceneItemBase {
         /// Skips the shot when the neighbouring cell holds a solid, non-trigger collider with no
         /// Rigidbody2D, so arrows do not spawn inside walls.
         /// </summary>
-        private void Launch (int ldireciton) {
-                if (ldireciton == -1) {
-                        SceneItemBase one = EditMesh.Instance.GetSceneItemOne (Vector2.left + mScenePos);
-                        if (one != null && one.GetComponent<Rigidbody2D> () == null) {
+        private void Launch (int direction) {
+                if (direction == -1) {
+                        SceneItemBase leftItem = EditMesh.Instance.GetSceneItemOne (Vector2.left + mScenePos);
+                        if (leftItem != null && leftItem.GetComponent<Rigidbody2D> () == null) {
 
-                                Collider2D collider2D = one.GetComponent<Collider2D> ();
+                                Collider2D collider2D = leftItem.GetComponent<Collider2D> ();
                                 if (collider2D != null && !collider2D.isTrigger) {
                                         return;
                                 }
                         }
 
-                } else if (ldireciton == 1) {
-                        SceneItemBase SceneItemBase = EditMesh.Instance.GetSceneItemOne (Vector2.right + mScenePos);
-                        if (SceneItemBase != null && SceneItemBase.GetComponent<Rigidbody2D> () == null) {
+                } else if (direction == 1) {
+                        SceneItemBase rightItem = EditMesh.Instance.GetSceneItemOne (Vector2.right + mScenePos);
+                        if (rightItem != null && rightItem.GetComponent<Rigidbody2D> () == null) {
 
-                                Collider2D collider2D = SceneItemBase.GetComponent<Collider2D> ();
+                                Collider2D collider2D = rightItem.GetComponent<Collider2D> ();
                                 if (collider2D != null && !collider2D.isTrigger) {
                                         return;
                                 }
@@ -64,13 +64,13 @@ public class SceneItemTower : SceneItemBase {
                         arrowObj = GameObject.Instantiate (arrow).GetComponent<arrow1309> ();
                 }
 
-                if (ldireciton < 0) {
+                if (direction < 0) {
                         // Spawns half a cell to the firing side and 0.3 up.
                         arrowObj.transform.position = transform.position + new Vector3 (-0.5f, 0) + Vector3.up * 0.3f;
-                } else if (ldireciton > 0) {
+                } else if (direction > 0) {
                         arrowObj.transform.position = transform.position + new Vector3 (0.5f, 0) + Vector3.up * 0.3f;;
                 }
-                arrowObj.Launch (ldireciton, 8);
+                arrowObj.Launch (direction, 8);
                 // Every arrow is hidden and returned to the pool 3 seconds after firing, whether
                 // or not it hit anything.
                 StartCoroutine (HTimer.Timing (3f, () => {

@@ -191,13 +191,13 @@ public class SimplexChannel : SceneItemBase
             {
                 return;
             }
-            Vector2 target = c.GetComponentInChildren<Rigidbody2D>().velocity;
+            Vector2 velocity = c.GetComponentInChildren<Rigidbody2D>().velocity;
             if (c.layer == 11 || c.layer == 12
             || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (numup != 0 || numleft != 0)
                 {
-                    if (directionNum == 0 && target.y > 0)
+                    if (directionNum == 0 && velocity.y > 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
@@ -208,7 +208,7 @@ public class SimplexChannel : SceneItemBase
             {
                 // Moving left through a left-facing block makes every collider of this block
                 // passable at once, not only the one touched.
-                if (directionNum == 2 && target.x < 0)
+                if (directionNum == 2 && velocity.x < 0)
                 {
                     for (int j = 0; j < sceneItemCollider.Length; j++)
                     {
@@ -219,7 +219,7 @@ public class SimplexChannel : SceneItemBase
             if (c.layer == 11 || c.layer == 12
             || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
-                if (directionNum == 3 && target.x > 0)
+                if (directionNum == 3 && velocity.x > 0)
                 {
                     for (int j = 0; j < sceneItemCollider.Length; j++)
                     {
@@ -262,14 +262,14 @@ public class SimplexChannel : SceneItemBase
             {
                 //初始化
                 player = g.transform;
-                Vector2 target = g.GetComponentInChildren<Rigidbody2D>().velocity;
+                Vector2 velocity = g.GetComponentInChildren<Rigidbody2D>().velocity;
                
                 if (directionNum == 0)
                 {
                     // Setting isTrigger false makes the collider solid, and true lets bodies pass.
                     // A body that is falling or nearly still (vy ≤ 0.05) and above the top gets a
                     // solid floor, and the return skips the pass-through check below.
-                    if (target.y <= 0.05f)
+                    if (velocity.y <= 0.05f)
                     {
 
                         if (player.position.y > transform.position.y + 0.05f)
@@ -289,7 +289,7 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 1)
                 {
-                    if (target.y > 0 && player.position.y < transform.position.y + 0.05f)
+                    if (velocity.y > 0 && player.position.y < transform.position.y + 0.05f)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
@@ -300,13 +300,13 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 2)
                 {
-                    if (target.x > 0)
+                    if (velocity.x > 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
                     // A body with exactly zero horizontal speed gets a solid collider, which
                     // reopens when the contact ends.
-                    if (target.x == 0)
+                    if (velocity.x == 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                         sceneItemCollider[i].SetCollisonExitEvent(c =>
@@ -318,11 +318,11 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 3)
                 {
-                    if (target.x < 0)
+                    if (velocity.x < 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
-                    if (target.x == 0)
+                    if (velocity.x == 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                         sceneItemCollider[i].SetCollisonExitEvent(c =>

@@ -58,12 +58,12 @@ public class TwinItem : SceneItemBase
     public override void OnCreateEndAll()
     {
         base.OnCreateEndAll();
-        MetaValue m = sceneItemInfos.metas.Find(v1 => v1.tag == metaKey);
-        if (m != null)
+        MetaValue twinPosValue = sceneItemInfos.metas.Find(v1 => v1.tag == metaKey);
+        if (twinPosValue != null)
         {
             // Pairing is restored from the metaKey value; links are set both ways and the partner
             // takes this number and colour.
-            SceneItemBase item = UIEditController.Instance.editMesh.GetSceneItemOne(m.value + "");
+            SceneItemBase item = UIEditController.Instance.editMesh.GetSceneItemOne(twinPosValue.value + "");
             if (item != null)
             {
                 if (item is TwinItem)

@@ -41,10 +41,10 @@ public class UIControlWindow : HWindowBase
     /// </summary>
     public bool arrayEquals(int[] a1, int[] a2)
     {
-        bool can = true;
+        bool equal = true;
         if (a1.Length != a2.Length)
         {
-            can = false;
+            equal = false;
         }
         else
         {
@@ -52,13 +52,13 @@ public class UIControlWindow : HWindowBase
             {
                 if (a1[i] != a2[i])
                 {
-                    can = false;
+                    equal = false;
                     break;
                 }
             }
         }
 
-        return can;
+        return equal;
     }
 
 
