@@ -24,7 +24,7 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
     public Spine.Unity.SkeletonAnimation xskeletonAnimation;
     private CorpseFlowerState corpseFlowerState;
 
-    public CorpseFlowerState CorpseFlowerState1 {
+    public CorpseFlowerState FlowerState {
         get {
             return corpseFlowerState;
         }
@@ -83,14 +83,14 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
         attackCollider.SetTriggerEnterEvent((g) => {
             if (g.CompareTag("Player")) {
                 // Touching the flower kills the player in Idle or Attack.
-                if (CorpseFlowerState1 == CorpseFlowerState.Idle || CorpseFlowerState1 == CorpseFlowerState.Attack) {
+                if (FlowerState == CorpseFlowerState.Idle || FlowerState == CorpseFlowerState.Attack) {
                     g.GetComponent<CharacterBase>().PlayerDead();
                 }
 
                 var velocity = g.GetComponent<CharacterBase>().mHContoller.Velocity;
                 // A downward fall, faster down than sideways, during Muddle counts as a stomp.
-                if (CorpseFlowerState1 == CorpseFlowerState.Muddle && velocity.y < 0 && velocity.y < -Mathf.Abs(velocity.x)) {
-                    CorpseFlowerState1 = CorpseFlowerState.Trample1;
+                if (FlowerState == CorpseFlowerState.Muddle && velocity.y < 0 && velocity.y < -Mathf.Abs(velocity.x)) {
+                    FlowerState = CorpseFlowerState.Trample1;
                 }
             }
         });
@@ -99,10 +99,10 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
             if (g.CompareTag("Player")) {
                 // Attack only starts from Idle while the player has control, and returns to Idle
                 // after one second.
-                if (CorpseFlowerState1 == CorpseFlowerState.Idle && g.GetComponent<HCharacterController>().isCrtl) {
-                    CorpseFlowerState1 = CorpseFlowerState.Attack;
+                if (FlowerState == CorpseFlowerState.Idle && g.GetComponent<HCharacterController>().isCrtl) {
+                    FlowerState = CorpseFlowerState.Attack;
                     StartCoroutine(HTimer.Timing(1.0f, () => {
-                        CorpseFlowerState1 = CorpseFlowerState.Idle;
+                        FlowerState = CorpseFlowerState.Idle;
 
                     }));
 
@@ -118,7 +118,7 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
 
     public override void HoldOff() {
         base.HoldOff();
-        CorpseFlowerState1 = CorpseFlowerState.Idle;
+        FlowerState = CorpseFlowerState.Idle;
 
 
 
@@ -174,15 +174,15 @@ public class SceneItemCorpseFlower : SceneItemBase, IBombListener {
         //播放爆炸砸地上
 
         StopAllCoroutines();
-        CorpseFlowerState1 = CorpseFlowerState.Muddle;
+        FlowerState = CorpseFlowerState.Muddle;
         // After 2.5 s a stomp advances to Trample2; 0.5 s later the attack collider hides and the
         // flower returns to Idle.
         StartCoroutine(HTimer.Timing(2.5f, () => {
-            if (CorpseFlowerState1 == CorpseFlowerState.Trample1) {
-                CorpseFlowerState1 = CorpseFlowerState.Trample2;
+            if (FlowerState == CorpseFlowerState.Trample1) {
+                FlowerState = CorpseFlowerState.Trample2;
             }
             StartCoroutine(HTimer.Timing(0.5f, () => {
-                CorpseFlowerState1 = CorpseFlowerState.Idle;
+                FlowerState = CorpseFlowerState.Idle;
                 attackCollider.HideCollider();
 
             }));

@@ -91,13 +91,13 @@ public class ItemTests2
         Tap(host, "E");
         host.Execute("key D down");
         Until(host, () => Clip(flower) == "attack-begin");
-        Until(host, () => flower.CorpseFlowerState1 == SceneItemCorpseFlower.CorpseFlowerState.Attack);
+        Until(host, () => flower.FlowerState == SceneItemCorpseFlower.CorpseFlowerState.Attack);
         Assert.Equal("attack_attack", Clip(flower));
         Until(host, () => Dead(1));
         host.Execute("key D up");
         Assert.Same(Role(0), Manager.currentPlayer);
         host.Wait(1f);
-        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Idle, flower.CorpseFlowerState1);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Idle, flower.FlowerState);
     }
 
     [Fact]
@@ -108,9 +108,9 @@ public class ItemTests2
         flower.OnBombTrigger();
         Drop(host, 0, 8, 3.5f, 0.6f);
         Assert.False(Dead(0));
-        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample1, flower.CorpseFlowerState1);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample1, flower.FlowerState);
         host.Wait(2f);
-        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample2, flower.CorpseFlowerState1);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Trample2, flower.FlowerState);
         host.Wait(0.5f);
         Assert.False(flower.attackCollider.GetComponent<Collider2D>().enabled);
         Assert.False(Dead(0));
@@ -124,7 +124,7 @@ public class ItemTests2
         flower.OnBombTrigger();
         Drop(host, 0, 5, 2, 0.1f);
         Hold(host, "D", 1f);
-        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Muddle, flower.CorpseFlowerState1);
+        Assert.Equal(SceneItemCorpseFlower.CorpseFlowerState.Muddle, flower.FlowerState);
     }
 
     [Fact]
