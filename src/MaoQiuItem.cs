@@ -9,11 +9,11 @@ public class MaoQiuItem : SceneItemBase
 {
     public GameObject Center;
     public Transform root;
-    private GameObject ball;
+    private GameObject ballPrefab;
 
     private bool isNextToCore;
 
-    List<GameObject> gameObjects = new List<GameObject>();
+    List<GameObject> balls = new List<GameObject>();
     List<Vector3> originPos = new List<Vector3>();
 
     public int direction = -1;
@@ -23,7 +23,7 @@ public class MaoQiuItem : SceneItemBase
     protected override void Init()
     {
         base.Init();
-        ball = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
+        ballPrefab = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
     }
 
     public override void HoldOff()
@@ -69,24 +69,24 @@ public class MaoQiuItem : SceneItemBase
         if (!isHold)
         {
             root.Rotate(-direction * Vector3.back, speed * Time.deltaTime);
-            for (int i = 0; i < gameObjects.Count; i++)
+            for (int i = 0; i < balls.Count; i++)
             {
-                gameObjects[i].transform.Rotate(direction * Vector3.back * speed * Time.deltaTime, Space.Self);
+                balls[i].transform.Rotate(direction * Vector3.back * speed * Time.deltaTime, Space.Self);
 
                 // Each ball is pulled in to radius 0.5 and then eased back to its start spot; the
                 // isNextToCore flag is shared by all balls.
-                if (Vector3.Distance(gameObjects[i].transform.localPosition, Vector3.zero) > 0.6f && !isNextToCore)
+                if (Vector3.Distance(balls[i].transform.localPosition, Vector3.zero) > 0.6f && !isNextToCore)
                 {
-                    gameObjects[i].transform.localPosition = Vector3.Lerp(gameObjects[i].transform.localPosition, (gameObjects[i].transform.localPosition - Vector3.zero).normalized * 0.5f, Time.deltaTime * 1.2f);
+                    balls[i].transform.localPosition = Vector3.Lerp(balls[i].transform.localPosition, (balls[i].transform.localPosition - Vector3.zero).normalized * 0.5f, Time.deltaTime * 1.2f);
                 }
                 else
                 {
                     isNextToCore = true;
                 }
 
-                if (isNextToCore && Vector3.Distance(gameObjects[i].transform.localPosition, originPos[i]) > 0.1f)
+                if (isNextToCore && Vector3.Distance(balls[i].transform.localPosition, originPos[i]) > 0.1f)
                 {
-                    gameObjects[i].transform.localPosition = Vector3.Lerp(gameObjects[i].transform.localPosition, originPos[i], Time.deltaTime * 1.2f);
+                    balls[i].transform.localPosition = Vector3.Lerp(balls[i].transform.localPosition, originPos[i], Time.deltaTime * 1.2f);
                 }
                 else
                 {
@@ -102,24 +102,24 @@ public class MaoQiuItem : SceneItemBase
     /// </summary>
     public void ClearMQ()
     {
-        if (gameObjects.Count <= 0)
+        if (balls.Count <= 0)
             return;
 
         for (int i = 0; i < mqCount; i++)
         {
-            Destroy(gameObjects[i]);
+            Destroy(balls[i]);
         }
         originPos.Clear();
-        gameObjects.Clear();
+        balls.Clear();
     }
 
 
     public void CreateMq()
     {
-        ball = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
+        ballPrefab = AssetManager.Instance.LoadGameObject("Maoqiu", "Maoqiu");
         for (int i = 0; i < mqCount; i++)
         {
-            var mq = Instantiate(ball);
+            var mq = Instantiate(ballPrefab);
             mq.transform.SetParent(root);
             mq.transform.localPosition = Vector3.left * 2f;
             mq.transform.localRotation = Quaternion.identity;
@@ -133,7 +133,7 @@ public class MaoQiuItem : SceneItemBase
                 }
             });
             originPos.Add(mq.transform.localPosition);
-            gameObjects.Add(mq);
+            balls.Add(mq);
         }
     }
 

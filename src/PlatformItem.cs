@@ -36,13 +36,13 @@ public class PlatformItem : SceneItemBase
         if (!other.CompareTag("PlatformItem") && isMove)
         {
             Vector2 start = transform.position;
-            Vector2 dire = VectorNormalize(start, other.transform.position);
-            if (dire == direction)
+            Vector2 towardOther = VectorNormalize(start, other.transform.position);
+            if (towardOther == direction)
             {
                 direction = -direction;
-                Vector2 a = endPos;
+                Vector2 oldEnd = endPos;
                 endPos = startPos;
-                startPos = a;
+                startPos = oldEnd;
                 OnTransferDirection(direction);
             }
             OnPlayerTouch(other);
@@ -138,18 +138,18 @@ public class PlatformItem : SceneItemBase
         }
     }
 
-    Vector2 GetDirection(float fl)
+    Vector2 GetDirection(float directionValue)
     {
-        Vector2 v2 = Vector2.left;
+        Vector2 result = Vector2.left;
         // Any value outside 0 to 3 falls back to left.
-        switch ((int)fl)
+        switch ((int)directionValue)
         {
-            case 0: v2 = Vector2.up; break;
-            case 1: v2 = Vector2.down; break;
-            case 2: v2 = Vector2.left; break;
-            case 3: v2 = Vector2.right; break;
+            case 0: result = Vector2.up; break;
+            case 1: result = Vector2.down; break;
+            case 2: result = Vector2.left; break;
+            case 3: result = Vector2.right; break;
         }
-        return v2;
+        return result;
     }
 
     /// <summary>
@@ -158,17 +158,17 @@ public class PlatformItem : SceneItemBase
     /// </summary>
     Vector3 VectorNormalize(Vector3 start, Vector3 end)
     {
-        Vector3 vV3 = end - start;
-        Vector3 s = Vector3.zero;
+        Vector3 offset = end - start;
+        Vector3 unit = Vector3.zero;
 
         if (direction.x == 0)
         {
-            s = vV3.y > 0 ? Vector3.up : Vector3.down;
+            unit = offset.y > 0 ? Vector3.up : Vector3.down;
         }
         else
         {
-            s = vV3.x > 0 ? Vector3.right : Vector3.left;
+            unit = offset.x > 0 ? Vector3.right : Vector3.left;
         }
-        return s;
+        return unit;
     }
 }

@@ -9,7 +9,7 @@ public class SimplexChannelSripts : SceneItemBase {
 	// 触发器
 	SceneItemCollider simplexChannelTrigger;
 	SceneItemCollider simplexChannelCollison;
-	Collider2D colliders;
+	Collider2D channelCollider;
 
 	/// <summary>
 	/// Passage direction 0 to 3, set from the "choice_bricktype" parameter; it also picks the icon
@@ -21,7 +21,7 @@ public class SimplexChannelSripts : SceneItemBase {
     /// Maps each body now passing through to the layer it had before, so the exit event can put it
     /// back.
     /// </summary>
-    Dictionary<GameObject, int> dictionary = new Dictionary<GameObject, int>();
+    Dictionary<GameObject, int> savedLayers = new Dictionary<GameObject, int>();
     Dictionary<GameObject, int> simplexChannelDictionary = new Dictionary<GameObject, int>();
 
     protected override void Init () {
@@ -44,7 +44,7 @@ public class SimplexChannelSripts : SceneItemBase {
 		imageIcon = transform.Find ("simplexChannelCollison").transform;
 		simplexChannelTrigger =transform.Find("simplexChannelCollison/simplexChannelTrigger").GetComponent<SceneItemCollider>();
 		simplexChannelCollison = transform.Find("simplexChannelCollison/SimplexChannelCollison").GetComponent<SceneItemCollider>();
-		colliders = simplexChannelCollison.transform.GetComponent<Collider2D>();
+		channelCollider = simplexChannelCollison.transform.GetComponent<Collider2D>();
 
         TriggerSimplexChannel ();
 		CollisonSimplexChannel ();
@@ -69,7 +69,7 @@ public class SimplexChannelSripts : SceneItemBase {
 							return;
 						}
                         // The body's layer is kept until it leaves the zone, which restores and removes it.
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                         simplexChannelCollison.gameObject.layer = 10;
 						break;
@@ -78,7 +78,7 @@ public class SimplexChannelSripts : SceneItemBase {
 						{
 							return;
 						}
-						dictionary.Add(a.gameObject, a.layer);
+						savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                         simplexChannelCollison.gameObject.layer = 10;
                         break;
@@ -89,7 +89,7 @@ public class SimplexChannelSripts : SceneItemBase {
 						{
 							return;
 						}
-                        dictionary.Add(a.gameObject,a.layer);
+                        savedLayers.Add(a.gameObject,a.layer);
                         a.layer = 13;
                         simplexChannelCollison.gameObject.layer = 10;
                         break;
@@ -98,7 +98,7 @@ public class SimplexChannelSripts : SceneItemBase {
 						{
 							return;
 						}
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                         simplexChannelCollison.gameObject.layer = 10;
                         break;
@@ -110,10 +110,10 @@ public class SimplexChannelSripts : SceneItemBase {
 	void CollisonSimplexChannel(){
 		System.Action<GameObject> restore = (a) =>
         {
-			if (dictionary.ContainsKey(a))
+			if (savedLayers.ContainsKey(a))
             {
-				a.layer = dictionary[a];
-				dictionary.Remove(a);
+				a.layer = savedLayers[a];
+				savedLayers.Remove(a);
 			}
 		};
 		simplexChannelCollison.SetCollisonExitEvent(restore);

@@ -34,7 +34,7 @@ public class UIControlWindow : HWindowBase
     private int[] selfui; //自定义UI
 
     private bool isjumptrue = true;
-    private bool isTrue = true;
+    private bool canRestart = true;
 
     /// <summary>
     /// True only when both arrays have the same length and equal elements in order.
@@ -288,16 +288,16 @@ public class UIControlWindow : HWindowBase
     /// </summary>
     public void RestartGame()
     {
-        if (isTrue == true)
+        if (canRestart == true)
         {
-            isTrue = false;
-            // Clean-up runs before StartGame, which runs 1 s later under the curtain; isTrue
+            canRestart = false;
+            // Clean-up runs before StartGame, which runs 1 s later under the curtain; canRestart
             // blocks a second restart until then.
             CharacterManager.Instance.DestroyPlayers();
             EditMesh.Instance.ShutDownPhysics();
             InitGame.Instance.GameOver();
             ShowMaskCurtain();
-            StartCoroutine(HTimer.Timing(1, () => { InitGame.Instance.StartGame(); isTrue = true; }));
+            StartCoroutine(HTimer.Timing(1, () => { InitGame.Instance.StartGame(); canRestart = true; }));
             Refresh_text_skillCount();
         }
     }

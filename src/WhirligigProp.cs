@@ -31,7 +31,7 @@ public class WhirligigProp : ReceiverItemBase
 
 	bool isRotate = false;
 
-	Dictionary<GameObject, int> dictionary = new Dictionary<GameObject, int>();
+	Dictionary<GameObject, int> savedLayers = new Dictionary<GameObject, int>();
 	Vector3 plankSize=Vector3.one;
 
 	void Update () {
@@ -85,7 +85,7 @@ public class WhirligigProp : ReceiverItemBase
                     {
                         // Add throws if the body is already recorded, for example when the stay
                         // event fires again on the next frame.
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                     }
                 }
@@ -111,7 +111,7 @@ public class WhirligigProp : ReceiverItemBase
                     }
                     if (a.transform.position.y < itemCollider.transform.position.y)
                     {
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                     }
 
@@ -130,10 +130,10 @@ public class WhirligigProp : ReceiverItemBase
            if ((b.GetComponent<Rigidbody2D>() != null))
             {
                 b.transform.SetParent(null);
-                if (dictionary.ContainsKey(b))
+                if (savedLayers.ContainsKey(b))
                 {
-                    b.layer = dictionary[b];
-                    dictionary.Remove(b);
+                    b.layer = savedLayers[b];
+                    savedLayers.Remove(b);
                 }
                 // A child count of 1 means only the plank is left under its holder, so the plank
                 // goes back to being passable.
@@ -149,11 +149,11 @@ public class WhirligigProp : ReceiverItemBase
         triggerCollider.SetTriggerEnterEvent(c => {
             if ((c.GetComponent<Rigidbody2D>() != null))
             {
-				Vector2 a = c.GetComponentInChildren<Rigidbody2D>().velocity;
+				Vector2 velocity = c.GetComponentInChildren<Rigidbody2D>().velocity;
 
                 // Drops a falling rider off the plank when it reaches this trigger, if one is
                 // still carried.
-                if (itemCollider.transform.parent.childCount!=1&&a.y < 0.05f)
+                if (itemCollider.transform.parent.childCount!=1&&velocity.y < 0.05f)
                 {
                     triggerNumber = 1;
                     c.transform.SetParent(null);
@@ -222,17 +222,17 @@ public class WhirligigProp : ReceiverItemBase
 		centralPoint = AssetManager.Instance.LoadGameObject ("CentralPoint", "CentralPoint");
         for (int i = 0; i < plankCount; i++)
         {
-			GameObject centralPoints=Instantiate (centralPoint);
-			centralPoints.transform.SetParent (root);
+			GameObject holder=Instantiate (centralPoint);
+			holder.transform.SetParent (root);
 			// Each holder starts a cord length above the centre and is then turned into its slot.
-			centralPoints.transform.localPosition = Vector3.up * cordSize;
-            LuaUIItem luaUIItem = centralPoints.transform.GetComponent<LuaUIItem>();
+			holder.transform.localPosition = Vector3.up * cordSize;
+            LuaUIItem luaUIItem = holder.transform.GetComponent<LuaUIItem>();
             Transform plank = luaUIItem.GetItem("1").transform;
             plank.localScale = plankSize;
 			plankTransform.Add (plank);
 			lineRenderer.Add (plank.GetComponent<LineRenderer>());
 
-			centralPoints.transform.RotateAround(transform.localPosition, Vector3.back, 360f / plankCount * (i + 1));
+			holder.transform.RotateAround(transform.localPosition, Vector3.back, 360f / plankCount * (i + 1));
 
             // 碰撞器
             SpinningMethod (plank.GetComponent<SceneItemCollider>(), plank.GetChild(1).GetComponent<SceneItemCollider>(), plank.GetChild(2).GetComponent<SceneItemCollider>());
@@ -242,13 +242,13 @@ public class WhirligigProp : ReceiverItemBase
 
 			// 调整角度
 			if(plankCount==3){
-				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-holder.transform.eulerAngles.z);
 			}
 			if(plankCount==4){
-				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-holder.transform.eulerAngles.z);
 			}
 
-			gameObjectsProp.Add(centralPoints);
+			gameObjectsProp.Add(holder);
 		}
 		
 	}
