@@ -246,7 +246,7 @@ public class UIControlWindow : HWindowBase
     public void AddToggleItem(RoleInfo info)
     {
         var item = Instantiate(toggleItem, toggles_Content.transform).GetComponent<UISelectPlayerItem>();
-        item.GetComponent<UISelectPlayerItem>().SetImage(info);
+        item.SetImage(info);
         Refresh_text_skillCount();
     }
 
