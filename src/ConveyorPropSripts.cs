@@ -53,13 +53,13 @@ public class ConveyorPropSripts :ReceiverItemBase {
             if (k.CompareTag("Player")) {
                 // Any direction other than -1 is treated as moving right.
                 if (direction == -1) {
-                    SceneItemBase mOScenepBaseLeft = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.left);
-                    if (mOScenepBaseLeft == null || mOScenepBaseLeft.ID != ID) {
+                    SceneItemBase leftItem = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.left);
+                    if (leftItem == null || leftItem.ID != ID) {
                         k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 } else {
-                    SceneItemBase mOScenepBaseRight = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.right);
-                    if (mOScenepBaseRight == null || mOScenepBaseRight.ID != ID) {
+                    SceneItemBase rightItem = EditMesh.Instance.GetSceneItemOne(mScenePos + Vector2.right);
+                    if (rightItem == null || rightItem.ID != ID) {
                         k.GetComponent<CharacterBase>().mHContoller.isPlayMoveAnimation = true;
                     }
                 }
@@ -101,14 +101,14 @@ public class ConveyorPropSripts :ReceiverItemBase {
 
         }
     }
-    void KinematicVelocity(float num) {
-        speed = num;
+    void KinematicVelocity(float newSpeed) {
+        speed = newSpeed;
         // The animation plays at normal rate when speed is 3. Speed 2 gives a timeScale of about
         // 0.67, and speed 0 stops it.
         hSkeletonAnimation.GetComponent<SkeletonAnimation>().timeScale = speed/3;
     }
-    void MovingDirection(int num) {
-        direction = num;
+    void MovingDirection(int newDirection) {
+        direction = newDirection;
         Debug.Log(direction);
         // The skeleton is flipped only for direction 1.
         hSkeletonAnimation.FlipX = direction == 1;

@@ -36,13 +36,13 @@ public class PlatformItem : SceneItemBase
         if (!other.CompareTag("PlatformItem") && isMove)
         {
             Vector2 start = transform.position;
-            Vector2 dire = VectorNormalize(start, other.transform.position);
-            if (dire == direction)
+            Vector2 towardOther = VectorNormalize(start, other.transform.position);
+            if (towardOther == direction)
             {
                 direction = -direction;
-                Vector2 a = endPos;
+                Vector2 oldEnd = endPos;
                 endPos = startPos;
-                startPos = a;
+                startPos = oldEnd;
                 OnTransferDirection(direction);
             }
             OnPlayerTouch(other);
@@ -117,39 +117,39 @@ public class PlatformItem : SceneItemBase
     protected override void UpdateParameter(List<MetaValue> values)
     {
         base.UpdateParameter(values);
-        MetaValue meta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
-        if (meta != null)
+        MetaValue directionMeta = values.Find((v1) => { return v1.tag == "toggle_direction"; });
+        if (directionMeta != null)
         {
-            direction = GetDirection(float.Parse(meta.value));
+            direction = GetDirection(float.Parse(directionMeta.value));
             defaultDirection = direction;
         }
-        MetaValue meta1 = values.Find((v1) => { return v1.tag == "toggle_speed"; });
-        if (meta1 != null)
+        MetaValue speedMeta = values.Find((v1) => { return v1.tag == "toggle_speed"; });
+        if (speedMeta != null)
         {
-            speed = float.Parse(meta1.value);
+            speed = float.Parse(speedMeta.value);
         }
-        MetaValue meta2 = values.Find((v1) => { return v1.tag == "slider_move"; });
-        if (meta2 != null)
+        MetaValue moveMeta = values.Find((v1) => { return v1.tag == "slider_move"; });
+        if (moveMeta != null)
         {
-            moveRange = float.Parse(meta2.value);
+            moveRange = float.Parse(moveMeta.value);
             // endPos uses defaultDirection, so it matches the direction only when the direction
             // value comes in the same call or earlier.
             endPos = defaultDirection * moveRange + mScenePos;
         }
     }
 
-    Vector2 GetDirection(float fl)
+    Vector2 GetDirection(float directionValue)
     {
-        Vector2 v2 = Vector2.left;
+        Vector2 result = Vector2.left;
         // Any value outside 0 to 3 falls back to left.
-        switch ((int)fl)
+        switch ((int)directionValue)
         {
-            case 0: v2 = Vector2.up; break;
-            case 1: v2 = Vector2.down; break;
-            case 2: v2 = Vector2.left; break;
-            case 3: v2 = Vector2.right; break;
+            case 0: result = Vector2.up; break;
+            case 1: result = Vector2.down; break;
+            case 2: result = Vector2.left; break;
+            case 3: result = Vector2.right; break;
         }
-        return v2;
+        return result;
     }
 
     /// <summary>
@@ -158,17 +158,17 @@ public class PlatformItem : SceneItemBase
     /// </summary>
     Vector3 VectorNormalize(Vector3 start, Vector3 end)
     {
-        Vector3 vV3 = end - start;
-        Vector3 s = Vector3.zero;
+        Vector3 offset = end - start;
+        Vector3 unit = Vector3.zero;
 
         if (direction.x == 0)
         {
-            s = vV3.y > 0 ? Vector3.up : Vector3.down;
+            unit = offset.y > 0 ? Vector3.up : Vector3.down;
         }
         else
         {
-            s = vV3.x > 0 ? Vector3.right : Vector3.left;
+            unit = offset.x > 0 ? Vector3.right : Vector3.left;
         }
-        return s;
+        return unit;
     }
 }

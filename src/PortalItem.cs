@@ -167,14 +167,14 @@ public class PortalItem : TwinItem {
 
             //计算残余的序列号-获取所有当前ID的预制件，锁定序列号
             List<SceneItemBase> allitem = UIEditController.Instance.editMesh.GetAllSceneItem();
-            List<SceneItemBase> hasitem = allitem.FindAll((v1) => {
+            List<SceneItemBase> sameIdItems = allitem.FindAll((v1) => {
                 return v1.ID == ID;
             });
 
 
             // Items with this ID come in pairs, so the pair number is half the count plus one,
             // e.g. 4 existing gives 3.
-            int newNumber = hasitem == null ? 1 : hasitem.Count / 2 + 1;
+            int newNumber = sameIdItems == null ? 1 : sameIdItems.Count / 2 + 1;
 
 
 
@@ -204,9 +204,9 @@ public class PortalItem : TwinItem {
     /// </summary>
     /// <returns>The count.</returns>
     public override int UpdateCount() {
-        int tempNumber = base.UpdateCount();
+        int count = base.UpdateCount();
         // Maps a running item count to a pair number: 1 and 2 give 1, 3 and 4 give 2.
-        int newNumber = (tempNumber - 1) / 2 + 1;
+        int newNumber = (count - 1) / 2 + 1;
         number = newNumber;
 
         return newNumber;

@@ -75,16 +75,16 @@ public class SimplexChannel : SceneItemBase
     /// <summary>
     /// 用于控制方向的方法
     /// </summary>
-    /// <param name="num">
+    /// <param name="direction">
     /// 0代表朝上方向
     /// 1代表朝下方向
     /// 2代表朝左方向
     /// 3代表朝右方向
     /// </param>
-    void StopDirection(int num)
+    void StopDirection(int direction)
     {
-        directionNum = num;
-        switch (num)
+        directionNum = direction;
+        switch (direction)
         {
             case 0:
                 // The icon's rotation shows the allowed direction: 0° up, 180° down, 90° left,
@@ -130,7 +130,7 @@ public class SimplexChannel : SceneItemBase
         //检测
         sceneItemCollider[i].SetCollisonStayEvent(k =>
         {
-            if (k.layer == 12 || k.layer == 8
+            if (k.layer == 12 || k.layer == (int)LayerType.CharacterClip
             || k.layer == 13)
             {
                 if (directionNum == 2 || directionNum == 3)
@@ -191,24 +191,24 @@ public class SimplexChannel : SceneItemBase
             {
                 return;
             }
-            Vector2 target = c.GetComponentInChildren<Rigidbody2D>().velocity;
+            Vector2 velocity = c.GetComponentInChildren<Rigidbody2D>().velocity;
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (numup != 0 || numleft != 0)
                 {
-                    if (directionNum == 0 && target.y > 0)
+                    if (directionNum == 0 && velocity.y > 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
                 }
             }
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 // Moving left through a left-facing block makes every collider of this block
                 // passable at once, not only the one touched.
-                if (directionNum == 2 && target.x < 0)
+                if (directionNum == 2 && velocity.x < 0)
                 {
                     for (int j = 0; j < sceneItemCollider.Length; j++)
                     {
@@ -217,9 +217,9 @@ public class SimplexChannel : SceneItemBase
                 }
             }
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
-                if (directionNum == 3 && target.x > 0)
+                if (directionNum == 3 && velocity.x > 0)
                 {
                     for (int j = 0; j < sceneItemCollider.Length; j++)
                     {
@@ -231,7 +231,7 @@ public class SimplexChannel : SceneItemBase
         triggerExit += c =>
         {
             if (c.layer == 11 || c.layer == 12
-            || c.layer == 8 || c.layer == 13)
+            || c.layer == (int)LayerType.CharacterClip || c.layer == 13)
             {
                 if (numup != 0 || numleft != 0)
                 {
@@ -258,18 +258,18 @@ public class SimplexChannel : SceneItemBase
             }
             if (g.GetComponentInChildren<Rigidbody2D>() != null
             && g.layer == 11 || g.layer == 12
-            || g.layer == 8 || g.layer == 13)
+            || g.layer == (int)LayerType.CharacterClip || g.layer == 13)
             {
                 //初始化
                 player = g.transform;
-                Vector2 target = g.GetComponentInChildren<Rigidbody2D>().velocity;
+                Vector2 velocity = g.GetComponentInChildren<Rigidbody2D>().velocity;
                
                 if (directionNum == 0)
                 {
                     // Setting isTrigger false makes the collider solid, and true lets bodies pass.
                     // A body that is falling or nearly still (vy ≤ 0.05) and above the top gets a
                     // solid floor, and the return skips the pass-through check below.
-                    if (target.y <= 0.05f)
+                    if (velocity.y <= 0.05f)
                     {
 
                         if (player.position.y > transform.position.y + 0.05f)
@@ -289,7 +289,7 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 1)
                 {
-                    if (target.y > 0 && player.position.y < transform.position.y + 0.05f)
+                    if (velocity.y > 0 && player.position.y < transform.position.y + 0.05f)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
@@ -300,13 +300,13 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 2)
                 {
-                    if (target.x > 0)
+                    if (velocity.x > 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
                     // A body with exactly zero horizontal speed gets a solid collider, which
                     // reopens when the contact ends.
-                    if (target.x == 0)
+                    if (velocity.x == 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                         sceneItemCollider[i].SetCollisonExitEvent(c =>
@@ -318,11 +318,11 @@ public class SimplexChannel : SceneItemBase
                 }
                 else if (directionNum == 3)
                 {
-                    if (target.x < 0)
+                    if (velocity.x < 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                     }
-                    if (target.x == 0)
+                    if (velocity.x == 0)
                     {
                         simplexChannelCollison[i].isTrigger = false;
                         sceneItemCollider[i].SetCollisonExitEvent(c =>

@@ -34,17 +34,17 @@ public class UIControlWindow : HWindowBase
     private int[] selfui; //自定义UI
 
     private bool isjumptrue = true;
-    private bool isTrue = true;
+    private bool canRestart = true;
 
     /// <summary>
     /// True only when both arrays have the same length and equal elements in order.
     /// </summary>
     public bool arrayEquals(int[] a1, int[] a2)
     {
-        bool can = true;
+        bool equal = true;
         if (a1.Length != a2.Length)
         {
-            can = false;
+            equal = false;
         }
         else
         {
@@ -52,13 +52,13 @@ public class UIControlWindow : HWindowBase
             {
                 if (a1[i] != a2[i])
                 {
-                    can = false;
+                    equal = false;
                     break;
                 }
             }
         }
 
-        return can;
+        return equal;
     }
 
 
@@ -246,7 +246,7 @@ public class UIControlWindow : HWindowBase
     public void AddToggleItem(RoleInfo info)
     {
         var item = Instantiate(toggleItem, toggles_Content.transform).GetComponent<UISelectPlayerItem>();
-        item.GetComponent<UISelectPlayerItem>().SetImage(info);
+        item.SetImage(info);
         Refresh_text_skillCount();
     }
 
@@ -288,16 +288,16 @@ public class UIControlWindow : HWindowBase
     /// </summary>
     public void RestartGame()
     {
-        if (isTrue == true)
+        if (canRestart == true)
         {
-            isTrue = false;
-            // Clean-up runs before StartGame, which runs 1 s later under the curtain; isTrue
+            canRestart = false;
+            // Clean-up runs before StartGame, which runs 1 s later under the curtain; canRestart
             // blocks a second restart until then.
             CharacterManager.Instance.DestroyPlayers();
             EditMesh.Instance.ShutDownPhysics();
             InitGame.Instance.GameOver();
             ShowMaskCurtain();
-            StartCoroutine(HTimer.Timing(1, () => { InitGame.Instance.StartGame(); isTrue = true; }));
+            StartCoroutine(HTimer.Timing(1, () => { InitGame.Instance.StartGame(); canRestart = true; }));
             Refresh_text_skillCount();
         }
     }

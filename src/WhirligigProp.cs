@@ -31,7 +31,7 @@ public class WhirligigProp : ReceiverItemBase
 
 	bool isRotate = false;
 
-	Dictionary<GameObject, int> dictionary = new Dictionary<GameObject, int>();
+	Dictionary<GameObject, int> savedLayers = new Dictionary<GameObject, int>();
 	Vector3 plankSize=Vector3.one;
 
 	void Update () {
@@ -41,8 +41,8 @@ public class WhirligigProp : ReceiverItemBase
 			{
 				// Orbiting around the centre and then spinning back by the same angle keeps each
 				// plank level while it circles.
-				plankTransform[i].parent.RotateAround(centralPointTransform.position, (float)-whirligigPropDirection * Vector3.back, whirligigPropSpeed * Time.deltaTime);
-				plankTransform[i].parent.Rotate((float)-whirligigPropDirection * Vector3.forward,whirligigPropSpeed*Time.deltaTime);
+				plankTransform[i].parent.RotateAround(centralPointTransform.position, -whirligigPropDirection * Vector3.back, whirligigPropSpeed * Time.deltaTime);
+				plankTransform[i].parent.Rotate(-whirligigPropDirection * Vector3.forward,whirligigPropSpeed*Time.deltaTime);
 				lineRenderer[i].SetPosition(0, centralPointTransform.position);
 				lineRenderer[i].SetPosition(1, plankTransform[i].position);
 			}
@@ -65,7 +65,7 @@ public class WhirligigProp : ReceiverItemBase
             if ((a.GetComponent<Rigidbody2D>() != null))
             {
                 // Only bodies on layers 8, 11 and 12 are handled.
-                if (a.layer==11| a.layer == 12 | a.layer == 8)
+                if (a.layer==11| a.layer == 12 | a.layer == (int)LayerType.CharacterClip)
                 {
                     if(a.GetComponent<Rigidbody2D>().velocity.y <= 0.05f)
                     {
@@ -85,7 +85,7 @@ public class WhirligigProp : ReceiverItemBase
                     {
                         // Add throws if the body is already recorded, for example when the stay
                         // event fires again on the next frame.
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                     }
                 }
@@ -95,7 +95,7 @@ public class WhirligigProp : ReceiverItemBase
        {
             if ((a.GetComponent<Rigidbody2D>() != null))
             {
-                if (a.layer == 11 | a.layer == 12 | a.layer == 8)
+                if (a.layer == 11 | a.layer == 12 | a.layer == (int)LayerType.CharacterClip)
                 {
                     Vector2 velocity = a.GetComponent<Rigidbody2D>().velocity;
                     if (triggerNumber == 0)
@@ -111,7 +111,7 @@ public class WhirligigProp : ReceiverItemBase
                     }
                     if (a.transform.position.y < itemCollider.transform.position.y)
                     {
-                        dictionary.Add(a.gameObject, a.layer);
+                        savedLayers.Add(a.gameObject, a.layer);
                         a.layer = 13;
                     }
 
@@ -130,10 +130,10 @@ public class WhirligigProp : ReceiverItemBase
            if ((b.GetComponent<Rigidbody2D>() != null))
             {
                 b.transform.SetParent(null);
-                if (dictionary.ContainsKey(b))
+                if (savedLayers.ContainsKey(b))
                 {
-                    b.layer = dictionary[b];
-                    dictionary.Remove(b);
+                    b.layer = savedLayers[b];
+                    savedLayers.Remove(b);
                 }
                 // A child count of 1 means only the plank is left under its holder, so the plank
                 // goes back to being passable.
@@ -149,11 +149,11 @@ public class WhirligigProp : ReceiverItemBase
         triggerCollider.SetTriggerEnterEvent(c => {
             if ((c.GetComponent<Rigidbody2D>() != null))
             {
-				Vector2 a = c.GetComponentInChildren<Rigidbody2D>().velocity;
+				Vector2 velocity = c.GetComponentInChildren<Rigidbody2D>().velocity;
 
                 // Drops a falling rider off the plank when it reaches this trigger, if one is
                 // still carried.
-                if (itemCollider.transform.parent.childCount!=1&&a.y < 0.05f)
+                if (itemCollider.transform.parent.childCount!=1&&velocity.y < 0.05f)
                 {
                     triggerNumber = 1;
                     c.transform.SetParent(null);
@@ -171,13 +171,13 @@ public class WhirligigProp : ReceiverItemBase
 		
 		base.UpdateParameter(values);
 
-		var z=values.Find(v1=>v1.tag=="select_number");
-		if(z!=null)
+		var numberValue=values.Find(v1=>v1.tag=="select_number");
+		if(numberValue!=null)
 		{
 			// Plank count must be set before rebuilding; the planks are always rebuilt, even
 			// without a count.
 			ClearProp();
-			plankCount = int.Parse(z.value);
+			plankCount = int.Parse(numberValue.value);
 			CreateProp();
 		}
 		else
@@ -186,31 +186,31 @@ public class WhirligigProp : ReceiverItemBase
 			CreateProp();
 		}
 
-		var zz=values.Find(v1=>v1.tag=="select_speed");
+		var speedValue=values.Find(v1=>v1.tag=="select_speed");
 
-		if(zz!=null)
+		if(speedValue!=null)
 		{
-			whirligigPropSpeed =int.Parse(zz.value);
+			whirligigPropSpeed =int.Parse(speedValue.value);
 		}
 
-		var zzz=values.Find(v1=>v1.tag=="choice_direction");
-		if(zzz!=null)
+		var directionValue=values.Find(v1=>v1.tag=="choice_direction");
+		if(directionValue!=null)
 		{
-			whirligigPropDirection =int.Parse(zzz.value);
+			whirligigPropDirection =int.Parse(directionValue.value);
 		}
 
-		var zzzz=values.Find(v1=>v1.tag=="choice_size");
-		if(zzzz!=null)
+		var sizeValue=values.Find(v1=>v1.tag=="choice_size");
+		if(sizeValue!=null)
 		{
 			// PlankSize only stores the scale, which takes effect on the next rebuild;
 			// "choice_long" below rebuilds again and so applies it only when it is present.
-			PlankSize(int.Parse(zzzz.value));
+			PlankSize(int.Parse(sizeValue.value));
 		}
 
-		var zzzzz=values.Find(v1=>v1.tag=="choice_long");
-		if(zzzzz!=null)
+		var cordLengthValue=values.Find(v1=>v1.tag=="choice_long");
+		if(cordLengthValue!=null)
 		{
-			CordSize(int.Parse(zzzzz.value));
+			CordSize(int.Parse(cordLengthValue.value));
 		}
 		
 	}
@@ -222,17 +222,17 @@ public class WhirligigProp : ReceiverItemBase
 		centralPoint = AssetManager.Instance.LoadGameObject ("CentralPoint", "CentralPoint");
         for (int i = 0; i < plankCount; i++)
         {
-			GameObject centralPoints=Instantiate (centralPoint);
-			centralPoints.transform.SetParent (root);
+			GameObject holder=Instantiate (centralPoint);
+			holder.transform.SetParent (root);
 			// Each holder starts a cord length above the centre and is then turned into its slot.
-			centralPoints.transform.localPosition = Vector3.up * cordSize;
-            LuaUIItem luaUIItem = centralPoints.transform.GetComponent<LuaUIItem>();
+			holder.transform.localPosition = Vector3.up * cordSize;
+            LuaUIItem luaUIItem = holder.transform.GetComponent<LuaUIItem>();
             Transform plank = luaUIItem.GetItem("1").transform;
             plank.localScale = plankSize;
 			plankTransform.Add (plank);
 			lineRenderer.Add (plank.GetComponent<LineRenderer>());
 
-			centralPoints.transform.RotateAround(transform.localPosition, Vector3.back, 360f / plankCount * (i + 1));
+			holder.transform.RotateAround(transform.localPosition, Vector3.back, 360f / plankCount * (i + 1));
 
             // 碰撞器
             SpinningMethod (plank.GetComponent<SceneItemCollider>(), plank.GetChild(1).GetComponent<SceneItemCollider>(), plank.GetChild(2).GetComponent<SceneItemCollider>());
@@ -242,13 +242,13 @@ public class WhirligigProp : ReceiverItemBase
 
 			// 调整角度
 			if(plankCount==3){
-				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-holder.transform.eulerAngles.z);
 			}
 			if(plankCount==4){
-				plank.parent.localRotation=Quaternion.Euler(0,0,-centralPoints.transform.eulerAngles.z);
+				plank.parent.localRotation=Quaternion.Euler(0,0,-holder.transform.eulerAngles.z);
 			}
 
-			gameObjectsProp.Add(centralPoints);
+			gameObjectsProp.Add(holder);
 		}
 		
 	}
@@ -261,21 +261,21 @@ public class WhirligigProp : ReceiverItemBase
 		return true;
 	}
 
-	public void CordSize(int num)
+	public void CordSize(int size)
 	{
-		cordSize = num;
+		cordSize = size;
 		ClearProp ();
 		CreateProp ();
 	}
 
 
-	public void PlankSize(int num)
+	public void PlankSize(int size)
 	{
 		for(int i=0;i<plankCount;i++){
-			if(num==0){
+			if(size==0){
 				plankSize=Vector3.one;
 			}
-			if(num==1){
+			if(size==1){
 				plankSize=new Vector3(2,1,1);
 			}
 		}
