@@ -91,7 +91,7 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                                 UIEditController.Instance.editMesh.PutSceneItem (upDoor);
                                 groupOtherTwinItems.Add (upDoor);
                                 PutItemMeta (upDoor.metaKey, string.Empty + posUp.x + "-" + posUp.y);
-                                //右门
+                                //左门
                                 TwinItem leftDoor = GameObject.Instantiate (Resources.Load ("1205") as GameObject).GetComponent<TwinItem> ();
                                 leftDoor.otherTwinItem = this;
                                 leftDoor.number = number;
@@ -103,7 +103,7 @@ public class SceneItemSwitchSocket : GroupSceneItem {
                                 groupOtherTwinItems.Add (leftDoor);
                                 UIEditController.Instance.editMesh.PutSceneItem (leftDoor);
                                 PutItemMeta (leftDoor.metaKey, string.Empty + posLeft2.x + "-" + posLeft2.y);
-                                //左门
+                                //右门
                                 TwinItem rightDoor = GameObject.Instantiate (Resources.Load ("1206") as GameObject).GetComponent<TwinItem> ();
                                 rightDoor.otherTwinItem = this;
                                 rightDoor.number = number;
