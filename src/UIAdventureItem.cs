@@ -42,10 +42,10 @@ public class UIAdventureItem : MonoBehaviour, OnScrollChangeListener{
 	/// <summary>
 	/// 设置关卡图片
 	/// </summary>
-	/// <param name="texture"></param>
-	public void SetLevelTexture(Sprite texture)
+	/// <param name="sprite"></param>
+	public void SetLevelTexture(Sprite sprite)
 	{
-		imagePreview.sprite = texture;
+		imagePreview.sprite = sprite;
 	}
 
 	/// <summary>

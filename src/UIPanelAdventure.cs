@@ -114,10 +114,10 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 				UITipsWindow.Instance.ShowDialog(e);
 			}, () => {
 				// Body is the user id followed by the level id, in that order.
-				MessageData temp = new MessageData();
-				temp.AddInt(XUserInfoManager.XUserInfo.id);
-				temp.AddInt(currentLevelData.LevelID);
-				return temp;
+				MessageData data = new MessageData();
+				data.AddInt(XUserInfoManager.XUserInfo.id);
+				data.AddInt(currentLevelData.LevelID);
+				return data;
 			});
 		}
 	}
@@ -223,10 +223,10 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 			item.SetStatus(XUserInfoManager.XUserInfo.officialNum < ChartManager.Instance.GetLevelData().IndexOf(items[i]));
 			SetUIAdventureItemClick(item.GetComponent<Button>(), items[i]);
 		}
-		int num = chapter/1000;
+		int chapterNumber = chapter/1000;
 		// For chapter 1 progress maps straight to a page; otherwise it is divided by 6 times the
 		// chapter number, e.g. progress 30 in chapter 2 gives page 2.
-		listView.MoveTo(num == 1?GetPageIndex(XUserInfoManager.XUserInfo.officialNum):GetPageIndex(XUserInfoManager.XUserInfo.officialNum/ (6*num)));
+		listView.MoveTo(chapterNumber == 1?GetPageIndex(XUserInfoManager.XUserInfo.officialNum):GetPageIndex(XUserInfoManager.XUserInfo.officialNum/ (6*chapterNumber)));
 
 	}
 
@@ -237,32 +237,32 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 	/// <returns></returns>
 	public float GetPageIndex(int index)
 	{
-		float num = 0.0f;
+		float position = 0.0f;
 
 		// Maps a page index to a list scroll position from 0 to 1; any index outside 0 to 5 gives
 		// 0.
 		switch (index) {
 			case 0:			//第一张图
-				num = 0.000f;
+				position = 0.000f;
 				break;
 			case 1:			//第2张图
-				num = 0.095f;
+				position = 0.095f;
 				break;
 			case 2:			//第三张图
-				num = 0.365f;
+				position = 0.365f;
 				break;
 			case 3:
-				num = 0.635f;
+				position = 0.635f;
 				break;
 			case 4:
-				num = 0.910f;
+				position = 0.910f;
 				break;
 			case 5:
-				num = 1.0f;
+				position = 1.0f;
 				break;
 		}
 	
-		return num;
+		return position;
 	}
 
 	/// <summary>
@@ -301,10 +301,10 @@ public class UIPanelAdventure : UIPanelExtension, IDragHandler, IBeginDragHandle
 			}, (e) => {
 				UITipsWindow.Instance.ShowDialog(e);
 			}, () => {
-				MessageData temp = new MessageData();
-				temp.AddInt(XUserInfoManager.XUserInfo.id);
-				temp.AddInt(levelData.LevelID);
-				return temp;
+				MessageData data = new MessageData();
+				data.AddInt(XUserInfoManager.XUserInfo.id);
+				data.AddInt(levelData.LevelID);
+				return data;
 			});
 
 		});
