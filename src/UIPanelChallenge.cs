@@ -124,8 +124,8 @@ public class UIPanelChallenge : UIPanelExtension
         toggleRootRightSide.SelectToggle(0);
         // Stops item coroutines left from a previous showing before the intro animations restart.
         StopAllCoroutines();
-        SkeletonGraphic[] a = GetComponentsInChildren<SkeletonGraphic>();
-        foreach (var item in a)
+        SkeletonGraphic[] skeletonGraphics = GetComponentsInChildren<SkeletonGraphic>();
+        foreach (var item in skeletonGraphics)
         {
             item.AnimationState.SetAnimation(0, "begin", false);
         }

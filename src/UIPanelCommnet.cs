@@ -43,8 +43,8 @@ public class UIPanelCommnet : UIPanelExtension {
         textTitle.text = uploadItemData.userLevel.levelName;
         // Share of likes among all votes; with no votes the ratio is 0, which CalPercentage raises
         // to the floor.
-        float tem = uploadItemData.levelDetail.tread + uploadItemData.levelDetail.praise;
-        float percentage = CalPercentage(tem==0? 0 : uploadItemData.levelDetail.praise / tem);
+        float votes = uploadItemData.levelDetail.tread + uploadItemData.levelDetail.praise;
+        float percentage = CalPercentage(votes==0? 0 : uploadItemData.levelDetail.praise / votes);
         reward.SetActive(false);
         // State 0 waits for settlement, 1 can be claimed, any other value is treated as already
         // claimed.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Opens the panel on one click and shuts it on the next. num holds 0 when the panel is shut and 1
+/// Opens the panel on one click and shuts it on the next. displayState holds 0 when the panel is shut and 1
 /// when it is shown.
 /// </summary>
 public class UIPanelHeadingImage : UIPanel
@@ -10,18 +10,18 @@ public class UIPanelHeadingImage : UIPanel
     [SerializeField]
     Button headButton;
 
-    int num;
+    int displayState;
     public void UserClicksButton()
     {
-        if (num == 0)
+        if (displayState == 0)
         {
             OnDisplay();
-            num++;
+            displayState++;
         }
         else
         {
             OnShut();
-            num = 0;
+            displayState = 0;
         }
     }
 }

@@ -36,10 +36,10 @@ public class UIPanelLevelFailed : UIPanelExtension
         UITipsWindow.Instance.ShowDialogLoading("loading...");
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_before"), (byte[] b) =>
         {
-            int falg = MessageData.CreateMessage(b).GetInt();
+            int state = MessageData.CreateMessage(b).GetInt();
             // Only 0 allows play; any other reply shows a failure dialog and leaves the player on
             // this panel.
-            if (falg == 0)
+            if (state == 0)
             {
 
                 BerryNetObj.Instance.HttpGetBytes(GameCenter.Instance.userLevelVo.levelUrl, (byte[] bytes) =>
