@@ -25,7 +25,7 @@ public class UIPanelMysubscribe : UIPanelExtension
     /// <summary>
     /// Clicking a followed user reloads the right list with only that user's posts (isAll 0).
     /// </summary>
-    private void InitLeftButtonEvent(Button button, GameUserVo index)
+    private void InitLeftButtonEvent(Button button, GameUserVo user)
     {
         // List items are reused, so old listeners are removed first or one click would fire
         // several loads.
@@ -33,9 +33,9 @@ public class UIPanelMysubscribe : UIPanelExtension
         button.onClick.AddListener(delegate ()
         {
 
-            textTitle.text = index.name + "的动态";
+            textTitle.text = user.name + "的动态";
 
-            LoadingInfomationData(index.id, 0, 0);
+            LoadingInfomationData(user.id, 0, 0);
         });
     }
 
@@ -141,7 +141,7 @@ public class UIPanelMysubscribe : UIPanelExtension
             {
 
             },
-            () => (object)XUserInfoManager.XUserInfo.id);
+            () => XUserInfoManager.XUserInfo.id);
 
         // The first load shows posts from everyone followed (isAll 1) for the current user.
         LoadingInfomationData(XUserInfoManager.XUserInfo.id, 1, 0);
@@ -244,12 +244,12 @@ public class UIPanelMysubscribe : UIPanelExtension
         });
     }
 
-    private void setButtonCommentListener(Button btn, int levelId)
+    private void setButtonCommentListener(Button btn, int postId)
     {
         btn.onClick.RemoveAllListeners();
         btn.onClick.AddListener(delegate ()
         {
-            BasePanel.windowParent.GetChildPanel("UIPanelLevelComment").Display(levelId);
+            BasePanel.windowParent.GetChildPanel("UIPanelLevelComment").Display(postId);
         });
     }
 
@@ -359,9 +359,9 @@ public class UIPanelMysubscribe : UIPanelExtension
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("before_challengeAccounts_level"),
             delegate (byte[] b)
             {
-                int checkCount = MessageData.CreateMessage(b).GetInt();
+                int state = MessageData.CreateMessage(b).GetInt();
 
-                if (checkCount == 0)
+                if (state == 0)
                 {
                     UITipsWindow.Instance.CloseDialogLoading();
                     LoadLevel(levelUrl, userLevel);

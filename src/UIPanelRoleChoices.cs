@@ -77,9 +77,9 @@ public class UIPanelRoleChoices : UIPanelExtension
     void RoleData()
     {
         UITipsWindow.Instance.ShowDialogLoading("loading...");
-        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("get_player_goods"), (obj) =>
+        BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("get_player_goods"), (b) =>
         {
-            MessageData messageData = MessageData.CreateMessage(obj);
+            MessageData messageData = MessageData.CreateMessage(b);
             // Status 0 shows goUIToggle and makes hUIToggle non-interactable. Any other status
             // hides it and makes hUIToggle interactable.
             if (messageData.GetInt() == 0)
@@ -95,7 +95,7 @@ public class UIPanelRoleChoices : UIPanelExtension
                 UITipsWindow.Instance.Shut();
                 return;
             }
-        }, (obj) =>
+        }, (e) =>
         {
             UITipsWindow.Instance.ShowDialog("获取角色失败", true);
         }, () =>

@@ -281,9 +281,9 @@ public class UIPanelSelfInfomation : UIPanelExtension
             HttpUrls.GetURL("before_challengeAccounts_level"),
             (b) =>
             {
-                int flag = MessageData.CreateMessage(b).GetInt();
+                int state = MessageData.CreateMessage(b).GetInt();
                 //判断金额
-                if (flag == 0)
+                if (state == 0)
                 {
                     UITipsWindow.Instance.CloseDialogLoading();
                     XMainScenes.Instance.number = "1";
