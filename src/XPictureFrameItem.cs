@@ -48,16 +48,16 @@ public class XPictureFrameItem : MonoBehaviour
         UITipsWindow.Instance.ShowDialogLoading("loading...");
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("reset_UserName_Or_Head"), (b) =>
         {
-            int number = MessageData.CreateMessage(b).GetInt();
+            int state = MessageData.CreateMessage(b).GetInt();
 
-            if (number == 0)
+            if (state == 0)
             {
                 // head is stored as "avatarIndex,frameSprite"; only the frame part is replaced and
                 // the avatar index in head[0] is kept. E.g. "2,oldFrame" becomes "2,newFrame".
                 string[] head = XUserInfoManager.XUserInfo.head.Split(',');
-                string avatars = head[0] + "," + XUtilitys.ItemTablesSprite(pictureFrameItem.id);
+                string newHead = head[0] + "," + XUtilitys.ItemTablesSprite(pictureFrameItem.id);
                 UITipsWindow.Instance.ShowDialog("修改成功！", true);
-                XUserInfoManager.XUserInfo.head = avatars;
+                XUserInfoManager.XUserInfo.head = newHead;
                 HWindowManager.Instance.RefirshActiveWindow();
             }
             else
@@ -74,13 +74,13 @@ public class XPictureFrameItem : MonoBehaviour
             // The same head string is built again here because this callback produces the request
             // body, which runs before the reply handler.
             string[] head = XUserInfoManager.XUserInfo.head.Split(',');
-            string avatars = head[0] + "," + XUtilitys.ItemTablesSprite(pictureFrameItem.id);
+            string newHead = head[0] + "," + XUtilitys.ItemTablesSprite(pictureFrameItem.id);
             MessageData messageData = new MessageData();
             messageData.AddInt(XUserInfoManager.XUserInfo.id);
             // Username and synopsis are resent unchanged, as this endpoint saves name and head
             // together.
             messageData.AddString(XUserInfoManager.XUserInfo.username);
-            messageData.AddString(avatars);
+            messageData.AddString(newHead);
             messageData.AddString(XUserInfoManager.XUserInfo.playSynopais);
             return messageData;
         });

@@ -17,19 +17,19 @@ public class XRecordItem : MonoBehaviour
     {
         // head is "avatarIndex" or "avatarIndex,frameName"; without a comma the default frame is
         // used.
-        string[] a = xLevelRecordVo.head.Split(',');
+        string[] headParts = xLevelRecordVo.head.Split(',');
         if (!System.Text.RegularExpressions.Regex.IsMatch(xLevelRecordVo.head, ","))
         {
             imageUser.sprite = XResourcesUtils.ResourcesImage(string.Empty);
         }
         else
         {
-            imageUser.sprite = XResourcesUtils.ResourcesImage(a[1]);
+            imageUser.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
 
         // The avatar index must be 0 to 5 or the array lookup throws.
-        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(a[0])], "Texture/2019/UI/" + avatars[int.Parse(a[0])]);
+        imageHead.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
         uITextUserName.text = xLevelRecordVo.username;
         uITextTime.text = GameUtils.IntToTiemrStr(xLevelRecordVo.playTime);
     }

@@ -43,24 +43,24 @@ public class XSkinItem : MonoBehaviour
         // playerSkin is "hat,clothes,accessory,mouth,role". Type 1 to 4 replaces fields 0 to 3,
         // and the role is always appended again from settings. Types outside 1 to 4 change
         // nothing.
-        string[] str = XUIPanelUserCabin.Instance.playerSkin.Split(',');
+        string[] skinParts = XUIPanelUserCabin.Instance.playerSkin.Split(',');
 
         switch (xSkinTables.type)
         {
             case 1:
-                XUIPanelUserCabin.Instance.playerSkin = xSkinTables.path+","+str[1]+","+ str[2] + "," + str[3] + "," + ChartManager.Instance.GetSetingValue("Role");
+                XUIPanelUserCabin.Instance.playerSkin = xSkinTables.path+","+skinParts[1]+","+ skinParts[2] + "," + skinParts[3] + "," + ChartManager.Instance.GetSetingValue("Role");
                 XUIPanelUserCabin.Instance.ReloadingSkin();
                 break;
             case 2:
-                XUIPanelUserCabin.Instance.playerSkin = str[0] + ","+xSkinTables.path + "," + str[2] + "," + str[3] + "," + ChartManager.Instance.GetSetingValue("Role");
+                XUIPanelUserCabin.Instance.playerSkin = skinParts[0] + ","+xSkinTables.path + "," + skinParts[2] + "," + skinParts[3] + "," + ChartManager.Instance.GetSetingValue("Role");
                 XUIPanelUserCabin.Instance.ReloadingSkin();
                 break;
             case 3:
-                XUIPanelUserCabin.Instance.playerSkin = str[0] + "," + str[1] + "," + xSkinTables.path + "," + str[3] + "," + ChartManager.Instance.GetSetingValue("Role");
+                XUIPanelUserCabin.Instance.playerSkin = skinParts[0] + "," + skinParts[1] + "," + xSkinTables.path + "," + skinParts[3] + "," + ChartManager.Instance.GetSetingValue("Role");
                 XUIPanelUserCabin.Instance.ReloadingSkin();
                 break;
             case 4:
-                XUIPanelUserCabin.Instance.playerSkin = str[0] + "," + str[1] + "," + str[2] + "," + xSkinTables.path + "," + ChartManager.Instance.GetSetingValue("Role");
+                XUIPanelUserCabin.Instance.playerSkin = skinParts[0] + "," + skinParts[1] + "," + skinParts[2] + "," + xSkinTables.path + "," + ChartManager.Instance.GetSetingValue("Role");
                 XUIPanelUserCabin.Instance.ReloadingSkin();
                 break;
             default:
