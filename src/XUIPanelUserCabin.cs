@@ -52,7 +52,7 @@ public class XUIPanelUserCabin : UIPanelExtension
 
         buttonSava.onClick.AddListener(ButtonSavaListener);
 
-        // Closing also hides the character, which Sskin shows again on the next display.
+        // Closing also hides the character, which LoadSkins shows again on the next display.
         buttonRetrun.onClick.AddListener(delegate
         {
             BasePanel.Shut();
@@ -70,12 +70,12 @@ public class XUIPanelUserCabin : UIPanelExtension
         base.OnPanelDisplay();
         if (xSkinTables.Count!=0)
         {
-            Sskin();
+            LoadSkins();
         }
         else
         {
             xSkinTables = TableFileReader.Instance.LoadToBean<XSkinTable>(null);
-            Sskin();
+            LoadSkins();
         }
     }
 
@@ -83,7 +83,7 @@ public class XUIPanelUserCabin : UIPanelExtension
     /// Shows the character with the saved outfit at once, then asks the server for owned goods and
     /// refills the list.
     /// </summary>
-    void Sskin()
+    void LoadSkins()
     {
         RoleOne.SetActive(true);
         Skin();
@@ -164,8 +164,8 @@ public class XUIPanelUserCabin : UIPanelExtension
             // the code below does not read.
             XUserInfoManager.XUserInfo.userSkin = "hat/bucket-hat-orange,clothes/raincoat-orange,accessories/necklet-and-bell,mouth/mouth-smile," + numPlayer;
         }
-        // At least four comma fields are needed; a shorter string throws on aa[3].
-        String[] aa = XUserInfoManager.XUserInfo.userSkin.Split(',');
+        // At least four comma fields are needed; a shorter string throws on skinParts[3].
+        String[] skinParts = XUserInfoManager.XUserInfo.userSkin.Split(',');
 
         Debug.LogError(numPlayer);
 
@@ -187,33 +187,33 @@ public class XUIPanelUserCabin : UIPanelExtension
         newSkin.AddSkin(skeletonData.FindSkin("accessories/fish"));
 
         // Each of the four slots uses its own default when the field is "-1".
-        if (aa[0] != "-1")
+        if (skinParts[0] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[0]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[0]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("hat/bucket-hat-orange"));
         }
-        if (aa[1] != "-1")
+        if (skinParts[1] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[1]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[1]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("clothes/raincoat-orange"));
         }
-        if (aa[2] != "-1")
+        if (skinParts[2] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[2]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[2]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("accessories/necklet-and-bell"));
         }
-        if (aa[3] != "-1")
+        if (skinParts[3] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[3]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[3]));
         }
         else
         {
@@ -251,7 +251,7 @@ public class XUIPanelUserCabin : UIPanelExtension
             // trailing comma.
             playerSkin = "hat/bucket-hat-orange,clothes/raincoat-orange,accessories/necklet-and-bell,mouth/mouth-smile," + ChartManager.Instance.GetSetingValue("Role");
         }
-        String[] aa = playerSkin.Split(',');
+        String[] skinParts = playerSkin.Split(',');
 
         switch (numPlayer)
         {
@@ -269,33 +269,33 @@ public class XUIPanelUserCabin : UIPanelExtension
 
         newSkin.AddSkin(skeletonData.FindSkin("accessories/fish"));
 
-        if (aa[0] != "-1")
+        if (skinParts[0] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[0]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[0]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("hat/bucket-hat-orange"));
         }
-        if (aa[1] != "-1")
+        if (skinParts[1] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[1]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[1]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("clothes/raincoat-orange"));
         }
-        if (aa[2] != "-1")
+        if (skinParts[2] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[2]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[2]));
         }
         else
         {
             newSkin.AddSkin(skeletonData.FindSkin("accessories/necklet-and-bell"));
         }
-        if (aa[3] != "-1")
+        if (skinParts[3] != "-1")
         {
-            newSkin.AddSkin(skeletonData.FindSkin(aa[3]));
+            newSkin.AddSkin(skeletonData.FindSkin(skinParts[3]));
         }
         else
         {
@@ -313,15 +313,15 @@ public class XUIPanelUserCabin : UIPanelExtension
     {
         // Tab index is zero-based: tabs 0 and 1 filter by type 1 and 2; tab 2 lists rows whose
         // describe is "1".
-        int a = number + 1;
+        int type = number + 1;
 
-        switch (a)
+        switch (type)
         {
             case 1:
-                DataDisplay(a);
+                DataDisplay(type);
                 break;
             case 2:
-                DataDisplay(a);
+                DataDisplay(type);
                 break;
             case 3:
                 DataDisplays("1");
@@ -329,14 +329,12 @@ public class XUIPanelUserCabin : UIPanelExtension
         }
     }
 
-    private void DataDisplay(int num)
+    private void DataDisplay(int type)
     {
         // The list is cleared first so switching tabs never stacks items.
         uIListViewItem.ClearItems();
 
-        List<XSkinTable> list = new List<XSkinTable>();
-
-        list = skinTableList.FindAll((v) => v.type == num);
+        List<XSkinTable> list = skinTableList.FindAll((v) => v.type == type);
 
         for (int i = 0; i < list.Count; i++)
         {
@@ -344,13 +342,11 @@ public class XUIPanelUserCabin : UIPanelExtension
         }
     }
 
-    private void DataDisplays(String num)
+    private void DataDisplays(String describe)
     {
         uIListViewItem.ClearItems();
 
-        List<XSkinTable> list = new List<XSkinTable>();
-
-        list = skinTableList.FindAll((v) => v.describe == num);
+        List<XSkinTable> list = skinTableList.FindAll((v) => v.describe == describe);
 
         for (int i = 0; i < list.Count; i++)
         {
