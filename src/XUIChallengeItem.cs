@@ -90,9 +90,9 @@ public class XUIChallengeItem : MonoBehaviour
         // shows an error.
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_before"), (byte[] b) =>
         {
-            int loadMessage = MessageData.CreateMessage(b).GetInt();
+            int code = MessageData.CreateMessage(b).GetInt();
 
-            if (loadMessage == 0)
+            if (code == 0)
             {
                 //找到服务器关卡的url
                 BerryNetObj.Instance.HttpGetBytes(xUserLevelVo.levelUrl, (byte[] bytes) =>

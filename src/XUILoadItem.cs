@@ -35,14 +35,14 @@ public class XUILoadItem : MonoBehaviour
 
     public GameObject goExtend;
 
-    private int number;
+    private int extendState;
 
     public RectTransform rectTransform;
 
 
    
 
-    int nums =-1;
+    int frameNumber =-1;
 
     string numberLabel = "-1";
 
@@ -72,7 +72,7 @@ public class XUILoadItem : MonoBehaviour
 
     private int numberItem;
 
-    private float num;
+    private float scrollOffset;
 
     XResource xResource;
     /// <summary>
@@ -123,31 +123,31 @@ public class XUILoadItem : MonoBehaviour
 
 
     /// <summary>
-    /// Fills the row for one level. num is this row's index in uIListView, used later to scroll to
+    /// Fills the row for one level. index is this row's index in uIListView, used later to scroll to
     /// it. The row is reset to its collapsed size and position first, because list rows can be
     /// refilled with another level.
     /// </summary>
-    public  void setInfo(XUserLevelVo levelinfo,UIListView uIListView,int num) {
-        numberItem = num;
+    public  void setInfo(XUserLevelVo levelinfo,UIListView uIListView,int index) {
+        numberItem = index;
         this.uIListView = uIListView;
         xUserLevel = levelinfo;
 
         imageBG.sprite = spriteOne;
         rtExtend.sizeDelta = new Vector2(1120, 210);
         goExtend.SetActive(false);
-        number = 0;
+        extendState = 0;
 
         rectTransform.anchoredPosition = new Vector2(-420, 00);
 
-        // levelLabel must hold at least two comma-separated parts, or indexing ss[1] throws. The
+        // levelLabel must hold at least two comma-separated parts, or indexing labels[1] throws. The
         // second part is also kept to pick the thumbnail.
-        string[] ss = xUserLevel.levelLabel.Split(',');
-        uITextLabelOne.text = XLabelUtils.LabelType(ss[0]);
-        uITextLabelTwo.text = XLabelUtils.LabelType(ss[1]);
-        numberLabel = ss[1];
-        // Set numberLabel and nums before ScenesZhuchang, because it reads both to choose the
+        string[] labels = xUserLevel.levelLabel.Split(',');
+        uITextLabelOne.text = XLabelUtils.LabelType(labels[0]);
+        uITextLabelTwo.text = XLabelUtils.LabelType(labels[1]);
+        numberLabel = labels[1];
+        // Set numberLabel and frameNumber before ScenesZhuchang, because it reads both to choose the
         // sprites.
-        nums = xUserLevel.levelMoneytwoNum;
+        frameNumber = xUserLevel.levelMoneytwoNum;
         ScenesZhuchang();
 
         uITextLeveName.text = xUserLevel.levelName;
@@ -206,11 +206,11 @@ public class XUILoadItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the summary panel. number is 0 while collapsed and becomes 1 only after the summary
+    /// Toggles the summary panel. extendState is 0 while collapsed and becomes 1 only after the summary
     /// request succeeds. Until then, another click sends the request again instead of collapsing.
     /// </summary>
     void ButtonExtendListener() {
-        if (number == 0)
+        if (extendState == 0)
         {
            XUIPanelChallengeMode.Instance.Init();
             uIListView.Init();
@@ -223,18 +223,18 @@ public class XUILoadItem : MonoBehaviour
             for (int i = 0; i < numberItem-1; i++)
             {
                 Debug.LogError(numberItem-1);
-                num = num + uIListView.GetItem(i).GetComponent<RectTransform>().rect.height;
+                scrollOffset = scrollOffset + uIListView.GetItem(i).GetComponent<RectTransform>().rect.height;
             }
 
-            num = num + ((numberItem-1)*40);
+            scrollOffset = scrollOffset + ((numberItem-1)*40);
 
             Debug.Log("有多少个预制体：" + numberItem);
 
-            rectTransformContent.anchoredPosition = new Vector2(0, num);
+            rectTransformContent.anchoredPosition = new Vector2(0, scrollOffset);
 
-            Debug.Log("开始展开：" + num);
-            // num is reset here because it is a field that would otherwise add up across clicks.
-            num = 0;
+            Debug.Log("开始展开：" + scrollOffset);
+            // scrollOffset is reset here because it is a field that would otherwise add up across clicks.
+            scrollOffset = 0;
             // The expanded size is 550 against 210 collapsed. The row moves up 145 so the taller
             // frame stays lined up.
             rtExtend.sizeDelta = new Vector2(1120, 550);
@@ -288,7 +288,7 @@ public class XUILoadItem : MonoBehaviour
                          uITextExtendMoney.text = xUserSummaryLevel.money + "";
                          
                      }
-                     number++;
+                     extendState++;
                      UITipsWindow.Instance.Shut();
                  },
 
@@ -298,11 +298,11 @@ public class XUILoadItem : MonoBehaviour
                     }, () => {
                         // This request sends only the level id, while the others build a
                         // MessageData.
-                        return (object)xUserLevel.levelId;
+                        return xUserLevel.levelId;
                     });
                     
         }
-        else if (number != 0)
+        else if (extendState != 0)
         {
             imageBG.sprite = spriteOne;
             rtExtend.sizeDelta = new Vector2(1120, 210);
@@ -314,7 +314,7 @@ public class XUILoadItem : MonoBehaviour
 
             rectTransform.anchoredPosition = new Vector2(-420, 0);
            
-            number = 0;
+            extendState = 0;
         }
 
     }
@@ -333,10 +333,10 @@ public class XUILoadItem : MonoBehaviour
             , (b)
            =>
             {
-                 var xUseLevelDetaisl = new XLevelDetailsVo();
-                 MessageData.CreateMessage(b).Pakcet2Object(xUseLevelDetaisl);
+                 var levelDetails = new XLevelDetailsVo();
+                 MessageData.CreateMessage(b).Pakcet2Object(levelDetails);
 
-                HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelLevelDetails>().BasePanel.Display(xUseLevelDetaisl);
+                HWindowManager.Instance.GetWindow("Canvas_newMain").GetChildPanelExtension<XUIPanelLevelDetails>().BasePanel.Display(levelDetails);
 
                    UITipsWindow.Instance.Shut();
                },
@@ -363,22 +363,22 @@ public class XUILoadItem : MonoBehaviour
     /// </summary>
     private void ScenesZhuchang()
     {
-        if (numberLabel != "-1" && nums != -1)
+        if (numberLabel != "-1" && frameNumber != -1)
         {
             imageThumbnail.sprite = XResourcesUtils.LabelType(numberLabel);
-            imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(nums);
+            imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(frameNumber);
         }
-        else if (numberLabel != "-1" && nums == -1)
+        else if (numberLabel != "-1" && frameNumber == -1)
         {
             imageThumbnail.sprite = XResourcesUtils.LabelType(numberLabel);
             imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(0);
         }
-        else if (numberLabel == "-1" && nums != -1)
+        else if (numberLabel == "-1" && frameNumber != -1)
         {
             imageThumbnail.sprite = XResourcesUtils.LabelPicture(0);
-            imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(nums);
+            imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(frameNumber);
         }
-        else if (numberLabel == "-1" && nums == -1)
+        else if (numberLabel == "-1" && frameNumber == -1)
         {
             imageThumbnail.sprite = XResourcesUtils.LabelPicture(0);
             imageThumbnailFrame.sprite = XResourcesUtils.LabelPictureFrame(0);

@@ -14,13 +14,13 @@ public class XUIPanelChallengeMode : UIPanelExtension
 
     List<XUserLevelVo> list = new List<XUserLevelVo>();
 
-    int num;
+    int page;
     private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            // Each Space press asks for the next batch; num is sent as the page index.
-            num++;
+            // Each Space press asks for the next batch; page is sent as the page index.
+            page++;
             RequestRecommendLevelData();
         }
     }
@@ -85,7 +85,7 @@ public class XUIPanelChallengeMode : UIPanelExtension
         {
             MessageData messageData = new MessageData();
             messageData.AddInt(XUserInfoManager.XUserInfo.id);
-            messageData.AddInt(num);
+            messageData.AddInt(page);
             return messageData;
         });
     }
