@@ -48,7 +48,7 @@ public class XUIPanelLevelDetails : UIPanelExtension {
     public UIText uITextPass;
     public Image imageFirstPassUser;
     public UIText uITextFirstPassUser;
-    private string[] str;
+    private string[] levelLabels;
     //评论
     public UIListView uIListViewEvaluate;
     public InputField inputField;
@@ -119,12 +119,12 @@ public class XUIPanelLevelDetails : UIPanelExtension {
         uITextUP.text = xLevelDetailsVo.updateTime;
         uITextLike.text = xLevelDetailsVo.levelPraiseNum + "";
         uITextPlay.text = xLevelDetailsVo.levelChanllengeNum + "";
-        // levelLabel is read as two comma-separated parts, difficulty then type; str is kept in
+        // levelLabel is read as two comma-separated parts, difficulty then type; levelLabels is kept in
         // the field because ButtonAddTagsListener reuses it to preselect the tag toggles.
-        str = xLevelDetailsVo.levelLabel.Split(',');
-        uITextLabelOne.text = XLabelUtils.LabelType(str[0]);
-        // A label with no comma has no str[1], so this line needs at least two parts.
-        uITextLabelTwo.text = XLabelUtils.LabelType(str[1]);
+        levelLabels = xLevelDetailsVo.levelLabel.Split(',');
+        uITextLabelOne.text = XLabelUtils.LabelType(levelLabels[0]);
+        // A label with no comma has no levelLabels[1], so this line needs at least two parts.
+        uITextLabelTwo.text = XLabelUtils.LabelType(levelLabels[1]);
         // The like, bookmark, tag and best-time texts follow the data for other people's levels;
         // an own level shows them reset.
         if (xLevelDetailsVo.uid!= XUserInfoManager.XUserInfo.id) {
@@ -179,20 +179,20 @@ public class XUIPanelLevelDetails : UIPanelExtension {
             MessageData messageData = MessageData.CreateMessage(bytes);
             messageData.Pakcet2Object(editSceneInfo);
             if (editSceneInfo != null) {
-                string[] str = xLevelDetailsVo.levelLabel.Split(',');
+                string[] labels = xLevelDetailsVo.levelLabel.Split(',');
                 // set_zhuti must be present and numeric in the scene metadata or parsing throws
                 // inside the download callback.
-                int num= int.Parse(editSceneInfo.GetMetaValue("set_zhuti"));                
-                Debug.Log("标签上："+ str[1]);
+                int theme= int.Parse(editSceneInfo.GetMetaValue("set_zhuti"));                
+                Debug.Log("标签上："+ labels[1]);
                 // A second label of "-1" means no type tag, so the thumbnail comes from the
                 // scene's theme number instead of the label.
-                if(str[1]!="-1"){
-                    imageThumbnail.sprite = xResource.LabelType(str[1]);
-                    imageThumbnailFrame.sprite = xResource.LabelPictureFrame(num);
+                if(labels[1]!="-1"){
+                    imageThumbnail.sprite = xResource.LabelType(labels[1]);
+                    imageThumbnailFrame.sprite = xResource.LabelPictureFrame(theme);
                 }
                 else {
-                    imageThumbnail.sprite = xResource.LabelPicture(num);
-                    imageThumbnailFrame.sprite = xResource.LabelPictureFrame(num);
+                    imageThumbnail.sprite = xResource.LabelPicture(theme);
+                    imageThumbnailFrame.sprite = xResource.LabelPictureFrame(theme);
                 }
 
             }
@@ -220,24 +220,24 @@ public class XUIPanelLevelDetails : UIPanelExtension {
             uITextChallenge.text = "挑战数： " + xLevelDetailsVo.levelChanllengeNum;
             // Pass rate as a whole percentage, e.g. 3 passes out of 8 challenges gives 37.5, which
             // Math.Round (banker's rounding) turns into 38.
-            double num = Math.Round(((double)xLevelDetailsVo.levelPassedNum / (double)xLevelDetailsVo.levelChanllengeNum) * 100);
-            uITextPass.text = "过关率： " + num + " % ";
+            double passRate = Math.Round(((double)xLevelDetailsVo.levelPassedNum / xLevelDetailsVo.levelChanllengeNum) * 100);
+            uITextPass.text = "过关率： " + passRate + " % ";
             Debug.Log(xLevelDetailsVo.head);
-            string[] str = xLevelDetailsVo.playerVo.head.Split(',');
+            string[] firstPassHead = xLevelDetailsVo.playerVo.head.Split(',');
             // An empty first part of the first clearer's head string is treated as no first
             // clearer, and the avatar is hidden.
-            if (str[0] == string.Empty) {
+            if (firstPassHead[0] == string.Empty) {
                 imageFirstPassUser.gameObject.SetActive(false);
             }
             else {
                 imageFirstPassUser.gameObject.SetActive(true);
-                imageFirstPassUser.sprite= AssetManager.Instance.LoadSprite(avatars[int.Parse(str[0])], "Texture/2019/UI/" + avatars[int.Parse(str[0])]);
+                imageFirstPassUser.sprite= AssetManager.Instance.LoadSprite(avatars[int.Parse(firstPassHead[0])], "Texture/2019/UI/" + avatars[int.Parse(firstPassHead[0])]);
                 uITextFirstPassUser.text = xLevelDetailsVo.playerVo.username;
                 if (!Regex.IsMatch(xLevelDetailsVo.playerVo.head, ",")) {
                     imageUser.sprite = XResourcesUtils.ResourcesImage("");
                 }
                 else {
-                    imageUser.sprite = XResourcesUtils.ResourcesImage(str[1]);
+                    imageUser.sprite = XResourcesUtils.ResourcesImage(firstPassHead[1]);
                 }
             }
         }
@@ -263,8 +263,7 @@ public class XUIPanelLevelDetails : UIPanelExtension {
                 else {
                     uIListViewEvaluate.listItem.GetComponent<Image>().color = Color.white;
                 }
-                XEvaluateItem xEvaluateItem = uIListViewEvaluate.AddItem<XEvaluateItem>();
-                xEvaluateItem.SetInfo(list[i]);
+                uIListViewEvaluate.AddItem<XEvaluateItem>().SetInfo(list[i]);
             }
             UITipsWindow.Instance.Shut();
             //返回的数据进行循环添加
@@ -295,8 +294,7 @@ public class XUIPanelLevelDetails : UIPanelExtension {
                     uIListViewRecord.listItem.GetComponent<Image>().color = Color.white;
                 }
                 
-                XRecordItem xRecordItem = uIListViewRecord.AddItem<XRecordItem>();
-                xRecordItem.Setinfo(list[i]);
+                uIListViewRecord.AddItem<XRecordItem>().Setinfo(list[i]);
             }
             UITipsWindow.Instance.Shut();
             //返回的数据进行循环添加
@@ -463,8 +461,8 @@ public class XUIPanelLevelDetails : UIPanelExtension {
     }
     private void ButtonAddTagsListener() {
         // The stored label codes (1001-1003, 1004-1011) preselect their toggles; -1 (no tag) preselects nothing.
-        if (str[0] != "-1") uIToggleRootDifficulty.SetToggleIndex(int.Parse(str[0]) - 1001);
-        if (str[1] != "-1") uIToggleRootType.SetToggleIndex(int.Parse(str[1]) - 1004);
+        if (levelLabels[0] != "-1") uIToggleRootDifficulty.SetToggleIndex(int.Parse(levelLabels[0]) - 1001);
+        if (levelLabels[1] != "-1") uIToggleRootType.SetToggleIndex(int.Parse(levelLabels[1]) - 1004);
         tagSelection.SetActive(true);
     }
     /// <summary>
@@ -486,13 +484,13 @@ public class XUIPanelLevelDetails : UIPanelExtension {
             ClassifySwitch(index);
         });
     }
-    private void ClassifySwitch(int num) {
+    private void ClassifySwitch(int index) {
         // All three tabs are hidden first so exactly one is visible afterwards; an index outside 0
         // to 2 leaves none shown.
         goIntroduce.SetActive(false);
         goEvaluate.SetActive(false);
         goRecord.SetActive(false);
-        switch (num) {
+        switch (index) {
             case 0:
                 goIntroduce.SetActive(true);
                 break;
