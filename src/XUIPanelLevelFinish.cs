@@ -97,12 +97,12 @@ public class XUIPanelLevelFinish : UIPanelExtension
                 {
                     BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("get_level_details"), (b) =>
                     {
-                        XLevelDetailsVo sa = new XLevelDetailsVo();
+                        XLevelDetailsVo levelDetails = new XLevelDetailsVo();
 
-                        MessageData.CreateMessage(b).Pakcet2Object(sa);
+                        MessageData.CreateMessage(b).Pakcet2Object(levelDetails);
 
-                        Debug.Log("是否点赞：" + sa.isPraise);
-                        if (sa.isPraise == 1)
+                        Debug.Log("是否点赞：" + levelDetails.isPraise);
+                        if (levelDetails.isPraise == 1)
                         {
                             this.textLike.text = "已点赞";
                             this.buttonLike.interactable = false;        //影响子物体  
@@ -169,9 +169,9 @@ public class XUIPanelLevelFinish : UIPanelExtension
         UITipsWindow.Instance.ShowDialogLoading($"loading...");
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("play_level_before"), (b) =>
         {
-            int IntBack = MessageData.CreateMessage(b).GetInt();
+            int code = MessageData.CreateMessage(b).GetInt();
 
-            if (IntBack == 0)//请求进入关卡成功才请求数据开始加载则不添加
+            if (code == 0)//请求进入关卡成功才请求数据开始加载则不添加
             {
                 //请求数据开始加载
                 BerryNetObj.Instance.HttpGetBytes(GameCenter.Instance.userLevelVo.levelUrl, (bytes) =>
@@ -227,9 +227,9 @@ public class XUIPanelLevelFinish : UIPanelExtension
 
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL("player_thumbs_up"), (b) =>
         {
-            int IntBack = MessageData.CreateMessage(b).GetInt();
+            int code = MessageData.CreateMessage(b).GetInt();
 
-            if (IntBack == 0)
+            if (code == 0)
             {
                 this.textLike.text = "已点赞";
                 this.buttonLike.interactable = false;        //影响子物体  

@@ -115,19 +115,19 @@ public class XUIPanelUserInfomation : UIPanelExtension
 
         // head has the form "avatarIndex[,frame]", e.g. "2,frameA" picks ui_avatar3 with frame
         // "frameA". The index must be 0 to 5.
-        string[] st = xUserInfoData.head.Split(',');
+        string[] headParts = xUserInfoData.head.Split(',');
 
-        image_Head.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(st[0])], "Texture/2019/UI/" + avatars[int.Parse(st[0])]);
-        // Without a comma there is no frame part, so an empty name is passed instead of st[1].
-        bool IsCorrectFormat = Regex.IsMatch(xUserInfoData.head, ",");
+        image_Head.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
+        // Without a comma there is no frame part, so an empty name is passed instead of headParts[1].
+        bool hasFrame = Regex.IsMatch(xUserInfoData.head, ",");
 
-        if (!IsCorrectFormat)
+        if (!hasFrame)
         {
             image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(string.Empty);
         }
         else
         {
-            image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(st[1]);
+            image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
         // Only grades 1, 25 and 50 change the badge; any other value keeps the previous sprite.
@@ -189,12 +189,12 @@ public class XUIPanelUserInfomation : UIPanelExtension
         }
         else
         {
-            double d = ((double)xUserInfoData.levelPassed / (double)xUserInfoData.chanllangeNUm);
+            double passRate = ((double)xUserInfoData.levelPassed / xUserInfoData.chanllangeNUm);
 
             // Pass rate as a whole percent, e.g. 3 passes of 8 plays gives 0.375, shown as 38%.
-            d = Math.Round(d * 100);
+            passRate = Math.Round(passRate * 100);
 
-            uIText_Probability.text = d + "%";
+            uIText_Probability.text = passRate + "%";
         }
     }
     /// <summary>
@@ -207,18 +207,18 @@ public class XUIPanelUserInfomation : UIPanelExtension
         uIText_Introduction.text = string.Empty;
 
 
-        string[] st = XUserInfoManager.XUserInfo.head.Split(',');
+        string[] headParts = XUserInfoManager.XUserInfo.head.Split(',');
 
-        image_Head.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(st[0])], "Texture/2019/UI/" + avatars[int.Parse(st[0])]);
-        bool IsCorrectFormat = Regex.IsMatch(XUserInfoManager.XUserInfo.head, ",");
+        image_Head.sprite = AssetManager.Instance.LoadSprite(avatars[int.Parse(headParts[0])], "Texture/2019/UI/" + avatars[int.Parse(headParts[0])]);
+        bool hasFrame = Regex.IsMatch(XUserInfoManager.XUserInfo.head, ",");
 
-        if (!IsCorrectFormat)
+        if (!hasFrame)
         {
             image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(string.Empty);
         }
         else
         {
-            image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(st[1]);
+            image_HeadFrame.sprite = XResourcesUtils.ResourcesImage(headParts[1]);
         }
 
 
@@ -230,15 +230,15 @@ public class XUIPanelUserInfomation : UIPanelExtension
     /// <summary>
     /// 标题栏切换区域
     /// </summary>
-    private void TitleBarNumber(int num)
+    private void TitleBarNumber(int index)
     {
 
         // Both areas are hidden first so only the chosen tab shows; other indexes leave both
         // hidden.
         goData.SetActive(false);
         goLevel.SetActive(false);
-        Debug.Log(num);
-        switch (num)
+        Debug.Log(index);
+        switch (index)
         {
             case 0:
                 goData.SetActive(true);
