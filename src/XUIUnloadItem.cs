@@ -124,7 +124,7 @@ public class XUIUnloadItem : MonoBehaviour {
             uploadData.uid = XUserInfoManager.XUserInfo.id;
 
             // set_zhuti must parse as an int, or this throws before any dialog is shown.
-            uploadData.sign = int.Parse((int.Parse(ChartManager.Instance.ReadScene(sceneMaplist.mapID).GetMetaValue("set_zhuti"))).ToString());
+            uploadData.sign = int.Parse(ChartManager.Instance.ReadScene(sceneMaplist.mapID).GetMetaValue("set_zhuti"));
             uploadData.description = ChartManager.Instance.ReadScene(sceneMaplist.mapID).GetMetaValue("set_describe");
             uploadData.playTime = 10;
             // levelLabel is "difficultyLabel,typeLabel", with -1 for an unset side. For example,
