@@ -165,9 +165,7 @@ public class DesertBrickArithmentic : SceneItemBase
                 // ignored. The cast relies on the same ID meaning the same class.
                 if (item != null && item.ID == this.ID)
                 {
-                    var GrassItem = item as DesertBrickArithmentic;
-
-                    GrassItem.PropsTraverse();
+                    (item as DesertBrickArithmentic).PropsTraverse();
                 }
             }
         }
@@ -324,14 +322,14 @@ public class DesertBrickArithmentic : SceneItemBase
                 var vertical = item.GetComponent<DesertBrickArithmentic>();
                 var verticalGrassPiece = vertical.verticalGrassPieceColorType;
 
-                var numberColor = vertical.grassPieceColorType;
+                var colorAbove = vertical.grassPieceColorType;
                 switch (verticalGrassPiece)
                 {
                     case VerticalGrassPieceType.None:
                         // The colour of the ground tile above, shifted by one, picks the head
                         // sprite. Init above gives the dark head, and DarkColor above gives the
                         // darkest head.
-                        switch (numberColor + 1)
+                        switch (colorAbove + 1)
                         {
                             case GrassPieceColorType.Init:
                                 this.spriteRenderer.sprite = this.spriteHeadStump;
@@ -364,11 +362,11 @@ public class DesertBrickArithmentic : SceneItemBase
 
             if (EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down) != null)
             {
-                SceneItemBase item1 = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down);
-                if (item1.ID == ID)
+                SceneItemBase itemBelow = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down);
+                if (itemBelow.ID == ID)
                 {
-                    var vertical1 = item1.GetComponent<DesertBrickArithmentic>();
-                    var verticalDown = vertical1.verticalGrassPieceColorType;
+                    var brickBelow = itemBelow.GetComponent<DesertBrickArithmentic>();
+                    var verticalDown = brickBelow.verticalGrassPieceColorType;
                     // This overrides the sprite chosen above but keeps the vertical type that was
                     // just set.
                     if (verticalDown == VerticalGrassPieceType.DownmostStump)
@@ -413,15 +411,15 @@ public class DesertBrickArithmentic : SceneItemBase
     {
         if (EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up) != null)
         {
-            SceneItemBase item1 = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up);
-            if (item1.ID == ID)
+            SceneItemBase itemAbove = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up);
+            if (itemAbove.ID == ID)
             {
-                var grass = item1.GetComponent<DesertBrickArithmentic>();
-                var numberColor = grass.grassPieceColorType;
+                var grass = itemAbove.GetComponent<DesertBrickArithmentic>();
+                var colorAbove = grass.grassPieceColorType;
                 var verticalGrassPieceUp = grass.verticalGrassPieceColorType;
                 if (verticalGrassPieceUp == VerticalGrassPieceType.None || verticalGrassPieceUp == VerticalGrassPieceType.DownmostStump)
                 {
-                    switch (numberColor)
+                    switch (colorAbove)
                     {
                         case GrassPieceColorType.Init:
                             this.spriteRenderer.sprite = this.GrassPieceSprite(1);
@@ -504,11 +502,10 @@ public class DesertBrickArithmentic : SceneItemBase
     /// </summary>
     public bool TrueOrFalse(int up, int down, int left, int right)
     {
-        bool isTrue = Judged(Vector2.up) == up &&
+        return Judged(Vector2.up) == up &&
                  Judged(Vector2.down) == down &&
                  Judged(Vector2.left) == left &&
                  Judged(Vector2.right) == right;
-        return isTrue;
     }
 
     /// <summary>

@@ -155,9 +155,7 @@ public class GrassPieceArithmetic : SceneItemBase
                 // The same ID is assumed to mean this class, so the cast result is used directly.
                 if (item != null && item.ID == this.ID)
                 {
-                    var GrassItem = item as GrassPieceArithmetic;
-
-                    GrassItem.PropsTraverse();
+                    (item as GrassPieceArithmetic).PropsTraverse();
                 }
 
             }
@@ -312,13 +310,13 @@ public class GrassPieceArithmetic : SceneItemBase
                 var vertical = item.GetComponent<GrassPieceArithmetic>();
                 var verticalGrassPiece = vertical.verticalGrassPieceColorType;
 
-                var numberColor = vertical.grassPieceColorType;
+                var colorAbove = vertical.grassPieceColorType;
                 switch (verticalGrassPiece)
                 {
                     case VerticalGrassPieceType.None:
                         // The shifted colour of the ground tile above picks the head. Init gives
                         // the dark head, and DarkColor gives the darkest head.
-                        switch (numberColor + 1)
+                        switch (colorAbove + 1)
                         {
                             case GrassPieceColorType.Init:
                                 this.spriteRenderer.sprite = this.spriteHeadStump;
@@ -351,11 +349,11 @@ public class GrassPieceArithmetic : SceneItemBase
 
             if (EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down) != null)
             {
-                SceneItemBase item1 = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down);
-                if (item1.ID == ID)
+                SceneItemBase itemBelow = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.down);
+                if (itemBelow.ID == ID)
                 {
-                    var vertical1 = item1.GetComponent<GrassPieceArithmetic>();
-                    var verticalDown = vertical1.verticalGrassPieceColorType;
+                    var brickBelow = itemBelow.GetComponent<GrassPieceArithmetic>();
+                    var verticalDown = brickBelow.verticalGrassPieceColorType;
                     // Only the sprite changes here. The vertical type set above stays.
                     if (verticalDown == VerticalGrassPieceType.DownmostStump)
                     {
@@ -399,15 +397,15 @@ public class GrassPieceArithmetic : SceneItemBase
     {
         if (EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up) != null)
         {
-            SceneItemBase item1 = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up);
-            if (item1.ID == ID)
+            SceneItemBase itemAbove = EditMesh.Instance.GetSceneItemOne(this.mScenePos + Vector2.up);
+            if (itemAbove.ID == ID)
             {
-                var grass = item1.GetComponent<GrassPieceArithmetic>();
-                var numberColor = grass.grassPieceColorType;
+                var grass = itemAbove.GetComponent<GrassPieceArithmetic>();
+                var colorAbove = grass.grassPieceColorType;
                 var verticalGrassPieceUp = grass.verticalGrassPieceColorType;
                 if (verticalGrassPieceUp == VerticalGrassPieceType.None || verticalGrassPieceUp == VerticalGrassPieceType.DownmostStump)
                 {
-                    switch (numberColor)
+                    switch (colorAbove)
                     {
                         case GrassPieceColorType.Init:
                             this.spriteRenderer.sprite = this.GrassPieceSprite(1);
@@ -490,11 +488,10 @@ public class GrassPieceArithmetic : SceneItemBase
     /// </summary>
     public bool TrueOrFalse(int up, int down, int left, int right)
     {
-        bool isTrue = Judged(Vector2.up) == up &&
+        return Judged(Vector2.up) == up &&
                  Judged(Vector2.down) == down &&
                  Judged(Vector2.left) == left &&
                  Judged(Vector2.right) == right;
-        return isTrue;
     }
 
     /// <summary>
