@@ -38,9 +38,9 @@ public class UIDynamicChoice : UIDynamicBase
         });
     }
 
-    public void SetTag(string str)
+    public void SetTag(string title)
     {
-        textTittle.text = str;
+        textTittle.text = title;
     }
 
     public void PutValue(string key, float value)

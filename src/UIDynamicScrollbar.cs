@@ -50,8 +50,7 @@ public class UIDynamicScrollbar : UIDynamicBase
     public override void SetValue(string value)
     {
         // Inverse of GetSelectValue: a value of 50 on the range 10..90 puts the slider at 0.5.
-        float v = (float.Parse(value) - min) / (max - min);
-        slider.value = v;
+        slider.value = (float.Parse(value) - min) / (max - min);
         currentAngleText.text = "当前角度：" + (int)(float.Parse(value) - min);
     }
 }

@@ -45,20 +45,20 @@ public class UIDynamicSlider : UIDynamicBase
         scrollbar.value = newValue;
     }
 
-    public void SetTag(string str)
+    public void SetTag(string title)
     {
-        text.text = str;
+        text.text = title;
     }
 
     public void AddItem(float value)
     {
         count++;
-        Text temp = GameObject.Instantiate(Resources.Load("UI/DynamicText") as GameObject).GetComponent<Text>();
-        temp.transform.SetParent(textRoot);
-        RectTransform rt3 = temp.GetComponent<RectTransform>();
-        rt3.localPosition = Vector3.zero;
-        rt3.localScale = Vector3.one;
-        temp.text = value + "";
+        Text valueText = GameObject.Instantiate(Resources.Load("UI/DynamicText") as GameObject).GetComponent<Text>();
+        valueText.transform.SetParent(textRoot);
+        RectTransform rt = valueText.GetComponent<RectTransform>();
+        rt.localPosition = Vector3.zero;
+        rt.localScale = Vector3.one;
+        valueText.text = value + "";
         Values.Add(value);
     }
 
@@ -78,10 +78,9 @@ public class UIDynamicSlider : UIDynamicBase
 
     public override void SetValue(string value)
     {
-        float inde = Values.IndexOf(float.Parse(value));
+        float index = Values.IndexOf(float.Parse(value));
         // With 4 values, index 2 maps to 2/3.
-        float value2 = (inde / (count - 1));
-        scrollbar.value = value2;
+        scrollbar.value = index / (count - 1);
     }
 
     public override string GetTag()

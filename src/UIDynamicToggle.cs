@@ -26,11 +26,11 @@ public class UIDynamicToggle : UIDynamicBase
     public void AddToggle(string tag,float value)
     {
 
-        Toggle dt = GameObject.Instantiate(Resources.Load("UI/DynamicToggle") as GameObject).GetComponent<Toggle>();
-        dt.group = root.GetComponent<ToggleGroup>();
-        dt.GetComponentInChildren<Text>().text = tag;
+        Toggle toggle = GameObject.Instantiate(Resources.Load("UI/DynamicToggle") as GameObject).GetComponent<Toggle>();
+        toggle.group = root.GetComponent<ToggleGroup>();
+        toggle.GetComponentInChildren<Text>().text = tag;
 
-        RectTransform rt = dt.GetComponent<RectTransform>();
+        RectTransform rt = toggle.GetComponent<RectTransform>();
         rt.SetParent(root);
         rt.localPosition = Vector3.zero;
         rt.localScale = Vector3.one;
@@ -39,7 +39,7 @@ public class UIDynamicToggle : UIDynamicBase
         // The first toggle added is switched on so there is always a selection.
         if(root.childCount==1)
         {
-            dt.isOn = true;
+            toggle.isOn = true;
         }
         // Refreshed after each add so the array follows the child order.
         m_Toggles = root.GetComponentsInChildren<Toggle>();
