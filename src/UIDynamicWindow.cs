@@ -52,7 +52,7 @@ public class UIDynamicWindow : HWindowBase
         currentItems.Clear();
     }
 
-    public void ShowDynamicWindow(List<SceneItemBase> item)
+    public void ShowDynamicWindow(List<SceneItemBase> selection)
     {
 
         Display();
@@ -60,13 +60,13 @@ public class UIDynamicWindow : HWindowBase
         // controls left.
         ClearWindow();
 
-        if (item == null || item.Count == 0)
+        if (selection == null || selection.Count == 0)
         {
             Shut();
             return;
         }
 
-        string id = item[0].ID;
+        string id = selection[0].ID;
         // Only the first item's ID picks the rows, so every selected item gets that item's
         // controls.
         List<SceneItemMeta> metas = itemMetas.FindAll((SceneItemMeta v1) => { return v1.item_id == id; });
@@ -86,22 +86,22 @@ public class UIDynamicWindow : HWindowBase
         // destroyed stay children until the frame ends, so they are not counted.
         rt.sizeDelta = new Vector2(rt.sizeDelta.x, height * count);
 
-        SceneItemBase[] items = new SceneItemBase[item.Count];
+        SceneItemBase[] items = new SceneItemBase[selection.Count];
         // Copies into a new list so later changes to the caller's list do not change the
         // selection.
-        item.CopyTo(items);
+        selection.CopyTo(items);
         currentItems = items.ToList<SceneItemBase>();
         List<MetaValue> mvalues = currentItems[0].sceneItemInfos.metas;
         // Stored values are applied to controls whose tag matches; values with no matching control
         // are skipped.
         for (int j = 0; mvalues != null && j < mvalues.Count; j++)
         {
-            UIDynamicBase obj = uidynamicBases.Find((UIDynamicBase v1) => { return v1.GetTag() == mvalues[j].tag; });
+            UIDynamicBase control = uidynamicBases.Find((UIDynamicBase v1) => { return v1.GetTag() == mvalues[j].tag; });
 
-            if (obj != null)
+            if (control != null)
             {
 
-                obj.SetValue(mvalues[j].value);
+                control.SetValue(mvalues[j].value);
             }
         }
 
@@ -153,9 +153,9 @@ public class UIDynamicWindow : HWindowBase
         }
         else if (meta.meta_key.Contains("slider"))
         {  
-            UIDynamicSlider uds = GameObject.Instantiate(Resources.Load("UI/DynamicSlider") as GameObject).GetComponent<UIDynamicSlider>();
-            uds.transform.SetParent(root);
-            RectTransform rt = uds.GetComponent<RectTransform>();
+            UIDynamicSlider slider = GameObject.Instantiate(Resources.Load("UI/DynamicSlider") as GameObject).GetComponent<UIDynamicSlider>();
+            slider.transform.SetParent(root);
+            RectTransform rt = slider.GetComponent<RectTransform>();
             rt.localPosition = Vector3.zero;
             rt.localScale = Vector3.one;
 
@@ -164,29 +164,29 @@ public class UIDynamicWindow : HWindowBase
 
             for (int i = 0; i < sliderNums.Count; i++)
             {
-                uds.AddItem(sliderNums[i]);
+                slider.AddItem(sliderNums[i]);
             }
-            uds.SetTag(meta.meta_value2);
-            uds.itemTag = meta.meta_key;
-            uidynamicBases.Add(uds);
+            slider.SetTag(meta.meta_value2);
+            slider.itemTag = meta.meta_key;
+            uidynamicBases.Add(slider);
         }
         else if (meta.meta_key.Contains("input"))
         {
-            UIDynamicInput uds = GameObject.Instantiate(Resources.Load("UI/DynamicInput") as GameObject).GetComponent<UIDynamicInput>();
-            uds.transform.SetParent(root);
-            RectTransform rt = uds.GetComponent<RectTransform>();
+            UIDynamicInput input = GameObject.Instantiate(Resources.Load("UI/DynamicInput") as GameObject).GetComponent<UIDynamicInput>();
+            input.transform.SetParent(root);
+            RectTransform rt = input.GetComponent<RectTransform>();
             rt.localPosition = Vector3.zero;
             rt.localScale = Vector3.one;
-            uds.text_title.text = meta.meta_value2;
-            uds.itemTag = meta.meta_key;
-            uidynamicBases.Add(uds);
+            input.text_title.text = meta.meta_value2;
+            input.itemTag = meta.meta_key;
+            uidynamicBases.Add(input);
         }
         else if (meta.meta_key.Contains("select"))
         {
-            UIDynamicSelect uds = GameObject.Instantiate(Resources.Load("UI/DynamicSelect") as GameObject).GetComponent<UIDynamicSelect>();
-            uds.transform.SetParent(root);
+            UIDynamicSelect select = GameObject.Instantiate(Resources.Load("UI/DynamicSelect") as GameObject).GetComponent<UIDynamicSelect>();
+            select.transform.SetParent(root);
 
-            RectTransform rt = uds.GetComponent<RectTransform>();
+            RectTransform rt = select.GetComponent<RectTransform>();
             rt.localPosition = Vector3.zero;
             rt.localScale = Vector3.one;
 
@@ -194,16 +194,16 @@ public class UIDynamicWindow : HWindowBase
             List<float> selectNums = tableAna.Convert2List(typeof(List<float>), meta.meta_value) as List<float>;
 
             // meta_value must hold at least min, max and interval, in that order.
-            uds.setMinMaxVlalue(selectNums[0], selectNums[1], selectNums[2]); ;
-            uds.SetTag(meta.meta_value2);
-            uds.itemTag = meta.meta_key;
-            uidynamicBases.Add(uds);
+            select.setMinMaxVlalue(selectNums[0], selectNums[1], selectNums[2]); ;
+            select.SetTag(meta.meta_value2);
+            select.itemTag = meta.meta_key;
+            uidynamicBases.Add(select);
         }
         else if (meta.meta_key.Contains("choice"))
         {
-            UIDynamicChoice uds = GameObject.Instantiate(Resources.Load("UI/DynamicChoice") as GameObject).GetComponent<UIDynamicChoice>();
-            uds.transform.SetParent(root);
-            RectTransform rt = uds.GetComponent<RectTransform>();
+            UIDynamicChoice choice = GameObject.Instantiate(Resources.Load("UI/DynamicChoice") as GameObject).GetComponent<UIDynamicChoice>();
+            choice.transform.SetParent(root);
+            RectTransform rt = choice.GetComponent<RectTransform>();
             rt.localPosition = Vector3.zero;
             rt.localScale = Vector3.one;
 
@@ -214,36 +214,36 @@ public class UIDynamicWindow : HWindowBase
 
             for (int i = 0; i < choiceNums.Count; i++)
             {
-                uds.PutValue(choiceNums[i].tag, float.Parse(choiceNums[i].value));
+                choice.PutValue(choiceNums[i].tag, float.Parse(choiceNums[i].value));
             }
-            uds.SetTag(meta.meta_value2);
-            uds.itemTag = meta.meta_key;
-            uidynamicBases.Add(uds);
+            choice.SetTag(meta.meta_value2);
+            choice.itemTag = meta.meta_key;
+            uidynamicBases.Add(choice);
         }
 
         else if (meta.meta_key.Contains("scrollbar"))
         {
-            UIDynamicScrollbar uds = GameObject.Instantiate(Resources.Load("UI/DynamicScrollBar") as GameObject).GetComponent<UIDynamicScrollbar>();
-            uds.transform.SetParent(root);
-            RectTransform rt = uds.GetComponent<RectTransform>();
+            UIDynamicScrollbar scrollbar = GameObject.Instantiate(Resources.Load("UI/DynamicScrollBar") as GameObject).GetComponent<UIDynamicScrollbar>();
+            scrollbar.transform.SetParent(root);
+            RectTransform rt = scrollbar.GetComponent<RectTransform>();
             rt.localPosition = Vector3.zero;
             rt.localScale = Vector3.one;
 
             ITableAnalystd tableAna = TableFileReader.Instance.GetCurrentAnalystd();
             List<float> sliderNums = tableAna.Convert2List(typeof(List<float>), meta.meta_value) as List<float>;
             // meta_value must hold at least min and max.
-            uds.InitValues(sliderNums[0], sliderNums[1]);
-            uds.SetTitle(meta.meta_value2);
-            uds.itemTag = meta.meta_key;
-            uidynamicBases.Add(uds);
+            scrollbar.InitValues(sliderNums[0], sliderNums[1]);
+            scrollbar.SetTitle(meta.meta_value2);
+            scrollbar.itemTag = meta.meta_key;
+            uidynamicBases.Add(scrollbar);
             
 
             // Only this control writes on every change rather than only on OK.
-            uds.slider.onValueChanged.AddListener((float b) =>
+            scrollbar.slider.onValueChanged.AddListener((float b) =>
             {
                 for (int i = 0; i < currentItems.Count; i++)
                 {
-                    currentItems[i].PutItemMeta(uds.GetTag(), "" + uds.GetSelectValue());
+                    currentItems[i].PutItemMeta(scrollbar.GetTag(), "" + scrollbar.GetSelectValue());
                 }
             });
         }
