@@ -137,10 +137,10 @@ public class UIEditBar : UIPanel
         {
             return; 
         }
-        UISceneItem SceneItem = list.AddItem().GetComponent<UISceneItem>();
-        SceneItem.SetItemInfo(info);
-        SceneItem.onPointDownEvent = OnButtonClick;
-        SceneItem.GetComponent<Image>().color=disableColor;
+        UISceneItem sceneItem = list.AddItem().GetComponent<UISceneItem>();
+        sceneItem.SetItemInfo(info);
+        sceneItem.onPointDownEvent = OnButtonClick;
+        sceneItem.GetComponent<Image>().color=disableColor;
     }
 
     /// <summary>
@@ -154,16 +154,15 @@ public class UIEditBar : UIPanel
         {
             editButtonListener.OnUISceneItemClick(sceneItem);
             sceneItem.GetComponent<Image>().color = selectColor;
-            var  list1 = list.Tolist();
-            foreach (var go in list1)
+            foreach (var go in list.Tolist())
             {
-                var comp = go.GetComponent<UISceneItem>();
+                var rowItem = go.GetComponent<UISceneItem>();
                 // All other items lose their highlight and click flag, so only one item stays
                 // selected.
-                if (sceneItem != comp)
+                if (sceneItem != rowItem)
                 {
-                    comp.GetComponent<Image>().color = disableColor;
-                    comp.isClick = false;
+                    rowItem.GetComponent<Image>().color = disableColor;
+                    rowItem.isClick = false;
                 }
             }
         }
@@ -174,12 +173,11 @@ public class UIEditBar : UIPanel
     /// </summary>
     public  void ClearSelectStatus()
     {
-        var list1 = list.Tolist();
-        foreach (var go in list1)
+        foreach (var go in list.Tolist())
         {
-            var comp = go.GetComponent<UISceneItem>();
-            comp.GetComponent<Image>().color = disableColor;
-            comp.isClick = false;
+            var rowItem = go.GetComponent<UISceneItem>();
+            rowItem.GetComponent<Image>().color = disableColor;
+            rowItem.isClick = false;
         }
     }
 
