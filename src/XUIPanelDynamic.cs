@@ -24,8 +24,7 @@ public class XUIPanelDynamic : UIPanelExtension {
         BerryNetObj.Instance.HttpPostBytes(HttpUrls.GetURL(string.Empty),
             (b) => {
                 List<Test> list = new List<Test>();
-                MessageData mdFriend = MessageData.CreateMessage(b);
-                mdFriend.Pakcet2Object(list);
+                MessageData.CreateMessage(b).Pakcet2Object(list);
                 for (int i = 0; i < list.Count; i++) {
 
                 }
